@@ -1,0 +1,4 @@
+/// <summary>
+/// Reports whether a save finished successfully.
+/// </summary>
+public delegate void DelegateSaveAction(bool wasSuccess);

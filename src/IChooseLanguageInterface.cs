@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Called after the player picks a language.
+/// </summary>
+public interface IChooseLanguageInterface {
+    void onChoosedLanguage();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// How an animation repeats.
+/// </summary>
+public enum LoopType {
+    loop,
+    pingPong
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when a particle effect ends.
+/// </summary>
+public delegate void OnEndParticleSystemDelegate();

@@ -1,0 +1,4 @@
+/// <summary>
+/// Reports whether sending feedback worked.
+/// </summary>
+public delegate void OnFeedbackFinishedDelegate(bool wasSuccess);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of puzzle; only one exists.
+/// </summary>
+public enum PuzzleAnimalType : byte
+{
+  PuzzleMamut = 0,
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when a timer ends.
+/// </summary>
+public delegate void TORVORODelegateOnFinishTimer();

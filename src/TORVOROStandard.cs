@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using SA.Common.Pattern;
+
+public abstract class TORVOROStandard : TORVOROMobileServices
+{
+    
+
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using TORVOROMiniJSON;
+
+public class TORVOROVersionScript : TORVOROCustomTimeRefreshScript {
+	private UILabel tvVersion;
+
+	void Awake () {
+		tvVersion = GetComponent<UILabel>();
+		updateNumberPerSecond = 2;
+		// Called once right away so the label is filled before the first refresh.
+		customUpdate();
+	}
+	
+	public override void customUpdate () {
+	    tvVersion.text = Localization.Get("global_game_version", true);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Tooltip with no behaviour beyond its base.
+/// </summary>
+public class TooltipDialog : TORVOROToolTipInterface
+{
+}
