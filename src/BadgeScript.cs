@@ -53,7 +53,7 @@ public class BadgeScript : MonoBehaviour {
     /// the game. Unlisted types return false.
     /// </summary>
     private bool checkAvability() {
-        if (badgeType == BadgeType.BadgeTopCard) {
+        if (badgeType == BadgeType.BadgeRewards) {
             return RewardGUI.checkAvability();
         }
         else if (badgeType == BadgeType.BadgeDiggers) {

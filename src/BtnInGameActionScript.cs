@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.zalvetix.common;
 
 /// <summary>
 /// In-game slot at posActionId: runs the action, shows its count and cooldown fill, or offers an

@@ -139,7 +139,7 @@ public class BtnNavigationScript : TORVOROButtonBaseScript {
 	public void onClickedStopNavWorking() {
 		DialogUtils.showDialogYesNo(TORVOROLoc.Get("navigationui_dialog_title"), TORVOROLoc.Get("global_warning"),
 			delegate(int dialogId, TORVORODialogButtonType dialog) {
-				if (dialog == TORVORODialogButtonType.YES) {
+				if (dialog == TORVORODialogButtonType.DialogOK) {
 					PlayerController.world().compasType = CompasType.compasNone;
 				}
 				// Refresh runs on either answer so the button always matches the current compass

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.zalvetix.common;
 
 /// <summary>
 /// Upgrade/unlock button for one action bought with diamonds; btnID is the action id and is also
@@ -70,7 +69,7 @@ public class BtnUpgradeItemsScript : TORVOROButtonBaseScript
             // requirement of 4 reads "5".
             requiredLevelLabel.text = "" + (actionData.actions_required_user_level_to_unlock + 1);
 
-            UIUtils.setGradient(btnBackground, true);
+            UIUtils.setGradient(btnBackground, true, false);
 
             return;
         }
@@ -88,7 +87,7 @@ public class BtnUpgradeItemsScript : TORVOROButtonBaseScript
             goRequired.SetActive(false);
             icoLocked.SetActive(false);
 
-            UIUtils.setGradient(btnBackground, true);
+            UIUtils.setGradient(btnBackground, true, false);
 
             return;
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System;
 using AvoEx;
+using TORVOROInterfaces;
 
 /// <summary>
 /// Parses tab-separated tables into GameData and global settings. Each section starts with a key

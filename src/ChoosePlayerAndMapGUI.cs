@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
 {
-	private World worldType = null;
-	private MapWorldType mapType = null;
+	private World worldType = 0;
+	private MapWorldType mapType = 0;
 	
 	public UIScrollView mainScroll = null;
 	
@@ -275,7 +275,7 @@ public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
             TORVOROLoc.Get("global_warning"),
             delegate(int dialogId, TORVORODialogButtonType dialog)
 			{
-				if(dialog == TORVORODialogButtonType.OK)
+				if(dialog == TORVORODialogButtonType.DialogOK)
 				{
 					GC.get().startNewGame(worldType, worldPart, mapType, playerID);
 				}
@@ -292,7 +292,7 @@ public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
             TORVOROLoc.Get("global_warning"),
             delegate(int dialogId, TORVORODialogButtonType dialog)
 		{
-			if(dialog == TORVORODialogButtonType.OK)
+			if(dialog == TORVORODialogButtonType.DialogOK)
 		    {
 		        // The save file is deleted and the world cleared before the grids are rebuilt, so
 		        // they show no progress.
@@ -325,7 +325,7 @@ public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
 		panel.setAsWithReturn(this.playerID);
 		panel.setDelegateWithReturn(delegate(int dialogId, TORVORODialogButtonType dialog, object returnObj)
 		{
-			if(dialog == TORVORODialogButtonType.OK)
+			if(dialog == TORVORODialogButtonType.DialogOK)
 			{
 				this.playerID = (int) returnObj;
 			}

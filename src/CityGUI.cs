@@ -154,7 +154,7 @@ public class CityGUI : TORVOROShareInterface
 		CitySC.get().setAsVisible(true);
 		onHide();
 		// The money badge is cleared only when no free money reward is waiting.
-		if(!GC.game().isFreeRewardAvailableFor(GameIds.Ico_Money))
+		if(!GC.game().isFreeRewardAvailableFor(0))
 		{
 			badges[1].selectedBadge();
 		}
@@ -236,7 +236,7 @@ public class CityGUI : TORVOROShareInterface
 
 		CitySC.get().openDiggers().setDelegateWithReturn(delegate(int dialogId, TORVORODialogButtonType dialog, object returnObj)
 		{
-			if(dialog == TORVORODialogButtonType.OK)
+			if(dialog == TORVORODialogButtonType.DialogOK)
 			{
 				onClickPlayerCard((int) returnObj);
 			}

@@ -34,7 +34,7 @@ public class DialogUtils
 		// opens the store.
 		TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/Dialogs/DialogRate", string.Empty, string.Empty, delegate(int dialogId, TORVORODialogButtonType dialog)
 		{
-			if (dialog == TORVORODialogButtonType.OK)
+			if (dialog == TORVORODialogButtonType.DialogOK)
 			{
 				// The diamond reward is granted once per install: the flag is saved straight away
 				// so a restart cannot grant it again.
@@ -58,7 +58,7 @@ public class DialogUtils
 	public static void showNoInternetDialog()
 	{
 		// Single-button warning with an empty handler; the dialog only informs.
-		TORVORODialog.ShowDialog<TORVORODialogBase>("Engine/UI/Dialogs/DialogAutoOKNO", Localization.Get("global_warning"), Localization.Get("dialog_no_internet"), delegate
+		TORVORODialog.ShowDialog<TORVORODialogBase>("Engine/UI/Dialogs/DialogAutoOKNO", TORVOROLocalization.Get("global_warning"), TORVOROLocalization.Get("dialog_no_internet"), delegate
 		{
 		}).setStateForButtonNO(false).setStateForButtonOK()
 			.setStateForTitle();

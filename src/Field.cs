@@ -131,7 +131,7 @@ public class Field : FieldInterface
 		{
 			disableOnlyCollision();
 		}
-		else if (fieldType >= MineralType.IcyBrick_0 && fieldType <= MineralType.IcyBrick_2)
+		else if (fieldType >= MineralType.MineralTeleport && fieldType <= MineralType.MineralMetalHolder)
 		{
 			disableOnlyCollision();
 		}
@@ -153,7 +153,7 @@ public class Field : FieldInterface
 	{
 		// Only mine types and MineralDigging pass this guard, so explosion branches below run only
 		// if those types sit in the mine range.
-		if ((typeToCheck < MineralType.Mine_0 || typeToCheck > MineralType.Mine_3) && typeToCheck != MineralType.MineralDigging)
+		if ((typeToCheck < MineralType.MineralMine_0 || typeToCheck > MineralType.MineralMine_1) && typeToCheck != MineralType.MineralDigging)
 		{
 			return;
 		}

@@ -868,7 +868,7 @@ public class GUtils
             UIController.getUI().pauseGame();
             TeleportGUI.create(delegate (int dialogId, TORVORODialogButtonType dialog)
             {
-                if (dialog == TORVORODialogButtonType.Yes)
+                if (dialog == TORVORODialogButtonType.DialogOK)
                 {
                     PlayerController.get().useActionForId(GameIds.ActionTeleport);
                 }
@@ -908,12 +908,12 @@ public class GUtils
                 return true;
             }
         }
-        // Relies on enum order: every type from dust through empty counts as diggable.
-        if (mineralType >= MineralType.MineralDust_0 && mineralType <= MineralType.MineralEmpty)
+        // Relies on enum order: every effect state from digging through empty counts as diggable.
+        if (mineralType >= MineralType.MineralDigging && mineralType <= MineralType.MineralEmpty)
         {
             return true;
         }
-        if (mineralType >= MineralType.MineralSpecial_Coins && mineralType <= MineralType.MineralSpecial_Wood)
+        if (mineralType >= MineralType.Mineral_0 && mineralType <= MineralType.Mineral_Special_Treasure_6)
         {
             return true;
         }
@@ -1031,7 +1031,7 @@ public class GUtils
         {
             GameWorldHelper.updateWorld(MineralType.MineralStone_0, fieldX, fieldY);
         }
-        else if (world >= MineralType.MineralDust_0 && world <= MineralType.MineralEmpty)
+        else if (world >= MineralType.MineralDigging && world <= MineralType.MineralEmpty)
         {
             GameWorldHelper.updateWorld(MineralType.MineralGroundOnly, fieldX, fieldY);
         }

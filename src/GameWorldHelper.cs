@@ -201,7 +201,7 @@ public class GameWorldHelper
 
 			// Immortal, base, water-explosion and marker tiles are never changed.
 			if (currValue == (byte)MineralType.MineralImmortal || currValue == (byte)MineralType.MineralImmortal_Base
-			    || currValue == (byte)MineralType.MineralWaterExplosion || currValue == (byte)MineralType.MineralPointMarker)
+			    || currValue == (byte)MineralType.MineralWaterExplosion || currValue == (byte)MineralType.MineralImmortal2)
 			{
 					return false;		
 			}
@@ -220,7 +220,7 @@ public class GameWorldHelper
 			}
 
 			// Hard blocks break in stages: each hit moves one stage instead of writing newValue.
-			if (currValue == (byte)MineralType.MineralHardToDestroy)
+			if (currValue == (byte)MineralType.MineralHardToDestroy_1)
 			{
 				FactorySound.factory().playIceBreake();
 				GameWorldHelper.reinitFieldFor(mapArray, MineralType.MineralHardToDestroy_AlmostDestroyed_1, i, fX, fY);

@@ -1,6 +1,4 @@
 using UnityEngine;
-using RUIU;
-using RUIU.Game.Manager;
 
 
 public class GlobalSprites : TORVOROFactorySprites

@@ -29,8 +29,7 @@ public class GoalUtils {
 	}
 				
 	/// <summary>
-	/// Passes newValue to upgradeGoalFor. If that method adds rather than sets, the stored goal
-	/// grows by newValue, not to it.
+	/// Raises the stored goal to newValue; a lower value leaves it as it is.
 	/// </summary>
 	public static void setGoalWorldValueFor(SaveWorld activeWorld, int ID, long newValue)
 	{		
@@ -39,6 +38,6 @@ public class GoalUtils {
 		if(currValue >= newValue)
 			return;
 		
-		activeWorld.upgradeGoalFor((uint)newValue, ID);
+		activeWorld.setGoalFor((uint)newValue, ID);
 	}
 }

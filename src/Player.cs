@@ -240,7 +240,7 @@ public class Player : MonoBehaviour
 					BossCageController.get().setAsInCadeMode();
 				}
 
-				if(dialog == TORVORODialogButtonType.FIRST)
+				if(dialog == TORVORODialogButtonType.DialogOK)
 				{ //Buy
 					buyRespawn(pX, pY);
 					UIController.getUI().resumeGame();

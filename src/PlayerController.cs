@@ -1657,7 +1657,7 @@ public class PlayerController
         }
 
         // I used bigger 1000x300 sizes but for speedup I want lower digger
-        if (activeWorld.mapWorldType == MapWorldType.OneBlock)
+        if (activeWorld.mapWorldType == (byte)MapWorldType.single_normal)
         {
             activeWorld.xSize = 100;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.UI;
 using System.Collections.Generic;
 
 public class PlayerTooltip : TORVOROToolTipInterface {

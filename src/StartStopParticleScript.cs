@@ -21,7 +21,7 @@ public class StartStopParticleScript : MonoBehaviour
 		stopParticles();
 	}
 
-	public void playParticles(OnEndParticleSystemDelegate del)
+	public void playParticles(OnEndParticleSystemDelegate del = null)
 	{
 		endDelegate = del;
 		for (int i = 0; i < particles.Length; i++)

@@ -1,6 +1,9 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
+/// <summary>
+/// Callbacks run when an ad ends; the reward form reports whether it succeeded.
+/// </summary>
 public delegate void AdsDelegateEndAds();
 public delegate void AdsDelegateEndRewardAds(bool success);
 

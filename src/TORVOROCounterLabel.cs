@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using TORVOROMiniJSON;
 
 /// <summary>
 /// Animates a UILabel from its current number to a target over about needRefreshToEnd LateUpdate

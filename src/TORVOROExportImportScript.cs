@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.IO;
 using System;
+using static TORVOROBaseAbstract;
 
 public class TORVOROExportImportScript : TORVOROGuiPanelInterface
 {

@@ -3,6 +3,9 @@ using System.Collections;
 using System;
 using System.IO;
 
+/// <summary>
+/// Reports whether sending feedback worked.
+/// </summary>
 public delegate void OnFeedbackFinishedDelegate(bool isSend);
 
 public class TORVOROFeedback:MonoBehaviour

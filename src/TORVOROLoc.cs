@@ -1,5 +1,3 @@
-using JALVILIA.Base;
-
 /// <summary>
 /// TORVORO localization class.
 /// </summary>

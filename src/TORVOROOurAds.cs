@@ -234,7 +234,7 @@ public class TORVOROOurAds : MonoBehaviour
 		
 		mainAdsParent.setDelegate(delegate(int dialogId, TORVORODialogButtonType dialog) {
 			
-			if(dialog == TORVORODialogButtonType.FIRST_BUTTON)
+			if(dialog == TORVORODialogButtonType.DialogOK)
 			{
 				onClickInstallApp();
 			}else{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using SA.Common.Pattern;
 
 public abstract class TORVOROStandard : TORVOROMobileServices

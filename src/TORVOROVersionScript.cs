@@ -1,5 +1,4 @@
 using UnityEngine;
-using TORVOROMiniJSON;
 
 public class TORVOROVersionScript : TORVOROCustomTimeRefreshScript {
 	private UILabel tvVersion;
@@ -12,6 +11,6 @@ public class TORVOROVersionScript : TORVOROCustomTimeRefreshScript {
 	}
 	
 	public override void customUpdate () {
-	    tvVersion.text = Localization.Get("global_game_version", true);
+	    tvVersion.text = TORVOROLocalization.Get("global_game_version");
 	}
 }

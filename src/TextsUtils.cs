@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Static helpers that build localization keys from numeric ids and format upgrade values for

@@ -1,4 +1,0 @@
-/// <summary>
-/// Reports whether sending feedback worked.
-/// </summary>
-public delegate void OnFeedbackFinishedDelegate(bool wasSuccess);

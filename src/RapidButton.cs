@@ -1,0 +1,6 @@
+/// <summary>
+/// The Rapid name of TORVOROButton.
+/// </summary>
+public class RapidButton : TORVOROButton
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The Rapid name of TORVOROShowScript.
+/// </summary>
+public class RapidShowScript : TORVOROShowScript
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The Rapid name of StartStopParticleScript.
+/// </summary>
+public class RapidStartStopParticleScript : StartStopParticleScript
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the downloaded bytes, or null when nothing came.
+/// </summary>
+public delegate void RunOnDownloadedFile(byte[] fullFile);

@@ -1,0 +1,6 @@
+/// <summary>
+/// The TORVORO name of StartStopParticleScript.
+/// </summary>
+public class TORVOROStartStopParticleScript : StartStopParticleScript
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// World ids, stored as a byte in the save.
+/// </summary>
+public enum World : byte
+{
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of a game's settings component; its hook runs when the component wakes.
+/// </summary>
+public abstract class ZalveTixettings : MonoBehaviour
+{
+	private void Awake()
+	{
+		onAwake();
+	}
+
+	protected abstract void onAwake();
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the downloaded text.
+/// </summary>
+public delegate void onFinishTranslationDownload(string translations);

@@ -1,0 +1,54 @@
+// Stand-in for NGUI's EventDelegate: a callback, or a method found by name on a behaviour, that lists of them run.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EventDelegate
+{
+	public delegate void Callback();
+
+	private Callback callback;
+	private MonoBehaviour target;
+	private string methodName;
+
+	public EventDelegate(Callback call)
+	{
+		callback = call;
+	}
+
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	public void Execute()
+	{
+		if (callback != null) {
+			callback();
+		} else if (target != null) {
+			Engine.invokeByName(target, methodName);
+		}
+	}
+
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) {
+			return;
+		}
+		foreach (EventDelegate del in list.ToArray()) {
+			del.Execute();
+		}
+	}
+
+	public static EventDelegate Add(List<EventDelegate> list, Callback call)
+	{
+		foreach (EventDelegate del in list) {
+			if (del.callback != null && del.callback.Equals(call)) {
+				return del;
+			}
+		}
+		EventDelegate added = new EventDelegate(call);
+		list.Add(added);
+		return added;
+	}
+}

@@ -1,0 +1,299 @@
+// Stand-in for the Unity engine's physics, animation, particles, audio, cameras and renderers: plain components that keep
+// what is set on them; nothing is simulated, drawn or played, and a Linecast hits nothing.
+using System;
+
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite;
+		public Color color = Color.white;
+		public bool flipX;
+		public bool flipY;
+	}
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Vector2 mainTextureOffset;
+
+		public void SetTextureOffset(string propertyName, Vector2 offset)
+		{
+			mainTextureOffset = offset;
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
+		public Material material = new Material();
+	}
+
+	public class Camera : Behaviour
+	{
+		public float orthographicSize = 5f;
+		public Color backgroundColor = Color.black;
+
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
+
+		public static Camera main {
+			get { return Object.FindObjectOfType<Camera>(); }
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			return transform.position + new Vector3(position.x / Screen.height * 2 * orthographicSize, position.y / Screen.height * 2 * orthographicSize, 0);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 d = position - transform.position;
+			return new Vector3(d.x * Screen.height / (2 * orthographicSize), d.y * Screen.height / (2 * orthographicSize), d.z);
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		public float length;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+		public bool isPlaying;
+
+		public void Play()
+		{
+			isPlaying = clip != null;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+		}
+
+		public void Pause()
+		{
+			isPlaying = false;
+		}
+
+		public void UnPause()
+		{
+			isPlaying = clip != null;
+		}
+
+		public void PlayOneShot(AudioClip shot, float volumeScale = 1f)
+		{
+		}
+	}
+
+	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public class Animator : Behaviour
+	{
+		public float speed = 1f;
+		public AnimatorUpdateMode updateMode;
+		public string lastTrigger;
+		public bool isInitialized = true;
+
+		public void StopPlayback()
+		{
+		}
+
+		public void SetTrigger(string name)
+		{
+			lastTrigger = name;
+		}
+
+		public void ResetTrigger(string name)
+		{
+			if (lastTrigger == name) {
+				lastTrigger = null;
+			}
+		}
+
+		public void SetBool(string name, bool value)
+		{
+			values[name] = value;
+		}
+
+		public bool GetBool(string name)
+		{
+			object v;
+			return values.TryGetValue(name, out v) && (bool)v;
+		}
+
+		public void SetInteger(string name, int value)
+		{
+			values[name] = value;
+		}
+
+		public void SetFloat(string name, float value)
+		{
+			values[name] = value;
+		}
+
+		public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+		{
+			lastTrigger = stateName;
+		}
+
+		private readonly System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();
+	}
+
+	public class Animation : Behaviour
+	{
+		public WrapMode wrapMode;
+		public bool isPlaying;
+		public string clipName;
+
+		public bool Play()
+		{
+			isPlaying = true;
+			return true;
+		}
+
+		public bool Play(string animation)
+		{
+			clipName = animation;
+			isPlaying = true;
+			return true;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying;
+		public bool isStopped = true;
+
+		public void Play()
+		{
+			isPlaying = true;
+			isStopped = false;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+			isStopped = true;
+		}
+
+		public bool IsAlive()
+		{
+			return isPlaying;
+		}
+
+		public void Clear()
+		{
+		}
+	}
+
+	public enum ForceMode2D { Force, Impulse }
+
+	public class Rigidbody2D : Component
+	{
+		public Vector2 velocity;
+		public float gravityScale = 1f;
+		public bool isKinematic;
+		public float mass = 1f;
+
+		public void WakeUp()
+		{
+		}
+
+		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+		{
+			velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.deltaTime / mass;
+		}
+	}
+
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger;
+		public Vector2 offset;
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size = Vector2.one;
+	}
+
+	public class CircleCollider2D : Collider2D
+	{
+		public float radius = 0.5f;
+	}
+
+	public class PolygonCollider2D : Collider2D
+	{
+	}
+
+	public class BoxCollider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public Vector3 size = Vector3.one;
+		public Vector3 center;
+	}
+
+	public class Collision2D
+	{
+		public Collider2D collider;
+		public Vector2 relativeVelocity;
+		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+	}
+
+	public struct RaycastHit2D
+	{
+		public Collider2D collider;
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+	}
+
+	public struct LayerMask
+	{
+		public int value;
+
+		public static int NameToLayer(string layerName)
+		{
+			return Math.Abs(layerName.GetHashCode()) % 32;
+		}
+
+		public static int GetMask(params string[] layerNames)
+		{
+			int mask = 0;
+			foreach (string name in layerNames) {
+				mask |= 1 << NameToLayer(name);
+			}
+			return mask;
+		}
+
+		public static implicit operator int(LayerMask mask) { return mask.value; }
+		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
+	}
+
+	public static class Physics2D
+	{
+		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = -1)
+		{
+			return new RaycastHit2D();
+		}
+	}
+}

@@ -1,0 +1,250 @@
+// Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N'),
+// inspector fields left null are filled with blank children, and Instantiate copies a tree as the engine does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Prefabs
+	{
+		private const BindingFlags FIELDS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		private const int DEPTH = 2;
+
+		internal static Type findType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+				Type t = a.GetType(name);
+				if (t != null) {
+					return t;
+				}
+			}
+			return null;
+		}
+
+		internal static GameObject load(string path, string file)
+		{
+			GameObject root = new GameObject(Path.GetFileName(path), true);
+			foreach (string raw in File.ReadAllLines(file)) {
+				string line = raw.Trim();
+				if (line.Length == 0 || line.StartsWith("#")) {
+					continue;
+				}
+				int eq = line.IndexOf('=');
+				if (eq < 0) {
+					Type type = findType(line);
+					if (type == null) {
+						Debug.LogError("prefab " + path + ": no component " + line);
+					} else {
+						root.AddComponent(type);
+					}
+					continue;
+				}
+				string field = line.Substring(0, eq).Trim();
+				string value = line.Substring(eq + 1).Trim();
+				foreach (Component c in root.components) {
+					FieldInfo fi = inspectorField(c.GetType(), field);
+					if (fi == null) {
+						continue;
+					}
+					int count;
+					if (int.TryParse(value, out count)) {
+						setArray(c, fi, count, root, 1);
+					} else {
+						GameObject prefab = Resources.Load<GameObject>(value);
+						if (prefab == null) {
+							Debug.LogError("prefab " + path + ": no prefab " + value);
+						} else if (fi.FieldType == typeof(GameObject)) {
+							fi.SetValue(c, prefab);
+						} else {
+							fi.SetValue(c, prefab.GetComponent(fi.FieldType));
+						}
+					}
+					break;
+				}
+			}
+			fillTree(root, 0);
+			return root;
+		}
+
+		private static FieldInfo inspectorField(Type type, string name)
+		{
+			for (Type t = type; t != null && t != typeof(Component); t = t.BaseType) {
+				FieldInfo fi = t.GetField(name, FIELDS);
+				if (fi != null) {
+					return fi;
+				}
+			}
+			return null;
+		}
+
+		private static bool isInspector(FieldInfo fi)
+		{
+			if (fi.IsStatic || fi.IsInitOnly || fi.IsDefined(typeof(HideInInspector), true) || fi.IsDefined(typeof(NonSerializedAttribute), true)) {
+				return false;
+			}
+			return fi.IsPublic || fi.IsDefined(typeof(SerializeField), true);
+		}
+
+		private static bool fillable(Type type)
+		{
+			if (type == typeof(GameObject) || type == typeof(Sprite) || typeof(Texture).IsAssignableFrom(type) && !type.IsAbstract) {
+				return true;
+			}
+			return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null;
+		}
+
+		private static object blank(Type type, string name, GameObject owner, int depth)
+		{
+			if (type == typeof(Sprite)) {
+				return Sprite.blank(name);
+			}
+			if (typeof(Texture).IsAssignableFrom(type)) {
+				Texture t = (Texture)Activator.CreateInstance(type);
+				t.name = name;
+				return t;
+			}
+			GameObject child = new GameObject(name, owner.isAsset);
+			child.transform.SetParent(owner.transform, false);
+			if (type == typeof(GameObject)) {
+				return child;
+			}
+			Component c = type == typeof(Transform) ? child.transform : child.AddComponent(type);
+			if (depth + 1 < DEPTH) {
+				fillComponent(c, depth + 1);
+			}
+			return c;
+		}
+
+		private static void setArray(Component c, FieldInfo fi, int count, GameObject owner, int depth)
+		{
+			Type element = fi.FieldType.IsArray ? fi.FieldType.GetElementType() : null;
+			if (element == null) {
+				return;
+			}
+			Array array = Array.CreateInstance(element, count);
+			if (fillable(element)) {
+				for (int n = 0; n < count; n++) {
+					array.SetValue(blank(element, fi.Name + n, owner, depth), n);
+				}
+			}
+			fi.SetValue(c, array);
+		}
+
+		internal static void fillTree(GameObject go, int depth)
+		{
+			foreach (Component c in go.components.ToArray()) {
+				fillComponent(c, depth);
+			}
+		}
+
+		private static void fillComponent(Component c, int depth)
+		{
+			if (c.GetType().Assembly == typeof(Component).Assembly) {
+				return;
+			}
+			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
+				foreach (FieldInfo fi in t.GetFields(FIELDS)) {
+					if (!isInspector(fi) || fi.GetValue(c) != null || !fillable(fi.FieldType)) {
+						continue;
+					}
+					fi.SetValue(c, blank(fi.FieldType, fi.Name, c.gameObject, depth));
+				}
+			}
+		}
+
+		internal static GameObject cloneTree(GameObject source, Dictionary<Object, Object> map)
+		{
+			GameObject copy = cloneObject(source, map);
+			foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map)) {
+				if (pair.Value is Component c && !(c is Transform)) {
+					remap(c, map);
+				}
+			}
+			return copy;
+		}
+
+		private static GameObject cloneObject(GameObject source, Dictionary<Object, Object> map)
+		{
+			GameObject copy = new GameObject(source.name, false);
+			map[source] = copy;
+			copy.tag = source.tag;
+			copy.layer = source.layer;
+			copy.SetActive(source.activeSelf);
+			Transform st = source.transform;
+			copy.transform.localPosition = st.localPosition;
+			copy.transform.localRotation = st.localRotation;
+			copy.transform.localScale = st.localScale;
+			map[st] = copy.transform;
+			foreach (Component c in source.components) {
+				if (c is Transform || c.destroyed) {
+					continue;
+				}
+				Component clone = copy.AddComponent(c.GetType());
+				copyFields(c, clone);
+				map[c] = clone;
+			}
+			foreach (Transform child in st.children) {
+				if (!child.destroyed) {
+					cloneObject(child.gameObject, map).transform.SetParent(copy.transform, false);
+				}
+			}
+			return copy;
+		}
+
+		private static void copyFields(Component from, Component to)
+		{
+			if (from is Behaviour fb) {
+				((Behaviour)to).enabled = fb.enabled;
+			}
+			bool engineType = from.GetType().Assembly == typeof(Component).Assembly;
+			for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType) {
+				bool stubType = engineType || t.Assembly == typeof(Component).Assembly;
+				foreach (FieldInfo fi in t.GetFields(FIELDS)) {
+					if (fi.IsStatic || fi.IsLiteral || !(stubType || isInspector(fi))) {
+						continue;
+					}
+					fi.SetValue(to, copyValue(fi.GetValue(from)));
+				}
+			}
+		}
+
+		private static object copyValue(object value)
+		{
+			if (value is Array a) {
+				return a.Clone();
+			}
+			if (value is IList list && value.GetType().IsGenericType) {
+				IList copy = (IList)Activator.CreateInstance(value.GetType());
+				foreach (object item in list) {
+					copy.Add(item);
+				}
+				return copy;
+			}
+			return value;
+		}
+
+		private static void remap(Component c, Dictionary<Object, Object> map)
+		{
+			for (Type t = c.GetType(); t != typeof(Behaviour) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType) {
+				foreach (FieldInfo fi in t.GetFields(FIELDS)) {
+					if (fi.IsStatic || fi.IsLiteral) {
+						continue;
+					}
+					object value = fi.GetValue(c);
+					if (value is Object o && !ReferenceEquals(o, null) && map.ContainsKey(o)) {
+						fi.SetValue(c, map[o]);
+					} else if (value is IList list && !(value is string)) {
+						for (int n = 0; n < list.Count; n++) {
+							if (list[n] is Object item && map.ContainsKey(item) && !list.IsReadOnly) {
+								list[n] = map[item];
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+}
