@@ -58,7 +58,7 @@ public class DialogUtils
 	public static void showNoInternetDialog()
 	{
 		// Single-button warning with an empty handler; the dialog only informs.
-		TORVORODialog.ShowDialog<TORVORODialogBase>("Engine/UI/Dialogs/DialogAutoOKNO", TORVOROLocalization.Get("global_warning"), TORVOROLocalization.Get("dialog_no_internet"), delegate
+		TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO", TORVOROLocalization.Get("global_warning"), TORVOROLocalization.Get("dialog_no_internet"), delegate
 		{
 		}).setStateForButtonNO(false).setStateForButtonOK()
 			.setStateForTitle();

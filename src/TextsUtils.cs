@@ -141,8 +141,7 @@ public class TextsUtils  {
         }
         else if (update == GameIds.Ico_Other_Refresh_Time)
         {
-            // The refresh time is read from digger -1, not from the digger passed in.
-            int value = GameData.getInt(GC.digger(-1).getData().level_other_refresh_time, level);
+            int value = GameData.getInt(dd.level_other_refresh_time, level);
             desc = string.Empty + value + "%";
         }
         else if (update == GameIds.Ico_Better_Prices)

@@ -35,9 +35,12 @@ namespace UnityEngine
 		private static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		private static int building;
+		private static List<GameObject> sceneRoots;
 
+		private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		public static int exceptionCount;
 		public static bool quitRequested;
+		public static bool realTime;
 
 		public static void reset()
 		{
@@ -68,6 +71,13 @@ namespace UnityEngine
 
 		public static void runFrame()
 		{
+			if (realTime) {
+				int wait = (int)(Time.STEP * 1000 - clock.ElapsedMilliseconds);
+				if (wait > 0) {
+					System.Threading.Thread.Sleep(wait);
+				}
+				clock.Restart();
+			}
 			SceneManager.loadPending();
 			Time.step();
 			foreach (Component c in components()) {
@@ -124,6 +134,11 @@ namespace UnityEngine
 		internal static void register(GameObject go)
 		{
 			objects.Add(go);
+		}
+
+		internal static void unregister(GameObject go)
+		{
+			objects.Remove(go);
 		}
 
 		private static MethodInfo findMethod(Type type, string name, int args)
@@ -241,21 +256,45 @@ namespace UnityEngine
 			}
 		}
 
-		public static GameObject spawn(string name, params Type[] types)
+		public static GameObject spawn(string name, params string[] prefabLines)
 		{
 			building++;
 			GameObject go = new GameObject(name);
-			foreach (Type type in types) {
-				go.AddComponent(type);
-			}
-			Prefabs.fillTree(go, 0);
+			Prefabs.build(go, prefabLines);
 			building--;
-			activeChanged(go, true);
+			if (sceneRoots != null) {
+				sceneRoots.Add(go);
+			} else {
+				Prefabs.fillTree(go, 0);
+				activeChanged(go, true);
+			}
 			return go;
+		}
+
+		internal static void buildScene(Action builder)
+		{
+			sceneRoots = new List<GameObject>();
+			building++;
+			try {
+				builder();
+			} finally {
+				building--;
+			}
+			List<GameObject> roots = sceneRoots;
+			sceneRoots = null;
+			foreach (GameObject go in roots) {
+				Prefabs.fillTree(go, 0);
+			}
+			foreach (GameObject go in roots) {
+				activeChanged(go, true);
+			}
 		}
 
 		internal static Object instantiate(Object original, Transform parent)
 		{
+			if (original == null) {
+				throw new ArgumentException("The Object you want to instantiate is null.");
+			}
 			GameObject source = original is Component c ? c.gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			building++;

@@ -9,6 +9,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keptOnLoad;
 		internal bool isAsset;
+		internal bool namedChild;
 		private bool active = true;
 		public string tag = "Untagged";
 		public int layer;
@@ -88,6 +89,11 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true)) {
+				if (GetComponent(required.type) == null) {
+					AddComponent(required.type);
+				}
+			}
 			Component c = (Component)Activator.CreateInstance(type);
 			c.attach(this);
 			components.Add(c);

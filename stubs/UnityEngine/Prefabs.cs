@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N'),
-// inspector fields left null are filled with blank children, and Instantiate copies a tree as the engine does.
+// Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N', and
+// 'field = [Type or path, ...]' for blank or copied children), inspector fields left null are filled with blank children,
+// and Instantiate copies a tree as the engine does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,10 +16,21 @@ namespace UnityEngine
 
 		internal static Type findType(string name)
 		{
+			if (typeof(Component).Assembly.GetType("UnityEngine." + name) != null) {
+				return typeof(Component).Assembly.GetType("UnityEngine." + name);
+			}
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
 				Type t = a.GetType(name);
 				if (t != null) {
 					return t;
+				}
+			}
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+				foreach (AssemblyName reference in a.GetReferencedAssemblies()) {
+					Type t = Assembly.Load(reference).GetType(name);
+					if (t != null) {
+						return t;
+					}
 				}
 			}
 			return null;
@@ -27,12 +39,27 @@ namespace UnityEngine
 		internal static GameObject load(string path, string file)
 		{
 			GameObject root = new GameObject(Path.GetFileName(path), true);
-			foreach (string raw in File.ReadAllLines(file)) {
+			build(root, File.ReadAllLines(file));
+			fillTree(root, 0);
+			return root;
+		}
+
+		internal static void build(GameObject root, IEnumerable<string> lines)
+		{
+			string path = root.name;
+			foreach (string raw in lines) {
 				string line = raw.Trim();
 				if (line.Length == 0 || line.StartsWith("#")) {
 					continue;
 				}
 				int eq = line.IndexOf('=');
+				if (line.StartsWith("child ") && eq > 0) {
+					GameObject named = new GameObject(line.Substring(6, eq - 6).Trim(), root.isAsset);
+					named.namedChild = true;
+					named.transform.SetParent(root.transform, false);
+					build(named, line.Substring(eq + 1).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+					continue;
+				}
 				if (eq < 0) {
 					Type type = findType(line);
 					if (type == null) {
@@ -50,7 +77,15 @@ namespace UnityEngine
 						continue;
 					}
 					int count;
-					if (int.TryParse(value, out count)) {
+					if (value.StartsWith("[")) {
+						string[] parts = value.Trim('[', ']').Split(',');
+						Type element = fi.FieldType.IsArray ? fi.FieldType.GetElementType() : fi.FieldType;
+						Array array = Array.CreateInstance(element, parts.Length);
+						for (int n = 0; n < parts.Length; n++) {
+							array.SetValue(child(parts[n].Trim(), element, fi.Name + n, root), n);
+						}
+						fi.SetValue(c, fi.FieldType.IsArray ? array : array.GetValue(0));
+					} else if (int.TryParse(value, out count)) {
 						setArray(c, fi, count, root, 1);
 					} else {
 						GameObject prefab = Resources.Load<GameObject>(value);
@@ -65,8 +100,28 @@ namespace UnityEngine
 					break;
 				}
 			}
-			fillTree(root, 0);
-			return root;
+		}
+
+		private static object child(string part, Type element, string name, GameObject root)
+		{
+			if (!part.Contains("/")) {
+				return blank(findType(part) ?? element, name, root, 1);
+			}
+			GameObject copy = cloneTree(Resources.Load<GameObject>(part), new Dictionary<Object, Object>());
+			copy.isAsset = root.isAsset;
+			if (root.isAsset) {
+				objectsOf(copy, Engine.unregister);
+			}
+			copy.transform.SetParent(root.transform, false);
+			return element == typeof(GameObject) ? (object)copy : copy.GetComponent(element);
+		}
+
+		private static void objectsOf(GameObject go, Action<GameObject> action)
+		{
+			action(go);
+			foreach (Transform t in go.transform.children) {
+				objectsOf(t.gameObject, action);
+			}
 		}
 
 		private static FieldInfo inspectorField(Type type, string name)
@@ -135,8 +190,14 @@ namespace UnityEngine
 
 		internal static void fillTree(GameObject go, int depth)
 		{
+			Transform[] children = go.transform.children.ToArray();
 			foreach (Component c in go.components.ToArray()) {
 				fillComponent(c, depth);
+			}
+			foreach (Transform child in children) {
+				if (child.gameObject.namedChild) {
+					fillTree(child.gameObject, depth);
+				}
 			}
 		}
 
@@ -147,10 +208,18 @@ namespace UnityEngine
 			}
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
 				foreach (FieldInfo fi in t.GetFields(FIELDS)) {
-					if (!isInspector(fi) || fi.GetValue(c) != null || !fillable(fi.FieldType)) {
+					if (!isInspector(fi) || fi.GetValue(c) != null) {
 						continue;
 					}
-					fi.SetValue(c, blank(fi.FieldType, fi.Name, c.gameObject, depth));
+					if (fi.FieldType.IsArray) {
+						fi.SetValue(c, Array.CreateInstance(fi.FieldType.GetElementType(), 0));
+					} else if (fi.FieldType == typeof(string)) {
+						fi.SetValue(c, string.Empty);
+					} else if (fi.FieldType.IsGenericType && fi.FieldType.GetGenericTypeDefinition() == typeof(List<>)) {
+						fi.SetValue(c, Activator.CreateInstance(fi.FieldType));
+					} else if (fillable(fi.FieldType)) {
+						fi.SetValue(c, blank(fi.FieldType, fi.Name, c.gameObject, depth));
+					}
 				}
 			}
 		}

@@ -82,7 +82,7 @@ namespace UnityEngine.SceneManagement
 			Engine.destroyAllButKept();
 			active = new Scene { buildIndex = index, name = builder.Key };
 			Debug.Log("Loaded scene " + index + " (" + builder.Key + ")");
-			builder.Value();
+			Engine.buildScene(builder.Value);
 			operation.isDone = true;
 		}
 	}
