@@ -1,0 +1,55 @@
+// Runs the game as the start program does: a fresh data folder, the scene builders, scene 0, then frames.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class GameRun
+{
+	public static string dataPath;
+
+	public static void reset()
+	{
+		TORVOROGuiPanelInterface.destroyAllIfExist();
+		Engine.reset();
+		dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Application.setDataPath(dataPath);
+		TORVOROConst.gameSavePath = dataPath + "/";
+		GameData.diggersArray.Clear();
+		GameData.actionsArray.Clear();
+		GameData.rewardsArray.Clear();
+		GameData.worldPartArray.Clear();
+		typeof(PlayerController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		typeof(TutorialController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		ZalveTixceneController.mainGameState = ZalveTixtatus.GameNone;
+		Engine.realTime = true;
+	}
+
+	public static void startCity(bool newData = true)
+	{
+		string keep = dataPath;
+		reset();
+		if (!newData) {
+			dataPath = keep;
+			Application.setDataPath(keep);
+		}
+		Scenes.register();
+		SceneManager.LoadScene(0);
+		Assert.True(runUntil(Scenes.cityStarted, 600), "the city did not start");
+	}
+
+	public static bool runUntil(Func<bool> condition, int maxFrames = 300)
+	{
+		for (int n = 0; n < maxFrames; n++) {
+			if (condition()) {
+				return true;
+			}
+			Engine.runFrame();
+		}
+		return condition();
+	}
+}
