@@ -3,8 +3,8 @@ using System;
 using System.Text.Json;
 
 /// <summary>
-/// The game's manager in scene 0. The player's progress is saved to saves/playerSave by saveGame,
-/// together with the world in play (PlayerController), and read back by loadGame.
+/// The game's manager in scene 0. The player's progress is kept in the config and saved with it by
+/// saveConfig; saveGame and loadGame save and load the world in play (PlayerController).
 /// </summary>
 public class GC : TORVORO
 {
@@ -14,8 +14,6 @@ public class GC : TORVORO
 
 	private static int cityDiggerID = GameProgress.START_DIGGER;
 	private static readonly JsonSerializerOptions onlineSaveOptions = new JsonSerializerOptions { IncludeFields = true };
-
-	private GameProgress playerProgress = null;
 
 	public ToOpenInCityIds needToOpenInCity = ToOpenInCityIds.DEFAULT;
 	public int worldID = 0;
@@ -29,7 +27,7 @@ public class GC : TORVORO
 
 	public static GameProgress game()
 	{
-		return get().playerProgress;
+		return ((GameConfig)conf()).progress;
 	}
 
 	/// <summary>
@@ -102,10 +100,7 @@ public class GC : TORVORO
 	// TORVORO
 	public override void onAwake()
 	{
-		if (playerProgress == null)
-		{
-			playerProgress = new GameProgress();
-		}
+		saveConfig();
 	}
 
 	public override void gameInit()
@@ -132,45 +127,12 @@ public class GC : TORVORO
 
 	public override void saveGame()
 	{
-		try
-		{
-			lock (fileLockThis)
-			{
-				TORVOROFilesUtils.Save<GameProgress>(playerProgress, "playerSave", "saves/");
-			}
-		}
-		catch (Exception e)
-		{
-			TORVOROBaseAbstract.exc(e, "Error while saving progress");
-		}
 		PlayerController.get().save();
 	}
 
-	/// <summary>
-	/// Without a save the progress in memory stays.
-	/// </summary>
 	public override void loadGame()
 	{
-		GameProgress loaded = null;
-		try
-		{
-			lock (fileLockThis)
-			{
-				loaded = TORVOROFilesUtils.Load<GameProgress>("playerSave", "saves/");
-			}
-		}
-		catch (Exception e)
-		{
-			TORVOROBaseAbstract.exc(e, "Error while loading progress");
-		}
-		if (loaded != null)
-		{
-			playerProgress = loaded;
-		}
-		else if (playerProgress == null)
-		{
-			playerProgress = new GameProgress();
-		}
+		PlayerController.get().load();
 	}
 
 	public override void showRateAppDialog(AdsDelegateEndAds closeDialogDelegate)
@@ -190,6 +152,7 @@ public class GC : TORVORO
 
 	protected override void onSceneWillChange(int newSceneId)
 	{
+		saveConfig();
 		saveGame();
 	}
 
@@ -247,7 +210,7 @@ public class GC : TORVORO
 
 	protected override byte[] getOnlineSave()
 	{
-		return JsonSerializer.SerializeToUtf8Bytes(playerProgress, onlineSaveOptions);
+		return JsonSerializer.SerializeToUtf8Bytes(game(), onlineSaveOptions);
 	}
 
 	protected override bool setOnlineSave(byte[] jsonSave)
@@ -259,7 +222,7 @@ public class GC : TORVORO
 			{
 				return false;
 			}
-			playerProgress = loaded;
+			((GameConfig)conf()).progress = loaded;
 			return true;
 		}
 		catch (Exception e)
@@ -319,7 +282,7 @@ public class GC : TORVORO
 				GUtils.changeValueFor(kinds[i], pack[i]);
 			}
 		}
-		saveGame();
+		saveConfig();
 		refreshCounters();
 	}
 

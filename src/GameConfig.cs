@@ -1,6 +1,7 @@
 /// <summary>
-/// The config this game saves; it keeps what TORVOROSavableGameConfig holds.
+/// The config this game saves: what TORVOROSavableGameConfig holds and the player's progress.
 /// </summary>
 public class GameConfig : TORVOROSavableGameConfig
 {
+	public GameProgress progress = new GameProgress();
 }

@@ -1544,7 +1544,7 @@ public class PlayerController
     // save
     private static long getLastSaveInSec()
     {
-        return (long)PlayerPrefs.GetFloat("getLastSaveInSec", 0);
+        return PlayerPrefs.GetInt("getLastSaveInSec", 0);
     }
 
     /// <summary>
@@ -1564,7 +1564,7 @@ public class PlayerController
         {
             return false;
         }
-        PlayerPrefs.SetFloat("getLastSaveInSec", now);
+        PlayerPrefs.SetInt("getLastSaveInSec", (int)now);
         PlayerPrefs.Save();
         return true;
     }
@@ -1596,7 +1596,7 @@ public class PlayerController
                 // a field on x, and that field is cleared to empty.
                 activeWorld.diggerPosX = bPos.x + 0.5f;
                 activeWorld.diggerPosY = bPos.y;
-                GameWorldHelper.updateWorld(MineralType.MineralEmpty, boss.diggerRestartX, boss.diggerRestartY);
+                GameWorldHelper.updateWorld(MineralType.MineralEmpty, boss.diggerRestartX, -boss.diggerRestartY);
             }
             else if (p.isPlayerDead() == false && p.getPlayerPosX() != -1)
             {

@@ -50,6 +50,7 @@ public class TORVOROSavableGameConfig
 	{
 		language = newLanguage;
 		TORVOROLocalization.Set(language);
+		TORVORO.instance().saveConfig();
 
 		if (TORVOROFontMgr.mgr() != null) {
 			TORVOROFontMgr.mgr().forceNotifyRefreshFont();

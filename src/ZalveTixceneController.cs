@@ -47,12 +47,14 @@ public abstract class ZalveTixceneController : MonoBehaviour
 	public void pauseGame()
 	{
 		mainGameState = ZalveTixtatus.GamePause;
+		Time.timeScale = 0;
 		pause();
 	}
 
 	public void resumeGame()
 	{
 		mainGameState = ZalveTixtatus.GameRun;
+		Time.timeScale = 1;
 		resume();
 	}
 

@@ -34,7 +34,7 @@ namespace UnityEngine
 		private static readonly List<Timer> timers = new List<Timer>();
 		private static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-		private static int building;
+		internal static int building;
 		private static List<GameObject> sceneRoots;
 
 		private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
@@ -81,7 +81,7 @@ namespace UnityEngine
 			SceneManager.loadPending();
 			Time.step();
 			foreach (Component c in components()) {
-				if (!c.started && c.awoken && c is MonoBehaviour m && m.isActiveAndEnabled && !m.destroyed) {
+				if (!c.started && c.awoken && c is MonoBehaviour m && m.isActiveAndEnabled && !m.destroyed && !queued(c)) {
 					c.started = true;
 					object r = callMessage(c, "Start", null);
 					if (r is IEnumerator e) {
@@ -261,11 +261,12 @@ namespace UnityEngine
 			building++;
 			GameObject go = new GameObject(name);
 			Prefabs.build(go, prefabLines);
-			building--;
 			if (sceneRoots != null) {
 				sceneRoots.Add(go);
+				building--;
 			} else {
 				Prefabs.fillTree(go, 0);
+				building--;
 				activeChanged(go, true);
 			}
 			return go;
@@ -275,15 +276,17 @@ namespace UnityEngine
 		{
 			sceneRoots = new List<GameObject>();
 			building++;
+			List<GameObject> roots;
 			try {
 				builder();
+				roots = sceneRoots;
+				sceneRoots = null;
+				foreach (GameObject go in roots) {
+					Prefabs.fillTree(go, 0);
+				}
 			} finally {
+				sceneRoots = null;
 				building--;
-			}
-			List<GameObject> roots = sceneRoots;
-			sceneRoots = null;
-			foreach (GameObject go in roots) {
-				Prefabs.fillTree(go, 0);
 			}
 			foreach (GameObject go in roots) {
 				activeChanged(go, true);
@@ -356,6 +359,16 @@ namespace UnityEngine
 			if (!ReferenceEquals(obj, null) && !obj.destroyed) {
 				toDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
 			}
+		}
+
+		private static bool queued(Component c)
+		{
+			foreach (KeyValuePair<Object, float> pair in toDestroy) {
+				if (pair.Value <= Time.time && (pair.Key == c || pair.Key is GameObject go && c.transform.IsChildOf(go.transform))) {
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private static void destroyQueued()

@@ -49,13 +49,13 @@ namespace UnityEngine
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
-			return transform.position + new Vector3(position.x / Screen.height * 2 * orthographicSize, position.y / Screen.height * 2 * orthographicSize, 0);
+			return transform.position + new Vector3((position.x - pixelWidth / 2f) / pixelHeight * 2 * orthographicSize, (position.y - pixelHeight / 2f) / pixelHeight * 2 * orthographicSize, 0);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 d = position - transform.position;
-			return new Vector3(d.x * Screen.height / (2 * orthographicSize), d.y * Screen.height / (2 * orthographicSize), d.z);
+			return new Vector3(d.x * pixelHeight / (2 * orthographicSize) + pixelWidth / 2f, d.y * pixelHeight / (2 * orthographicSize) + pixelHeight / 2f, d.z);
 		}
 	}
 

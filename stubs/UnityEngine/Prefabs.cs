@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N', and
-// 'field = [Type or path, ...]' for blank or copied children), inspector fields left null are filled with blank children,
+// 'field = value' for a number, flag or enum, 'field = [Type or path, ...]' for blank or copied children), inspector fields left null are filled with blank children,
 // and Instantiate copies a tree as the engine does.
 using System;
 using System.Collections;
@@ -39,7 +39,12 @@ namespace UnityEngine
 		internal static GameObject load(string path, string file)
 		{
 			GameObject root = new GameObject(Path.GetFileName(path), true);
-			build(root, File.ReadAllLines(file));
+			Engine.building++;
+			try {
+				build(root, File.ReadAllLines(file));
+			} finally {
+				Engine.building--;
+			}
 			fillTree(root, 0);
 			return root;
 		}
@@ -71,6 +76,10 @@ namespace UnityEngine
 				}
 				string field = line.Substring(0, eq).Trim();
 				string value = line.Substring(eq + 1).Trim();
+				if (field == "tag") {
+					root.tag = value;
+					continue;
+				}
 				foreach (Component c in root.components) {
 					FieldInfo fi = inspectorField(c.GetType(), field);
 					if (fi == null) {
@@ -85,6 +94,8 @@ namespace UnityEngine
 							array.SetValue(child(parts[n].Trim(), element, fi.Name + n, root), n);
 						}
 						fi.SetValue(c, fi.FieldType.IsArray ? array : array.GetValue(0));
+					} else if (!fi.FieldType.IsArray && (fi.FieldType.IsPrimitive || fi.FieldType.IsEnum || fi.FieldType == typeof(string))) {
+						fi.SetValue(c, fi.FieldType.IsEnum ? Enum.Parse(fi.FieldType, value) : Convert.ChangeType(value, fi.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 					} else if (int.TryParse(value, out count)) {
 						setArray(c, fi, count, root, 1);
 					} else {
@@ -105,7 +116,7 @@ namespace UnityEngine
 		private static object child(string part, Type element, string name, GameObject root)
 		{
 			if (!part.Contains("/")) {
-				return blank(findType(part) ?? element, name, root, 1);
+				return blank(findType(part) ?? element, name, root, 0);
 			}
 			GameObject copy = cloneTree(Resources.Load<GameObject>(part), new Dictionary<Object, Object>());
 			copy.isAsset = root.isAsset;
@@ -113,7 +124,11 @@ namespace UnityEngine
 				objectsOf(copy, Engine.unregister);
 			}
 			copy.transform.SetParent(root.transform, false);
-			return element == typeof(GameObject) ? (object)copy : copy.GetComponent(element);
+			if (element == typeof(GameObject)) {
+				return copy;
+			}
+			Component[] found = copy.GetComponentsInChildren<Component>(true);
+			return Array.Find(found, c => element.IsInstanceOfType(c));
 		}
 
 		private static void objectsOf(GameObject go, Action<GameObject> action)
@@ -145,7 +160,7 @@ namespace UnityEngine
 
 		private static bool fillable(Type type)
 		{
-			if (type == typeof(GameObject) || type == typeof(Sprite) || typeof(Texture).IsAssignableFrom(type) && !type.IsAbstract) {
+			if (type == typeof(GameObject) || type == typeof(Sprite) || type == typeof(AudioClip) || typeof(Texture).IsAssignableFrom(type) && !type.IsAbstract) {
 				return true;
 			}
 			return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null;
@@ -155,6 +170,9 @@ namespace UnityEngine
 		{
 			if (type == typeof(Sprite)) {
 				return Sprite.blank(name);
+			}
+			if (type == typeof(AudioClip)) {
+				return new AudioClip { name = name };
 			}
 			if (typeof(Texture).IsAssignableFrom(type)) {
 				Texture t = (Texture)Activator.CreateInstance(type);
@@ -167,15 +185,14 @@ namespace UnityEngine
 				return child;
 			}
 			Component c = type == typeof(Transform) ? child.transform : child.AddComponent(type);
-			if (depth + 1 < DEPTH) {
-				fillComponent(c, depth + 1);
-			}
+			fillComponent(c, depth + 1);
 			return c;
 		}
 
 		private static void setArray(Component c, FieldInfo fi, int count, GameObject owner, int depth)
 		{
-			Type element = fi.FieldType.IsArray ? fi.FieldType.GetElementType() : null;
+			bool isList = fi.FieldType.IsGenericType && fi.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+			Type element = fi.FieldType.IsArray ? fi.FieldType.GetElementType() : isList ? fi.FieldType.GetGenericArguments()[0] : null;
 			if (element == null) {
 				return;
 			}
@@ -185,7 +202,7 @@ namespace UnityEngine
 					array.SetValue(blank(element, fi.Name + n, owner, depth), n);
 				}
 			}
-			fi.SetValue(c, array);
+			fi.SetValue(c, isList ? Activator.CreateInstance(fi.FieldType, array) : array);
 		}
 
 		internal static void fillTree(GameObject go, int depth)
@@ -217,7 +234,7 @@ namespace UnityEngine
 						fi.SetValue(c, string.Empty);
 					} else if (fi.FieldType.IsGenericType && fi.FieldType.GetGenericTypeDefinition() == typeof(List<>)) {
 						fi.SetValue(c, Activator.CreateInstance(fi.FieldType));
-					} else if (fillable(fi.FieldType)) {
+					} else if (depth < DEPTH && fillable(fi.FieldType)) {
 						fi.SetValue(c, blank(fi.FieldType, fi.Name, c.gameObject, depth));
 					}
 				}

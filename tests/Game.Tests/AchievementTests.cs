@@ -1,0 +1,147 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class AchievementTests
+{
+	private static bool isShown(string message)
+	{
+		return Object.FindObjectsOfType<TORVORODialogBase>().Any(dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);
+	}
+
+	private static string log()
+	{
+		return File.ReadAllText(TORVOROConst.gameSavePath + TORVOROFilesUtils.LOG_FILE);
+	}
+
+	private static void startGame()
+	{
+		GameRun.startCity();
+		TORVORO.conf().updateDailyRewardLastDate();
+		CitySC.get().openChooseMap().onClickedLetsPlay();
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
+		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+	}
+
+	private static AchievementsGUI openAchievements()
+	{
+		UIController.getUI().getGameUI().onClickedUserPanel();
+		GameRun.runUntil(() => false, 3);
+		return (AchievementsGUI)GameUserUI.create().openTab(1).getTab(1);
+	}
+
+	private static BtnAchievementsScript scrollTo(AchievementsGUI panel, int position, MineralType mineral)
+	{
+		panel.transform.localPosition = new Vector3(position * panel.gridPanel.cellWidth, 0, 0);
+		GameRun.runUntil(() => false, 3);
+		return panel.GetComponentsInChildren<BtnAchievementsScript>().FirstOrDefault(b => b.getBtnId() == (int)mineral);
+	}
+
+	[Fact]
+	public void aFoundMineralsAchievementIsClaimedInTheUserPanelForDiamondsAndThenExperience()
+	{
+		startGame();
+		Assert.True(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_2));
+		AchievementsGUI panel = openAchievements();
+		Assert.True(panel.gameObject.activeInHierarchy);
+		Assert.Equal(46, panel.getCountOfGrid());
+		Assert.Null(scrollTo(panel, 0, MineralType.Mineral_2));
+		BtnAchievementsScript button = scrollTo(panel, 45, MineralType.Mineral_2);
+		Assert.Equal(Color.white, button.icoSprite.color);
+
+		long diamonds = GC.game().diamonds;
+		ulong exp = GC.game().userExp;
+		button.onClickedButton();
+		Assert.True(AchievementsUtils.isAchievementClaimed(0, MineralType.Mineral_2));
+		Assert.Equal(45, panel.getCountOfGrid());
+		Assert.Equal(diamonds + GameData.getAchievementRewardFor(0, 2), GC.game().diamonds);
+		GlobalRewardAchieveGUI reward = Object.FindObjectOfType<GlobalRewardAchieveGUI>();
+		Assert.True(reward.gameObject.activeSelf);
+		Assert.Equal(exp, GC.game().userExp);
+
+		reward.onClickClose();
+		DailyRewardGUI daily = Object.FindObjectOfType<DailyRewardGUI>();
+		Assert.True(daily.gameObject.activeSelf);
+		daily.onNotifyFromButton(0, -1);
+		Assert.True(GameRun.runUntil(() => GC.game().userExp > exp, 60));
+		Assert.Equal(exp + (ulong)GameData.getAchievementExpFor(0, 2), GC.game().userExp);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void onlyALockedAchievementUnlocksOnlyAnUnlockedOneIsClaimedAndClaimableOnesListLast()
+	{
+		startGame();
+		Assert.True(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_Treasure_0));
+		Assert.True(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_2));
+		Assert.False(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_2));
+		Assert.False(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_Special_Treasure_1));
+
+		AchievementsGUI panel = openAchievements();
+		Assert.Equal(46, panel.getCountOfGrid());
+		Assert.Null(scrollTo(panel, 0, MineralType.Mineral_Treasure_0));
+		BtnAchievementsScript treasure = scrollTo(panel, 44, MineralType.Mineral_Treasure_0);
+		Assert.NotNull(scrollTo(panel, 44, MineralType.Mineral_2));
+		Assert.Equal(Color.black, scrollTo(panel, 44, MineralType.Mineral_Treasure_14).icoSprite.color);
+
+		treasure.onClickedButton();
+		Assert.Equal(45, panel.getCountOfGrid());
+		Assert.False(AchievementsUtils.claimAchievement(0, MineralType.Mineral_Treasure_0));
+		Assert.False(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_Treasure_0));
+		Assert.False(AchievementsUtils.claimAchievement(0, MineralType.Mineral_3));
+		Assert.True(AchievementsUtils.isAchievementUnlocked(0, MineralType.Mineral_2));
+		Assert.False(AchievementsUtils.isAchievementClaimed(0, MineralType.Mineral_2));
+	}
+
+	[Fact]
+	public void leadersFromTheCityNeedTheInternetAndASignedInPlayer()
+	{
+		GameRun.startCity();
+		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+		CityGUI city = CityGUI.create();
+		city.onClickLeaders();
+		Assert.True(isShown(TORVOROLoc.Get("dialog_no_internet")));
+		Object.FindObjectsOfType<TORVORODialogBase>().First(dialog => dialog.gameObject.activeInHierarchy).onClickedOK();
+		GameRun.runUntil(() => false, 10);
+
+		Assert.True(GameRun.runUntil(() => !TORVOROConst.isChecking, 300));
+		TORVOROConst.isInternetConnection = true;
+		try {
+			city.onClickLeaders();
+			GameRun.runUntil(() => false, 10);
+		} finally {
+			TORVOROConst.isInternetConnection = false;
+		}
+		Assert.False(isShown(TORVOROLoc.Get("dialog_no_internet")));
+		Assert.False(GC.get().isPlayerConnected());
+		Assert.DoesNotContain("Updating leaderboards", log());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void scoresSentSignedOutEndTheChainAndTheNextUpdateWaitsSomeMinutes()
+	{
+		GameRun.startCity();
+		GC.game().userExp = 120;
+		LeaderboardsUtils.update();
+		Assert.Contains("Finished sending all leaderboards", log());
+		long stamp = (long)PlayerPrefs.GetFloat("getLastLeaderboardsUpdateInMinutes", 0f);
+		Assert.True(System.Math.Abs(TORVOROUtils.getTimeInMinutes() - stamp) < 2);
+
+		LeaderboardsUtils.update();
+		Assert.Contains("Skip leaderboards updates", log());
+
+		PlayerPrefs.SetFloat("getLastLeaderboardsUpdateInMinutes", TORVOROUtils.getTimeInMinutes() - 1);
+		File.WriteAllText(TORVOROConst.gameSavePath + TORVOROFilesUtils.LOG_FILE, string.Empty);
+		LeaderboardsUtils.update();
+		Assert.Contains("Skip leaderboards updates", log());
+
+		PlayerPrefs.SetFloat("getLastLeaderboardsUpdateInMinutes", TORVOROUtils.getTimeInMinutes() - 5);
+		File.WriteAllText(TORVOROConst.gameSavePath + TORVOROFilesUtils.LOG_FILE, string.Empty);
+		LeaderboardsUtils.update();
+		Assert.Equal(3, log().Split("Leaderboards sending").Length - 1);
+		Assert.Contains("Finished sending all leaderboards", log());
+	}
+}

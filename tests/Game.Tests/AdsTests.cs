@@ -1,0 +1,71 @@
+using UnityEngine;
+using Xunit;
+
+public class AdsTests
+{
+	[Fact]
+	public void aBuildingOpensItsPanelAfterTheAdStepAndClosingItReturnsToTheCity()
+	{
+		GameRun.startCity();
+		TORVORODialog.CreateViewAsDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO").onClickedOK();
+		CityGUI city = CityGUI.create();
+		Assert.True(city.isUIActive());
+		long sessions = GameAds.get().gameSessions;
+
+		CitySC.get().openFromCity(BuildingInMapType.BuildingGemsStore);
+
+		GemsGUI shop = GemsGUI.create();
+		Assert.True(shop.gameObject.activeSelf);
+		Assert.False(city.gameObject.activeSelf);
+		Assert.Equal(sessions + 1, GameAds.get().gameSessions);
+		shop.onClickClose();
+		Assert.True(city.isUIActive());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void withNoAdReadyTheRewardedAdPaysNothingAndAForcedAdEndsOnce()
+	{
+		GameRun.startCity();
+		TORVORODialog.CreateViewAsDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO").onClickedOK();
+		CityGUI city = CityGUI.create();
+		long diamonds = GC.game().diamonds;
+		GameAds.get().gameSessions = 3;
+		int ends = 0;
+		GameRun.runUntil(() => !TORVOROConst.isChecking, 100);
+		TORVOROConst.isInternetConnection = true;
+		try {
+			city.onClickRewardsAds();
+			Assert.Equal(diamonds, GC.game().diamonds);
+			Assert.True(city.isUIActive());
+			Assert.Equal(0, GameAds.get().gameSessions);
+
+			GameAds.get().delegateEndAds = delegate { ends++; };
+			GameAds.get().forceOpenNormalAds();
+			GameAds.get().onClickClosedAds();
+		} finally {
+			TORVOROConst.isInternetConnection = false;
+		}
+		Assert.Equal(1, ends);
+		Assert.False(GameAds.get().isAdsVisibleOrOpen());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void skippedAdsStillRunTheirEndDelegate()
+	{
+		GameRun.startCity();
+		Assert.False(TORVOROOurAds.ads().enabled);
+		bool ourEnded = false;
+		TORVOROOurAds.ads().showAds(delegate { ourEnded = true; });
+		Assert.True(ourEnded);
+
+		GC.game().areAdsAvailable = false;
+		long sessions = GameAds.get().gameSessions;
+		bool ended = false;
+		GC.get().showGameAds(delegate { ended = true; });
+		Assert.True(ended);
+		Assert.Equal(sessions, GameAds.get().gameSessions);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+}

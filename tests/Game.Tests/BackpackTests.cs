@@ -1,0 +1,91 @@
+using UnityEngine;
+using Xunit;
+
+public class BackpackTests
+{
+	[Fact]
+	public void theBackpackShowsTheMineralsAndTheBaseShopBuysThemForTheirValue()
+	{
+		MiningRun.startGame();
+		PlayerController.get().playerAddMineral(3);
+		PlayerController.get().playerAddMineral(3);
+		PlayerController.get().playerAddMineral(5);
+		GameGUI gui = UIController.getUI().getGameUI();
+
+		gui.onClickedBackpack();
+		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
+		// NGUI's layout moves the scroll view as it shows, which binds the grid's rows; the
+		// stand-in has no layout, so the rows are bound here.
+		backpack.refreshGrid();
+		Assert.Equal("2", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(3)).tvCount.text);
+		Assert.Equal("1", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(5)).tvCount.text);
+		Assert.Equal("3/" + PlayerController.get().getMaxMineralCapacity(), backpack.icoValueMinerals.lValue.text);
+		backpack.GetComponentInParent<GameBackpackUI>().onClickClose();
+
+		long money = GC.game().money;
+		ulong value = 2 * GUtils.getMineralValueFor(3, 0) + GUtils.getMineralValueFor(5, 0);
+		gui.onClickedBaseShopEnter();
+		RepairFuelSellGUI shop = Object.FindObjectOfType<RepairFuelSellGUI>();
+		Assert.True(shop.btnSellAll.gameObject.activeSelf);
+		shop.onClickedSellAllMinerals();
+
+		Assert.Equal(money + (long)value, GC.game().money);
+		Assert.Equal(0, PlayerController.get().getCurrentMineralCapacity());
+		Assert.True(shop.lNoMineralToSell.gameObject.activeSelf);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void refuelAndRepairArePaidInFullOrRefused()
+	{
+		MiningRun.startGame();
+		SaveWorld world = PlayerController.world();
+		GameGUI gui = UIController.getUI().getGameUI();
+		world.activeFuel = PlayerController.get().getMaxFuel() - 30;
+		GUtils.changeValueFor(GameIds.Ico_Coins, -GC.game().money);
+		gui.onClickedBaseShopEnter();
+		RepairFuelSellGUI shop = Object.FindObjectOfType<RepairFuelSellGUI>();
+		long price = GUtils.recountFuelPrice(30);
+		Assert.Equal(price.ToString(), shop.icoValueRefill.lValue.text);
+		shop.onClickedRefill();
+		Assert.Equal(PlayerController.get().getMaxFuel() - 30, world.activeFuel);
+		GUtils.changeValueFor(GameIds.Ico_Coins, price);
+		shop.onClickedRefill();
+		Assert.Equal(PlayerController.get().getMaxFuel(), world.activeFuel);
+		Assert.Equal(0, GC.game().money);
+		shop.GetComponentInParent<GameShopUI>().onClickClose();
+
+		world.activeLife = PlayerController.get().getMaxLife() / 2;
+		GUtils.changeValueFor(GameIds.Ico_Diamonds, -GC.game().diamonds);
+		gui.onClickedLifeFuel();
+		RepairRefuelDialog dialog = Object.FindObjectOfType<RepairRefuelDialog>();
+		Assert.False(dialog.btnRefill.activeSelf);
+		Assert.True(dialog.actualCostLife > 0);
+		dialog.onClickedBuyLife();
+		Assert.Equal(PlayerController.get().getMaxLife() / 2, world.activeLife);
+		GUtils.changeValueFor(GameIds.Ico_Diamonds, dialog.actualCostLife);
+		dialog.onClickedBuyLife();
+		Assert.Equal(PlayerController.get().getMaxLife(), world.activeLife);
+		Assert.Equal(0, GC.game().diamonds);
+	}
+
+	[Fact]
+	public void aThrownMineralLeavesTheBackpackAndAFullBackpackTakesNoMore()
+	{
+		MiningRun.startGame();
+		PlayerController.get().playerAddMineral(3);
+		UIController.getUI().getGameUI().onClickedBackpack();
+		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
+		backpack.refreshGrid();
+		((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(3)).onRemoveItemIn();
+		Assert.Equal(0, PlayerController.get().getMineralCountFor(3));
+		Assert.True(backpack.lNoMinerals.gameObject.activeSelf);
+
+		int max = PlayerController.get().getMaxMineralCapacity();
+		for (int i = 0; i < max; i++) {
+			Assert.True(PlayerController.get().playerAddMineral(4));
+		}
+		Assert.False(PlayerController.get().playerAddMineral(4));
+		Assert.Equal(max, PlayerController.get().getCurrentMineralCapacity());
+	}
+}

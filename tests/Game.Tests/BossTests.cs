@@ -1,0 +1,136 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class BossTests
+{
+	private static void startBossGame()
+	{
+		GameRun.startCity();
+		TORVORO.conf().updateDailyRewardLastDate();
+		ChoosePlayerAndMapGUI choose = CitySC.get().openChooseMap();
+		choose.onNotifyFromButton(10, -1);
+		choose.onClickedLetsPlay();
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
+		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+	}
+
+	private static void enterCage()
+	{
+		InGameController.get().teleportPlayerTo(10, 104);
+		Assert.True(GameRun.runUntil(() => BossCageController.isBossMode(), 100), "the digger did not enter the cage");
+	}
+
+	private static void throwBomb(GameIds bomb)
+	{
+		Player player = InGameController.getPlayer();
+		Assert.True(GUtils.executeActionWithId(bomb));
+		Assert.True(player.bossStartStopParticles.gameObject.activeSelf);
+		Collider2D blast = player.bossStartStopParticles.boxCollider;
+		blast.gameObject.tag = "Bullet";
+		BossCageController.getBossController().gameObject.SendMessage("OnTriggerEnter2D", blast);
+	}
+
+	[Fact]
+	public void theMammothWakesInItsCageTakesBombsAndItsLifeShowsInTheGame()
+	{
+		startBossGame();
+		BossController boss = BossCageController.getBossController();
+		Assert.IsType<MamutController>(boss);
+		Assert.False(boss.gameObject.activeSelf);
+		Assert.Equal(MineralType.MineralGroundOnly, GameWorldHelper.getWorld(PlayerController.boss().diggerRestartX + 1, -PlayerController.boss().diggerRestartY - 1));
+
+		enterCage();
+		Assert.True(boss.gameObject.activeSelf);
+		BossLifeScript life = UIController.getUI().getGameUI().bossLifeScript;
+		Assert.True(GameRun.runUntil(() => life.gameObject.activeSelf, 30));
+		Assert.Equal(1f, life.lifeBar.value);
+
+		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 2);
+		throwBomb(GameIds.ActionDynamite);
+		float[] mamut = TORVORO.data().getFArray("mamutInfo");
+		float expected = 1 - GameData.getActionById(0).actions_boss_hit[0] * mamut[4] / mamut[0];
+		Assert.Equal(expected, boss.getCurrentBossLifeValue(), 4);
+		Assert.True(GameRun.runUntil(() => life.lifeBar.value < 1f, 30));
+		Assert.Equal(expected, life.lifeBar.value, 4);
+		Assert.Equal(1, PlayerController.get().getActionNumberForId(GameIds.ActionDynamite));
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void aKilledMammothCountsForTheGoalStaysDeadAndSealsItsCageBehindTheDigger()
+	{
+		startBossGame();
+		BossController boss = BossCageController.getBossController();
+		GC.game().actionLevels[GameProgress.actionIndex(GameIds.ActionMegaBomb)] = 4;
+		PlayerController.get().addActionNumberForId(GameIds.ActionMegaBomb, 10);
+		enterCage();
+
+		throwBomb(GameIds.ActionMegaBomb);
+		float afterOne = boss.getCurrentBossLifeValue();
+		throwBomb(GameIds.ActionMegaBomb);
+		Assert.Equal(afterOne, boss.getCurrentBossLifeValue());
+		for (int n = 0; n < 10 && boss.getCurrentBossLifeValue() > 0; n++) {
+			GameRun.runUntil(() => false, 18);
+			throwBomb(GameIds.ActionMegaBomb);
+		}
+		Assert.Equal(0f, boss.getCurrentBossLifeValue());
+		Assert.True(GameRun.runUntil(() => PlayerController.boss().wasBossKilled, 10));
+		Assert.Equal(1, PlayerController.world().getGoalValueFor(GameIds.Goal_Beat_Boss - GameIds.Goal_Dig_Deep));
+
+		InGameController.get().teleportPlayerTo(20, 50);
+		Assert.True(GameRun.runUntil(() => !BossCageController.isBossMode(), 100));
+		int x = PlayerController.boss().diggerRestartX + 1;
+		int y = -PlayerController.boss().diggerRestartY - 1;
+		Assert.True(GameRun.runUntil(() => GameWorldHelper.getWorld(x, y) == MineralType.MineralImmortal_Base, 30));
+		Assert.False(boss.gameObject.activeSelf);
+
+		enterCage();
+		GameRun.runUntil(() => false, 5);
+		Assert.False(boss.gameObject.activeSelf);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void leavingTheFightAsksFirstAndADiggerKilledInTheCageRespawnsOnAClearedRestartField()
+	{
+		startBossGame();
+		BossController boss = BossCageController.getBossController();
+		BossData data = PlayerController.boss();
+		enterCage();
+		GameWorldHelper.updateWorld(MineralType.Mineral_3, data.diggerRestartX, -data.diggerRestartY);
+
+		PauseGUI.create().onClickedMainMenu();
+		Assert.True(isShown(TORVOROLoc.Get("dialog_leave_boss_fight")));
+		shownDialog().onClickedNO();
+		GameRun.runUntil(() => false, 10);
+		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+
+		PlayerController.world().activeLife = 1;
+		InGameController.getPlayer().hitToBoss(boss.gameObject);
+		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<RespawnGUI>() != null, 100));
+		Assert.False(data.wasBossKilled);
+		Assert.Equal(0, PlayerController.world().getGoalValueFor(GameIds.Goal_Beat_Boss - GameIds.Goal_Dig_Deep));
+
+		GUtils.changeValueFor(GameIds.Ico_Diamonds, 1000);
+		Object.FindObjectOfType<RespawnGUI>().onClickedRespawn();
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer().isReadyToPlay(), 100));
+		Assert.Equal((Vector2)data.getDiggerRestartPosition() + new Vector2(0.5f, 0), (Vector2)InGameController.getPlayer().transform.position);
+		Assert.Equal(MineralType.MineralEmpty, GameWorldHelper.getWorld(data.diggerRestartX, -data.diggerRestartY));
+		Assert.True(GameRun.runUntil(() => !BossCageController.isBossMode(), 60));
+		Assert.False(boss.gameObject.activeSelf);
+		Assert.Equal(1f, boss.getCurrentBossLifeValue());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	private static TORVORODialogBase shownDialog()
+	{
+		return Object.FindObjectsOfType<TORVORODialogBase>().First(dialog => dialog.gameObject.activeInHierarchy);
+	}
+
+	private static bool isShown(string message)
+	{
+		return Object.FindObjectsOfType<TORVORODialogBase>().Any(dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);
+	}
+}

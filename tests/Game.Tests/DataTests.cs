@@ -1,0 +1,79 @@
+using System.IO;
+using System.Reflection;
+using System.Text;
+using AvoEx;
+using Xunit;
+
+public class DataTests
+{
+	[Fact]
+	public void theStartLoadsTheShippedTables()
+	{
+		GameRun.startCity();
+
+		Assert.Equal(1, GameData.getDiggerFor(2).digger_stars_number);
+		Assert.Equal(5, GameData.getDiggerFor(5).ID);
+		Assert.Null(GameData.getActionFor(2));
+		Assert.Equal((GameIds)203, GameData.getActionFor(3).type);
+		Assert.Equal(25, GameData.getActionFor(3).actions_unlock_cost);
+		Assert.Equal(2500, GameData.getActionFor(7).getTeleportCost());
+		Assert.Equal(2, GameData.rewardsArray.Count);
+		Assert.Equal(18, GameData.rewardsArray[1].Count);
+		Assert.Equal(500, GameData.getActiveRewardFor(0).rewards_value);
+		Assert.Equal(5, TORVORO.data().getInt("diamondsPerLevel", 0));
+		Assert.Equal(5f, GameData.getLifeLossValueFor(1));
+		Assert.Equal(11, GUtils.getWorldDataSize());
+		Assert.Equal(2, GameData.getWorldPartFor(1).userMinLevel);
+	}
+
+	[Fact]
+	public void aSavedTableIsParsedByTheLoadersRules()
+	{
+		GameRun.startCity();
+		string table = string.Join("\n",
+			"GLOBAL",
+			"testGlobal\ti\t7",
+			"testEmptyGlobal\ti\t",
+			"testOddGlobal\tx\t1",
+			"",
+			"ACTIONS",
+			"name\ts\tA\t0\tB\t\tC",
+			"actions_id\ti\t0\t99\t4\t\t77",
+			"actions_cost_in_game\ti\t150\t1\t\t\t1",
+			"\ti\t5",
+			"DIGGER",
+			"name\ts\tD0\t0\tD1",
+			"digger_id\ti\t0\t9\t1",
+			"digger_stars_number\ti\t2\t9\t",
+			"weird\tq\t1\t1\t1",
+			"",
+			"");
+		TORVOROFilesUtils.SaveFastBinary("Digger2 - Diggers", AesEncryptor.EncryptIV(Encoding.UTF8.GetBytes(table), vector()), "data/");
+		TORVOROFilesUtils.SaveFastBinary("Digger2 - World0", new byte[] { 1, 2, 3, 4, 5 }, "data/");
+		GameData.diggersArray.Clear();
+		GameData.actionsArray.Clear();
+
+		CSVDataLoader.loadCSVData(vector());
+
+		Assert.Equal(7, TORVORO.data().getInt("testGlobal", 0));
+		Assert.Equal(-1, TORVORO.data().getInt("testEmptyGlobal", -1));
+		Assert.Equal(2, GameData.actionsArray.Count);
+		Assert.Null(GameData.getActionFor(99));
+		Assert.Null(GameData.getActionFor(77));
+		Assert.Equal((GameIds)204, GameData.getActionFor(4).type);
+		Assert.Equal(-1, GameData.getActionFor(4).getInt("actions_cost_in_game", -1));
+		Assert.Equal(2, GameData.getAllDiggersCount());
+		Assert.Equal(1, GameData.getDiggerFor(1).ID);
+		Assert.Equal(2, GameData.getDiggerFor(0).digger_stars_number);
+		Assert.Equal(-1, GameData.getDiggerFor(1).getInt("digger_stars_number", -1));
+		Assert.Equal(11, GameData.worldPartArray.Count);
+		string log = File.ReadAllText(TORVOROConst.gameSavePath + TORVOROFilesUtils.LOG_FILE);
+		Assert.Contains("E: Unsuported global type: x withKey testOddGlobal", log);
+		Assert.Contains("E: Unsuported type: q withKey weird", log);
+	}
+
+	private static byte[] vector()
+	{
+		return (byte[])typeof(ZalveTixervices).GetField("encryptVector", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+	}
+}

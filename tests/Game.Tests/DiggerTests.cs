@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class DiggerTests
+{
+	private static void closeTutorial()
+	{
+		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+	}
+
+	private static T button<T>(Component panel, int id) where T : TORVOROButtonBaseScript
+	{
+		foreach (T b in panel.GetComponentsInChildren<T>()) {
+			if (b.getBtnId() == id) {
+				return b;
+			}
+		}
+		return null;
+	}
+
+	[Fact]
+	public void aDiggerBoughtInTheMarketplaceJoinsOurDiggersAndOpensItsCard()
+	{
+		GameRun.startCity();
+		closeTutorial();
+		GUtils.changeValueFor(GameIds.Ico_Coins, 15000);
+		GUtils.changeValueFor(GameIds.Ico_Diamonds, 20);
+
+		CityGUI.create().onClickDiggers();
+		PlayerListGUI market = PlayerListGUI.create();
+		button<BtnChoosePlayerScript>(market, 2).onClickedUnlockChoose();
+		Assert.True(GC.digger(2).isUnlocked());
+		Assert.Equal(0, GC.game().money);
+		Assert.Equal(0, GC.game().diamonds);
+		Assert.Null(button<BtnChoosePlayerScript>(market, 2));
+		market.onClickClose();
+
+		CityGUI.create().onClickOurDiggers();
+		Engine.runFrame();
+		OurDiggerListUI ours = OurDiggerListUI.create();
+		Assert.Equal(TORVOROLoc.Get("ourdiggerui_diggers") + " 2/6", ours.lNumberOfDiggers.text);
+		button<BtnOurDiggerScript>(ours, 2).onClickedDigger();
+		Assert.True(PlayerCardGUI.create().gameObject.activeSelf);
+		Assert.Equal(2, GC.cityDigger().diggerID);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void theMarketplaceListsLockedDiggersByStarsAndKeepsOneLockedWithoutMoney()
+	{
+		GameRun.startCity();
+		closeTutorial();
+		GUtils.changeValueFor(GameIds.Ico_Coins, 14999);
+		GUtils.changeValueFor(GameIds.Ico_Diamonds, 20);
+
+		CityGUI.create().onClickDiggers();
+		PlayerListGUI market = PlayerListGUI.create();
+		SortedDictionary<float, int> listed = new SortedDictionary<float, int>();
+		foreach (BtnChoosePlayerScript b in market.GetComponentsInChildren<BtnChoosePlayerScript>()) {
+			listed[-b.transform.localPosition.x] = b.getBtnId();
+			Assert.True(b.needToUnlock.activeSelf);
+		}
+		Assert.Equal(new[] { 0, 1, 2, 3, 5 }, new SortedSet<int>(listed.Values));
+		int stars = int.MaxValue;
+		foreach (int id in listed.Values) {
+			Assert.True(GC.diggerData(id).digger_stars_number <= stars);
+			stars = GC.diggerData(id).digger_stars_number;
+		}
+
+		button<BtnChoosePlayerScript>(market, 2).onClickedUnlockChoose();
+		Assert.False(GC.digger(2).isUnlocked());
+		Assert.Equal(14999, GC.game().money);
+		Assert.Equal(20, GC.game().diamonds);
+		Assert.Equal(TORVOROLoc.Get("dialog_not_enought_money_to_buy"), Object.FindObjectOfType<TORVORODialogBase>().lMessage.text);
+		market.onClickClose();
+
+		CityGUI.create().onClickOurDiggers();
+		Engine.runFrame();
+		BtnOurDiggerScript[] ours = OurDiggerListUI.create().GetComponentsInChildren<BtnOurDiggerScript>();
+		Assert.Single(ours);
+		Assert.Equal(GameProgress.START_DIGGER, ours[0].getBtnId());
+	}
+
+	[Fact]
+	public void theCardStepsThroughUnlockedDiggersAndTheActiveDiggerOpensAlone()
+	{
+		GameRun.startCity();
+		closeTutorial();
+		GC.digger(0).unlock();
+		GC.digger(2).unlock();
+
+		CityGUI.create().onClickPlayerCard(2);
+		PlayerCardGUI card = PlayerCardGUI.create();
+		Assert.True(card.btnPrev.activeSelf && card.btnNext.activeSelf);
+		card.onClickedNextPlayer();
+		Assert.Equal(4, GC.cityDigger().diggerID);
+		Assert.False(card.btnNext.activeSelf);
+		card.onClickedPrevPlayer();
+		card.onClickedPrevPlayer();
+		Assert.Equal(0, GC.cityDigger().diggerID);
+		Assert.False(card.btnPrev.activeSelf);
+		card.onClickClose();
+		Assert.True(CityGUI.create().isUIActive());
+
+		PlayerController.get().newGame((World)0, 0, MapWorldType.single_normal, 2);
+		CitySC city = CitySC.get();
+		GC.get().needToOpenInCity = ToOpenInCityIds.ACTIVE_PLAYER_CARD;
+		GC.get().onLoadScene(1, true);
+		Assert.True(GameRun.runUntil(() => CitySC.get() != city && Scenes.cityStarted(), 300));
+		card = PlayerCardGUI.create();
+		Assert.True(card.gameObject.activeSelf);
+		Assert.Equal(2, GC.cityDigger().diggerID);
+		Assert.False(card.btnPrev.activeSelf || card.btnNext.activeSelf);
+		card.onClickClose();
+		ActiveDiggerScript active = CityGUI.create().activeDigger;
+		Assert.True(active.gameObject.activeSelf);
+		Assert.Equal(TextsUtils.getDiggerName(2), active.tvName.text);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+}

@@ -1,0 +1,90 @@
+using System.Reflection;
+using System.Text;
+using AvoEx;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LanguageTests
+{
+	[Fact]
+	public void aLanguagePickedAtTheFirstOpenIsShownAndKept()
+	{
+		try {
+			GameRun.reset();
+			saveTwoLanguages();
+			Scenes.register();
+			SceneManager.LoadScene(0);
+			Transform buttons = null;
+			Assert.True(GameRun.runUntil(() => (buttons = pickerButtons()) != null && buttons.childCount == 2, 200));
+			Assert.False(Scenes.cityStarted());
+
+			buttons.GetChild(1).gameObject.SendMessage("OnClick");
+			Assert.True(GameRun.runUntil(Scenes.cityStarted, 600));
+			Assert.Equal("Polski", TORVORO.conf().language);
+			Assert.Equal("Poz", TORVOROLoc.Get("global_lvl"));
+			Assert.Equal("Depth", TORVOROLoc.Get("global_deep"));
+
+			GameRun.startCity(newData: false);
+			Assert.Equal("Polski", TORVORO.conf().language);
+			Assert.Equal("Poz", TORVOROLoc.Get("global_lvl"));
+			Assert.Equal(0, Engine.exceptionCount);
+		} finally {
+			restoreEnglish();
+		}
+	}
+
+	[Fact]
+	public void theLanguageDialogSwitchesTheTextsOfTheLabels()
+	{
+		try {
+			GameRun.reset();
+			saveTwoLanguages();
+			TORVOROFilesUtils.Save<GameConfig>(new GameConfig { language = "Polski" }, "gameConfigSave", string.Empty);
+			GameRun.startCity(newData: false);
+			GameObject labelObject = new GameObject("label");
+			labelObject.AddComponent<UILabel>();
+			labelObject.AddComponent<TORVOROFont>().localizeKey = "global_lvl";
+			Engine.runFrame();
+			Assert.Equal("Poz", labelObject.GetComponent<UILabel>().text);
+
+			LanguageDialog dialog = LanguageDialog.showLanguageDialog();
+			Assert.Equal(2, dialog.gridLangs.transform.childCount);
+			dialog.gridLangs.transform.GetChild(0).gameObject.SendMessage("OnClick");
+
+			Assert.True(dialog == null);
+			Assert.Equal("English", TORVORO.conf().language);
+			Assert.Equal("Lvl", labelObject.GetComponent<UILabel>().text);
+			Assert.Equal(0, Engine.exceptionCount);
+		} finally {
+			restoreEnglish();
+		}
+	}
+
+	private static Transform pickerButtons()
+	{
+		TORVOROSmallLanguagePanelActions panel = Object.FindObjectOfType<TORVOROSmallLanguagePanelActions>();
+		return panel != null && panel.gameObject.activeSelf ? panel.gridLangs.transform : null;
+	}
+
+	private static void saveTwoLanguages()
+	{
+		string[] lines = ((TextAsset)Resources.Load("Data/Localization - Localization")).text.Replace("\r\n", "\n").Split('\n');
+		lines[0] += "\tPolski";
+		for (int i = 1; i < lines.Length; i++) {
+			if (lines[i].StartsWith("global_lvl\t")) {
+				lines[i] += "\tPoz";
+			}
+		}
+		byte[] vector = (byte[])typeof(ZalveTixervices).GetField("encryptVector", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		byte[] table = AesEncryptor.EncryptIV(Encoding.UTF8.GetBytes(string.Join("\n", lines)), vector);
+		TORVOROFilesUtils.SaveFastBinary("Localization - Localization", table, "data/");
+	}
+
+	private static void restoreEnglish()
+	{
+		TORVOROConst.localizableBytes = null;
+		TORVOROLocalization.loadLocalization();
+		TORVOROLocalization.Set("English");
+	}
+}

@@ -1,0 +1,87 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PuzzleTests
+{
+	private static void startGame(int bonesFound = 0)
+	{
+		GameRun.startCity();
+		for (int part = 0; part < bonesFound; part++) {
+			GC.game().unlockPuzzleAnimalPart(part, PuzzleAnimalType.PuzzleMamut);
+		}
+		TORVORO.conf().updateDailyRewardLastDate();
+		CitySC.get().openChooseMap().onClickedLetsPlay();
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
+		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+	}
+
+	private static FoundPuzzleItemUI findBone(System.Action ended)
+	{
+		PlayerController.get().unlockNewPuzzleItem(delegate { ended(); });
+		return Object.FindObjectOfType<FoundPuzzleItemUI>();
+	}
+
+	[Fact]
+	public void aFoundBonePausesTheGamePaysWhenClosedAndShowsOnTheMammothInTheUserPanel()
+	{
+		startGame();
+		long diamonds = GC.game().diamonds;
+		ulong exp = GC.game().userExp;
+		int level = GC.game().getUserLevel();
+		bool ended = false;
+
+		FoundPuzzleItemUI found = findBone(() => ended = true);
+		Assert.True(found.gameObject.activeSelf);
+		Assert.Equal("100", found.lExpToAdd.text);
+		Assert.Equal("10", found.lDiamondsToAdd.text);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(GameProgress.PUZZLE_PARTS - 1, GC.game().getNumberOfPuzzleToUnlock(PuzzleAnimalType.PuzzleMamut));
+		Assert.Equal(diamonds, GC.game().diamonds);
+
+		GameRun.runUntil(() => false, 40);
+		found.onClickedHidePopup();
+		GameRun.runUntil(() => false, 2);
+		Assert.True(ended);
+		Assert.Equal(1f, Time.timeScale);
+		int levelsUp = GC.game().getUserLevel() - level;
+		Assert.Equal(diamonds + 10 + levelsUp * TORVORO.data().getInt("diamondsPerLevel", 0), GC.game().diamonds);
+		Assert.Equal(exp + 100UL, GC.game().userExp);
+		Assert.Null(Object.FindObjectOfType<FoundPuzzleItemUI>());
+		foreach (NewLevelPanelUI panel in Object.FindObjectsOfType<NewLevelPanelUI>()) {
+			panel.onClickedHidePopup();
+		}
+
+		UIController.getUI().getGameUI().onClickedUserPanel();
+		GameRun.runUntil(() => false, 3);
+		GameUserUI user = GameUserUI.create();
+		PuzzleAnimalGUI puzzle = (PuzzleAnimalGUI)user.getTab(2);
+		while (puzzle.animalPartsFromObj.Count < GameProgress.PUZZLE_PARTS) {
+			puzzle.animalPartsFromObj.Add(new GameObject("bone"));
+		}
+		user.openTab(2);
+		Assert.True(puzzle.gameObject.activeInHierarchy);
+		int shown = Enumerable.Range(0, GameProgress.PUZZLE_PARTS).Single(part => puzzle.animalPartsFromObj[part].activeSelf);
+		Assert.True(GC.game().isPuzzleAnimalPartUnlocked(shown, PuzzleAnimalType.PuzzleMamut));
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void aWorldHidesOneBonePerMissingPartAndOnceAllAreFoundABoneTurnsToGround()
+	{
+		startGame(GameProgress.PUZZLE_PARTS - 1);
+		SaveWorld world = PlayerController.world();
+		int[] bones = Enumerable.Range(0, world.worldArray.Length).Where(i => world.worldArray[i] == (byte)MineralType.Mineral_Special_Treasure_6).ToArray();
+		Assert.Single(bones);
+		Assert.True(bones[0] / world.xSize >= 200);
+
+		FoundPuzzleItemUI found = findBone(() => { });
+		Assert.True(GC.game().isPuzzleAnimalPartUnlocked(GameProgress.PUZZLE_PARTS - 1, PuzzleAnimalType.PuzzleMamut));
+		Assert.False(GC.game().isAvailablePuzzleToUnlock(PuzzleAnimalType.PuzzleMamut));
+		found.onClickedHidePopup();
+
+		int x = world.baseBuildings[0].baseTeleportX + 3;
+		GameWorldHelper.updateWorld(MineralType.Mineral_Special_Treasure_6, x, -1);
+		Assert.True(GameRun.runUntil(() => GameWorldHelper.getWorld(x, -1) == MineralType.MineralGroundOnly, 30));
+	}
+}

@@ -1,0 +1,100 @@
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class SaveLoadTests
+{
+	[Fact]
+	public void progressSavedByTheManagerIsLoadedBackByANewOne()
+	{
+		GameRun.startCity();
+		GC first = GC.get();
+
+		GUtils.changeValueFor(GameIds.Ico_Coins, 12345);
+		GUtils.changeValueFor(GameIds.Ico_Diamonds, 50);
+		GC.cityDigger().upgradeLevelFor(GameIds.Ico_Digging_Power);
+		Assert.True(GUtils.tryToBuyForDiamonds(20));
+		GC.game().unlockActions((GameIds)1);
+		GC.updateBoughtActionsStatsFor((GameIds)201);
+		long money = GC.game().money;
+		long diamonds = GC.game().diamonds;
+		first.saveConfig();
+
+		GameRun.startCity(newData: false);
+
+		Assert.NotSame(first, GC.get());
+		Assert.Equal(money, GC.game().money);
+		Assert.Equal(diamonds, GC.game().diamonds);
+		Assert.Equal(1, GC.cityDigger().getLevelFor(GameIds.Ico_Digging_Power));
+		Assert.True(GC.game().isUnlockedAction((GameIds)1));
+		Assert.Equal(1, GC.game().boughtActions[1]);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void configRoundTripsAndABrokenOneCountsAsAFirstOpen()
+	{
+		GameRun.startCity();
+		TORVORO.conf().language = "Polski";
+		TORVORO.conf().wasRateClicked = true;
+		long sync = TORVORO.conf().saveSync;
+		GC.get().saveConfig();
+
+		TORVORO.conf().language = "English";
+		TORVORO.conf().wasRateClicked = false;
+		Assert.False(GC.get().loadConfig());
+		Assert.Equal("Polski", TORVORO.conf().language);
+		Assert.True(TORVORO.conf().wasRateClicked);
+		Assert.Equal(sync + 1, TORVORO.conf().saveSync);
+
+		File.WriteAllText(TORVOROConst.gameSavePath + "gameConfigSave.save", "{broken");
+		Assert.True(GC.get().loadConfig());
+		Assert.Null(TORVORO.conf().language);
+		Assert.NotNull(TORVOROFilesUtils.Load<GameConfig>("gameConfigSave", string.Empty));
+	}
+
+	[Fact]
+	public void theOnlineSaveOfASignedOutPlayerFailsAndKeepsTheLocalProgress()
+	{
+		GameRun.startCity();
+		GUtils.changeValueFor(GameIds.Ico_Coins, 321);
+		SettingsGUI settings = SettingsGUI.create();
+		settings.onShow();
+
+		Object.FindObjectOfType<SettingsMainGUI>().onClickedOnlineSavesLoad();
+
+		Assert.Contains(Object.FindObjectsOfType<TORVORODialogBase>(), dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == "Loading saves failed");
+		Assert.Null(GC.get().delLoadAction);
+		Assert.False(TORVOROConst.isLoadingSaves);
+		Assert.Equal(321, GC.game().money);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void threadFinishIsDeliveredByTheManagersUpdateOnTheMainThread()
+	{
+		GameRun.startCity();
+		int mainThread = Thread.CurrentThread.ManagedThreadId;
+		int workThread = 0, finishThread = 0, droppedRuns = 0;
+		ManualResetEventSlim workDone = new ManualResetEventSlim();
+
+		TORVOROThread.onStart(GC.get(), () => {
+			workThread = Thread.CurrentThread.ManagedThreadId;
+			workDone.Set();
+		}, () => finishThread = Thread.CurrentThread.ManagedThreadId);
+		GameObject owner = new GameObject("owner");
+		TORVOROThread.onPostStart(owner.AddComponent<TORVOROFeedback>(), 0, () => droppedRuns++);
+		Object.DestroyImmediate(owner);
+
+		Assert.True(workDone.Wait(2000));
+		Thread.Sleep(50);
+		Assert.Equal(0, finishThread);
+
+		Assert.True(GameRun.runUntil(() => finishThread != 0, 10));
+		Engine.runFrame();
+		Assert.NotEqual(mainThread, workThread);
+		Assert.Equal(mainThread, finishThread);
+		Assert.Equal(0, droppedRuns);
+	}
+}

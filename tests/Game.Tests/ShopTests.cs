@@ -1,0 +1,104 @@
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+	[Fact]
+	public void aDiamondPackIsGrantedOnlyWhenTheStoreReportsItBought()
+	{
+		GameRun.startCity();
+		GemsGUI shop = (GemsGUI)CitySC.get().openDiamonds();
+		DiamondsGUI page = (DiamondsGUI)shop.getTab(0);
+		BtnDiamondsScript pack = (BtnDiamondsScript)page.buttonsBuying[1];
+		BtnCustomDiamondScript megaPack = (BtnCustomDiamondScript)page.buttonsBuying[4];
+		Assert.Equal("x 700", megaPack.lToAdd.text);
+		Assert.StartsWith("+ 300 ", megaPack.lGratis.text);
+		long diamonds = GC.game().diamonds;
+		goOnline();
+		try {
+			pack.onClickedBuy();
+			GameRun.runUntil(() => false, 10);
+			Assert.Equal(diamonds, GC.game().diamonds);
+
+			UM_InAppPurchaseManager.Client.MarkPurchasedByTest(GameData.skiDiamondsPacks[1]);
+			pack.onClickedBuy();
+		} finally {
+			TORVOROConst.isInternetConnection = false;
+		}
+
+		Assert.Equal(diamonds + TORVORO.data().getIArrayValue("diamondsPacks", 1, 0), GC.game().diamonds);
+		GlobalRewardAchieveGUI reward = GlobalRewardAchieveGUI.create();
+		Assert.True(reward.gameObject.activeSelf);
+		Assert.True(GameRun.runUntil(() => reward.btnClose.gameObject.activeSelf, 60));
+		reward.onSaveAndHide();
+		Assert.False(reward.gameObject.activeSelf);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void moneyPacksKeepTheirCooldownAndThePaidOnesCostDiamonds()
+	{
+		GameRun.startCity();
+		MoneyGUI money = (MoneyGUI)CitySC.get().openMoney();
+		long coins = GC.game().money;
+
+		money.onClaimFreeMoney();
+
+		Assert.Equal(coins + TORVORO.data().getIArrayValue("moneyPacks", 0, 0), GC.game().money);
+		Assert.False(GC.game().isFreeRewardAvailableFor(0));
+		BtnPacksScript paid = (BtnPacksScript)money.moneyInsideUI.buttonsBuying[1];
+		int price = TORVORO.data().getIArrayValue("moneyPacksCosts", 1, 0);
+		GC.game().diamonds = price - 1;
+		coins = GC.game().money;
+		paid.onClickedButton();
+		Assert.Equal(coins, GC.game().money);
+		Assert.True(GC.game().isFreeRewardAvailableFor(1));
+
+		GC.game().diamonds = price;
+		paid.onClickedButton();
+		Assert.Equal(coins + TORVORO.data().getIArrayValue("moneyPacks", 1, 0), GC.game().money);
+		Assert.Equal(0, GC.game().diamonds);
+		Assert.False(GC.game().isFreeRewardAvailableFor(1));
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void offlinePurchasesGrantNothingAndRemovingAdsTurnsThemOff()
+	{
+		GameRun.startCity();
+		GemsGUI shop = (GemsGUI)CitySC.get().openPills();
+		BtnMultiPackScript pack = (BtnMultiPackScript)((DiamondsGUI)shop.getTab(1)).buttonsBuying[0];
+		UM_InAppPurchaseManager.Client.MarkPurchasedByTest(GameData.skiMultiSpecialPacks[0]);
+		long coins = GC.game().money;
+
+		pack.onClickedBuy();
+
+		Assert.Equal(coins, GC.game().money);
+		Assert.True(shop.viewForNoInternet.activeSelf);
+		Assert.False(shop.viewNormal.activeSelf);
+		TORVORODialogBase dialog = TORVORODialog.CreateViewAsDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO");
+		Assert.True(dialog.gameObject.activeSelf);
+		Assert.Equal(TORVOROLocalization.Get("dialog_no_internet"), dialog.lMessage.text);
+
+		PauseGUI pause = PauseGUI.create();
+		goOnline();
+		try {
+			pause.onClickedRemoveAds();
+			Assert.True(GameRun.runUntil(() => pause.gameObject.activeSelf, 10));
+			Assert.False(GC.get().areAdsRemoved());
+
+			UM_InAppPurchaseManager.Client.MarkPurchasedByTest(GameData.skiRemoveAds);
+			pause.onClickedRemoveAds();
+		} finally {
+			TORVOROConst.isInternetConnection = false;
+		}
+		Assert.True(GC.get().areAdsRemoved());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	private static void goOnline()
+	{
+		GameRun.runUntil(() => !TORVOROConst.isChecking, 100);
+		TORVOROConst.isInternetConnection = true;
+	}
+}

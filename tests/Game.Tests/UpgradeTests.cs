@@ -1,0 +1,156 @@
+using UnityEngine;
+using Xunit;
+
+public class UpgradeTests
+{
+	private static void closeTutorial()
+	{
+		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+	}
+
+	private static T button<T>(Component panel, int id) where T : TORVOROButtonBaseScript
+	{
+		foreach (T b in panel.GetComponentsInChildren<T>()) {
+			if (b.getBtnId() == id) {
+				return b;
+			}
+		}
+		return null;
+	}
+
+	private static UpdatePreviewDiggerGUI openPreview(int upgradeID)
+	{
+		CityGUI.create().onClickPlayerCard(GameProgress.START_DIGGER);
+		PlayerCardGUI card = PlayerCardGUI.create();
+		card.openTab(1);
+		button<BtnUpgradeDiggerScript>(card.getTab(1), upgradeID).onClickedButton();
+		return UpdatePreviewDiggerGUI.create();
+	}
+
+	[Fact]
+	public void anUpgradeBoughtInThePreviewRaisesItsLevelAndTheDiggersCount()
+	{
+		GameRun.startCity();
+		closeTutorial();
+		GUtils.changeValueFor(GameIds.Ico_Coins, 1000);
+		UpdatePreviewDiggerGUI preview = openPreview(0);
+		Assert.True(preview.isUIActive());
+		Assert.True(preview.btnUpgrade.activeSelf);
+		Assert.Equal("200", preview.valueMoney.lValue.text);
+
+		preview.onClickedUpdate();
+		Assert.Equal(1, GC.cityDigger().getLevelFor(GameIds.Ico_Digging_Power));
+		Assert.Equal(800, GC.game().money);
+		Assert.True(preview.isUIActive());
+		Assert.Equal(TORVOROLoc.Get("global_lvl") + " 2", preview.lLevel.text);
+		Assert.Equal("220", preview.valueMoney.lValue.text);
+		BuyUpgradeGUI list = (BuyUpgradeGUI)PlayerCardGUI.create().getTab(1);
+		Assert.Equal("1 / 10", list.upgradesIco.lValue.text);
+
+		preview.onClickClose();
+		Assert.True(list.isUIActive());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void anUpgradeIsRefusedWithoutMoneyAboveTheDiggerLevelCapAndAtItsLastLevel()
+	{
+		GameRun.startCity();
+		closeTutorial();
+		GUtils.changeValueFor(GameIds.Ico_Coins, 199);
+		UpdatePreviewDiggerGUI preview = openPreview(0);
+		preview.onClickedUpdate();
+		Assert.Equal(0, GC.cityDigger().getLevelFor(GameIds.Ico_Digging_Power));
+		Assert.Equal(199, GC.game().money);
+		Assert.Equal(TORVOROLoc.Get("dialog_not_enought_money_to_buy"), Object.FindObjectOfType<TORVORODialogBase>().lMessage.text);
+
+		PlayerDiggerSettings digger = GC.cityDigger();
+		for (int i = 0; i < 5; i++) {
+			digger.upgradeLevelFor(GameIds.Ico_Digging_Power);
+		}
+		Assert.Equal(3, digger.getLevelFor(GameIds.Ico_Digging_Power));
+		preview.showPreviewFor(0);
+		Assert.False(preview.btnUpgrade.activeSelf);
+		Assert.True(preview.lUpgradeText.gameObject.activeSelf);
+
+		for (int i = 0; i < 6; i++) {
+			digger.upgradeDiggerLevel();
+		}
+		for (int i = 0; i < 10; i++) {
+			digger.upgradeLevelFor(GameIds.Ico_Digging_Power);
+		}
+		Assert.Equal(9, digger.getLevelFor(GameIds.Ico_Digging_Power));
+		Assert.True(digger.isMaxUpgradeLevelFor(GameIds.Ico_Digging_Power));
+		preview.showPreviewFor(0);
+		Assert.True(preview.icoFull.activeSelf);
+		Assert.False(preview.btnUpgrade.activeSelf);
+	}
+
+	[Fact]
+	public void theDiggerLevelIsOfferedAfterItsUpgradesAndStopsAtTheLastLevelOfItsStars()
+	{
+		GameRun.startCity();
+		closeTutorial();
+		PlayerDiggerSettings digger = GC.digger(GameProgress.START_DIGGER);
+		for (int id = 0; id < 9; id++) {
+			digger.upgradeLevelFor((GameIds)id);
+		}
+		CityGUI.create().onClickPlayerCard(GameProgress.START_DIGGER);
+		DiggerStatsGUI stats = (DiggerStatsGUI)PlayerCardGUI.create().getTab(0);
+		Assert.False(stats.btnUpdate.gameObject.activeSelf);
+
+		digger.upgradeLevelFor((GameIds)9);
+		Assert.False(digger.canUserUpgrade());
+		stats.onShowUpdate();
+		Assert.True(stats.btnUpdate.gameObject.activeSelf);
+		stats.onClickedUpdatePlayer();
+		Assert.Equal(0, digger.getCurrentLevel());
+
+		GUtils.changeValueFor(GameIds.Ico_Coins, 2000);
+		GUtils.changeValueFor(GameIds.Ico_Diamonds, 10);
+		stats.onClickedUpdatePlayer();
+		Assert.Equal(1, digger.getCurrentLevel());
+		Assert.Equal(0, GC.game().money + GC.game().diamonds);
+		Assert.True(DialogShowUpdatesDataGUI.create().isUIActive());
+		Assert.True(digger.canUserUpgrade());
+
+		for (int i = 0; i < 10; i++) {
+			digger.upgradeDiggerLevel();
+		}
+		Assert.Equal(6, digger.getCurrentLevel());
+		stats.onShowUpdate();
+		Assert.False(stats.btnUpdate.gameObject.activeSelf);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void experienceRaisesTheLevelThatUnlocksItemsAndAnItemUpgradesUntilItsLastLevel()
+	{
+		GameRun.startCity();
+		closeTutorial();
+		GUtils.changeValueFor(GameIds.Ico_Exp, 909);
+		Assert.Equal(4, GC.game().getUserLevel());
+		CityGUI.create().onClickItems();
+		System.Func<BtnUpgradeItemsScript> mega = () => button<BtnUpgradeItemsScript>(UpgradeItemsGUI.create(), 3);
+		Assert.True(mega().goRequired.activeSelf);
+		Assert.False(mega().goLocked.activeSelf);
+
+		GUtils.changeValueFor(GameIds.Ico_Exp, 1);
+		Assert.Equal(5, GC.game().getUserLevel());
+		Assert.Equal(5 * TORVORO.data().getInt("diamondsPerLevel", 0), GC.game().diamonds);
+		mega().refresh();
+		Assert.True(mega().goLocked.activeSelf);
+
+		GUtils.changeValueFor(GameIds.Ico_Diamonds, 25 + 5 + 10 + 20 + 40 - GC.game().diamonds);
+		mega().onClickedUnlockedButton();
+		Assert.True(GC.game().isUnlockedAction((GameIds)3));
+		Assert.True(mega().goNormal.activeSelf);
+		for (int i = 0; i < 5; i++) {
+			mega().onClickedButton();
+		}
+		Assert.Equal(4, GC.game().getActionLevelForId((GameIds)3));
+		Assert.Equal(0, GC.game().diamonds);
+		Assert.True(mega().goFull.activeSelf);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+}
