@@ -26,6 +26,7 @@ public static class GameRun
 		typeof(PlayerController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		typeof(TutorialController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		ZalveTixceneController.mainGameState = ZalveTixtatus.GameNone;
+		GC.setCityDigger(GameProgress.START_DIGGER);
 		Engine.realTime = true;
 	}
 
