@@ -6,23 +6,9 @@ using Xunit;
 
 public class AchievementTests
 {
-	private static bool isShown(string message)
-	{
-		return Object.FindObjectsOfType<TORVORODialogBase>().Any(dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);
-	}
-
 	private static string log()
 	{
 		return File.ReadAllText(TORVOROConst.gameSavePath + TORVOROFilesUtils.LOG_FILE);
-	}
-
-	private static void startGame()
-	{
-		GameRun.startCity();
-		TORVORO.conf().updateDailyRewardLastDate();
-		CitySC.get().openChooseMap().onClickedLetsPlay();
-		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
 	}
 
 	private static AchievementsGUI openAchievements()
@@ -42,7 +28,7 @@ public class AchievementTests
 	[Fact]
 	public void aFoundMineralsAchievementIsClaimedInTheUserPanelForDiamondsAndThenExperience()
 	{
-		startGame();
+		MiningRun.startGame();
 		Assert.True(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_2));
 		AchievementsGUI panel = openAchievements();
 		Assert.True(panel.gameObject.activeInHierarchy);
@@ -73,7 +59,7 @@ public class AchievementTests
 	[Fact]
 	public void onlyALockedAchievementUnlocksOnlyAnUnlockedOneIsClaimedAndClaimableOnesListLast()
 	{
-		startGame();
+		MiningRun.startGame();
 		Assert.True(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_Treasure_0));
 		Assert.True(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_2));
 		Assert.False(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_2));
@@ -102,7 +88,7 @@ public class AchievementTests
 		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
 		CityGUI city = CityGUI.create();
 		city.onClickLeaders();
-		Assert.True(isShown(TORVOROLoc.Get("dialog_no_internet")));
+		Assert.True(GameRun.isShown(TORVOROLoc.Get("dialog_no_internet")));
 		Object.FindObjectsOfType<TORVORODialogBase>().First(dialog => dialog.gameObject.activeInHierarchy).onClickedOK();
 		GameRun.runUntil(() => false, 10);
 
@@ -114,7 +100,7 @@ public class AchievementTests
 		} finally {
 			TORVOROConst.isInternetConnection = false;
 		}
-		Assert.False(isShown(TORVOROLoc.Get("dialog_no_internet")));
+		Assert.False(GameRun.isShown(TORVOROLoc.Get("dialog_no_internet")));
 		Assert.False(GC.get().isPlayerConnected());
 		Assert.DoesNotContain("Updating leaderboards", log());
 		Assert.Equal(0, Engine.exceptionCount);

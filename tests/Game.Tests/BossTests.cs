@@ -102,7 +102,7 @@ public class BossTests
 		GameWorldHelper.updateWorld(MineralType.Mineral_3, data.diggerRestartX, -data.diggerRestartY);
 
 		PauseGUI.create().onClickedMainMenu();
-		Assert.True(isShown(TORVOROLoc.Get("dialog_leave_boss_fight")));
+		Assert.True(GameRun.isShown(TORVOROLoc.Get("dialog_leave_boss_fight")));
 		shownDialog().onClickedNO();
 		GameRun.runUntil(() => false, 10);
 		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
@@ -129,8 +129,4 @@ public class BossTests
 		return Object.FindObjectsOfType<TORVORODialogBase>().First(dialog => dialog.gameObject.activeInHierarchy);
 	}
 
-	private static bool isShown(string message)
-	{
-		return Object.FindObjectsOfType<TORVORODialogBase>().Any(dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);
-	}
 }

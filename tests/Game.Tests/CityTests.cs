@@ -4,11 +4,6 @@ using Xunit;
 
 public class CityTests
 {
-	private static void closeTutorial()
-	{
-		UnityEngine.Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
-	}
-
 	private static void tap(BuildingInMapType building)
 	{
 		GameObject go = GameObject.Find(building.ToString());
@@ -21,7 +16,7 @@ public class CityTests
 	public void tappedBuildingsOpenTheirPanelsWithTheCountersAndClosingReturnsToTheCity()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 12345);
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 77);
 		GUtils.changeValueFor(GameIds.Ico_Pills, 3);
@@ -63,7 +58,7 @@ public class CityTests
 		GameRun.startCity();
 		tap(BuildingInMapType.BuildingMarketplace);
 		Assert.False(PlayerListGUI.create().gameObject.activeSelf);
-		closeTutorial();
+		GameRun.closeTutorial();
 
 		tap(BuildingInMapType.BuildingUnavalable);
 		TORVORODialogBase notice = UnityEngine.Object.FindObjectOfType<TORVORODialogBase>();
@@ -85,7 +80,7 @@ public class CityTests
 	{
 		GameRun.startCity();
 		Assert.False(CitySC.get().canMoveCamera());
-		closeTutorial();
+		GameRun.closeTutorial();
 		Assert.True(CitySC.get().canMoveCamera());
 
 		Transform camera = CitySC.get().movableCameraScript.transform;
@@ -101,7 +96,7 @@ public class CityTests
 	public void aReturningPlayerADayLaterIsAskedToRateAndRatingPaysOnce()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		TORVORO.conf().timeLastShowRateDialog -= TORVOROSavableGameConfig.SECONDS_IN_DAY;
 		GC.get().saveConfig();
 

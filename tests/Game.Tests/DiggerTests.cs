@@ -4,43 +4,28 @@ using Xunit;
 
 public class DiggerTests
 {
-	private static void closeTutorial()
-	{
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
-	}
-
-	private static T button<T>(Component panel, int id) where T : TORVOROButtonBaseScript
-	{
-		foreach (T b in panel.GetComponentsInChildren<T>()) {
-			if (b.getBtnId() == id) {
-				return b;
-			}
-		}
-		return null;
-	}
-
 	[Fact]
 	public void aDiggerBoughtInTheMarketplaceJoinsOurDiggersAndOpensItsCard()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 15000);
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 20);
 
 		CityGUI.create().onClickDiggers();
 		PlayerListGUI market = PlayerListGUI.create();
-		button<BtnChoosePlayerScript>(market, 2).onClickedUnlockChoose();
+		GameRun.button<BtnChoosePlayerScript>(market, 2).onClickedUnlockChoose();
 		Assert.True(GC.digger(2).isUnlocked());
 		Assert.Equal(0, GC.game().money);
 		Assert.Equal(0, GC.game().diamonds);
-		Assert.Null(button<BtnChoosePlayerScript>(market, 2));
+		Assert.Null(GameRun.button<BtnChoosePlayerScript>(market, 2));
 		market.onClickClose();
 
 		CityGUI.create().onClickOurDiggers();
 		Engine.runFrame();
 		OurDiggerListUI ours = OurDiggerListUI.create();
 		Assert.Equal(TORVOROLoc.Get("ourdiggerui_diggers") + " 2/6", ours.lNumberOfDiggers.text);
-		button<BtnOurDiggerScript>(ours, 2).onClickedDigger();
+		GameRun.button<BtnOurDiggerScript>(ours, 2).onClickedDigger();
 		Assert.True(PlayerCardGUI.create().gameObject.activeSelf);
 		Assert.Equal(2, GC.cityDigger().diggerID);
 		Assert.Equal(0, Engine.exceptionCount);
@@ -50,7 +35,7 @@ public class DiggerTests
 	public void theMarketplaceListsLockedDiggersByStarsAndKeepsOneLockedWithoutMoney()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 14999);
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 20);
 
@@ -68,7 +53,7 @@ public class DiggerTests
 			stars = GC.diggerData(id).digger_stars_number;
 		}
 
-		button<BtnChoosePlayerScript>(market, 2).onClickedUnlockChoose();
+		GameRun.button<BtnChoosePlayerScript>(market, 2).onClickedUnlockChoose();
 		Assert.False(GC.digger(2).isUnlocked());
 		Assert.Equal(14999, GC.game().money);
 		Assert.Equal(20, GC.game().diamonds);
@@ -86,7 +71,7 @@ public class DiggerTests
 	public void theCardStepsThroughUnlockedDiggersAndTheActiveDiggerOpensAlone()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		GC.digger(0).unlock();
 		GC.digger(2).unlock();
 

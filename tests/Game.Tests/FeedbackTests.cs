@@ -16,7 +16,7 @@ public class FeedbackTests
 		feedback.tvEmail.text = "player@example.com";
 		feedback.onClickedFeedback();
 
-		Assert.True(isShown(TORVOROLoc.Get("dialog_no_internet")));
+		Assert.True(GameRun.isShown(TORVOROLoc.Get("dialog_no_internet")));
 		feedback.onHide();
 		feedback.onShow();
 		Assert.Equal("The digger is stuck", feedback.tvFeedback.text);
@@ -36,7 +36,7 @@ public class FeedbackTests
 			feedback.onClickedFeedback();
 			Assert.NotNull(loadingPanel());
 
-			Assert.True(GameRun.runUntil(() => isShown(TORVOROLoc.Get("dialog_send_feedback_failed")), 30));
+			Assert.True(GameRun.runUntil(() => GameRun.isShown(TORVOROLoc.Get("dialog_send_feedback_failed")), 30));
 		} finally {
 			TORVOROConst.isInternetConnection = false;
 		}
@@ -54,11 +54,6 @@ public class FeedbackTests
 		settings.onShow();
 		settings.openTab(1);
 		return Object.FindObjectOfType<FeedbackGUI>();
-	}
-
-	private static bool isShown(string message)
-	{
-		return Object.FindObjectsOfType<TORVORODialogBase>().Any(dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);
 	}
 
 	private static TORVOROGuiLoadingPanel loadingPanel()

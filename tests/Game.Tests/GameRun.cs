@@ -53,4 +53,24 @@ public static class GameRun
 		}
 		return condition();
 	}
+
+	public static void closeTutorial()
+	{
+		UnityEngine.Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+	}
+
+	public static T button<T>(Component panel, int id) where T : TORVOROButtonBaseScript
+	{
+		foreach (T b in panel.GetComponentsInChildren<T>()) {
+			if (b.getBtnId() == id) {
+				return b;
+			}
+		}
+		return null;
+	}
+
+	public static bool isShown(string message)
+	{
+		return System.Linq.Enumerable.Any(UnityEngine.Object.FindObjectsOfType<TORVORODialogBase>(), dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);
+	}
 }

@@ -21,15 +21,6 @@ public class MapTests
 		GameRun.runUntil(() => false, 3);
 	}
 
-	private static void startGame()
-	{
-		GameRun.startCity();
-		TORVORO.conf().updateDailyRewardLastDate();
-		CitySC.get().openChooseMap().onClickedLetsPlay();
-		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
-	}
-
 	private static BtnNavigationScript navigationButton(int id)
 	{
 		UIController.getUI().getGameUI().onClickedNavigation();
@@ -44,7 +35,7 @@ public class MapTests
 	[Fact]
 	public void aBoughtCompassPointsToTheNearestBaseToBuildUntilTheDiggerArrives()
 	{
-		startGame();
+		MiningRun.startGame();
 		SaveWorld world = PlayerController.world();
 		int x0 = world.baseBuildings[0].baseTeleportX;
 		world.baseBuildings[1].baseTeleportX = x0 + 6;
@@ -73,7 +64,7 @@ public class MapTests
 	[Fact]
 	public void theMapOfTheGameInPlayOpensAroundTheDiggerPausesAndClosesBackToTheGame()
 	{
-		startGame();
+		MiningRun.startGame();
 		SaveWorld world = PlayerController.world();
 		UIController.getUI().getGameUI().onClickedMap();
 		Assert.True(GameRun.runUntil(mapStarted, 120), "the map did not start");

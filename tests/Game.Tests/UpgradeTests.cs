@@ -3,27 +3,12 @@ using Xunit;
 
 public class UpgradeTests
 {
-	private static void closeTutorial()
-	{
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
-	}
-
-	private static T button<T>(Component panel, int id) where T : TORVOROButtonBaseScript
-	{
-		foreach (T b in panel.GetComponentsInChildren<T>()) {
-			if (b.getBtnId() == id) {
-				return b;
-			}
-		}
-		return null;
-	}
-
 	private static UpdatePreviewDiggerGUI openPreview(int upgradeID)
 	{
 		CityGUI.create().onClickPlayerCard(GameProgress.START_DIGGER);
 		PlayerCardGUI card = PlayerCardGUI.create();
 		card.openTab(1);
-		button<BtnUpgradeDiggerScript>(card.getTab(1), upgradeID).onClickedButton();
+		GameRun.button<BtnUpgradeDiggerScript>(card.getTab(1), upgradeID).onClickedButton();
 		return UpdatePreviewDiggerGUI.create();
 	}
 
@@ -31,7 +16,7 @@ public class UpgradeTests
 	public void anUpgradeBoughtInThePreviewRaisesItsLevelAndTheDiggersCount()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 1000);
 		UpdatePreviewDiggerGUI preview = openPreview(0);
 		Assert.True(preview.isUIActive());
@@ -56,7 +41,7 @@ public class UpgradeTests
 	public void anUpgradeIsRefusedWithoutMoneyAboveTheDiggerLevelCapAndAtItsLastLevel()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 199);
 		UpdatePreviewDiggerGUI preview = openPreview(0);
 		preview.onClickedUpdate();
@@ -90,7 +75,7 @@ public class UpgradeTests
 	public void theDiggerLevelIsOfferedAfterItsUpgradesAndStopsAtTheLastLevelOfItsStars()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		PlayerDiggerSettings digger = GC.digger(GameProgress.START_DIGGER);
 		for (int id = 0; id < 9; id++) {
 			digger.upgradeLevelFor((GameIds)id);
@@ -127,11 +112,11 @@ public class UpgradeTests
 	public void experienceRaisesTheLevelThatUnlocksItemsAndAnItemUpgradesUntilItsLastLevel()
 	{
 		GameRun.startCity();
-		closeTutorial();
+		GameRun.closeTutorial();
 		GUtils.changeValueFor(GameIds.Ico_Exp, 909);
 		Assert.Equal(4, GC.game().getUserLevel());
 		CityGUI.create().onClickItems();
-		System.Func<BtnUpgradeItemsScript> mega = () => button<BtnUpgradeItemsScript>(UpgradeItemsGUI.create(), 3);
+		System.Func<BtnUpgradeItemsScript> mega = () => GameRun.button<BtnUpgradeItemsScript>(UpgradeItemsGUI.create(), 3);
 		Assert.True(mega().goRequired.activeSelf);
 		Assert.False(mega().goLocked.activeSelf);
 
