@@ -56,11 +56,6 @@ namespace UnityEngine
 		{
 			return new byte[0];
 		}
-
-		public byte[] EncodeToPNG()
-		{
-			return new byte[0];
-		}
 	}
 
 	public class Sprite : Object

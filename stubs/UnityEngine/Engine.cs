@@ -126,11 +126,6 @@ namespace UnityEngine
 			return all;
 		}
 
-		internal static IEnumerable<GameObject> allObjects()
-		{
-			return objects.ToArray();
-		}
-
 		internal static void register(GameObject go)
 		{
 			objects.Add(go);
@@ -496,9 +491,6 @@ namespace UnityEngine
 			if (r.wait is WaitForSeconds) {
 				return Time.time >= r.until;
 			}
-			if (r.wait is WaitForSecondsRealtime) {
-				return Time.realtimeSinceStartup >= r.until;
-			}
 			if (r.wait is Coroutine c) {
 				return c.done;
 			}
@@ -536,8 +528,6 @@ namespace UnityEngine
 				r.wait = current;
 				if (current is WaitForSeconds w) {
 					r.until = Time.time + w.seconds;
-				} else if (current is WaitForSecondsRealtime wr) {
-					r.until = Time.realtimeSinceStartup + wr.seconds;
 				}
 				return;
 			}
@@ -552,11 +542,6 @@ namespace UnityEngine
 		internal static void cancelInvoke(MonoBehaviour owner, string method)
 		{
 			timers.RemoveAll(t => ReferenceEquals(t.owner, owner) && (method == null || t.method == method));
-		}
-
-		internal static bool isInvoking(MonoBehaviour owner, string method)
-		{
-			return timers.Exists(t => ReferenceEquals(t.owner, owner) && t.method == method);
 		}
 
 		private static void runTimers()

@@ -77,11 +77,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string value)
-		{
-			return tag == value;
-		}
-
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
@@ -184,32 +179,6 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			return Engine.find(name);
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.allObjects()) {
-				if (go.tag == tag && go.activeInHierarchy) {
-					return go;
-				}
-			}
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.allObjects()) {
-				if (go.tag == tag && go.activeInHierarchy) {
-					found.Add(go);
-				}
-			}
-			return found.ToArray();
 		}
 	}
 }

@@ -92,10 +92,6 @@ namespace UnityEngine
 		{
 			isPlaying = clip != null;
 		}
-
-		public void PlayOneShot(AudioClip shot, float volumeScale = 1f)
-		{
-		}
 	}
 
 	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
@@ -117,25 +113,7 @@ namespace UnityEngine
 			lastTrigger = name;
 		}
 
-		public void ResetTrigger(string name)
-		{
-			if (lastTrigger == name) {
-				lastTrigger = null;
-			}
-		}
-
 		public void SetBool(string name, bool value)
-		{
-			values[name] = value;
-		}
-
-		public bool GetBool(string name)
-		{
-			object v;
-			return values.TryGetValue(name, out v) && (bool)v;
-		}
-
-		public void SetInteger(string name, int value)
 		{
 			values[name] = value;
 		}
@@ -274,15 +252,6 @@ namespace UnityEngine
 		public static int NameToLayer(string layerName)
 		{
 			return Math.Abs(layerName.GetHashCode()) % 32;
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string name in layerNames) {
-				mask |= 1 << NameToLayer(name);
-			}
-			return mask;
 		}
 
 		public static implicit operator int(LayerMask mask) { return mask.value; }

@@ -12,27 +12,21 @@ namespace UnityEngine
 		public const float STEP = 1f / 30f;
 		public static float timeScale = 1f;
 		public static float time;
-		public static float unscaledTime;
 		public static int frameCount;
 
 		public static float deltaTime { get { return STEP * timeScale; } }
 		public static float unscaledDeltaTime { get { return STEP; } }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float fixedDeltaTime { get { return STEP; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 
 		internal static void step()
 		{
 			frameCount++;
 			time += deltaTime;
-			unscaledTime += STEP;
 		}
 
 		internal static void reset()
 		{
 			timeScale = 1f;
 			time = 0f;
-			unscaledTime = 0f;
 			frameCount = 0;
 		}
 	}
@@ -67,7 +61,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { string v; return all().TryGetValue(key, out v) && int.TryParse(v, out int i) ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { string v; return all().TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { string v; return all().TryGetValue(key, out v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return all().ContainsKey(key); }
 		public static void DeleteKey(string key) { all().Remove(key); }
 		public static void DeleteAll() { all().Clear(); Save(); }
 
@@ -80,14 +73,11 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer, WindowsPlayer, OSXPlayer }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { English, German, French, Spanish, Italian, Polish, Russian, Portuguese, Czech, Slovak, Chinese, Japanese, Korean, Turkish, Dutch, Unknown }
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
 	public static class Application
 	{
 		private static string dataPath;
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 
 		public static string persistentDataPath {
 			get {
@@ -108,12 +98,9 @@ namespace UnityEngine
 		}
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static string version { get { return "1.0"; } }
 		public static string identifier { get { return "com.game.digger"; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { Engine.quitRequested = true; }
@@ -152,10 +139,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index), "no touches"); }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
 	}
 
 	public class YieldInstruction
@@ -168,16 +151,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForSecondsRealtime
-	{
-		internal float seconds;
-		public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
 	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
@@ -186,7 +159,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
-		public bool allowSceneActivation = true;
 		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 

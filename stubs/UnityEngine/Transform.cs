@@ -68,11 +68,6 @@ namespace UnityEngine
 			return current;
 		}
 
-		public Transform FindChild(string path)
-		{
-			return Find(path);
-		}
-
 		public bool IsChildOf(Transform other)
 		{
 			for (Transform t = this; t != null; t = t.parentTransform) {
@@ -81,34 +76,6 @@ namespace UnityEngine
 				}
 			}
 			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray()) {
-				child.SetParent(null);
-			}
-		}
-
-		public void SetAsFirstSibling()
-		{
-			if (parentTransform != null) {
-				parentTransform.children.Remove(this);
-				parentTransform.children.Insert(0, this);
-			}
-		}
-
-		public void SetAsLastSibling()
-		{
-			if (parentTransform != null) {
-				parentTransform.children.Remove(this);
-				parentTransform.children.Add(this);
-			}
-		}
-
-		public int GetSiblingIndex()
-		{
-			return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
 		}
 
 		public IEnumerator GetEnumerator()
@@ -143,11 +110,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles {
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
 		public void Translate(Vector3 translation)
 		{
 			position = position + translation;
@@ -158,32 +120,10 @@ namespace UnityEngine
 			Translate(new Vector3(x, y, z));
 		}
 
-		public void Rotate(Vector3 eulers)
-		{
-			localRotation = localRotation * Quaternion.Euler(eulers);
-		}
-
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z));
-		}
-
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			position = point + Quaternion.AngleAxis(angle, axis) * (position - point);
 			rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-
-		public Vector3 TransformPoint(Vector3 point)
-		{
-			return position + Vector3.Scale(lossyScale, point);
-		}
-
-		public Vector3 InverseTransformPoint(Vector3 point)
-		{
-			Vector3 s = lossyScale;
-			Vector3 d = point - position;
-			return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 		}
 	}
 }
