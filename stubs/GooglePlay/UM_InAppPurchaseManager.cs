@@ -1,5 +1,5 @@
 // Stand-in for Ultimate Mobile in-app purchases (UM_InAppPurchaseManager and its client): no store, every purchase and restore ends in failure and nothing counts as bought.
-// Test-only: UM_InAppPurchaseManager.Client.MarkPurchasedByTest(productId) marks a product bought; the game never calls it.
+// Test-only: UM_InAppPurchaseManager.Client.MarkPurchasedByTest(productId) marks a product bought and ClearPurchasesByTest() forgets them; the game never calls them.
 using System;
 using System.Collections.Generic;
 
@@ -66,6 +66,13 @@ public class UM_InAppClient
 	{
 		lock (purchased) {
 			purchased.Add(productId);
+		}
+	}
+
+	public void ClearPurchasesByTest()
+	{
+		lock (purchased) {
+			purchased.Clear();
 		}
 	}
 }

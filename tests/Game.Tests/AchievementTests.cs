@@ -92,8 +92,7 @@ public class AchievementTests
 		Object.FindObjectsOfType<TORVORODialogBase>().First(dialog => dialog.gameObject.activeInHierarchy).onClickedOK();
 		GameRun.runUntil(() => false, 10);
 
-		Assert.True(GameRun.runUntil(() => !TORVOROConst.isChecking, 300));
-		TORVOROConst.isInternetConnection = true;
+		GameRun.goOnline();
 		try {
 			city.onClickLeaders();
 			GameRun.runUntil(() => false, 10);

@@ -32,8 +32,7 @@ public class AdsTests
 		long diamonds = GC.game().diamonds;
 		GameAds.get().gameSessions = 3;
 		int ends = 0;
-		GameRun.runUntil(() => !TORVOROConst.isChecking, 100);
-		TORVOROConst.isInternetConnection = true;
+		GameRun.goOnline();
 		try {
 			city.onClickRewardsAds();
 			Assert.Equal(diamonds, GC.game().diamonds);

@@ -64,7 +64,7 @@ public class DeveloperTests
 		developer.onClickedResetTutorial();
 		Assert.Equal(-1, PlayerPrefs.GetInt("cityTutorial", 0));
 
-		GameRun.runUntil(() => !TORVOROConst.isChecking, 100);
+		GameRun.waitForChecks();
 		developer.onClickedReset();
 		Assert.False(Directory.Exists(Application.persistentDataPath));
 		Assert.True(Engine.quitRequested);

@@ -36,8 +36,7 @@ public class ExportImportTests
 		TORVOROExportImportScript export = TORVOROExportImportScript.create();
 		export.onShow();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 900);
-		Assert.True(GameRun.runUntil(() => !TORVOROConst.isChecking, 300));
-		TORVOROConst.isInternetConnection = true;
+		GameRun.goOnline();
 		try {
 			export.onClickedStartExporting();
 			Assert.False(export.btnExport.activeSelf);

@@ -30,8 +30,7 @@ public class FeedbackTests
 		GameRun.startCity();
 		FeedbackGUI feedback = openFeedback();
 		feedback.tvFeedback.text = "The digger is stuck";
-		Assert.True(GameRun.runUntil(() => !TORVOROConst.isChecking, 300));
-		TORVOROConst.isInternetConnection = true;
+		GameRun.goOnline();
 		try {
 			feedback.onClickedFeedback();
 			Assert.NotNull(loadingPanel());

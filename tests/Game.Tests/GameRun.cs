@@ -1,6 +1,9 @@
 // Runs the game as the start program does: a fresh data folder, the scene builders, scene 0, then frames.
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,8 +15,42 @@ public static class GameRun
 {
 	public static string dataPath;
 
+	static GameRun()
+	{
+		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+		closed.Start();
+		useProxy("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
+		closed.Stop();
+	}
+
+	// Every request of the game goes through this proxy on this machine; by default a port where nothing listens.
+	public static void useProxy(string url)
+	{
+		WebProxy proxy = new WebProxy(url);
+		HttpClient.DefaultProxy = proxy;
+		WebRequest.DefaultWebProxy = proxy;
+	}
+
+	// The game's internet check runs on a thread of its own; no frame is needed for it to end.
+	public static void waitForChecks()
+	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		while (TORVOROConst.isChecking && clock.ElapsedMilliseconds < 10000) {
+			System.Threading.Thread.Sleep(5);
+		}
+		Assert.False(TORVOROConst.isChecking, "the internet check did not end");
+	}
+
+	public static void goOnline()
+	{
+		waitForChecks();
+		TORVOROConst.isInternetConnection = true;
+	}
+
 	public static void reset()
 	{
+		waitForChecks();
+		UM_InAppPurchaseManager.Client.ClearPurchasesByTest();
 		TORVOROGuiPanelInterface.destroyAllIfExist();
 		Engine.reset();
 		dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

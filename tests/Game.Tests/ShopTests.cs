@@ -14,7 +14,7 @@ public class ShopTests
 		Assert.Equal("x 700", megaPack.lToAdd.text);
 		Assert.StartsWith("+ 300 ", megaPack.lGratis.text);
 		long diamonds = GC.game().diamonds;
-		goOnline();
+		GameRun.goOnline();
 		try {
 			pack.onClickedBuy();
 			GameRun.runUntil(() => false, 10);
@@ -81,7 +81,7 @@ public class ShopTests
 		Assert.Equal(TORVOROLocalization.Get("dialog_no_internet"), dialog.lMessage.text);
 
 		PauseGUI pause = PauseGUI.create();
-		goOnline();
+		GameRun.goOnline();
 		try {
 			pause.onClickedRemoveAds();
 			Assert.True(GameRun.runUntil(() => pause.gameObject.activeSelf, 10));
@@ -94,11 +94,5 @@ public class ShopTests
 		}
 		Assert.True(GC.get().areAdsRemoved());
 		Assert.Equal(0, Engine.exceptionCount);
-	}
-
-	private static void goOnline()
-	{
-		GameRun.runUntil(() => !TORVOROConst.isChecking, 100);
-		TORVOROConst.isInternetConnection = true;
 	}
 }
