@@ -7,7 +7,7 @@ public class EventDelegate
 	public delegate void Callback();
 
 	private Callback callback;
-	private MonoBehaviour target;
+	internal MonoBehaviour target;
 	private string methodName;
 
 	public EventDelegate(Callback call)
@@ -19,6 +19,11 @@ public class EventDelegate
 	{
 		this.target = target;
 		this.methodName = methodName;
+	}
+
+	internal EventDelegate copy()
+	{
+		return (EventDelegate)MemberwiseClone();
 	}
 
 	public void Execute()

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N', and
-// 'field = value' for a number, flag or enum, 'field = [Type or path, ...]' for blank or copied children), inspector fields left null are filled with blank children,
+// 'field = value' for a number, flag or enum, 'field = [Type or path, ...]' for blank or copied children, 'button name = Type.method, ...' for a
+// wired button), inspector fields left null are filled with blank children,
 // and Instantiate copies a tree as the engine does.
 using System;
 using System.Collections;
@@ -65,6 +66,10 @@ namespace UnityEngine
 					build(named, line.Substring(eq + 1).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
 					continue;
 				}
+				if (line.StartsWith("button ") && eq > 0) {
+					button(root, line.Substring(7, eq - 7).Trim(), line.Substring(eq + 1).Split(','));
+					continue;
+				}
 				if (eq < 0) {
 					Type type = findType(line);
 					if (type == null) {
@@ -109,6 +114,36 @@ namespace UnityEngine
 						}
 					}
 					break;
+				}
+			}
+		}
+
+		private static void button(GameObject root, string name, string[] entries)
+		{
+			GameObject go = new GameObject(name, root.isAsset);
+			go.namedChild = true;
+			go.transform.SetParent(root.transform, false);
+			List<string> types = new List<string> { "UIButton", "BoxCollider" };
+			List<string> clicks = new List<string>();
+			foreach (string entry in entries) {
+				(entry.Contains(".") ? clicks : types).Add(entry.Trim());
+			}
+			build(go, types);
+			UIButton ui = go.GetComponent<UIButton>();
+			foreach (string click in clicks) {
+				int dot = click.LastIndexOf('.');
+				Type type = findType(click.Substring(0, dot));
+				Component target = type == null ? null : Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c));
+				if (target is MonoBehaviour m) {
+					ui.onClick.Add(new EventDelegate(m, click.Substring(dot + 1)));
+				} else {
+					Debug.LogError("prefab " + root.name + ": button " + name + " reaches no " + click);
+				}
+			}
+			foreach (Component c in root.components) {
+				FieldInfo fi = inspectorField(c.GetType(), name);
+				if (fi != null) {
+					fi.SetValue(c, fi.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(fi.FieldType) ?? go.AddComponent(fi.FieldType));
 				}
 			}
 		}
@@ -305,7 +340,7 @@ namespace UnityEngine
 			if (value is IList list && value.GetType().IsGenericType) {
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list) {
-					copy.Add(item);
+					copy.Add(item is EventDelegate del ? del.copy() : item);
 				}
 				return copy;
 			}
@@ -326,6 +361,8 @@ namespace UnityEngine
 						for (int n = 0; n < list.Count; n++) {
 							if (list[n] is Object item && map.ContainsKey(item) && !list.IsReadOnly) {
 								list[n] = map[item];
+							} else if (list[n] is EventDelegate del && del.target != null && map.ContainsKey(del.target)) {
+								del.target = (MonoBehaviour)map[del.target];
 							}
 						}
 					}

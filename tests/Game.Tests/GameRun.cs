@@ -93,7 +93,28 @@ public static class GameRun
 
 	public static void closeTutorial()
 	{
-		UnityEngine.Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+		Assert.True(tap(UnityEngine.Object.FindObjectOfType<TORVORODialogBase>(), "btnOK"));
+	}
+
+	// A tap as NGUI's camera gives it to the button under the finger: a button that is hidden, or whose collider is off, is not hit.
+	public static bool tap(Component view, string buttonName)
+	{
+		Transform found = System.Array.Find(view.GetComponentsInChildren<Transform>(true), t => t.name == buttonName);
+		Assert.True(found != null, view.name + " has no button " + buttonName);
+		return tap(found.gameObject);
+	}
+
+	public static bool tap(GameObject button)
+	{
+		BoxCollider box = button.GetComponent<BoxCollider>();
+		Collider2D collider = button.GetComponent<Collider2D>();
+		if (!button.activeInHierarchy || (box == null || !box.enabled) && (collider == null || !collider.enabled)) {
+			return false;
+		}
+		button.SendMessage("OnPress", true);
+		button.SendMessage("OnPress", false);
+		button.SendMessage("OnClick");
+		return true;
 	}
 
 	public static T button<T>(Component panel, int id) where T : TORVOROButtonBaseScript

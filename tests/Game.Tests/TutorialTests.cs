@@ -13,7 +13,7 @@ public class TutorialTests
 		Assert.False(CityGUI.create().gameObject.activeSelf);
 		Assert.False(TutorialController.get().allowMoveCamera);
 
-		tutorial.onClickedOK();
+		Assert.True(GameRun.tap(tutorial, "btnOK"));
 		Assert.True(CityGUI.create().isUIActive());
 		Assert.True(TutorialController.get().allowMoveCamera);
 
