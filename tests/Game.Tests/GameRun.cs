@@ -104,6 +104,11 @@ public static class GameRun
 		return tap(found.gameObject);
 	}
 
+	public static bool tapTab(TORVOROGuiPanelInterface panel, int tab)
+	{
+		return tap(panel.tabBar.tabButtons[tab], "tab");
+	}
+
 	public static bool tap(GameObject button)
 	{
 		BoxCollider box = button.GetComponent<BoxCollider>();
