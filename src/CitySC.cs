@@ -151,6 +151,7 @@ public class CitySC : ZalveTixceneController {
 	}
 
 	protected override void start() {
+		GC.get().saveGame();
 		hideAllUI();
 		refreshCounters();
 		// The time scale is reset because the game scene can leave it at 0 when the player leaves

@@ -205,7 +205,7 @@ public class GC : TORVORO
 
 	protected override bool onGameIsActive(int sceneId)
 	{
-		return true;
+		return ZalveTixceneController.mainGameState != ZalveTixtatus.GamePause;
 	}
 
 	protected override byte[] getOnlineSave()

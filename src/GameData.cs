@@ -156,7 +156,7 @@ public class GameData
 		if(rewardsArray.Count == 0)
 			return null;
 
-		List<RewardData> rewards = rewardsArray[GC.game().activeRewardsSet % rewardsArray.Count];
+		List<RewardData> rewards = rewardsArray[TORVORO.conf().rewardListID % rewardsArray.Count];
 		if(day < 0 || day >= rewards.Count)
 			return null;
 

@@ -32,7 +32,6 @@ public class GameProgress
 	public int[] boughtActions = new int[ACTIONS];
 	public int[] usedActions = new int[ACTIONS];
 
-	public int activeRewardsSet;
 	public byte[] rewardStates = new byte[RewardGUI.REWARD_NUMBER];
 	public long lastRewardTime;
 	public long[] freeRewardTimes = new long[0];
@@ -46,13 +45,12 @@ public class GameProgress
 
 	public GameProgress()
 	{
-		int worlds = Math.Max(1, Enum.GetValues(typeof(World)).Length);
-		achievementList = new byte[worlds * AchievementsUtils.WORLD_OFFSET];
+		achievementList = new byte[AchievementsUtils.WORLD_OFFSET];
 		for (int i = 0; i < achievementList.Length; i++)
 		{
 			achievementList[i] = 1;
 		}
-		mineralStats = new long[worlds * MINERALS_PER_WORLD];
+		mineralStats = new long[MINERALS_PER_WORLD];
 	}
 
 	// user
@@ -237,7 +235,7 @@ public class GameProgress
 	public void clearAllRewardsAndStartAgain(int numberOfSets)
 	{
 		rewardStates = new byte[rewardStates.Length];
-		activeRewardsSet = (numberOfSets > 0) ? (activeRewardsSet + 1) % numberOfSets : 0;
+		TORVORO.conf().rewardListID = (numberOfSets > 0) ? (TORVORO.conf().rewardListID + 1) % numberOfSets : 0;
 	}
 
 	// free packs, each on its own cooldown (moneyPacksTimeInSec)

@@ -47,7 +47,7 @@ public class TORVOROFeedback:MonoBehaviour
 		body += "<br>Reward ID: " + TORVORO.conf().rewardListID;
 		body += "<br>Daily Reward ID: " + TORVORO.conf().dailyRewardNumberId;
 		body += "<br>Was Game Rated: " + TORVORO.conf().wasRateClicked;
-		body += "<br>Are Ads Available: " + TORVORO.conf().areAdsAvailable;
+		body += "<br>Are Ads Available: " + GC.game().areAdsAvailable;
 		body += "<br>Username: " + TORVORO.instance().getUsername();
 		
 		body += "<br><br>Auto added information.<br><br>";

@@ -20,7 +20,6 @@ public class TORVOROSavableGameConfig
 	public int apiTranslationVersion = 0;
 
 	public bool wasRateClicked = false;
-	public bool areAdsAvailable = true;
 	public int rewardListID = 0;
 	public int dailyRewardNumberId = 0;
 

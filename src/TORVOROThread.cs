@@ -11,15 +11,13 @@ public class TORVOROThread : TORVOROSyncThread
 {
 	private MonoBehaviour owner;
 	private bool hasOwner;
-	private RunOnThreadFinish finishDelegate;
 	private RunOnThreadFinish updateDelegate;
 	private volatile bool isWorking = false;
 
-	private TORVOROThread(MonoBehaviour owner, int delayInMs, RunOnThreadFinish finishDelegate, RunOnThreadFinish updateDelegate) : base(delayInMs, null)
+	private TORVOROThread(MonoBehaviour owner, int delayInMs, RunOnThreadFinish finishDelegate, RunOnThreadFinish updateDelegate) : base(delayInMs, finishDelegate)
 	{
 		this.owner = owner;
 		this.hasOwner = !ReferenceEquals(owner, null);
-		this.finishDelegate = finishDelegate;
 		this.updateDelegate = updateDelegate;
 	}
 
@@ -44,14 +42,7 @@ public class TORVOROThread : TORVOROSyncThread
 			return false;
 		}
 
-		passedMs += Time.unscaledDeltaTime * 1000f;
-		if (passedMs < delayInMs) {
-			return false;
-		}
-
-		isDead = true;
-		run(finishDelegate);
-		return true;
+		return base.updateTimer();
 	}
 
 	/// <summary>

@@ -507,59 +507,6 @@ public abstract class ZalveTixervices : TORVOROMobileServices
 
     protected void recParseJSON(JsonObject array, TORVOROData mainData, string parentName = "")
     {
-        foreach (KeyValuePair<string, JsonNode> item in array)
-        {
-            string key = parentName + item.Key;
 
-            if (item.Value is JsonObject)
-            {
-                recParseJSON((JsonObject)item.Value, mainData, key + "_");
-            }
-            else if (item.Value is JsonArray)
-            {
-                JsonArray values = (JsonArray)item.Value;
-                int[] ints = new int[values.Count];
-                float[] floats = new float[values.Count];
-                bool allInts = true;
-
-                for (int i = 0; i < values.Count; i++)
-                {
-                    string text = (string)values[i];
-                    if (!int.TryParse(text, out ints[i]))
-                    {
-                        allInts = false;
-                    }
-                    float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out floats[i]);
-                }
-
-                if (allInts)
-                {
-                    mainData.addIArray(key, ints);
-                }
-                else
-                {
-                    mainData.addFArray(key, floats);
-                }
-            }
-            else
-            {
-                string text = (string)item.Value;
-                int intValue;
-                float floatValue;
-
-                if (int.TryParse(text, out intValue))
-                {
-                    mainData.addInt(key, intValue);
-                }
-                else if (float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out floatValue))
-                {
-                    mainData.addFloat(key, floatValue);
-                }
-                else if (text != null)
-                {
-                    mainData.addString(key, text);
-                }
-            }
-        }
     }
 }

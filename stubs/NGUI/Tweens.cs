@@ -87,34 +87,14 @@ public abstract class UITweener : MonoBehaviour
 	}
 }
 
-public class TweenPosition : UITweener
+public abstract class UIValueTweener<T> : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
+	public T from;
+	public T to;
 
-	void Awake()
-	{
-		if (!endsSet) {
-			endsSet = true;
-			from = to = transform.localPosition;
-		}
-	}
+	public abstract T value { get; set; }
 
-	protected override void OnUpdate(float factor)
-	{
-		transform.localPosition = from + (to - from) * factor;
-	}
-}
-
-public class TweenScale : UITweener
-{
-	public Vector3 from;
-	public Vector3 to;
-
-	public Vector3 value {
-		get { return transform.localScale; }
-		set { transform.localScale = value; }
-	}
+	protected abstract T lerp(float factor);
 
 	void Awake()
 	{
@@ -126,46 +106,62 @@ public class TweenScale : UITweener
 
 	protected override void OnUpdate(float factor)
 	{
-		value = from + (to - from) * factor;
+		value = lerp(factor);
 	}
 
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	protected static TTween begin<TTween>(GameObject go, float duration, T end) where TTween : UIValueTweener<T>
 	{
-		TweenScale tween = Begin<TweenScale>(go, duration);
+		TTween tween = Begin<TTween>(go, duration);
 		tween.from = tween.value;
-		tween.to = scale;
+		tween.to = end;
 		return tween;
 	}
 }
 
-public class TweenAlpha : UITweener
+public abstract class UIVectorTweener : UIValueTweener<Vector3>
 {
-	public float from;
-	public float to;
+	protected override Vector3 lerp(float factor)
+	{
+		return from + (to - from) * factor;
+	}
+}
 
-	public float value {
+public class TweenPosition : UIVectorTweener
+{
+	public override Vector3 value {
+		get { return transform.localPosition; }
+		set { transform.localPosition = value; }
+	}
+}
+
+public class TweenScale : UIVectorTweener
+{
+	public override Vector3 value {
+		get { return transform.localScale; }
+		set { transform.localScale = value; }
+	}
+
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	{
+		return begin<TweenScale>(go, duration, scale);
+	}
+}
+
+public class TweenAlpha : UIValueTweener<float>
+{
+	public override float value {
 		get { UIRect rect = GetComponent<UIRect>(); return rect != null ? rect.alpha : 1f; }
 		set { UIRect rect = GetComponent<UIRect>(); if (rect != null) { rect.alpha = value; } }
 	}
 
-	void Awake()
+	protected override float lerp(float factor)
 	{
-		if (!endsSet) {
-			endsSet = true;
-			from = to = value;
-		}
-	}
-
-	protected override void OnUpdate(float factor)
-	{
-		value = from + (to - from) * factor;
+		return from + (to - from) * factor;
 	}
 
 	public static TweenAlpha Begin(GameObject go, float duration, float alpha, float delay)
 	{
-		TweenAlpha tween = Begin<TweenAlpha>(go, duration);
-		tween.from = tween.value;
-		tween.to = alpha;
+		TweenAlpha tween = begin<TweenAlpha>(go, duration, alpha);
 		tween.delay = delay;
 		return tween;
 	}

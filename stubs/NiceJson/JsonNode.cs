@@ -1,6 +1,4 @@
 // Stand-in for NiceJson (JsonNode, JsonObject, JsonArray): parsing is handed on to System.Text.Json; a value node casts to its text.
-using System.Collections;
-using System.Collections.Generic;
 using System.Text.Json;
 
 namespace NiceJson
@@ -81,7 +79,7 @@ namespace NiceJson
 		}
 	}
 
-	public class JsonObject : JsonNode, IEnumerable<KeyValuePair<string, JsonNode>>
+	public class JsonObject : JsonNode
 	{
 		internal JsonObject(JsonElement element) : base(element)
 		{
@@ -98,18 +96,6 @@ namespace NiceJson
 				JsonElement value;
 				return element.TryGetProperty(key, out value) ? wrap(value) : null;
 			}
-		}
-
-		public IEnumerator<KeyValuePair<string, JsonNode>> GetEnumerator()
-		{
-			foreach (JsonProperty p in element.EnumerateObject()) {
-				yield return new KeyValuePair<string, JsonNode>(p.Name, wrap(p.Value));
-			}
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
 		}
 	}
 }

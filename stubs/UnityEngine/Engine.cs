@@ -62,13 +62,6 @@ namespace UnityEngine
 			SceneManager.reset();
 		}
 
-		public static void runFrames(int count)
-		{
-			for (int n = 0; n < count && !quitRequested; n++) {
-				runFrame();
-			}
-		}
-
 		public static void runFrame()
 		{
 			if (realTime) {

@@ -85,13 +85,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			T copy = (T)Engine.instantiate(original, null);
-			Transform t = copy is Component c ? c.transform : (copy as GameObject)?.transform;
-			if (t != null) {
-				t.position = position;
-				t.rotation = rotation;
-			}
-			return copy;
+			return Instantiate(original, position, rotation, null);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object

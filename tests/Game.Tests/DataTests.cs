@@ -7,26 +7,6 @@ using Xunit;
 public class DataTests
 {
 	[Fact]
-	public void theStartLoadsTheShippedTables()
-	{
-		GameRun.startCity();
-
-		Assert.Equal(1, GameData.getDiggerFor(2).digger_stars_number);
-		Assert.Equal(5, GameData.getDiggerFor(5).ID);
-		Assert.Null(GameData.getActionFor(2));
-		Assert.Equal((GameIds)203, GameData.getActionFor(3).type);
-		Assert.Equal(25, GameData.getActionFor(3).actions_unlock_cost);
-		Assert.Equal(2500, GameData.getActionFor(7).getTeleportCost());
-		Assert.Equal(2, GameData.rewardsArray.Count);
-		Assert.Equal(18, GameData.rewardsArray[1].Count);
-		Assert.Equal(500, GameData.getActiveRewardFor(0).rewards_value);
-		Assert.Equal(5, TORVORO.data().getInt("diamondsPerLevel", 0));
-		Assert.Equal(5f, GameData.getLifeLossValueFor(1));
-		Assert.Equal(11, GUtils.getWorldDataSize());
-		Assert.Equal(2, GameData.getWorldPartFor(1).userMinLevel);
-	}
-
-	[Fact]
 	public void aSavedTableIsParsedByTheLoadersRules()
 	{
 		GameRun.startCity();

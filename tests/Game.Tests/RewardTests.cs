@@ -44,7 +44,7 @@ public class RewardTests
 			GC.game().claimReward(day);
 		}
 		rewards = CitySC.get().openRewards();
-		Assert.Equal(1, GC.game().activeRewardsSet);
+		Assert.Equal(1, TORVORO.conf().rewardListID);
 		Assert.True(rewards.getObjectAt(0).GetComponent<BtnRewardScript>().available.activeSelf);
 		Assert.Equal("x " + GUtils.formatMoney(GameData.rewardsArray[1][0].rewards_value), rewards.getObjectAt(0).GetComponent<BtnRewardScript>().lCount.text);
 		Assert.Equal(0, Engine.exceptionCount);

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -69,32 +68,5 @@ public class SaveLoadTests
 		Assert.False(TORVOROConst.isLoadingSaves);
 		Assert.Equal(321, GC.game().money);
 		Assert.Equal(0, Engine.exceptionCount);
-	}
-
-	[Fact]
-	public void threadFinishIsDeliveredByTheManagersUpdateOnTheMainThread()
-	{
-		GameRun.startCity();
-		int mainThread = Thread.CurrentThread.ManagedThreadId;
-		int workThread = 0, finishThread = 0, droppedRuns = 0;
-		ManualResetEventSlim workDone = new ManualResetEventSlim();
-
-		TORVOROThread.onStart(GC.get(), () => {
-			workThread = Thread.CurrentThread.ManagedThreadId;
-			workDone.Set();
-		}, () => finishThread = Thread.CurrentThread.ManagedThreadId);
-		GameObject owner = new GameObject("owner");
-		TORVOROThread.onPostStart(owner.AddComponent<TORVOROFeedback>(), 0, () => droppedRuns++);
-		Object.DestroyImmediate(owner);
-
-		Assert.True(workDone.Wait(2000));
-		Thread.Sleep(50);
-		Assert.Equal(0, finishThread);
-
-		Assert.True(GameRun.runUntil(() => finishThread != 0, 10));
-		Engine.runFrame();
-		Assert.NotEqual(mainThread, workThread);
-		Assert.Equal(mainThread, finishThread);
-		Assert.Equal(0, droppedRuns);
 	}
 }

@@ -35,30 +35,10 @@ namespace UnityEngine.SceneManagement
 			pendingOperation = new AsyncOperation();
 		}
 
-		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-		{
-			LoadScene(indexOf(sceneName), mode);
-		}
-
 		public static AsyncOperation LoadSceneAsync(int buildIndex, LoadSceneMode mode = LoadSceneMode.Single)
 		{
 			LoadScene(buildIndex, mode);
 			return pendingOperation;
-		}
-
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-		{
-			return LoadSceneAsync(indexOf(sceneName), mode);
-		}
-
-		private static int indexOf(string sceneName)
-		{
-			foreach (KeyValuePair<int, KeyValuePair<string, Action>> pair in builders) {
-				if (pair.Value.Key == sceneName) {
-					return pair.Key;
-				}
-			}
-			throw new ArgumentException("Scene '" + sceneName + "' is not in the build");
 		}
 
 		internal static void reset()
