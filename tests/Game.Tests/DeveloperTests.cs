@@ -8,7 +8,7 @@ public class DeveloperTests
 	{
 		GameRun.startCity();
 		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
-		settings.openTab(3);
+		Assert.True(GameRun.tapTab(settings, 3));
 		DeveloperUI developer = (DeveloperUI)settings.getTab(3);
 		Assert.True(developer.gameObject.activeSelf);
 		return developer;
@@ -21,13 +21,19 @@ public class DeveloperTests
 		long money = GC.game().money;
 		long diamonds = GC.game().diamonds;
 
-		developer.onClickedAddMoney();
-		developer.onClickedAddDiamond();
-		developer.onClickedResetWoods();
+		Assert.True(GameRun.tap(developer, "btnAddMoney"));
+		Assert.True(GameRun.tap(developer, "btnAddDiamond"));
+		Assert.True(GameRun.tap(developer, "btnResetWoods"));
 
 		Assert.Equal(money + 650000, GC.game().money);
 		Assert.Equal(diamonds + 9000, GC.game().diamonds);
 		Assert.Equal(0, GC.game().wood);
+		Assert.True(GameRun.tap(developer, "btnAddWoods"));
+		Assert.Equal(5000, GC.game().wood);
+		Assert.True(GameRun.tap(developer, "btnResetMoney"));
+		Assert.True(GameRun.tap(developer, "btnResetDiamond"));
+		Assert.Equal(0, GC.game().money);
+		Assert.Equal(0, GC.game().diamonds);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
@@ -37,15 +43,15 @@ public class DeveloperTests
 		DeveloperUI developer = openDeveloperPanel();
 		int count = GameData.getAllDiggersCount();
 
-		developer.onClickedUnlockedDiggers();
+		Assert.True(GameRun.tap(developer, "btnUnlockedDiggers"));
 		for (int i = 0; i < count; i++) {
 			Assert.True(GC.digger(i).isUnlocked());
 		}
-		developer.onClickedLockDiggers();
+		Assert.True(GameRun.tap(developer, "btnLockDiggers"));
 		for (int i = 0; i < count; i++) {
 			Assert.Equal(i == 4, GC.digger(i).isUnlocked());
 		}
-		developer.onClickedFullLevelDiggers();
+		Assert.True(GameRun.tap(developer, "btnFullLevelDiggers"));
 		for (int i = 0; i < count; i++) {
 			Assert.True(GC.digger(i).isMaxDiggerLevel());
 		}
@@ -57,15 +63,15 @@ public class DeveloperTests
 	{
 		DeveloperUI developer = openDeveloperPanel();
 
-		developer.onClickedShowAds();
+		Assert.True(GameRun.tap(developer, "btnShowAds"));
 
 		Assert.True(developer.gameObject.activeSelf);
 		Assert.Equal(3, SettingsGUI.create().getOpenedTab());
-		developer.onClickedResetTutorial();
+		Assert.True(GameRun.tap(developer, "btnResetTutorial"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("cityTutorial", 0));
 
 		GameRun.waitForChecks();
-		developer.onClickedReset();
+		Assert.True(GameRun.tap(developer, "btnReset"));
 		Assert.False(Directory.Exists(Application.persistentDataPath));
 		Assert.True(Engine.quitRequested);
 		Assert.Equal(0, Engine.exceptionCount);

@@ -13,12 +13,16 @@ public class RewardTests
 		long money = GC.game().money;
 		RewardData reward = GameData.getActiveRewardFor(0);
 
-		day1.onClickedClaim();
+		Assert.True(GameRun.tap(day1, "available"));
 
 		Assert.Equal(money + reward.rewards_value, GC.game().money);
 		Assert.Equal(RewardTypes.RewardClaimed, GC.game().getRewardsState(0));
 		Assert.True(day1.claimed.activeSelf);
+		Assert.False(GameRun.tap(day1, "available"));
+		Assert.Equal(money + reward.rewards_value, GC.game().money);
 		Assert.True(GameRun.runUntil(() => !CongratsUI.create().gameObject.activeSelf, 100));
+		Assert.True(GameRun.tap(rewards, "btnClose"));
+		Assert.False(rewards.gameObject.activeSelf);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
@@ -27,7 +31,7 @@ public class RewardTests
 	{
 		GameRun.startCity();
 		RewardGUI rewards = CitySC.get().openRewards();
-		rewards.getObjectAt(0).GetComponent<BtnRewardScript>().onClickedClaim();
+		Assert.True(GameRun.tap(rewards.getObjectAt(0).GetComponent<BtnRewardScript>(), "available"));
 		BtnRewardScript day2 = rewards.getObjectAt(1).GetComponent<BtnRewardScript>();
 		Assert.True(day2.locked.activeSelf);
 		Assert.True(rewards.objTimer.activeSelf);
@@ -65,9 +69,10 @@ public class RewardTests
 		Assert.True(panel.gameObject.activeSelf);
 		Assert.EndsWith(" 3", panel.lNewLevel.text);
 		Assert.Equal("" + perLevel, panel.lDiamondsToAdd.text);
+		Assert.False(GameRun.tap(panel, "btnTapToHide"));
 		Assert.True(GameRun.runUntil(() => panel.btnTapToHide.gameObject.activeSelf, 60));
 
-		panel.onClickedHidePopup();
+		Assert.True(GameRun.tap(panel, "btnTapToHide"));
 		GameRun.runUntil(() => false, 1);
 		Assert.NotSame(panel, NewLevelPanelUI.create());
 		Assert.Equal(0, Engine.exceptionCount);
@@ -77,13 +82,14 @@ public class RewardTests
 	public void theDailyRewardPausesTheNewGameUntilOneCardIsTaken()
 	{
 		GameRun.startCity();
-		TORVORODialog.CreateViewAsDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO").onClickedOK();
+		GameRun.closeTutorial();
 		CitySC.get().openChooseMap().onClickedLetsPlay();
 		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<DailyRewardGUI>() != null, 300));
 		DailyRewardGUI daily = DailyRewardGUI.create();
 		Assert.Equal(0f, Time.timeScale);
 
-		daily.btnRewards[1].onClickedButton();
+		Assert.True(GameRun.tap(daily.btnRewards[1].gameObject));
+		Assert.False(GameRun.tap(daily.btnRewards[0].gameObject));
 		daily.btnRewards[1].onFlipImage();
 
 		Assert.StartsWith("+", daily.btnRewards[1].lText.text);

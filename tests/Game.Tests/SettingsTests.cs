@@ -9,12 +9,12 @@ public class SettingsTests
 	{
 		GameRun.startCity();
 		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
-		GameObject music = settings.getTab(SettingsTabGuiType.SETTINGS_TAB).transform.Find("musicToggle").gameObject;
-		TORVOROToogleButtonScript toggle = music.GetComponent<TORVOROToogleButtonScript>();
+		TORVOROGuiPanelInterface main = settings.getTab(SettingsTabGuiType.SETTINGS_TAB);
+		TORVOROToogleButtonScript toggle = main.transform.Find("musicToggle").GetComponent<TORVOROToogleButtonScript>();
 		Assert.True(TORVORO.conf().isMusic);
 		Assert.True(toggle.btnEnable.activeSelf);
 
-		music.SendMessage("OnClick");
+		Assert.True(GameRun.tap(main, "musicToggle"));
 
 		Assert.False(TORVORO.conf().isMusic);
 		Assert.True(toggle.btnDisable.activeSelf);
@@ -24,6 +24,30 @@ public class SettingsTests
 		GameRun.startCity(false);
 		Assert.False(TORVORO.conf().isMusic);
 		Assert.True(TORVORO.conf().isSound);
+	}
+
+	[Fact]
+	public void theSettingsOpenTheLanguageDialogAndTheRateDialogWhoseOKPays()
+	{
+		GameRun.startCity();
+		GameRun.closeTutorial();
+		TORVOROGuiPanelInterface main = CitySC.get().openSettings().getTab(SettingsTabGuiType.SETTINGS_TAB);
+
+		Assert.True(GameRun.tap(main, "btnLanguages"));
+		LanguageDialog languages = Object.FindObjectOfType<LanguageDialog>();
+		Assert.True(languages.isUIActive());
+		Assert.True(GameRun.tap(languages, "btnClose"));
+		Assert.True(languages == null);
+
+		long diamonds = GC.game().diamonds;
+		Assert.True(GameRun.tap(main, "btnRateGame"));
+		TORVORODialogBase rate = Object.FindObjectOfType<TORVORODialogBase>();
+		Assert.Equal("Prefab/Dialogs/DialogRate", rate.name);
+		Assert.True(GameRun.tap(rate, "btnOK"));
+		Assert.Equal(diamonds + TORVORO.data().getInt("diamondRateToAdd", 30), GC.game().diamonds);
+		Assert.False(rate.gameObject.activeSelf);
+		Assert.True(main.isUIActive());
+		Assert.Equal(0, Engine.exceptionCount);
 	}
 
 	[Fact]
@@ -46,7 +70,7 @@ public class SettingsTests
 		SettingsGUI settings = SettingsGUI.create();
 		Assert.True(settings.getTab(SettingsTabGuiType.SETTINGS_TAB).gameObject.activeSelf);
 		Assert.False(pause.gameObject.activeSelf);
-		settings.onClickClose();
+		Assert.True(GameRun.tap(settings, "btnClose"));
 		Assert.True(pause.gameObject.activeSelf);
 
 		pause.onClickedMainMenu();
@@ -73,7 +97,7 @@ public class SettingsTests
 		Assert.Equal(0.7f, source.volume);
 
 		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
-		settings.getTab(SettingsTabGuiType.SETTINGS_TAB).transform.Find("musicToggle").gameObject.SendMessage("OnClick");
+		Assert.True(GameRun.tap(settings.getTab(SettingsTabGuiType.SETTINGS_TAB), "musicToggle"));
 		Assert.False(source.isPlaying);
 		sound.playMusic(cityTrack, 1f);
 		Assert.False(source.isPlaying);

@@ -7,7 +7,10 @@ public class ShopTests
 	public void aDiamondPackIsGrantedOnlyWhenTheStoreReportsItBought()
 	{
 		GameRun.startCity();
-		GemsGUI shop = (GemsGUI)CitySC.get().openDiamonds();
+		GameRun.closeTutorial();
+		GameRun.tapBuilding(BuildingInMapType.BuildingGemsStore);
+		GemsGUI shop = GemsGUI.create();
+		Assert.True(shop.gameObject.activeSelf);
 		DiamondsGUI page = (DiamondsGUI)shop.getTab(0);
 		BtnDiamondsScript pack = (BtnDiamondsScript)page.buttonsBuying[1];
 		BtnCustomDiamondScript megaPack = (BtnCustomDiamondScript)page.buttonsBuying[4];
@@ -16,12 +19,12 @@ public class ShopTests
 		long diamonds = GC.game().diamonds;
 		GameRun.goOnline();
 		try {
-			pack.onClickedBuy();
+			Assert.True(GameRun.tap(pack, "btnBuy"));
 			GameRun.runUntil(() => false, 10);
 			Assert.Equal(diamonds, GC.game().diamonds);
 
 			UM_InAppPurchaseManager.Client.MarkPurchasedByTest(GameData.skiDiamondsPacks[1]);
-			pack.onClickedBuy();
+			Assert.True(GameRun.tap(pack, "btnBuy"));
 		} finally {
 			TORVOROConst.isInternetConnection = false;
 		}
@@ -32,6 +35,8 @@ public class ShopTests
 		Assert.True(GameRun.runUntil(() => reward.btnClose.gameObject.activeSelf, 60));
 		reward.onSaveAndHide();
 		Assert.False(reward.gameObject.activeSelf);
+		Assert.True(GameRun.tap(shop, "btnClose"));
+		Assert.True(CityGUI.create().isUIActive());
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
@@ -42,23 +47,26 @@ public class ShopTests
 		MoneyGUI money = (MoneyGUI)CitySC.get().openMoney();
 		long coins = GC.game().money;
 
-		money.onClaimFreeMoney();
+		Assert.True(GameRun.tap(money.moneyInsideUI.buttonsBuying[0], "btnClaim"));
 
 		Assert.Equal(coins + TORVORO.data().getIArrayValue("moneyPacks", 0, 0), GC.game().money);
 		Assert.False(GC.game().isFreeRewardAvailableFor(0));
+		Assert.False(GameRun.tap(money.moneyInsideUI.buttonsBuying[0], "btnClaim"));
 		BtnPacksScript paid = (BtnPacksScript)money.moneyInsideUI.buttonsBuying[1];
 		int price = TORVORO.data().getIArrayValue("moneyPacksCosts", 1, 0);
 		GC.game().diamonds = price - 1;
 		coins = GC.game().money;
-		paid.onClickedButton();
+		Assert.True(GameRun.tap(paid, "btnClaim"));
 		Assert.Equal(coins, GC.game().money);
 		Assert.True(GC.game().isFreeRewardAvailableFor(1));
 
 		GC.game().diamonds = price;
-		paid.onClickedButton();
+		Assert.True(GameRun.tap(paid, "btnClaim"));
 		Assert.Equal(coins + TORVORO.data().getIArrayValue("moneyPacks", 1, 0), GC.game().money);
 		Assert.Equal(0, GC.game().diamonds);
 		Assert.False(GC.game().isFreeRewardAvailableFor(1));
+		Assert.True(GameRun.tap(money, "btnClose"));
+		Assert.False(money.gameObject.activeSelf);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
@@ -66,12 +74,16 @@ public class ShopTests
 	public void offlinePurchasesGrantNothingAndRemovingAdsTurnsThemOff()
 	{
 		GameRun.startCity();
-		GemsGUI shop = (GemsGUI)CitySC.get().openPills();
+		GameRun.closeTutorial();
+		GameRun.tapBuilding(BuildingInMapType.BuildingGemsStore);
+		GemsGUI shop = GemsGUI.create();
+		Assert.True(GameRun.tapTab(shop, 1));
+		Assert.True(shop.getTab(1).gameObject.activeSelf);
 		BtnMultiPackScript pack = (BtnMultiPackScript)((DiamondsGUI)shop.getTab(1)).buttonsBuying[0];
 		UM_InAppPurchaseManager.Client.MarkPurchasedByTest(GameData.skiMultiSpecialPacks[0]);
 		long coins = GC.game().money;
 
-		pack.onClickedBuy();
+		Assert.True(GameRun.tap(pack, "btnBuy"));
 
 		Assert.Equal(coins, GC.game().money);
 		Assert.True(shop.viewForNoInternet.activeSelf);
