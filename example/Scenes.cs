@@ -40,7 +40,7 @@ public static class Scenes
 			game.gameWorld = world;
 			game.onePlayerCamera = camera.GetComponent<Camera>();
 			camera.GetComponent<TORVOROCamera2DFollow>().target = player.transform;
-			Engine.spawn("BossCage", "BossCageController");
+			Engine.spawn("BossCage", "BossCageController", "bossStartPos = [Bosses/BossStart]", "fallingStoneStartPos = [Bosses/FallingStonesStart]", "bossPlatform = [Bosses/BossPlatform]");
 		});
 		SceneManager.setBuilder(3, "Map", delegate {
 			Engine.spawn("UI Root", "UIRoot", "UICamera");

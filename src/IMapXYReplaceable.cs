@@ -4,7 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// A grid of mapX * mapY pooled objects that covers the cells around movableObject. Each object
 /// owns the cells equal to its slot modulo the grid size, so only the objects whose cell left the
-/// view are moved. Cell (x, y) sits at (x * width, y * height); y is negative below the surface.
+/// view are moved. Cell (x, y) spans x * width to (x + 1) * width and its object sits at its centre; y is negative below the
+/// surface.
 /// </summary>
 public abstract class IMapXYReplaceable : TORVOROCustomTimeRefreshScript
 {
@@ -118,7 +119,7 @@ public abstract class IMapXYReplaceable : TORVOROCustomTimeRefreshScript
 				}
 				cellX[slot] = x;
 				cellY[slot] = y;
-				ro.transform.position = new Vector3(x * getObjectWidth(), y * getObjectHeight(), ro.transform.position.z);
+				ro.transform.position = new Vector3((x + 0.5f) * getObjectWidth(), (y + 0.5f) * getObjectHeight(), ro.transform.position.z);
 				ro.clearObject();
 				updateItem(ro, x, y);
 			}

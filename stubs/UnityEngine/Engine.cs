@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's player loop: the messages found by name, coroutines, Invoke, destruction at the end of a frame
-// and the lookups. Engine is the stand-in's own driver, used by the start program and the tests to run frames.
+// Stand-in for the Unity engine's player loop: the messages found by name, the 2D physics step after FixedUpdate, coroutines,
+// Invoke, destruction at the end of a frame and the lookups. Engine is the stand-in's own driver, used by the start program and the tests to run frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,6 +60,7 @@ namespace UnityEngine
 			Time.reset();
 			Resources.clearCache();
 			SceneManager.reset();
+			Physics2D.reset();
 		}
 
 		public static void runFrames(int count)
@@ -90,6 +91,7 @@ namespace UnityEngine
 				}
 			}
 			sendToActive("FixedUpdate");
+			Physics2D.step(components());
 			sendToActive("Update");
 			runTimers();
 			runRoutines();

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's physics, animation, particles, audio, cameras and renderers: plain components that keep
-// what is set on them; nothing is simulated, drawn or played, and a Linecast hits nothing.
+// Stand-in for the Unity engine's animation, particles, audio, cameras, renderers and the 3D BoxCollider: plain components that
+// keep what is set on them; nothing is drawn or played. The 2D physics is in Physics2D.cs.
 using System;
 
 namespace UnityEngine
@@ -183,86 +183,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ForceMode2D { Force, Impulse }
-
-	public class Rigidbody2D : Component
-	{
-		public Vector2 velocity;
-		public float gravityScale = 1f;
-		public bool isKinematic;
-		public float mass = 1f;
-
-		public void WakeUp()
-		{
-		}
-
-		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-		{
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.deltaTime / mass;
-		}
-	}
-
-	public class Collider2D : Behaviour
-	{
-		public bool isTrigger;
-		public Vector2 offset;
-	}
-
-	public class BoxCollider2D : Collider2D
-	{
-		public Vector2 size = Vector2.one;
-	}
-
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-	}
-
-	public class PolygonCollider2D : Collider2D
-	{
-	}
-
 	public class BoxCollider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
 		public Vector3 size = Vector3.one;
 		public Vector3 center;
-	}
-
-	public class Collision2D
-	{
-		public Collider2D collider;
-		public Vector2 relativeVelocity;
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-	}
-
-	public struct RaycastHit2D
-	{
-		public Collider2D collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
-	}
-
-	public struct LayerMask
-	{
-		public int value;
-
-		public static int NameToLayer(string layerName)
-		{
-			return Math.Abs(layerName.GetHashCode()) % 32;
-		}
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-	}
-
-	public static class Physics2D
-	{
-		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = -1)
-		{
-			return new RaycastHit2D();
-		}
 	}
 }

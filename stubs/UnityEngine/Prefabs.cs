@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N', and
-// 'field = value' for a number, flag or enum, 'field = [Type or path, ...]' for blank or copied children, 'button name = Type.method, ...' for a
-// wired button), inspector fields left null are filled with blank children,
+// 'field = value' for a number, flag or enum, 'field = x y' for a vector, 'field = [Type or path, ...]' for blank or copied children,
+// 'button name = Type.method, ...' for a wired button, 'tag = X', 'layer = Name'), inspector fields left null are filled with blank children,
 // and Instantiate copies a tree as the engine does.
 using System;
 using System.Collections;
@@ -85,6 +85,10 @@ namespace UnityEngine
 					root.tag = value;
 					continue;
 				}
+				if (field == "layer") {
+					root.layer = LayerMask.NameToLayer(value);
+					continue;
+				}
 				foreach (Component c in root.components) {
 					FieldInfo fi = inspectorField(c.GetType(), field);
 					if (fi == null) {
@@ -101,6 +105,10 @@ namespace UnityEngine
 						fi.SetValue(c, fi.FieldType.IsArray ? array : array.GetValue(0));
 					} else if (!fi.FieldType.IsArray && (fi.FieldType.IsPrimitive || fi.FieldType.IsEnum || fi.FieldType == typeof(string))) {
 						fi.SetValue(c, fi.FieldType.IsEnum ? Enum.Parse(fi.FieldType, value) : Convert.ChangeType(value, fi.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+					} else if (fi.FieldType == typeof(Vector2) || fi.FieldType == typeof(Vector3)) {
+						float[] n = Array.ConvertAll(value.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture));
+						Vector3 vector = new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
+						fi.SetValue(c, fi.FieldType == typeof(Vector2) ? (object)(Vector2)vector : vector);
 					} else if (int.TryParse(value, out count)) {
 						setArray(c, fi, count, root, 1);
 					} else {

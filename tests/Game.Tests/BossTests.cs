@@ -22,14 +22,14 @@ public class BossTests
 		Assert.True(GameRun.runUntil(() => BossCageController.isBossMode(), 100), "the digger did not enter the cage");
 	}
 
+	// The bomb goes off where the digger stands; the blast reaches a mammoth that has come close.
 	private static void throwBomb(GameIds bomb)
 	{
-		Player player = InGameController.getPlayer();
+		BossController boss = BossCageController.getBossController();
+		Assert.True(GameRun.runUntil(() => boss.getDistanceXToPlayer() < 4f, 150), "the mammoth did not come");
 		Assert.True(GUtils.executeActionWithId(bomb));
-		Assert.True(player.bossStartStopParticles.gameObject.activeSelf);
-		Collider2D blast = player.bossStartStopParticles.boxCollider;
-		blast.gameObject.tag = "Bullet";
-		BossCageController.getBossController().gameObject.SendMessage("OnTriggerEnter2D", blast);
+		Assert.True(InGameController.getPlayer().bossStartStopParticles.gameObject.activeSelf);
+		GameRun.runUntil(() => false, 2);
 	}
 
 	[Fact]
@@ -43,9 +43,12 @@ public class BossTests
 
 		enterCage();
 		Assert.True(boss.gameObject.activeSelf);
+		Assert.Equal(new Vector3(30, -106), boss.transform.position);
 		BossLifeScript life = UIController.getUI().getGameUI().bossLifeScript;
 		Assert.True(GameRun.runUntil(() => life.gameObject.activeSelf, 30));
 		Assert.Equal(1f, life.lifeBar.value);
+		Assert.True(GameRun.runUntil(() => boss.transform.position.x < 20f, 120), "the mammoth did not walk");
+		Assert.Equal(-106f, boss.transform.position.y, 3);
 
 		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 2);
 		throwBomb(GameIds.ActionDynamite);
@@ -108,8 +111,7 @@ public class BossTests
 		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
 
 		PlayerController.world().activeLife = 1;
-		InGameController.getPlayer().hitToBoss(boss.gameObject);
-		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<RespawnGUI>() != null, 100));
+		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<RespawnGUI>() != null, 300), "the mammoth did not kill the digger");
 		Assert.False(data.wasBossKilled);
 		Assert.Equal(0, PlayerController.world().getGoalValueFor(GameIds.Goal_Beat_Boss - GameIds.Goal_Dig_Deep));
 

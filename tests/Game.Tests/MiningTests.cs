@@ -4,24 +4,37 @@ using Xunit;
 public class MiningTests
 {
 	[Fact]
-	public void theSavedWorldIsDrawnAndADugFieldIsGoneWithItsMineralCounted()
+	public void theArrowsDriveTheDiggerOnTheSurfaceAndDigItDownAndSidewaysThroughTheDrawnWorldCollectingWhatItFinds()
 	{
 		MiningRun.startGame();
+		Player player = InGameController.getPlayer();
 		SaveWorld world = PlayerController.world();
-		int x = MiningRun.moveBesideBase(5);
+		float start = player.getPlayerPosX();
+		ArrowMoveController outward = MiningRun.driveOut();
+		float driven = player.getPlayerPosX();
+		Assert.True(Mathf.Abs(driven - start) > 3);
+		MiningRun.hold(MiningRun.opposite(outward), () => false, 4);
+		Assert.True(GameRun.runUntil(() => player.getPlayerVelX() == 0f, 90));
+		Assert.True(Mathf.Abs(player.getPlayerPosX() - start) < Mathf.Abs(driven - start) - 1);
+		int x = player.getPlayerFieldX();
+		Assert.Equal(0, player.getPlayerFieldY());
 		for (int y = -3; y <= 0; y++) {
 			Assert.Equal(GameWorldHelper.getWorld(x, y), InGameController.getGameWorld().getField(x, y).fieldType);
 		}
 		float fuel = world.activeFuel;
 
-		Assert.True(MiningRun.digDown(x, MineralType.Mineral_3));
-
-		Assert.Equal(MineralType.MineralEmpty, GameWorldHelper.getWorld(x, -1));
+		Assert.True(MiningRun.digDown(MineralType.Mineral_3));
 		Assert.Equal(1, world.activeBackpackMinerals[3]);
 		Assert.Equal(1, GC.getStatsFor(MineralType.Mineral_3, 0));
 		Assert.True(world.activeFuel < fuel);
-		Assert.Equal(x, InGameController.getPlayer().getPlayerFieldX());
-		Assert.True(InGameController.getPlayer().getPlayerPosY() < 0);
+		Assert.Equal(x, player.getPlayerFieldX());
+		Assert.Equal(-1, player.getPlayerFieldY());
+
+		int side = outward == DiggerInputManager.input().rightArrow ? 1 : -1;
+		Assert.True(MiningRun.dig(outward, side, MineralType.Mineral_4));
+		Assert.Equal(1, world.activeBackpackMinerals[4]);
+		Assert.Equal(x + side, player.getPlayerFieldX());
+		Assert.Equal(-1, player.getPlayerFieldY());
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
@@ -31,17 +44,18 @@ public class MiningTests
 		MiningRun.startGame();
 		SaveWorld world = PlayerController.world();
 		int baseX = world.baseBuildings[0].baseTeleportX;
-		Assert.False(MiningRun.digDown(baseX, MineralType.Mineral_3, 15));
+		Assert.False(MiningRun.digDown(MineralType.Mineral_3, 15));
 		Assert.Equal(MineralType.MineralImmortal_Base, GameWorldHelper.getWorld(baseX, -1));
 
-		int x = MiningRun.moveBesideBase(5);
+		MiningRun.driveOut();
+		int x = InGameController.getPlayer().getPlayerFieldX();
 		world.activeFuel = 0;
-		Assert.False(MiningRun.digDown(x, MineralType.Mineral_3, 15));
+		Assert.False(MiningRun.digDown(MineralType.Mineral_3, 15));
 		Assert.Equal(MineralType.Mineral_3, GameWorldHelper.getWorld(x, -1));
 
 		world.activeFuel = PlayerController.get().getMaxFuel();
 		long money = GC.game().money;
-		Assert.True(MiningRun.digDown(x, MineralType.Mineral_Treasure_0));
+		Assert.True(MiningRun.digDown(MineralType.Mineral_Treasure_0));
 		Assert.Equal(money + GameData.getMineralCostFor(0, (int)MineralType.Mineral_Treasure_0), GC.game().money);
 		Assert.Equal(0, PlayerController.get().getCurrentMineralCapacity());
 	}
@@ -51,10 +65,11 @@ public class MiningTests
 	{
 		MiningRun.startGame();
 		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 3);
-		int x = MiningRun.moveBesideBase(5, 2);
+		MiningRun.driveOut();
+		int x = InGameController.getPlayer().getPlayerFieldX();
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 		GameWorldHelper.updateWorld(MineralType.MineralHardToDestroy_1, x, -3);
-		MiningRun.standOn(x, -3);
-		GameRun.runUntil(() => false, 3);
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 
 		Assert.True(GUtils.executeActionWithId(GameIds.ActionDynamite));
 		Assert.Equal(MineralType.MineralExplosion, GameWorldHelper.getWorld(x, -1));
@@ -67,27 +82,33 @@ public class MiningTests
 	}
 
 	[Fact]
-	public void deathOpensTheRespawnPanelAndLeavingItReturnsToTheBaseWithoutTheBackpack()
+	public void aStoneFallsIntoTheHollowDugUnderItAndTheRespawnPanelThenReturnsTheDiggerToTheBaseWithoutTheBackpack()
 	{
 		MiningRun.startGame();
 		SaveWorld world = PlayerController.world();
-		int x = MiningRun.moveBesideBase(5);
-		MiningRun.digDown(x, MineralType.Mineral_3);
+		Player player = InGameController.getPlayer();
+		ArrowMoveController outward = MiningRun.driveOut();
+		int side = outward == DiggerInputManager.input().rightArrow ? 1 : -1;
+		int x = player.getPlayerFieldX() + side;
+		GameWorldHelper.updateWorld(MineralType.MineralStone_0, x, -1);
+		GameWorldHelper.updateWorld(MineralType.MineralGroundOnly, x, -3);
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
+		Assert.True(MiningRun.digDown(MineralType.Mineral_3));
+		Assert.True(MiningRun.dig(outward, side, MineralType.MineralGroundOnly));
 		GUtils.changeValueFor(GameIds.Ico_Coins, 1000);
 		long money = GC.game().money;
-		int y = InGameController.getPlayer().getPlayerFieldY();
 
-		InGameController.getPlayer().hitToStone(null);
+		Assert.True(GameRun.runUntil(() => GameWorldHelper.getWorld(x, -2) == MineralType.MineralStone_0, 150));
+		Assert.True(player.isPlayerDead());
 		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<RespawnGUI>() != null, 100));
-		Assert.True(InGameController.getPlayer().isPlayerDead());
 		Object.FindObjectOfType<RespawnGUI>().onClickClose();
-		Assert.True(GameRun.runUntil(() => InGameController.getPlayer().isReadyToPlay(), 100));
+		Assert.True(GameRun.runUntil(() => player.isReadyToPlay(), 100));
 
 		Assert.Equal(0, PlayerController.get().getCurrentMineralCapacity());
 		Assert.Equal(money - (long)(money * 0.1f), GC.game().money);
 		Assert.Equal(PlayerController.get().getMaxLife(), world.activeLife);
-		Assert.Equal(MineralType.MineralDeath, GameWorldHelper.getWorld(x, y));
-		Assert.Equal(world.baseBuildings[0].getWorldPosition(), (Vector2)InGameController.getPlayer().transform.position);
+		Assert.Equal(MineralType.MineralDeath, GameWorldHelper.getWorld(x, -2));
+		Assert.Equal(world.baseBuildings[0].getWorldPosition(), (Vector2)player.transform.position);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
@@ -95,8 +116,9 @@ public class MiningTests
 	public void theWorldInPlaySurvivesASaveAndALoad()
 	{
 		MiningRun.startGame();
-		int x = MiningRun.moveBesideBase(5);
-		MiningRun.digDown(x, MineralType.Mineral_3);
+		MiningRun.driveOut();
+		int x = InGameController.getPlayer().getPlayerFieldX();
+		MiningRun.digDown(MineralType.Mineral_3);
 		PlayerController.get().playerLostLifes(20);
 		SaveWorld before = PlayerController.world();
 
@@ -124,7 +146,7 @@ public class MiningTests
 	}
 
 	[Fact]
-	public void theWorldCanBeFinishedOnlyWithAllGoalsAndTheCityThenOffersTheNextPart()
+	public void theWorldCanBeFinishedOnlyWithAllGoalsAndShowsItsWayOnToTheNextPart()
 	{
 		MiningRun.startGame();
 		PlayerController.get().callUpdateDiggingDeepGoal(150);
@@ -140,6 +162,7 @@ public class MiningTests
 		stats.onClickedNewWorlds();
 		FinishWorldGUI finish = Object.FindObjectOfType<FinishWorldGUI>();
 		Assert.True(GC.game().isLevelPassed(0));
+		Assert.True(GameRun.runUntil(() => finish.btnLeft.gameObject.activeSelf && finish.btnRight.gameObject.activeSelf, 90));
 		finish.onClickedGoToNewWorld();
 
 		Assert.True(GameRun.runUntil(Scenes.cityStarted, 100));
@@ -152,7 +175,7 @@ public class MiningTests
 
 /// <summary>
 /// Starts the mining game as the player does: the city, the world-part panel's Play, scene 2, the
-/// game tutorial closed. The tests then do the physics engine's part where digging needs it.
+/// game tutorial closed. The digger is then driven with the on-screen arrows.
 /// </summary>
 static class MiningRun
 {
@@ -166,43 +189,62 @@ static class MiningRun
 	}
 
 	/// <summary>
-	/// Teleports the digger that many fields right of the start base, to the depth given (the
-	/// surface by default), and returns its field x.
+	/// A finger held on an arrow once it shows: NGUI's camera sends it OnPress(true), the frames run
+	/// until done or for the count given, then OnPress(false). Returns whether done was reached.
 	/// </summary>
-	public static int moveBesideBase(int fields, int depth = 0)
+	public static bool hold(ArrowMoveController arrow, System.Func<bool> done, int frames)
 	{
-		int x = PlayerController.world().baseBuildings[0].baseTeleportX + fields;
-		InGameController.get().teleportPlayerTo(x, depth);
-		GameRun.runUntil(() => !InGameController.getPlayer().isReadyToPlay(), 30);
-		Assert.True(GameRun.runUntil(() => InGameController.getPlayer().isReadyToPlay(), 100));
-		return x;
+		Assert.True(GameRun.runUntil(() => arrow.gameObject.activeInHierarchy && arrow.GetComponent<BoxCollider>().enabled, 10), "the arrow is not shown");
+		arrow.gameObject.SendMessage("OnPress", true);
+		bool reached = GameRun.runUntil(done, frames);
+		arrow.gameObject.SendMessage("OnPress", false);
+		return reached;
+	}
+
+	public static ArrowMoveController opposite(ArrowMoveController arrow)
+	{
+		DiggerInputManager input = DiggerInputManager.input();
+		return arrow == input.rightArrow ? input.leftArrow : input.rightArrow;
 	}
 
 	/// <summary>
-	/// The physics engine's part: the digger's ground and dig checkers touch the collider of field
-	/// (x, y), tagged as the scene's fields are.
+	/// Drives out of the start base towards the middle of the world and waits until the digger
+	/// stands; returns the arrow held.
 	/// </summary>
-	public static void standOn(int x, int y)
+	public static ArrowMoveController driveOut()
 	{
-		Collider2D box = InGameController.getGameWorld().getField(x, y).collisions.GetComponentInChildren<BoxCollider2D>();
-		box.gameObject.tag = "field";
-		Transform digger = InGameController.getPlayer().transform.Find("Digger");
-		digger.Find("boxChooser").gameObject.SendMessage("OnTriggerStay2D", box);
-		digger.Find("bottom").gameObject.SendMessage("OnTriggerStay2D", box);
+		DiggerInputManager input = DiggerInputManager.input();
+		Player player = InGameController.getPlayer();
+		ArrowMoveController arrow = player.getPlayerFieldX() < PlayerController.world().xSize / 2 ? input.rightArrow : input.leftArrow;
+		hold(arrow, () => false, 15);
+		Assert.True(GameRun.runUntil(() => player.getPlayerVelX() == 0f, 90), "the digger did not stop");
+		return arrow;
+	}
+
+	public static bool digDown(MineralType mineral, int frames = 60)
+	{
+		return dig(DiggerInputManager.input().bottomArrow, 0, mineral, frames);
 	}
 
 	/// <summary>
-	/// Puts the mineral under the digger, holds the down arrow while standing on it and returns
-	/// whether the field was dug out within the frames given.
+	/// Puts the mineral in the field below the digger (side 0) or beside it, holds the arrow until
+	/// the drill starts and returns whether the field was dug out. A first find pauses the game
+	/// under the congratulations popup, which the player taps away.
 	/// </summary>
-	public static bool digDown(int x, MineralType mineral, int frames = 90)
+	public static bool dig(ArrowMoveController arrow, int side, MineralType mineral, int frames = 60)
 	{
-		GameWorldHelper.updateWorld(mineral, x, -1);
-		standOn(x, -1);
-		DiggerInputManager.input().bottomArrow.onPressMove();
-		bool dug = GameRun.runUntil(() => GameWorldHelper.getWorld(x, -1) == MineralType.MineralEmpty, frames);
-		DiggerInputManager.input().reset();
-		GameRun.runUntil(() => !InGameController.getPlayer().GetComponentInChildren<DiggerMove>().userIsDigging(), 30);
-		return dug;
+		Player player = InGameController.getPlayer();
+		DiggerMove digger = player.GetComponentInChildren<DiggerMove>();
+		int x = player.getPlayerFieldX() + side;
+		int y = player.getPlayerFieldY() - (side == 0 ? 1 : 0);
+		GameWorldHelper.updateWorld(mineral, x, y);
+		bool started = hold(arrow, digger.userIsDigging, frames);
+		GameRun.runUntil(() => !digger.userIsDigging(), 90);
+		if (Time.timeScale == 0f) {
+			CongratsTextWithIconPopup found = Object.FindObjectOfType<CongratsTextWithIconPopup>();
+			Assert.True(GameRun.runUntil(() => found.btnTapToHide.gameObject.activeSelf, 60));
+			found.onClickedHidePopup();
+		}
+		return started && GameWorldHelper.getWorld(x, y) == MineralType.MineralEmpty;
 	}
 }

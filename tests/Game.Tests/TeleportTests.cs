@@ -48,20 +48,15 @@ public class TeleportTests
 		MiningRun.startGame();
 		SaveWorld world = PlayerController.world();
 		PlayerController.get().addActionNumberForId(GameIds.ActionStationTeleport, 2);
-		int x = world.baseBuildings[0].baseTeleportX + 5;
-		GameWorldHelper.updateWorld(MineralType.MineralEmpty, x, -1);
-		MiningRun.moveBesideBase(5, 1);
-		MiningRun.standOn(x, -2);
-		GameRun.runUntil(() => false, 3);
+		MiningRun.driveOut();
+		int x = InGameController.getPlayer().getPlayerFieldX();
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 		Assert.True(GUtils.executeActionWithId(GameIds.ActionStationTeleport));
 		Assert.Equal(MineralType.MineralTeleport, GameWorldHelper.getWorld(x, -1));
 		Assert.True(world.baseBuildings[SaveWorld.BASES].isBuild);
 		Assert.Equal(x, world.baseBuildings[SaveWorld.BASES].baseTeleportX);
 		Assert.Equal(1, world.baseBuildings[SaveWorld.BASES].baseTeleportY);
 
-		MiningRun.moveBesideBase(8, 1);
-		MiningRun.standOn(x + 3, -2);
-		GameRun.runUntil(() => false, 3);
 		Assert.False(GUtils.executeActionWithId(GameIds.ActionStationTeleport));
 		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
 		Assert.Equal(1, PlayerController.get().getActionNumberForId(GameIds.ActionStationTeleport));
