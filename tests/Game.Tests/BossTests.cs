@@ -68,6 +68,7 @@ public class BossTests
 		BossController boss = BossCageController.getBossController();
 		GC.game().actionLevels[GameProgress.actionIndex(GameIds.ActionMegaBomb)] = 4;
 		PlayerController.get().addActionNumberForId(GameIds.ActionMegaBomb, 10);
+		PlayerController.get().setAura(GameIds.ActionArmorHit, 1000);
 		enterCage();
 
 		throwBomb(GameIds.ActionMegaBomb);
@@ -79,6 +80,7 @@ public class BossTests
 			throwBomb(GameIds.ActionMegaBomb);
 		}
 		Assert.Equal(0f, boss.getCurrentBossLifeValue());
+		Assert.False(InGameController.getPlayer().isPlayerDead());
 		Assert.True(GameRun.runUntil(() => PlayerController.boss().wasBossKilled, 10));
 		Assert.Equal(1, PlayerController.world().getGoalValueFor(GameIds.Goal_Beat_Boss - GameIds.Goal_Dig_Deep));
 
