@@ -15,7 +15,8 @@ public class AchievementTests
 	{
 		UIController.getUI().getGameUI().onClickedUserPanel();
 		GameRun.runUntil(() => false, 3);
-		return (AchievementsGUI)GameUserUI.create().openTab(1).getTab(1);
+		Assert.True(GameRun.tapTab(GameUserUI.create(), 1));
+		return (AchievementsGUI)GameUserUI.create().getTab(1);
 	}
 
 	private static BtnAchievementsScript scrollTo(AchievementsGUI panel, int position, MineralType mineral)
@@ -39,7 +40,7 @@ public class AchievementTests
 
 		long diamonds = GC.game().diamonds;
 		ulong exp = GC.game().userExp;
-		button.onClickedButton();
+		Assert.True(GameRun.tap(button, "btnClaim"));
 		Assert.True(AchievementsUtils.isAchievementClaimed(0, MineralType.Mineral_2));
 		Assert.Equal(45, panel.getCountOfGrid());
 		Assert.Equal(diamonds + GameData.getAchievementRewardFor(0, 2), GC.game().diamonds);
@@ -70,9 +71,11 @@ public class AchievementTests
 		Assert.Null(scrollTo(panel, 0, MineralType.Mineral_Treasure_0));
 		BtnAchievementsScript treasure = scrollTo(panel, 44, MineralType.Mineral_Treasure_0);
 		Assert.NotNull(scrollTo(panel, 44, MineralType.Mineral_2));
-		Assert.Equal(Color.black, scrollTo(panel, 44, MineralType.Mineral_Treasure_14).icoSprite.color);
+		BtnAchievementsScript locked = scrollTo(panel, 44, MineralType.Mineral_Treasure_14);
+		Assert.Equal(Color.black, locked.icoSprite.color);
+		Assert.False(GameRun.tap(locked, "btnClaim"));
 
-		treasure.onClickedButton();
+		Assert.True(GameRun.tap(treasure, "btnClaim"));
 		Assert.Equal(45, panel.getCountOfGrid());
 		Assert.False(AchievementsUtils.claimAchievement(0, MineralType.Mineral_Treasure_0));
 		Assert.False(AchievementsUtils.unlockAchievement(0, MineralType.Mineral_Treasure_0));
@@ -85,16 +88,16 @@ public class AchievementTests
 	public void leadersFromTheCityNeedTheInternetAndASignedInPlayer()
 	{
 		GameRun.startCity();
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+		GameRun.closeTutorial();
 		CityGUI city = CityGUI.create();
-		city.onClickLeaders();
+		Assert.True(GameRun.tap(city, "btnLeaders"));
 		Assert.True(GameRun.isShown(TORVOROLoc.Get("dialog_no_internet")));
-		Object.FindObjectsOfType<TORVORODialogBase>().First(dialog => dialog.gameObject.activeInHierarchy).onClickedOK();
+		Assert.True(GameRun.tap(Object.FindObjectsOfType<TORVORODialogBase>().First(dialog => dialog.gameObject.activeInHierarchy), "btnOK"));
 		GameRun.runUntil(() => false, 10);
 
 		GameRun.goOnline();
 		try {
-			city.onClickLeaders();
+			Assert.True(GameRun.tap(city, "btnLeaders"));
 			GameRun.runUntil(() => false, 10);
 		} finally {
 			TORVOROConst.isInternetConnection = false;

@@ -4,16 +4,25 @@ using Xunit;
 
 public class CityTests
 {
-	private static void tap(BuildingInMapType building)
+	private static TORVOROGuiPanelInterface shown(Type panelType, string tapped)
 	{
-		GameObject go = GameObject.Find(building.ToString());
-		go.SendMessage("OnMouseDown");
-		go.SendMessage("OnMouseUp");
-		go.SendMessage("OnMouseUpAsButton");
+		TORVOROGuiPanelInterface panel = (TORVOROGuiPanelInterface)UnityEngine.Object.FindObjectOfType(panelType);
+		Assert.True(panel != null && (panel.isUIActive() || panel.getTab(panel.getOpenedTab()).isUIActive()), tapped + " did not open " + panelType.Name);
+		return panel;
+	}
+
+	// The shops', rewards' and settings' views are wired on another branch; until they meet, their close is called.
+	private static void close(TORVOROGuiPanelInterface panel)
+	{
+		if (panel is GemsGUI || panel is MoneyGUI || panel is RewardGUI || panel is SettingsGUI) {
+			panel.onClickClose();
+			return;
+		}
+		Assert.True(GameRun.tap(panel, "btnClose"));
 	}
 
 	[Fact]
-	public void tappedBuildingsOpenTheirPanelsWithTheCountersAndClosingReturnsToTheCity()
+	public void tappedButtonsAndBuildingsOpenTheirPanelsWithTheCountersAndClosingReturnsToTheCity()
 	{
 		GameRun.startCity();
 		GameRun.closeTutorial();
@@ -21,6 +30,24 @@ public class CityTests
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 77);
 		GUtils.changeValueFor(GameIds.Ico_Pills, 3);
 		GUtils.changeValueFor(GameIds.Ico_Wood, 2500000);
+		CityGUI city = CityGUI.create();
+
+		var buttons = new (string, Type)[] {
+			("moneyCounter", typeof(MoneyGUI)),
+			("diamondCounter", typeof(GemsGUI)),
+			("btnPills", typeof(GemsGUI)),
+			("btnDiggers", typeof(PlayerListGUI)),
+			("btnOurDiggers", typeof(OurDiggerListUI)),
+			("btnItems", typeof(UpgradeItemsGUI)),
+			("btnRewards", typeof(RewardGUI)),
+			("btnSettings", typeof(SettingsGUI)),
+			("btnUserPlayerPanel", typeof(UserPlayerGUI)),
+		};
+		foreach (var (button, panelType) in buttons) {
+			Assert.True(GameRun.tap(city, button));
+			close(shown(panelType, button));
+			Assert.True(city.isUIActive(), "closing " + panelType.Name + " did not return to the city");
+		}
 
 		var opened = new (BuildingInMapType, Type)[] {
 			(BuildingInMapType.BuildingMarketplace, typeof(PlayerListGUI)),
@@ -30,25 +57,24 @@ public class CityTests
 			(BuildingInMapType.BuildingTeleport, typeof(ChoosePlayerAndMapGUI)),
 		};
 		foreach (var (building, panelType) in opened) {
-			tap(building);
-			TORVOROGuiPanelInterface panel = (TORVOROGuiPanelInterface)UnityEngine.Object.FindObjectOfType(panelType);
-			Assert.True(panel != null && (panel.isUIActive() || panel.getTab(panel.getOpenedTab()).isUIActive()), building + " did not open " + panelType.Name);
-			Assert.False(CityGUI.create().gameObject.activeSelf);
+			GameRun.tapBuilding(building);
+			TORVOROGuiPanelInterface panel = shown(panelType, building.ToString());
+			Assert.False(city.gameObject.activeSelf);
 			Assert.Equal(building != BuildingInMapType.BuildingTeleport, CitySC.get().counters[0].gameObject.activeSelf);
-			panel.onClickClose();
-			Assert.True(CityGUI.create().isUIActive(), "closing " + panelType.Name + " did not return to the city");
+			close(panel);
+			Assert.True(city.isUIActive(), "closing " + panelType.Name + " did not return to the city");
 			Assert.False(CitySC.get().counters[0].gameObject.activeSelf);
 		}
-		tap(BuildingInMapType.BuildingMine);
-		tap(BuildingInMapType.BuildingBlacksmith);
-		Assert.True(CityGUI.create().isUIActive());
+		GameRun.tapBuilding(BuildingInMapType.BuildingMine);
+		GameRun.tapBuilding(BuildingInMapType.BuildingBlacksmith);
+		Assert.True(city.isUIActive());
 
 		Assert.Equal("12K", CitySC.get().counters[0].lValue.text);
 		Assert.Equal("77", CitySC.get().counters[1].lValue.text);
 		Assert.Equal("3", CitySC.get().counters[2].lValue.text);
 		Assert.Equal("2M", CitySC.get().counters[3].lValue.text);
-		Assert.Equal("12K", CityGUI.create().moneyCounter.lValue.text);
-		Assert.Equal("77", CityGUI.create().diamondCounter.lValue.text);
+		Assert.Equal("12K", city.moneyCounter.lValue.text);
+		Assert.Equal("77", city.diamondCounter.lValue.text);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
@@ -56,23 +82,24 @@ public class CityTests
 	public void tapsAreIgnoredUnderAnotherViewAndTheUnfinishedBuildingOnlyShowsANotice()
 	{
 		GameRun.startCity();
-		tap(BuildingInMapType.BuildingMarketplace);
+		GameRun.tapBuilding(BuildingInMapType.BuildingMarketplace);
 		Assert.False(PlayerListGUI.create().gameObject.activeSelf);
 		GameRun.closeTutorial();
 
-		tap(BuildingInMapType.BuildingUnavalable);
+		GameRun.tapBuilding(BuildingInMapType.BuildingUnavalable);
 		TORVORODialogBase notice = UnityEngine.Object.FindObjectOfType<TORVORODialogBase>();
 		Assert.Equal(TORVOROLoc.Get("cityui_text_working_in_progress"), notice.lMessage.text);
 		Assert.False(CitySC.get().isUnlockedOpeningUI);
-		notice.onClickedOK();
-		CityGUI.create().onClickDiggers();
+		Assert.True(GameRun.tap(notice, "btnOK"));
+		Assert.True(GameRun.tap(CityGUI.create(), "btnDiggers"));
 		Assert.False(PlayerListGUI.create().gameObject.activeSelf);
 
 		Assert.True(GameRun.runUntil(() => CitySC.get().isUnlockedOpeningUI, 30));
 		Assert.True(CityGUI.create().isUIActive());
-		CityGUI.create().onClickDiggers();
+		Assert.True(GameRun.tap(CityGUI.create(), "btnDiggers"));
 		Assert.True(PlayerListGUI.create().isUIActive());
 		Assert.False(CitySC.get().canMoveCamera());
+		Assert.False(GameRun.tap(CityGUI.create(), "btnItems"));
 	}
 
 	[Fact]

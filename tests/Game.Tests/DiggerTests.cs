@@ -12,20 +12,20 @@ public class DiggerTests
 		GUtils.changeValueFor(GameIds.Ico_Coins, 15000);
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 20);
 
-		CityGUI.create().onClickDiggers();
+		Assert.True(GameRun.tap(CityGUI.create(), "btnDiggers"));
 		PlayerListGUI market = PlayerListGUI.create();
-		GameRun.button<BtnChoosePlayerScript>(market, 2).onClickedUnlockChoose();
+		Assert.True(GameRun.tap(GameRun.button<BtnChoosePlayerScript>(market, 2), "btnItem"));
 		Assert.True(GC.digger(2).isUnlocked());
 		Assert.Equal(0, GC.game().money);
 		Assert.Equal(0, GC.game().diamonds);
 		Assert.Null(GameRun.button<BtnChoosePlayerScript>(market, 2));
-		market.onClickClose();
+		Assert.True(GameRun.tap(market, "btnClose"));
 
-		CityGUI.create().onClickOurDiggers();
+		Assert.True(GameRun.tap(CityGUI.create(), "btnOurDiggers"));
 		Engine.runFrame();
 		OurDiggerListUI ours = OurDiggerListUI.create();
 		Assert.Equal(TORVOROLoc.Get("ourdiggerui_diggers") + " 2/6", ours.lNumberOfDiggers.text);
-		GameRun.button<BtnOurDiggerScript>(ours, 2).onClickedDigger();
+		Assert.True(GameRun.tap(GameRun.button<BtnOurDiggerScript>(ours, 2), "btnItem"));
 		Assert.True(PlayerCardGUI.create().gameObject.activeSelf);
 		Assert.Equal(2, GC.cityDigger().diggerID);
 		Assert.Equal(0, Engine.exceptionCount);
@@ -39,7 +39,7 @@ public class DiggerTests
 		GUtils.changeValueFor(GameIds.Ico_Coins, 14999);
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 20);
 
-		CityGUI.create().onClickDiggers();
+		Assert.True(GameRun.tap(CityGUI.create(), "btnDiggers"));
 		PlayerListGUI market = PlayerListGUI.create();
 		SortedDictionary<float, int> listed = new SortedDictionary<float, int>();
 		foreach (BtnChoosePlayerScript b in market.GetComponentsInChildren<BtnChoosePlayerScript>()) {
@@ -53,14 +53,14 @@ public class DiggerTests
 			stars = GC.diggerData(id).digger_stars_number;
 		}
 
-		GameRun.button<BtnChoosePlayerScript>(market, 2).onClickedUnlockChoose();
+		Assert.True(GameRun.tap(GameRun.button<BtnChoosePlayerScript>(market, 2), "btnItem"));
 		Assert.False(GC.digger(2).isUnlocked());
 		Assert.Equal(14999, GC.game().money);
 		Assert.Equal(20, GC.game().diamonds);
 		Assert.Equal(TORVOROLoc.Get("dialog_not_enought_money_to_buy"), Object.FindObjectOfType<TORVORODialogBase>().lMessage.text);
-		market.onClickClose();
+		Assert.True(GameRun.tap(market, "btnClose"));
 
-		CityGUI.create().onClickOurDiggers();
+		Assert.True(GameRun.tap(CityGUI.create(), "btnOurDiggers"));
 		Engine.runFrame();
 		BtnOurDiggerScript[] ours = OurDiggerListUI.create().GetComponentsInChildren<BtnOurDiggerScript>();
 		Assert.Single(ours);
@@ -75,32 +75,41 @@ public class DiggerTests
 		GC.digger(0).unlock();
 		GC.digger(2).unlock();
 
-		CityGUI.create().onClickPlayerCard(2);
+		Assert.True(GameRun.tap(CityGUI.create(), "btnOurDiggers"));
+		OurDiggerListUI ours = OurDiggerListUI.create();
+		Assert.True(GameRun.tap(GameRun.button<BtnOurDiggerScript>(ours, 2), "btnItem"));
 		PlayerCardGUI card = PlayerCardGUI.create();
+		Engine.runFrame();
+		Spine.Unity.SkeletonAnimation model = card.activePlayerModel.GetComponentInChildren<Spine.Unity.SkeletonAnimation>();
+		Assert.Equal("idle awake", model.state.tracks[0]);
+		Assert.True(GameRun.tap(card, "activePlayerModel"));
+		Assert.NotEqual("idle awake", model.state.tracks[0]);
 		Assert.True(card.btnPrev.activeSelf && card.btnNext.activeSelf);
-		card.onClickedNextPlayer();
+		Assert.True(GameRun.tap(card, "btnNext"));
 		Assert.Equal(4, GC.cityDigger().diggerID);
-		Assert.False(card.btnNext.activeSelf);
-		card.onClickedPrevPlayer();
-		card.onClickedPrevPlayer();
+		Assert.False(GameRun.tap(card, "btnNext"));
+		Assert.Equal(4, GC.cityDigger().diggerID);
+		Assert.True(GameRun.tap(card, "btnPrev"));
+		Assert.True(GameRun.tap(card, "btnPrev"));
 		Assert.Equal(0, GC.cityDigger().diggerID);
 		Assert.False(card.btnPrev.activeSelf);
-		card.onClickClose();
+		Assert.True(GameRun.tap(card, "btnClose"));
+		Assert.True(ours.isUIActive());
+		Assert.True(GameRun.tap(ours, "btnClose"));
 		Assert.True(CityGUI.create().isUIActive());
 
 		PlayerController.get().newGame((World)0, 0, MapWorldType.single_normal, 2);
 		CitySC city = CitySC.get();
-		GC.get().needToOpenInCity = ToOpenInCityIds.ACTIVE_PLAYER_CARD;
 		GC.get().onLoadScene(1, true);
-		Assert.True(GameRun.runUntil(() => CitySC.get() != city && Scenes.cityStarted(), 300));
+		Assert.True(GameRun.runUntil(() => CitySC.get() != city && Scenes.cityStarted() && CityGUI.create().isUIActive(), 300));
 		card = PlayerCardGUI.create();
-		Assert.True(card.gameObject.activeSelf);
-		Assert.Equal(2, GC.cityDigger().diggerID);
-		Assert.False(card.btnPrev.activeSelf || card.btnNext.activeSelf);
-		card.onClickClose();
 		ActiveDiggerScript active = CityGUI.create().activeDigger;
 		Assert.True(active.gameObject.activeSelf);
 		Assert.Equal(TextsUtils.getDiggerName(2), active.tvName.text);
+		Assert.True(GameRun.tap(active, "btnOpenActiveDigger"));
+		Assert.True(card.gameObject.activeSelf);
+		Assert.Equal(2, GC.cityDigger().diggerID);
+		Assert.False(card.btnPrev.activeSelf || card.btnNext.activeSelf);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 }

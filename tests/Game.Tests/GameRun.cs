@@ -109,6 +109,15 @@ public static class GameRun
 		return tap(panel.tabBar.tabButtons[tab], "tab");
 	}
 
+	// A tap on a city building, as the engine sends it to the collider under the finger.
+	public static void tapBuilding(BuildingInMapType building)
+	{
+		GameObject go = GameObject.Find(building.ToString());
+		go.SendMessage("OnMouseDown");
+		go.SendMessage("OnMouseUp");
+		go.SendMessage("OnMouseUpAsButton");
+	}
+
 	public static bool tap(GameObject button)
 	{
 		BoxCollider box = button.GetComponent<BoxCollider>();

@@ -19,7 +19,7 @@ public class LanguageTests
 			Assert.True(GameRun.runUntil(() => (buttons = pickerButtons()) != null && buttons.childCount == 2, 200));
 			Assert.False(Scenes.cityStarted());
 
-			buttons.GetChild(1).gameObject.SendMessage("OnClick");
+			Assert.True(GameRun.tap(buttons.GetChild(1).gameObject));
 			Assert.True(GameRun.runUntil(Scenes.cityStarted, 600));
 			Assert.Equal("Polski", TORVORO.conf().language);
 			Assert.Equal("Poz", TORVOROLoc.Get("global_lvl"));
@@ -50,7 +50,7 @@ public class LanguageTests
 
 			LanguageDialog dialog = LanguageDialog.showLanguageDialog();
 			Assert.Equal(2, dialog.gridLangs.transform.childCount);
-			dialog.gridLangs.transform.GetChild(0).gameObject.SendMessage("OnClick");
+			Assert.True(GameRun.tap(dialog.gridLangs.transform.GetChild(0).gameObject));
 
 			Assert.True(dialog == null);
 			Assert.Equal("English", TORVORO.conf().language);

@@ -11,7 +11,9 @@ public class PuzzleTests
 			GC.game().unlockPuzzleAnimalPart(part, PuzzleAnimalType.PuzzleMamut);
 		}
 		TORVORO.conf().updateDailyRewardLastDate();
-		CitySC.get().openChooseMap().onClickedLetsPlay();
+		GameRun.closeTutorial();
+		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
+		Assert.True(GameRun.tap(ChoosePlayerAndMapGUI.create(), "btnPlay"));
 		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
 		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
 	}

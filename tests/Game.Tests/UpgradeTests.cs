@@ -3,12 +3,18 @@ using Xunit;
 
 public class UpgradeTests
 {
+	private static PlayerCardGUI openCard()
+	{
+		Assert.True(GameRun.tap(CityGUI.create(), "btnOurDiggers"));
+		Assert.True(GameRun.tap(GameRun.button<BtnOurDiggerScript>(OurDiggerListUI.create(), GameProgress.START_DIGGER), "btnItem"));
+		return PlayerCardGUI.create();
+	}
+
 	private static UpdatePreviewDiggerGUI openPreview(int upgradeID)
 	{
-		CityGUI.create().onClickPlayerCard(GameProgress.START_DIGGER);
-		PlayerCardGUI card = PlayerCardGUI.create();
-		card.openTab(1);
-		GameRun.button<BtnUpgradeDiggerScript>(card.getTab(1), upgradeID).onClickedButton();
+		PlayerCardGUI card = openCard();
+		Assert.True(GameRun.tapTab(card, 1));
+		Assert.True(GameRun.tap(GameRun.button<BtnUpgradeDiggerScript>(card.getTab(1), upgradeID), "btnDetails"));
 		return UpdatePreviewDiggerGUI.create();
 	}
 
@@ -23,7 +29,7 @@ public class UpgradeTests
 		Assert.True(preview.btnUpgrade.activeSelf);
 		Assert.Equal("200", preview.valueMoney.lValue.text);
 
-		preview.onClickedUpdate();
+		Assert.True(GameRun.tap(preview, "btnUpgrade"));
 		Assert.Equal(1, GC.cityDigger().getLevelFor(GameIds.Ico_Digging_Power));
 		Assert.Equal(800, GC.game().money);
 		Assert.True(preview.isUIActive());
@@ -32,7 +38,7 @@ public class UpgradeTests
 		BuyUpgradeGUI list = (BuyUpgradeGUI)PlayerCardGUI.create().getTab(1);
 		Assert.Equal("1 / 10", list.upgradesIco.lValue.text);
 
-		preview.onClickClose();
+		Assert.True(GameRun.tap(preview, "btnClose"));
 		Assert.True(list.isUIActive());
 		Assert.Equal(0, Engine.exceptionCount);
 	}
@@ -44,7 +50,7 @@ public class UpgradeTests
 		GameRun.closeTutorial();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 199);
 		UpdatePreviewDiggerGUI preview = openPreview(0);
-		preview.onClickedUpdate();
+		Assert.True(GameRun.tap(preview, "btnUpgrade"));
 		Assert.Equal(0, GC.cityDigger().getLevelFor(GameIds.Ico_Digging_Power));
 		Assert.Equal(199, GC.game().money);
 		Assert.Equal(TORVOROLoc.Get("dialog_not_enought_money_to_buy"), Object.FindObjectOfType<TORVORODialogBase>().lMessage.text);
@@ -55,7 +61,7 @@ public class UpgradeTests
 		}
 		Assert.Equal(3, digger.getLevelFor(GameIds.Ico_Digging_Power));
 		preview.showPreviewFor(0);
-		Assert.False(preview.btnUpgrade.activeSelf);
+		Assert.False(GameRun.tap(preview, "btnUpgrade"));
 		Assert.True(preview.lUpgradeText.gameObject.activeSelf);
 
 		for (int i = 0; i < 6; i++) {
@@ -80,20 +86,19 @@ public class UpgradeTests
 		for (int id = 0; id < 9; id++) {
 			digger.upgradeLevelFor((GameIds)id);
 		}
-		CityGUI.create().onClickPlayerCard(GameProgress.START_DIGGER);
-		DiggerStatsGUI stats = (DiggerStatsGUI)PlayerCardGUI.create().getTab(0);
-		Assert.False(stats.btnUpdate.gameObject.activeSelf);
+		DiggerStatsGUI stats = (DiggerStatsGUI)openCard().getTab(0);
+		Assert.False(GameRun.tap(stats, "btnUpdate"));
 
 		digger.upgradeLevelFor((GameIds)9);
 		Assert.False(digger.canUserUpgrade());
 		stats.onShowUpdate();
 		Assert.True(stats.btnUpdate.gameObject.activeSelf);
-		stats.onClickedUpdatePlayer();
+		Assert.True(GameRun.tap(stats, "btnUpdate"));
 		Assert.Equal(0, digger.getCurrentLevel());
 
 		GUtils.changeValueFor(GameIds.Ico_Coins, 2000);
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 10);
-		stats.onClickedUpdatePlayer();
+		Assert.True(GameRun.tap(stats, "btnUpdate"));
 		Assert.Equal(1, digger.getCurrentLevel());
 		Assert.Equal(0, GC.game().money + GC.game().diamonds);
 		Assert.True(DialogShowUpdatesDataGUI.create().isUIActive());
@@ -115,7 +120,7 @@ public class UpgradeTests
 		GameRun.closeTutorial();
 		GUtils.changeValueFor(GameIds.Ico_Exp, 909);
 		Assert.Equal(4, GC.game().getUserLevel());
-		CityGUI.create().onClickItems();
+		Assert.True(GameRun.tap(CityGUI.create(), "btnItems"));
 		System.Func<BtnUpgradeItemsScript> mega = () => GameRun.button<BtnUpgradeItemsScript>(UpgradeItemsGUI.create(), 3);
 		Assert.True(mega().goRequired.activeSelf);
 		Assert.False(mega().goLocked.activeSelf);
@@ -127,12 +132,13 @@ public class UpgradeTests
 		Assert.True(mega().goLocked.activeSelf);
 
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 25 + 5 + 10 + 20 + 40 - GC.game().diamonds);
-		mega().onClickedUnlockedButton();
+		Assert.True(GameRun.tap(mega(), "goLocked"));
 		Assert.True(GC.game().isUnlockedAction((GameIds)3));
 		Assert.True(mega().goNormal.activeSelf);
-		for (int i = 0; i < 5; i++) {
-			mega().onClickedButton();
+		for (int i = 0; i < 4; i++) {
+			Assert.True(GameRun.tap(mega(), "goNormal"));
 		}
+		Assert.False(GameRun.tap(mega(), "goNormal"));
 		Assert.Equal(4, GC.game().getActionLevelForId((GameIds)3));
 		Assert.Equal(0, GC.game().diamonds);
 		Assert.True(mega().goFull.activeSelf);

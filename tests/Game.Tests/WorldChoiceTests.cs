@@ -5,16 +5,22 @@ using Xunit;
 
 public class WorldChoiceTests
 {
+	private static ChoosePlayerAndMapGUI openChooseMap()
+	{
+		GameRun.closeTutorial();
+		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
+		return ChoosePlayerAndMapGUI.create();
+	}
+
 	[Fact]
 	public void aPartChosenInTheCityIsPlayedInTheMiningScene()
 	{
 		GameRun.startCity();
-		ChoosePlayerAndMapGUI panel = CitySC.get().openChooseMap();
-		panel.getObjectAt(0).GetComponent<BtnPartWorldScript>().onClickedButton();
+		ChoosePlayerAndMapGUI panel = openChooseMap();
+		Assert.True(GameRun.tap(panel.getObjectAt(0).transform, "btnItem"));
 		Assert.Equal(0, panel.getSelectedWorldPart());
-		Assert.True(panel.btnPlay.activeSelf);
 
-		panel.onClickedLetsPlay();
+		Assert.True(GameRun.tap(panel, "btnPlay"));
 		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<DailyRewardGUI>() != null, 300));
 		Object.FindObjectOfType<DailyRewardGUI>().btnRewards[0].onClickedButton();
 
@@ -30,25 +36,53 @@ public class WorldChoiceTests
 	}
 
 	[Fact]
+	public void aDiggerChosenForAPartPlaysItAndTheGamesStatsOpenItsCardInTheCity()
+	{
+		GameRun.startCity();
+		TORVORO.conf().updateDailyRewardLastDate();
+		GC.digger(2).unlock();
+		ChoosePlayerAndMapGUI panel = openChooseMap();
+		Assert.True(GameRun.tap(panel, "btnChangePlayer"));
+		Assert.True(GameRun.tap(GameRun.button<BtnOurDiggerScript>(OurDiggerListUI.create(), 2), "btnItem"));
+		Assert.True(panel.isUIActive());
+		Assert.True(GameRun.tap(panel, "btnPlay"));
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300));
+		Assert.Equal(2, PlayerController.world().diggerSettingsId);
+
+		Assert.True(GameRun.tap(Object.FindObjectOfType<TORVORODialogBase>(), "btnOK"));
+		UIController.getUI().getGameUI().onClickedUserPanel();
+		GameRun.runUntil(() => false, 3);
+		TORVOROGuiPanelInterface stats = GameUserUI.create().getTab(0);
+		Assert.False(GameRun.tap(stats, "btnFinishWorld"));
+		Assert.True(GameRun.tap(stats, "btnDiggerDetails"));
+		Assert.True(GameRun.runUntil(() => SceneManager.GetActiveScene().buildIndex == 1 && Scenes.cityStarted(), 300));
+		PlayerCardGUI card = PlayerCardGUI.create();
+		Assert.True(card.gameObject.activeSelf);
+		Assert.Equal(2, GC.cityDigger().diggerID);
+		Assert.False(card.btnPrev.activeSelf || card.btnNext.activeSelf);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
 	public void aLockedPartIsNotChosenAndAGameInProgressIsRestartedOnlyWhenConfirmed()
 	{
 		GameRun.startCity();
 		saveAGameInProgress();
-		ChoosePlayerAndMapGUI panel = CitySC.get().openChooseMap();
+		ChoosePlayerAndMapGUI panel = openChooseMap();
 		BtnPartWorldScript locked = panel.getObjectAt(1).GetComponent<BtnPartWorldScript>();
 		Assert.True(locked.objLocked.activeSelf);
-		locked.onClickedButton();
+		GameRun.tap(locked, "btnItem");
 		Assert.Equal(0, panel.getSelectedWorldPart());
 		Assert.True(panel.btnContinue.activeSelf);
-		Assert.False(panel.btnPlay.activeSelf);
+		Assert.False(GameRun.tap(panel, "btnPlay"));
 
-		panel.onClickedRestartGame();
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedNO();
+		Assert.True(GameRun.tap(panel, "btnRestart"));
+		Assert.True(GameRun.tap(Object.FindObjectOfType<TORVORODialogBase>(), "btnNO"));
 		Assert.True(TORVOROFilesUtils.ExistSave("gameSave", "saves/"));
 		Assert.True(panel.btnContinue.activeSelf);
 
-		panel.onClickedRestartGame();
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+		Assert.True(GameRun.tap(panel, "btnRestart"));
+		Assert.True(GameRun.tap(Object.FindObjectOfType<TORVORODialogBase>(), "btnOK"));
 		Assert.False(TORVOROFilesUtils.ExistSave("gameSave", "saves/"));
 		Assert.Null(PlayerController.world());
 		Assert.True(panel.btnPlay.activeSelf);
@@ -62,7 +96,7 @@ public class WorldChoiceTests
 		TORVORO.conf().updateDailyRewardLastDate();
 		SaveWorld saved = saveAGameInProgress();
 
-		CitySC.get().openChooseMap().onClickedContinue();
+		Assert.True(GameRun.tap(openChooseMap(), "btnContinue"));
 
 		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300));
 		Assert.NotSame(saved, PlayerController.world());
