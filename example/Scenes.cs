@@ -8,7 +8,7 @@ public static class Scenes
 	{
 		SceneManager.setBuilder(0, "Start", delegate {
 			Engine.spawn("UI Root", "UIRoot", "UICamera");
-			Engine.spawn("GC", "GC", "loadingScreenPanel = [Prefab/Parts/LogoView]");
+			Engine.spawn("GC", "GC", "loadingScreenPanel = [Prefab/Parts/LogoView]", "gameName = digger_machine_2");
 			Engine.spawn("Sounds", "TORVOROSoundManager", "FactorySound", "staticSource = 4", "dynamicSource = 4");
 			Engine.spawn("Sprites", "FactorySprite");
 			Engine.spawn("Fonts", "TORVOROFontMgr");

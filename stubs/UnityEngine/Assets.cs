@@ -1,9 +1,13 @@
 // Stand-in for the Unity engine's assets: Resources.Load of text files (TextAsset), plain .prefab files (GameObject) and blank
-// sprites and textures; WWW, which has no network here and ends with an error.
+// sprites and textures; WWW and WWWForm, whose requests are handed on to .NET's HttpClient (so through the environment's
+// proxy, http_proxy) and end on a later frame.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -30,6 +34,8 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
+		private byte[] image;
+
 		public Texture2D()
 		{
 		}
@@ -44,6 +50,7 @@ namespace UnityEngine
 
 		public bool LoadImage(byte[] data)
 		{
+			image = data;
 			return data != null && data.Length > 0;
 		}
 
@@ -54,7 +61,7 @@ namespace UnityEngine
 
 		public byte[] EncodeToJPG(int quality = 75)
 		{
-			return new byte[0];
+			return image ?? new byte[0];
 		}
 	}
 
@@ -126,45 +133,72 @@ namespace UnityEngine
 
 	public class WWWForm
 	{
-		public readonly Dictionary<string, string> fields = new Dictionary<string, string>();
+		private readonly MultipartFormDataContent parts = new MultipartFormDataContent();
 
 		public void AddField(string fieldName, string value)
 		{
-			fields[fieldName] = value;
+			parts.Add(new StringContent(value ?? string.Empty), fieldName);
 		}
 
 		public void AddField(string fieldName, int value)
 		{
-			fields[fieldName] = value.ToString();
+			AddField(fieldName, value.ToString());
 		}
 
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
 		{
-			fields[fieldName] = Convert.ToBase64String(contents ?? new byte[0]);
+			ByteArrayContent file = new ByteArrayContent(contents ?? new byte[0]);
+			file.Headers.ContentType = new MediaTypeHeaderValue(mimeType ?? "application/octet-stream");
+			parts.Add(file, fieldName, fileName ?? fieldName + ".dat");
+		}
+
+		internal HttpContent content()
+		{
+			return parts;
 		}
 	}
 
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		public readonly string url;
+		private readonly Task request;
+		private byte[] body = new byte[0];
+		private string failure;
 
 		public WWW(string url, WWWForm form = null)
 		{
 			this.url = url;
+			request = Task.Run(() => send(form == null ? null : form.content()));
 		}
 
-		public override bool keepWaiting { get { return false; } }
-		public bool isDone { get { return true; } }
-		public string error { get { return "no network: " + url; } }
-		public string text { get { return string.Empty; } }
-		public byte[] bytes { get { return new byte[0]; } }
-		public float progress { get { return 1f; } }
-		public int bytesDownloaded { get { return 0; } }
+		private async Task send(HttpContent form)
+		{
+			try {
+				using (HttpClient client = new HttpClient())
+				using (HttpResponseMessage answer = form == null ? await client.GetAsync(url) : await client.PostAsync(url, form)) {
+					body = await answer.Content.ReadAsByteArrayAsync();
+					if (!answer.IsSuccessStatusCode) {
+						failure = (int)answer.StatusCode + " " + answer.ReasonPhrase;
+					}
+				}
+			} catch (Exception ex) {
+				failure = ex.Message;
+			}
+		}
+
+		public override bool keepWaiting { get { return !request.IsCompleted; } }
+		public bool isDone { get { return request.IsCompleted; } }
+		public string error { get { return isDone ? failure : null; } }
+		public string text { get { return isDone ? Encoding.UTF8.GetString(body) : string.Empty; } }
+		public byte[] bytes { get { return isDone ? body : new byte[0]; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public int bytesDownloaded { get { return bytes.Length; } }
 
 		public void LoadImageIntoTexture(Texture2D target)
 		{
+			target.LoadImage(bytes);
 		}
-		public Texture2D texture { get { return new Texture2D(1, 1); } }
+		public Texture2D texture { get { Texture2D t = new Texture2D(1, 1); t.LoadImage(bytes); return t; } }
 
 		public void Dispose()
 		{

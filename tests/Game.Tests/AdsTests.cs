@@ -1,8 +1,44 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class AdsTests
+public class AdsTests : IDisposable
 {
+	private string server;
+
+	public void Dispose()
+	{
+		if (server != null) {
+			GameRun.stopServer();
+		}
+	}
+
+	[Fact]
+	public void aReturningPlayerOnlineSeesTheOwnAdAndClosingItShowsTheCity()
+	{
+		server = GameRun.startServer();
+		Directory.CreateDirectory(Path.Combine(server, "ADS", "images"));
+		File.WriteAllText(Path.Combine(server, "ADS", "ads.php"), "{\"version\":\"1\",\"status\":\"OK\",\"response\":[{\"name\":\"other_game\",\"android\":\"market://details?id=other\"}]}");
+		File.WriteAllBytes(Path.Combine(server, "ADS", "images", "other_game_l.jpg"), new byte[] { 0xff, 0xd8, 0xff, 0xe0 });
+		TORVOROConst.isInternetConnection = true;
+		GameRun.startCity();
+		GameRun.closeTutorial();
+		Assert.True(GameRun.runUntil(() => File.Exists(TORVOROConst.gameSavePath + "other_game.jpg"), 100));
+
+		GameRun.startCity(false);
+		GameRun.waitForChecks();
+		Assert.True(TORVOROConst.isInternetConnection);
+		TORVOROAdsGuiPanelInterface ad = UnityEngine.Object.FindObjectOfType<TORVOROAdsGuiPanelInterface>();
+		Assert.True(ad.gameObject.activeInHierarchy);
+		Assert.False(CityGUI.create().gameObject.activeSelf);
+
+		Assert.True(GameRun.tap(ad, "btnClose"));
+		Assert.True(CityGUI.create().isUIActive());
+		Assert.False(TORVOROOurAds.ads().enabled);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
 	[Fact]
 	public void aBuildingOpensItsPanelAfterTheAdStepAndClosingItReturnsToTheCity()
 	{

@@ -1,29 +1,71 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class ExportImportTests
+public class ExportImportTests : IDisposable
 {
+	private string server;
+
+	public void Dispose()
+	{
+		if (server != null) {
+			GameRun.stopServer();
+		}
+	}
+
 	[Fact]
-	public void theSettingsOpenExportWhichNeedsAConnection()
+	public void aSaveExportedFromOneDataFolderIsImportedIntoANewOne()
+	{
+		server = GameRun.startServer();
+		GameRun.startCity();
+		GUtils.changeValueFor(GameIds.Ico_Coins, 900);
+		GC.get().saveConfig();
+		PlayerController.get().newGame((World)0, 1, MapWorldType.single_normal, 0);
+		GC.get().saveGame();
+		Assert.True(GameRun.runUntil(() => File.Exists(TORVOROConst.gameSavePath + "saves/gameSave.save"), 30));
+		TORVOROExportImportScript export = openExportImport();
+		Assert.True(GameRun.tap(export, "btnExport"));
+		Assert.False(export.btnExport.activeSelf);
+		Assert.True(GameRun.runUntil(() => export.btnExport.activeSelf, 300));
+		Engine.runFrame();
+		Assert.EndsWith("Succeed exported saves", export.tvConsole.text);
+		Assert.True(File.Exists(Path.Combine(server, "API_SAVES", "saves", "digger_machine_2_" + SystemInfo.deviceUniqueIdentifier, "saves", "gameSave.save")));
+
+		GameRun.startCity();
+		Assert.NotEqual(900, GC.game().money);
+		Assert.Null(PlayerController.world());
+		export = openExportImport();
+		Assert.True(GameRun.tap(export, "btnImport"));
+		Assert.True(GameRun.runUntil(() => export.btnImport.activeSelf, 300));
+		Engine.runFrame();
+
+		Assert.EndsWith("Succeed imported saves", export.tvConsole.text);
+		Assert.Equal(900, GC.game().money);
+		Assert.Equal(1, PlayerController.world().worldPart);
+		Assert.True(GameRun.tap(export, "btnClose"));
+		Assert.True(SettingsGUI.create().gameObject.activeSelf);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void exportWithoutAConnectionSaysSoAndCloseReturnsToSettings()
 	{
 		GameRun.startCity();
+		TORVOROExportImportScript export = openExportImport();
 		SettingsGUI settings = SettingsGUI.create();
-		settings.onShow();
-		Object.FindObjectOfType<SettingsMainGUI>().onClickedExportImportSaves();
-		TORVOROExportImportScript export = Object.FindObjectOfType<TORVOROExportImportScript>();
 		Engine.runFrame();
 
 		Assert.False(settings.gameObject.activeSelf);
-		Assert.True(export.gameObject.activeSelf);
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, export.tvKey.text);
 		Assert.Equal("Choose action.", export.tvConsole.text);
 
-		export.onClickedStartExporting();
+		Assert.True(GameRun.tap(export, "btnExport"));
 		Engine.runFrame();
 		Assert.Equal("Choose action.\nNo internet connection", export.tvConsole.text);
 		Assert.True(export.btnExport.activeSelf);
 
-		export.onClickClose();
+		Assert.True(GameRun.tap(export, "btnClose"));
 		Assert.False(export.gameObject.activeSelf);
 		Assert.True(settings.gameObject.activeSelf);
 		Assert.Equal(0, Engine.exceptionCount);
@@ -33,18 +75,17 @@ public class ExportImportTests
 	public void failedTransfersReportTheErrorAndLeaveTheSavesAlone()
 	{
 		GameRun.startCity();
-		TORVOROExportImportScript export = TORVOROExportImportScript.create();
-		export.onShow();
+		TORVOROExportImportScript export = openExportImport();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 900);
 		GameRun.goOnline();
 		try {
-			export.onClickedStartExporting();
+			Assert.True(GameRun.tap(export, "btnExport"));
 			Assert.False(export.btnExport.activeSelf);
 			Assert.True(GameRun.runUntil(() => export.btnExport.activeSelf, 30));
 			Assert.Contains("Exporting saves... gameConfigSave.save", export.tvConsole.text);
 			Assert.EndsWith("Error while exporting save. Please try again and check your internet connection.", export.tvConsole.text);
 
-			export.onClickedStartImporting();
+			Assert.True(GameRun.tap(export, "btnImport"));
 			Assert.True(GameRun.runUntil(() => export.btnImport.activeSelf, 30));
 			Engine.runFrame();
 		} finally {
@@ -54,5 +95,11 @@ public class ExportImportTests
 		Assert.EndsWith("Error while importing save. Please try again and check your internet connection.", export.tvConsole.text);
 		Assert.Equal(900, GC.game().money);
 		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	private static TORVOROExportImportScript openExportImport()
+	{
+		Assert.True(GameRun.tap(CitySC.get().openSettings(), "btnExportImport"));
+		return UnityEngine.Object.FindObjectOfType<TORVOROExportImportScript>();
 	}
 }

@@ -1,10 +1,43 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class FeedbackTests
+public class FeedbackTests : IDisposable
 {
+	private string server;
+
+	public void Dispose()
+	{
+		if (server != null) {
+			GameRun.stopServer();
+		}
+	}
+
+	[Fact]
+	public void feedbackSentFromSettingsIsKeptByTheServerAndTheGameShowsItsSuccess()
+	{
+		server = GameRun.startServer();
+		GameRun.startCity();
+		GameRun.waitForChecks();
+		Assert.Contains("Internet status - True", File.ReadAllText(TORVOROConst.gameSavePath + TORVOROFilesUtils.LOG_FILE));
+		FeedbackGUI feedback = openFeedback();
+		feedback.tvFeedback.text = "The digger is stuck";
+		feedback.tvEmail.text = "player@example.com";
+
+		Assert.True(GameRun.tap(feedback, "btnSend"));
+
+		Assert.True(GameRun.runUntil(() => GameRun.isShown(TORVOROLoc.Get("dialog_send_feedback_success")), 300));
+		string kept = Path.Combine(server, "FEEDBACK", "logs", "digger_machine_2_" + SystemInfo.deviceUniqueIdentifier, TORVOROFilesUtils.LOG_FILE);
+		Assert.Contains("D: UPLOADING: logs.log log", File.ReadAllText(kept));
+		Assert.Contains("<b>FEEDBACK:</b> The digger is stuck", File.ReadAllText(kept + ".html"));
+		Assert.Contains("player@example.com", File.ReadAllText(kept + ".html"));
+		Assert.Equal(TORVOROLoc.Get("settingsui_your_feedback"), feedback.tvFeedback.text);
+		Assert.Null(loadingPanel());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
 	[Fact]
 	public void feedbackWithoutInternetShowsTheWarningAndKeepsTheDraft()
 	{
@@ -14,7 +47,7 @@ public class FeedbackTests
 
 		feedback.tvFeedback.text = "The digger is stuck";
 		feedback.tvEmail.text = "player@example.com";
-		feedback.onClickedFeedback();
+		Assert.True(GameRun.tap(feedback, "btnSend"));
 
 		Assert.True(GameRun.isShown(TORVOROLoc.Get("dialog_no_internet")));
 		feedback.onHide();
@@ -32,7 +65,7 @@ public class FeedbackTests
 		feedback.tvFeedback.text = "The digger is stuck";
 		GameRun.goOnline();
 		try {
-			feedback.onClickedFeedback();
+			Assert.True(GameRun.tap(feedback, "btnSend"));
 			Assert.NotNull(loadingPanel());
 
 			Assert.True(GameRun.runUntil(() => GameRun.isShown(TORVOROLoc.Get("dialog_send_feedback_failed")), 30));
@@ -49,14 +82,12 @@ public class FeedbackTests
 
 	private static FeedbackGUI openFeedback()
 	{
-		SettingsGUI settings = SettingsGUI.create();
-		settings.onShow();
-		settings.openTab(1);
-		return Object.FindObjectOfType<FeedbackGUI>();
+		Assert.True(GameRun.tapTab(CitySC.get().openSettings(), 1));
+		return UnityEngine.Object.FindObjectOfType<FeedbackGUI>();
 	}
 
 	private static TORVOROGuiLoadingPanel loadingPanel()
 	{
-		return Object.FindObjectsOfType<TORVOROGuiLoadingPanel>().FirstOrDefault(panel => panel.gameObject.activeInHierarchy);
+		return UnityEngine.Object.FindObjectsOfType<TORVOROGuiLoadingPanel>().FirstOrDefault(panel => panel.gameObject.activeInHierarchy);
 	}
 }

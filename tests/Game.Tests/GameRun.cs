@@ -14,13 +14,33 @@ using Xunit;
 public static class GameRun
 {
 	public static string dataPath;
+	private static string closedProxy;
+	private static Microsoft.AspNetCore.Builder.WebApplication server;
 
 	static GameRun()
 	{
 		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
 		closed.Start();
-		useProxy("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
+		closedProxy = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port;
+		useProxy(closedProxy);
 		closed.Stop();
+	}
+
+	// The maker's servers' stand-in in this process on a free port, with a folder of its own; every request goes to it until stopServer.
+	public static string startServer()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "game-tests", "server-" + Guid.NewGuid().ToString("N"));
+		server = Server.start(0, folder);
+		useProxy(System.Linq.Enumerable.First(server.Urls));
+		return folder;
+	}
+
+	public static void stopServer()
+	{
+		waitForChecks();
+		server.StopAsync().Wait();
+		useProxy(closedProxy);
+		TORVOROConst.isInternetConnection = false;
 	}
 
 	// Every request of the game goes through this proxy on this machine; by default a port where nothing listens.
