@@ -15,7 +15,7 @@ using Microsoft.Extensions.Logging;
 
 public static class Server
 {
-	public const string ONLINE_CHECK_HOST = "www.google.com";
+	private const string ONLINE_CHECK_HOST = "www.google.com";
 
 	public static void Main(string[] args)
 	{

@@ -39,6 +39,8 @@ public static class GameRun
 	{
 		waitForChecks();
 		server.StopAsync().Wait();
+		server.DisposeAsync().AsTask().Wait();
+		server = null;
 		useProxy(closedProxy);
 		TORVOROConst.isInternetConnection = false;
 	}
