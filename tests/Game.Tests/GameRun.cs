@@ -56,6 +56,7 @@ public static class GameRun
 	// The game's internet check runs on a thread of its own; no frame is needed for it to end.
 	public static void waitForChecks()
 	{
+		System.Threading.Thread.Sleep(50);
 		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		while (TORVOROConst.isChecking && clock.ElapsedMilliseconds < 10000) {
 			System.Threading.Thread.Sleep(5);
@@ -63,10 +64,12 @@ public static class GameRun
 		Assert.False(TORVOROConst.isChecking, "the internet check did not end");
 	}
 
+	// As a check that has just found the internet: the game's throttled checks then wait their 100 s.
 	public static void goOnline()
 	{
 		waitForChecks();
 		TORVOROConst.isInternetConnection = true;
+		PlayerPrefs.SetInt("lastInternetCheck", TORVOROUtils.getTimeInSecondsAsInt());
 	}
 
 	public static void reset()
