@@ -141,7 +141,7 @@ namespace UnityEngine
 			foreach (string click in clicks) {
 				int dot = click.LastIndexOf('.');
 				Type type = findType(click.Substring(0, dot));
-				Component target = type == null ? null : Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c));
+				Component target = type == null ? null : Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c)) ?? Object.FindObjectOfType(type) as Component;
 				if (target is MonoBehaviour m) {
 					ui.onClick.Add(new EventDelegate(m, click.Substring(dot + 1)));
 				} else {

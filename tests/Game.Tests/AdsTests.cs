@@ -43,41 +43,36 @@ public class AdsTests : IDisposable
 	public void aBuildingOpensItsPanelAfterTheAdStepAndClosingItReturnsToTheCity()
 	{
 		GameRun.startCity();
-		TORVORODialog.CreateViewAsDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO").onClickedOK();
+		GameRun.closeTutorial();
 		CityGUI city = CityGUI.create();
 		Assert.True(city.isUIActive());
 		long sessions = GameAds.get().gameSessions;
 
-		CitySC.get().openFromCity(BuildingInMapType.BuildingGemsStore);
+		GameRun.tapBuilding(BuildingInMapType.BuildingGemsStore);
 
 		GemsGUI shop = GemsGUI.create();
 		Assert.True(shop.gameObject.activeSelf);
 		Assert.False(city.gameObject.activeSelf);
 		Assert.Equal(sessions + 1, GameAds.get().gameSessions);
-		shop.onClickClose();
+		Assert.True(GameRun.tap(shop, "btnClose"));
 		Assert.True(city.isUIActive());
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
 	[Fact]
-	public void withNoAdReadyTheRewardedAdPaysNothingAndAForcedAdEndsOnce()
+	public void withNoAdReadyTheRewardedAdIsNotOfferedAndAForcedAdEndsOnce()
 	{
 		GameRun.startCity();
-		TORVORODialog.CreateViewAsDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO").onClickedOK();
+		GameRun.closeTutorial();
 		CityGUI city = CityGUI.create();
-		long diamonds = GC.game().diamonds;
-		GameAds.get().gameSessions = 3;
 		int ends = 0;
 		GameRun.goOnline();
 		try {
-			city.onClickRewardsAds();
-			Assert.Equal(diamonds, GC.game().diamonds);
-			Assert.True(city.isUIActive());
-			Assert.Equal(0, GameAds.get().gameSessions);
+			city.onShow();
+			Assert.False(GameRun.tap(city, "btnGameAds"));
 
 			GameAds.get().delegateEndAds = delegate { ends++; };
 			GameAds.get().forceOpenNormalAds();
-			GameAds.get().onClickClosedAds();
 		} finally {
 			TORVOROConst.isInternetConnection = false;
 		}

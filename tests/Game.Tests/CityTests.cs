@@ -11,15 +11,6 @@ public class CityTests
 		return panel;
 	}
 
-	// The shops', rewards' and settings' views are wired on another branch; until they meet, their close is called.
-	private static void close(TORVOROGuiPanelInterface panel)
-	{
-		if (panel is GemsGUI || panel is MoneyGUI || panel is RewardGUI || panel is SettingsGUI) {
-			panel.onClickClose();
-			return;
-		}
-		Assert.True(GameRun.tap(panel, "btnClose"));
-	}
 
 	[Fact]
 	public void tappedButtonsAndBuildingsOpenTheirPanelsWithTheCountersAndClosingReturnsToTheCity()
@@ -45,7 +36,7 @@ public class CityTests
 		};
 		foreach (var (button, panelType) in buttons) {
 			Assert.True(GameRun.tap(city, button));
-			close(shown(panelType, button));
+			Assert.True(GameRun.tap(shown(panelType, button), "btnClose"));
 			Assert.True(city.isUIActive(), "closing " + panelType.Name + " did not return to the city");
 		}
 
@@ -61,7 +52,7 @@ public class CityTests
 			TORVOROGuiPanelInterface panel = shown(panelType, building.ToString());
 			Assert.False(city.gameObject.activeSelf);
 			Assert.Equal(building != BuildingInMapType.BuildingTeleport, CitySC.get().counters[0].gameObject.activeSelf);
-			close(panel);
+			Assert.True(GameRun.tap(panel, "btnClose"));
 			Assert.True(city.isUIActive(), "closing " + panelType.Name + " did not return to the city");
 			Assert.False(CitySC.get().counters[0].gameObject.activeSelf);
 		}
@@ -132,7 +123,7 @@ public class CityTests
 		Assert.Equal("Prefab/Dialogs/DialogRate", rate.name);
 		Assert.False(CityGUI.create().gameObject.activeSelf);
 		long diamonds = GC.game().diamonds;
-		rate.onClickedOK();
+		Assert.True(GameRun.tap(rate, "btnOK"));
 
 		Assert.Equal(diamonds + TORVORO.data().getInt("diamondRateToAdd", 30), GC.game().diamonds);
 		Assert.True(CityGUI.create().isUIActive());

@@ -7,7 +7,8 @@ public class DeveloperTests
 	private static DeveloperUI openDeveloperPanel()
 	{
 		GameRun.startCity();
-		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
+		GameRun.closeTutorial();
+		SettingsGUI settings = GameRun.openFromCity<SettingsGUI>("btnSettings");
 		Assert.True(GameRun.tapTab(settings, 3));
 		DeveloperUI developer = (DeveloperUI)settings.getTab(3);
 		Assert.True(developer.gameObject.activeSelf);

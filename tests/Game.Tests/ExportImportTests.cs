@@ -99,7 +99,8 @@ public class ExportImportTests : IDisposable
 
 	private static TORVOROExportImportScript openExportImport()
 	{
-		Assert.True(GameRun.tap(CitySC.get().openSettings(), "btnExportImport"));
+		GameRun.closeTutorial();
+		Assert.True(GameRun.tap(GameRun.openFromCity<SettingsGUI>("btnSettings"), "btnExportImport"));
 		return UnityEngine.Object.FindObjectOfType<TORVOROExportImportScript>();
 	}
 }

@@ -50,8 +50,8 @@ public class FeedbackTests : IDisposable
 		Assert.True(GameRun.tap(feedback, "btnSend"));
 
 		Assert.True(GameRun.isShown(TORVOROLoc.Get("dialog_no_internet")));
-		feedback.onHide();
-		feedback.onShow();
+		Assert.True(GameRun.tapTab(SettingsGUI.create(), 0));
+		Assert.True(GameRun.tapTab(SettingsGUI.create(), 1));
 		Assert.Equal("The digger is stuck", feedback.tvFeedback.text);
 		Assert.Equal("player@example.com", feedback.tvEmail.text);
 		Assert.Equal(0, Engine.exceptionCount);
@@ -82,7 +82,8 @@ public class FeedbackTests : IDisposable
 
 	private static FeedbackGUI openFeedback()
 	{
-		Assert.True(GameRun.tapTab(CitySC.get().openSettings(), 1));
+		GameRun.closeTutorial();
+		Assert.True(GameRun.tapTab(GameRun.openFromCity<SettingsGUI>("btnSettings"), 1));
 		return UnityEngine.Object.FindObjectOfType<FeedbackGUI>();
 	}
 

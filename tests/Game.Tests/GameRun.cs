@@ -129,6 +129,13 @@ public static class GameRun
 		return tap(found.gameObject);
 	}
 
+	// A tap on a button of the city panel, and the panel it opened.
+	public static T openFromCity<T>(string button) where T : TORVOROGuiPanelInterface
+	{
+		Assert.True(tap(CityGUI.create(), button));
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
 	public static bool tapTab(TORVOROGuiPanelInterface panel, int tab)
 	{
 		return tap(panel.tabBar.tabButtons[tab], "tab");

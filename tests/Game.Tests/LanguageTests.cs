@@ -42,13 +42,15 @@ public class LanguageTests
 			saveTwoLanguages();
 			TORVOROFilesUtils.Save<GameConfig>(new GameConfig { language = "Polski" }, "gameConfigSave", string.Empty);
 			GameRun.startCity(newData: false);
+			GameRun.closeTutorial();
 			GameObject labelObject = new GameObject("label");
 			labelObject.AddComponent<UILabel>();
 			labelObject.AddComponent<TORVOROFont>().localizeKey = "global_lvl";
 			Engine.runFrame();
 			Assert.Equal("Poz", labelObject.GetComponent<UILabel>().text);
 
-			LanguageDialog dialog = LanguageDialog.showLanguageDialog();
+			Assert.True(GameRun.tap(GameRun.openFromCity<SettingsGUI>("btnSettings").getTab(SettingsTabGuiType.SETTINGS_TAB), "btnLanguages"));
+			LanguageDialog dialog = Object.FindObjectOfType<LanguageDialog>();
 			Assert.Equal(2, dialog.gridLangs.transform.childCount);
 			Assert.True(GameRun.tap(dialog.gridLangs.transform.GetChild(0).gameObject));
 

@@ -58,10 +58,10 @@ public class SaveLoadTests
 	{
 		GameRun.startCity();
 		GUtils.changeValueFor(GameIds.Ico_Coins, 321);
-		SettingsGUI settings = SettingsGUI.create();
-		settings.onShow();
+		GameRun.closeTutorial();
+		SettingsGUI settings = GameRun.openFromCity<SettingsGUI>("btnSettings");
 
-		Object.FindObjectOfType<SettingsMainGUI>().onClickedOnlineSavesLoad();
+		Assert.True(GameRun.tap(settings.getTab(SettingsTabGuiType.SETTINGS_TAB), "btnOnlineSavesLoad"));
 
 		Assert.Contains(Object.FindObjectsOfType<TORVORODialogBase>(), dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == "Loading saves failed");
 		Assert.Null(GC.get().delLoadAction);

@@ -8,7 +8,8 @@ public class SettingsTests
 	public void theMusicToggleInSettingsTurnsMusicOffAndKeepsItAfterARestart()
 	{
 		GameRun.startCity();
-		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
+		GameRun.closeTutorial();
+		SettingsGUI settings = GameRun.openFromCity<SettingsGUI>("btnSettings");
 		TORVOROGuiPanelInterface main = settings.getTab(SettingsTabGuiType.SETTINGS_TAB);
 		TORVOROToogleButtonScript toggle = main.transform.Find("musicToggle").GetComponent<TORVOROToogleButtonScript>();
 		Assert.True(TORVORO.conf().isMusic);
@@ -31,7 +32,7 @@ public class SettingsTests
 	{
 		GameRun.startCity();
 		GameRun.closeTutorial();
-		TORVOROGuiPanelInterface main = CitySC.get().openSettings().getTab(SettingsTabGuiType.SETTINGS_TAB);
+		TORVOROGuiPanelInterface main = GameRun.openFromCity<SettingsGUI>("btnSettings").getTab(SettingsTabGuiType.SETTINGS_TAB);
 
 		Assert.True(GameRun.tap(main, "btnLanguages"));
 		LanguageDialog languages = Object.FindObjectOfType<LanguageDialog>();
@@ -82,6 +83,7 @@ public class SettingsTests
 	public void aNewTrackFadesTheOldOneAndMusicOffKeepsEveryTrackSilent()
 	{
 		GameRun.startCity();
+		GameRun.closeTutorial();
 		TORVOROSoundManager sound = TORVOROSoundManager.sound();
 		AudioClip cityTrack = new AudioClip();
 		AudioClip gameTrack = new AudioClip();
@@ -96,7 +98,7 @@ public class SettingsTests
 		Assert.True(source.isPlaying);
 		Assert.Equal(0.7f, source.volume);
 
-		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
+		SettingsGUI settings = GameRun.openFromCity<SettingsGUI>("btnSettings");
 		Assert.True(GameRun.tap(settings.getTab(SettingsTabGuiType.SETTINGS_TAB), "musicToggle"));
 		Assert.False(source.isPlaying);
 		sound.playMusic(cityTrack, 1f);

@@ -44,7 +44,8 @@ public class ShopTests
 	public void moneyPacksKeepTheirCooldownAndThePaidOnesCostDiamonds()
 	{
 		GameRun.startCity();
-		MoneyGUI money = (MoneyGUI)CitySC.get().openMoney();
+		GameRun.closeTutorial();
+		MoneyGUI money = GameRun.openFromCity<MoneyGUI>("moneyCounter");
 		long coins = GC.game().money;
 
 		Assert.True(GameRun.tap(money.moneyInsideUI.buttonsBuying[0], "btnClaim"));
