@@ -18,7 +18,7 @@ public static class Program
 				break;
 			}
 		}
-		Engine.sendToAll("OnApplicationQuit");
+		Engine.quit();
 		Debug.Log("Frames run: " + n + ", scene " + SceneManager.GetActiveScene().name + ", exceptions: " + Engine.exceptionCount);
 		return Engine.exceptionCount == 0 ? 0 : 1;
 	}

@@ -9,9 +9,10 @@ public static class Scenes
 		SceneManager.setBuilder(0, "Start", delegate {
 			Engine.spawn("UI Root", "UIRoot", "UICamera");
 			Engine.spawn("GC", "GC", "loadingScreenPanel = [Prefab/Parts/LogoView]");
-			Engine.spawn("Sounds", "TORVOROSoundManager", "FactorySound", "staticSource = 4", "dynamicSource = 4");
+			Engine.spawn("Sounds", "TORVOROSoundManager", "FactorySound", "staticSource = 4", "dynamicSource = 4", "child musicSource = AudioSource, loop = true", "sceneMusic = 4");
 			Engine.spawn("Sprites", "FactorySprite");
-			Engine.spawn("Fonts", "TORVOROFontMgr");
+			string[] languages = Resources.Load<TextAsset>(TORVOROLocalization.RESOURCE_PATH).text.Split('\n')[0].Trim().Split('\t')[1..];
+			Engine.spawn("Fonts", "TORVOROFontMgr", "fontForNames = " + languages.Length).GetComponent<TORVOROFontMgr>().languageNames = languages;
 			Engine.spawn("Ads", "GameAds", "TORVOROOurAds", "TORVOROChartboost", "TORVOROUnity");
 			Engine.spawn("StartSceneController", "StartSceneController");
 		});
@@ -21,6 +22,7 @@ public static class Scenes
 			CitySC city = Engine.spawn("CitySC", "CitySC", "counters = [Prefab/Parts/MoneyCounter, Prefab/Parts/DiamondCounter, Prefab/Parts/PillsCounter, Prefab/Parts/WoodCounter]").GetComponent<CitySC>();
 			city.movableCameraScript = camera.GetComponent<CityMovableCameraScript>();
 			Engine.spawn("StartGameScript", "StartGameScript");
+			Engine.spawn("Sprites", "FactoryWorldEarthSprite", "worldMinerals = 31");
 			foreach (BuildingInMapType building in System.Enum.GetValues(typeof(BuildingInMapType))) {
 				if (building != BuildingInMapType.BuildingNone) {
 					Engine.spawn(building.ToString(), "SelectableObjectsScript", "BoxCollider2D", "child sprite = SpriteRenderer").GetComponent<SelectableObjectsScript>().objectID = building;

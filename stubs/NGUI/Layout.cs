@@ -1,4 +1,5 @@
 // Stand-in for NGUI's UIGrid and UIScrollView: the grid lists its children as sorted and filtered at Reposition; no layout is done.
+// The scroll view moves by MoveAbsolute, and ResetPosition takes it back to the start of its content.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,6 +47,13 @@ public class UIGrid : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
+	private Vector3 start;
+
+	void Awake()
+	{
+		start = transform.localPosition;
+	}
+
 	public UIPanel panel {
 		get {
 			UIPanel p = GetComponent<UIPanel>();
@@ -58,8 +66,19 @@ public class UIScrollView : MonoBehaviour
 		transform.localPosition += absolute;
 	}
 
+	// As NGUI's: the view moves so that the first corner of its shown content (its top, and its right for a list running
+	// to the left) is where the view started; what watches the content's place sees the move.
 	public void ResetPosition()
 	{
+		float right = 0f;
+		float top = 0f;
+		Vector3 scale = transform.lossyScale;
+		foreach (Transform t in GetComponentsInChildren<Transform>()) {
+			Vector3 d = t.position - transform.position;
+			right = Mathf.Max(right, scale.x == 0 ? 0 : d.x / scale.x);
+			top = Mathf.Max(top, scale.y == 0 ? 0 : d.y / scale.y);
+		}
+		transform.localPosition = new Vector3(start.x - right, start.y - top, start.z);
 	}
 
 	public void UpdatePosition()

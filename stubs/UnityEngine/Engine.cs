@@ -57,6 +57,7 @@ namespace UnityEngine
 			building = 0;
 			exceptionCount = 0;
 			quitRequested = false;
+			Input.setTouches();
 			Time.reset();
 			Resources.clearCache();
 			SceneManager.reset();
@@ -95,6 +96,13 @@ namespace UnityEngine
 			runRoutines();
 			sendToActive("LateUpdate");
 			destroyQueued();
+		}
+
+		// The application's end, as the engine ends it: every object hears OnApplicationQuit, then the preferences are written.
+		public static void quit()
+		{
+			sendToAll("OnApplicationQuit");
+			PlayerPrefs.Save();
 		}
 
 		public static void sendToAll(string message, object value = null)
@@ -169,7 +177,6 @@ namespace UnityEngine
 			try {
 				return mi.Invoke(c, args);
 			} catch (TargetInvocationException ex) {
-				exceptionCount++;
 				Debug.LogException(ex.InnerException);
 				return null;
 			}
@@ -511,7 +518,6 @@ namespace UnityEngine
 				try {
 					more = top.MoveNext();
 				} catch (Exception ex) {
-					exceptionCount++;
 					Debug.LogException(ex);
 					finish(r);
 					return;

@@ -61,9 +61,11 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length;
+		// A blank placeholder clip lasts a second.
+		public float length = 1f;
 	}
 
+	// Plays a clip for its length (in unscaled time, a frame a step), or until stopped when it loops.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -71,26 +73,43 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
-		public bool isPlaying;
+		private bool playing;
+		private float played;
+		private int since;
+
+		public bool isPlaying {
+			get {
+				if (playing && (clip == null || !loop && played + (Time.frameCount - since) * Time.STEP >= clip.length)) {
+					playing = false;
+				}
+				return playing;
+			}
+		}
 
 		public void Play()
 		{
-			isPlaying = clip != null;
+			playing = clip != null;
+			played = 0f;
+			since = Time.frameCount;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
+			playing = false;
 		}
 
 		public void Pause()
 		{
-			isPlaying = false;
+			if (isPlaying) {
+				played += (Time.frameCount - since) * Time.STEP;
+			}
+			playing = false;
 		}
 
 		public void UnPause()
 		{
-			isPlaying = clip != null;
+			playing = clip != null;
+			since = Time.frameCount;
 		}
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N', and
-// 'field = value' for a number, flag or enum, 'field = [Type or path, ...]' for blank or copied children, 'button name = Type.method, ...' for a
-// wired button), inspector fields left null are filled with blank children,
+// 'field = value' for a number, flag or enum, 'field = [Type or path, ...]' for blank or copied children, 'child name = Type, ...' for a named
+// child, 'button name = Type.method, ...' for a wired button; a root component's field of that name takes the named child or button),
+// inspector fields left null are filled with blank children,
 // and Instantiate copies a tree as the engine does.
 using System;
 using System.Collections;
@@ -64,6 +65,7 @@ namespace UnityEngine
 					named.namedChild = true;
 					named.transform.SetParent(root.transform, false);
 					build(named, line.Substring(eq + 1).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+					intoField(root, named);
 					continue;
 				}
 				if (line.StartsWith("button ") && eq > 0) {
@@ -140,8 +142,13 @@ namespace UnityEngine
 					Debug.LogError("prefab " + root.name + ": button " + name + " reaches no " + click);
 				}
 			}
+			intoField(root, go);
+		}
+
+		private static void intoField(GameObject root, GameObject go)
+		{
 			foreach (Component c in root.components) {
-				FieldInfo fi = inspectorField(c.GetType(), name);
+				FieldInfo fi = inspectorField(c.GetType(), go.name);
 				if (fi != null) {
 					fi.SetValue(c, fi.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(fi.FieldType) ?? go.AddComponent(fi.FieldType));
 				}

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's runtime services: Time (a fixed step a frame), Debug to standard output, PlayerPrefs kept in a file,
-// Application, SystemInfo, Screen, Input (no touches) and the yield instructions.
+// Stand-in for the Unity engine's runtime services: Time (a fixed step a frame), Debug to standard output (each logged exception
+// counted in Engine.exceptionCount), PlayerPrefs kept in a file and written on Save and at quit, Application, SystemInfo, Screen,
+// Input (the touches a run gives, as a device reports them) and the yield instructions.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,7 +37,11 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+		public static void LogException(Exception exception)
+		{
+			System.Threading.Interlocked.Increment(ref Engine.exceptionCount);
+			Console.WriteLine("Exception: " + exception);
+		}
 	}
 
 	public static class PlayerPrefs
@@ -135,9 +140,14 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static int touchCount { get { return 0; } }
+		private static Touch[] touches = new Touch[0];
+
+		public static int touchCount { get { return touches.Length; } }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index), "no touches"); }
+		public static Touch GetTouch(int index) { return touches[index]; }
+
+		// The fingers on the screen from the next frame on, as a device reports them; none ends them all.
+		public static void setTouches(params Touch[] given) { touches = given; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 	}
 

@@ -88,4 +88,28 @@ public class BackpackTests
 		Assert.False(PlayerController.get().playerAddMineral(4));
 		Assert.Equal(max, PlayerController.get().getCurrentMineralCapacity());
 	}
+
+	[Fact]
+	public void theBackpackOpensWithItsRowsFilledAndReopensAtItsTop()
+	{
+		MiningRun.startGame();
+		for (int mineral = 1; mineral <= 8; mineral++) {
+			PlayerController.get().playerAddMineral(mineral);
+		}
+		GameGUI gui = UIController.getUI().getGameUI();
+		gui.onClickedBackpack();
+		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
+		Engine.runFrame();
+		Assert.Equal("1", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(1)).tvCount.text);
+		Assert.NotNull(backpack.gridPanel.getObjectByBtnId(8));
+
+		backpack.GetComponent<UIScrollView>().MoveAbsolute(new Vector3(0, 5 * backpack.gridPanel.cellHeight, 0));
+		Engine.runFrame();
+		Assert.Null(backpack.gridPanel.getObjectByBtnId(1));
+		backpack.GetComponentInParent<GameBackpackUI>().onClickClose();
+		gui.onClickedBackpack();
+		Engine.runFrame();
+		Assert.NotNull(backpack.gridPanel.getObjectByBtnId(1));
+		Assert.Equal(0, Engine.exceptionCount);
+	}
 }

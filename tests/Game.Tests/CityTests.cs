@@ -112,4 +112,29 @@ public class CityTests
 		Assert.False(TORVORO.conf().canShowRateDialog());
 		Assert.Equal(0, Engine.exceptionCount);
 	}
+
+	[Fact]
+	public void aFingerDraggedAcrossTheCityMovesTheCameraOnceTheTutorialIsClosed()
+	{
+		GameRun.startCity();
+		Transform camera = CitySC.get().movableCameraScript.transform;
+		drag(700, 600);
+		Assert.Equal(0f, camera.position.x, 3);
+
+		GameRun.closeTutorial();
+		drag(700, 600);
+		Assert.Equal(0.8f, camera.position.x, 3);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	private static void drag(float fromX, float toX)
+	{
+		Input.setTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(fromX, 300) });
+		Engine.runFrame();
+		Input.setTouches(new Touch { phase = TouchPhase.Moved, position = new Vector2(toX, 300) });
+		Engine.runFrame();
+		Input.setTouches(new Touch { phase = TouchPhase.Ended, position = new Vector2(toX, 300) });
+		Engine.runFrame();
+		Input.setTouches();
+	}
 }

@@ -70,4 +70,19 @@ public class DeveloperTests
 		Assert.True(Engine.quitRequested);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
+
+	[Fact]
+	public void aTutorialResetInTheDeveloperTabIsKeptOverARestart()
+	{
+		GameRun.startCity();
+		GameRun.closeTutorial();
+		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
+		Assert.True(GameRun.tapTab(settings, 3));
+
+		((DeveloperUI)settings.getTab(3)).onClickedResetTutorial();
+		GameRun.startCity(false);
+
+		Assert.Equal(TORVOROLoc.Get("tutorial_cityTutorial"), Object.FindObjectOfType<TORVORODialogBase>().lMessage.text);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
 }

@@ -103,4 +103,23 @@ public class DiggerTests
 		Assert.Equal(TextsUtils.getDiggerName(2), active.tvName.text);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
+
+	[Fact]
+	public void aDiggerInTheMarketplaceShowsItsTooltipWithItsUpgrades()
+	{
+		GameRun.startCity();
+		GameRun.closeTutorial();
+		CityGUI.create().onClickDiggers();
+
+		GameRun.button<BtnChoosePlayerScript>(PlayerListGUI.create(), 2).onShowTooltip();
+
+		PlayerTooltip tooltip = Object.FindObjectOfType<PlayerTooltip>();
+		Assert.Equal(TextsUtils.getDiggerName(2), tooltip.lTitle.text);
+		int upgrades = 0;
+		for (int i = 0; i < GameData.NumberOfDiggersUpdates; i++) {
+			upgrades += GameData.isDiggerUpgradeAvailableFor(i) ? 1 : 0;
+		}
+		Assert.Equal(upgrades, tooltip.GetComponentsInChildren<BtnUserItemStatsScript>().Length);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
 }

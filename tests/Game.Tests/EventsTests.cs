@@ -4,17 +4,13 @@ using Xunit;
 public class EventsTests
 {
 	[Fact]
-	public void theEventsTabListsFiveEventsWithTheirCoinRewardsAndRebuildsThemOnReopen()
+	public void theEventsTabOfTheCitysSettingsListsFiveEventsWithTheirCoinRewardsAndRebuildsThemOnReopen()
 	{
 		GameRun.startCity();
-		PlayerController.get().newGame((World)0, 0, MapWorldType.single_normal, 0);
-		GC.get().onLoadScene(3, true);
-		Assert.True(GameRun.runUntil(() => MapSC.get() != null && ZalveTixceneController.mainGameState == ZalveTixtatus.GameRun, 120));
-		MapSC.get().onClickedPause();
-		PauseGUI.create().onClickedSettings();
-		SettingsGUI settings = SettingsGUI.create();
+		GameRun.closeTutorial();
+		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
 
-		settings.openTab(2);
+		Assert.True(GameRun.tapTab(settings, 2));
 
 		EventsGUI events = (EventsGUI)settings.getTab(2);
 		Assert.True(events.gameObject.activeSelf);
@@ -29,8 +25,8 @@ public class EventsTests
 		long money = GC.game().money;
 		third.onClickedButton();
 		Assert.Equal(money, GC.game().money);
-		settings.openTab(0);
-		settings.openTab(2);
+		Assert.True(GameRun.tapTab(settings, 0));
+		Assert.True(GameRun.tapTab(settings, 2));
 		Assert.NotSame(third.gameObject, events.getObjectAt(2));
 		Assert.Null(events.getObjectAt(5));
 		Assert.Equal(0, Engine.exceptionCount);

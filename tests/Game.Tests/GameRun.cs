@@ -62,14 +62,20 @@ public static class GameRun
 		GameData.worldPartArray.Clear();
 		typeof(PlayerController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		typeof(TutorialController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		typeof(FactoryWorldEarthSprite).GetField("_world", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		ZalveTixceneController.mainGameState = ZalveTixtatus.GameNone;
+		TORVOROConst.isClosing = false;
 		GC.setCityDigger(GameProgress.START_DIGGER);
 		Engine.realTime = true;
 	}
 
+	// A restart (newData false) first quits the running game, as the start program ends.
 	public static void startCity(bool newData = true)
 	{
 		string keep = dataPath;
+		if (!newData) {
+			Engine.quit();
+		}
 		reset();
 		if (!newData) {
 			dataPath = keep;

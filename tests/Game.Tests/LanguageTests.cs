@@ -87,4 +87,26 @@ public class LanguageTests
 		TORVOROLocalization.loadLocalization();
 		TORVOROLocalization.Set("English");
 	}
+
+	[Fact]
+	public void aLabelOfAViewTakesTheFontOfTheLanguagePicked()
+	{
+		try {
+			GameRun.reset();
+			saveTwoLanguages();
+			TORVOROFilesUtils.Save<GameConfig>(new GameConfig { language = "English" }, "gameConfigSave", string.Empty);
+			GameRun.startCity(newData: false);
+			TORVOROFontMgr fonts = TORVOROFontMgr.mgr();
+			UILabel message = Object.FindObjectOfType<TORVORODialogBase>().lMessage;
+			Assert.Same(fonts.fontForNames[0], message.bitmapFont);
+
+			LanguageDialog.showLanguageDialog().gridLangs.transform.GetChild(1).gameObject.SendMessage("OnClick");
+
+			Assert.Equal("Polski", TORVORO.conf().language);
+			Assert.Same(fonts.defaultFont, message.bitmapFont);
+			Assert.Equal(0, Engine.exceptionCount);
+		} finally {
+			restoreEnglish();
+		}
+	}
 }

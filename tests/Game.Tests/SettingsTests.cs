@@ -59,7 +59,7 @@ public class SettingsTests
 	{
 		GameRun.startCity();
 		TORVOROSoundManager sound = TORVOROSoundManager.sound();
-		AudioClip cityTrack = new AudioClip();
+		AudioClip cityTrack = FactorySound.factory().sceneMusic[1];
 		AudioClip gameTrack = new AudioClip();
 		AudioSource source = sound.playMusic(cityTrack, 0.8f);
 		sound.playMusic(cityTrack, 0.5f);
@@ -80,6 +80,28 @@ public class SettingsTests
 		Assert.Same(gameTrack, source.clip);
 		sound.resumeMusic();
 		Assert.False(source.isPlaying);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void theCityPlaysItsMusicAndAnEffectThatHasEndedLeavesItsSourceToTheNext()
+	{
+		GameRun.startCity();
+		TORVOROSoundManager sound = TORVOROSoundManager.sound();
+		FactorySound factory = FactorySound.factory();
+		Engine.runFrames(60);
+		Assert.True(sound.musicSource.isPlaying);
+		Assert.Same(factory.sceneMusic[1], sound.musicSource.clip);
+
+		for (int i = 0; i < 4; i++) {
+			factory.playClickButton();
+		}
+		factory.playChangeTab();
+		Assert.DoesNotContain(sound.dynamicSource, source => source.clip == factory.changeTab);
+
+		Engine.runFrames(30);
+		factory.playChangeTab();
+		Assert.Contains(sound.dynamicSource, source => source.isPlaying && source.clip == factory.changeTab);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 }

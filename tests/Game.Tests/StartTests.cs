@@ -18,4 +18,15 @@ public class StartTests
 		Assert.True(TORVOROFilesUtils.ExistSave("gameConfigSave", string.Empty));
 		Assert.Equal(0, Engine.exceptionCount);
 	}
+
+	[Fact]
+	public void aDelegateThatThrowsWhenItsWorkIsDoneIsCountedAsAnException()
+	{
+		GameRun.startCity();
+
+		TORVOROThread.onStart(CitySC.get(), null, delegate { throw new System.InvalidOperationException("finish"); });
+
+		Assert.True(GameRun.runUntil(() => Engine.exceptionCount > 0, 30));
+		Assert.Equal(1, Engine.exceptionCount);
+	}
 }
