@@ -83,10 +83,10 @@ public class DeveloperTests
 	{
 		GameRun.startCity();
 		GameRun.closeTutorial();
-		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
+		SettingsGUI settings = GameRun.openFromCity<SettingsGUI>("btnSettings");
 		Assert.True(GameRun.tapTab(settings, 3));
 
-		((DeveloperUI)settings.getTab(3)).onClickedResetTutorial();
+		Assert.True(GameRun.tap(settings.getTab(3), "btnResetTutorial"));
 		GameRun.startCity(false);
 
 		Assert.Equal(TORVOROLoc.Get("tutorial_cityTutorial"), Object.FindObjectOfType<TORVORODialogBase>().lMessage.text);

@@ -118,9 +118,9 @@ public class DiggerTests
 	{
 		GameRun.startCity();
 		GameRun.closeTutorial();
-		CityGUI.create().onClickDiggers();
+		PlayerListGUI market = GameRun.openFromCity<PlayerListGUI>("btnDiggers");
 
-		GameRun.button<BtnChoosePlayerScript>(PlayerListGUI.create(), 2).onShowTooltip();
+		Assert.True(GameRun.tap(GameRun.button<BtnChoosePlayerScript>(market, 2), "btnTooltip"));
 
 		PlayerTooltip tooltip = Object.FindObjectOfType<PlayerTooltip>();
 		Assert.Equal(TextsUtils.getDiggerName(2), tooltip.lTitle.text);

@@ -8,7 +8,7 @@ public class EventsTests
 	{
 		GameRun.startCity();
 		GameRun.closeTutorial();
-		SettingsGUI settings = (SettingsGUI)CitySC.get().openSettings();
+		SettingsGUI settings = GameRun.openFromCity<SettingsGUI>("btnSettings");
 
 		Assert.True(GameRun.tapTab(settings, 2));
 
@@ -23,7 +23,7 @@ public class EventsTests
 		Assert.Same(FactoryWorldEarthSprite.factory().getMineral(3), third.icoSprite.sprite2D);
 
 		long money = GC.game().money;
-		third.onClickedButton();
+		Assert.False(GameRun.tap(third, "btnClaim"));
 		Assert.Equal(money, GC.game().money);
 		Assert.True(GameRun.tapTab(settings, 0));
 		Assert.True(GameRun.tapTab(settings, 2));
