@@ -8,7 +8,7 @@ public class EventDelegate
 
 	private Callback callback;
 	internal MonoBehaviour target;
-	private string methodName;
+	internal string methodName;
 
 	public EventDelegate(Callback call)
 	{

@@ -97,12 +97,17 @@ namespace UnityEngine
 	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
+	// A view names the state whose clip has an animation event and the method it calls; playing that state sends it, a frame
+	// later, to the object's components.
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
 		public AnimatorUpdateMode updateMode;
 		public string lastTrigger;
 		public bool isInitialized = true;
+		public string eventState;
+		public string eventName;
+		private int plays;
 
 		public void StopPlayback()
 		{
@@ -126,6 +131,19 @@ namespace UnityEngine
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
 		{
 			lastTrigger = stateName;
+			plays++;
+			MonoBehaviour receiver = stateName == eventState && !string.IsNullOrEmpty(eventName) ? GetComponent<MonoBehaviour>() : null;
+			if (receiver != null) {
+				receiver.StartCoroutine(sendEvent(plays));
+			}
+		}
+
+		private System.Collections.IEnumerator sendEvent(int play)
+		{
+			yield return null;
+			if (play == plays && enabled) {
+				gameObject.SendMessage(eventName);
+			}
 		}
 
 		private readonly System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();

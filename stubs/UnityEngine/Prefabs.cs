@@ -144,6 +144,8 @@ namespace UnityEngine
 				Component target = type == null ? null : Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c));
 				if (target is MonoBehaviour m) {
 					ui.onClick.Add(new EventDelegate(m, click.Substring(dot + 1)));
+				} else if (type != null) {
+					ui.onClick.Add(new EventDelegate(null, click));
 				} else {
 					Debug.LogError("prefab " + root.name + ": button " + name + " reaches no " + click);
 				}
@@ -167,11 +169,27 @@ namespace UnityEngine
 				objectsOf(copy, Engine.unregister);
 			}
 			copy.transform.SetParent(root.transform, false);
+			joinClicks(copy, root);
 			if (element == typeof(GameObject)) {
 				return copy;
 			}
 			Component[] found = copy.GetComponentsInChildren<Component>(true);
 			return Array.Find(found, c => element.IsInstanceOfType(c));
+		}
+
+		// A part's button may name a method of the view the part is copied into; it is joined here.
+		private static void joinClicks(GameObject part, GameObject root)
+		{
+			foreach (UIButton ui in part.GetComponentsInChildren<UIButton>(true)) {
+				foreach (EventDelegate del in ui.onClick) {
+					int dot = del.target == null && del.methodName != null ? del.methodName.LastIndexOf('.') : -1;
+					Type type = dot > 0 ? findType(del.methodName.Substring(0, dot)) : null;
+					if (type != null && Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c)) is MonoBehaviour m) {
+						del.target = m;
+						del.methodName = del.methodName.Substring(dot + 1);
+					}
+				}
+			}
 		}
 
 		private static void objectsOf(GameObject go, Action<GameObject> action)

@@ -5,36 +5,44 @@ public class ActionTests
 {
 	private const int FUEL = (int)GameIds.ActionFuel - 200;
 
+	private static GameShopUI openActionShop()
+	{
+		Assert.True(GameRun.runUntil(() => MiningRun.tap("btnEnterBase"), 30));
+		GameShopUI shop = GameShopUI.create();
+		Assert.True(GameRun.tapTab(shop, 1));
+		return shop;
+	}
+
 	[Fact]
-	public void anActionBoughtInTheBaseIsPutInASlotAndUsedFromTheScreen()
+	public void anActionBoughtInTheBaseIsPutInTheThirdSlotFromTheBackpackAndUsedFromTheScreen()
 	{
 		MiningRun.startGame();
 		GC.game().unlockActions(GameIds.ActionFuel);
 		GUtils.changeValueFor(GameIds.Ico_Coins, 100000);
 		long money = GC.game().money;
-		GameGUI gui = UIController.getUI().getGameUI();
 
-		gui.onClickedBaseShopEnter();
-		GameShopUI shop = Object.FindObjectOfType<GameShopUI>();
-		shop.openTab(1);
+		GameShopUI shop = openActionShop();
 		BuyActionsGUI buy = Object.FindObjectOfType<BuyActionsGUI>();
-		BtnBuyActionScript fuel = (BtnBuyActionScript)buy.gridPanel.getObjectByBtnId(FUEL);
-		fuel.onClickedButton();
+		Assert.True(GameRun.tap(buy.gridPanel.getObjectByBtnId(FUEL), "btnBuy"));
 		Assert.Equal(1, PlayerController.get().getActionNumberForId(GameIds.ActionFuel));
 		Assert.True(GC.game().money < money);
-		shop.onClickClose();
+		Assert.True(GameRun.tap(shop, "btnClose"));
 
-		BtnInGameActionScript slot = gui.GetComponentInChildren<BtnInGameActionScript>();
-		Assert.True(GameRun.runUntil(() => slot.btnAddAction.gameObject.activeSelf, 10));
-		slot.btnAddAction.gameObject.SendMessage("OnClick");
+		Assert.True(MiningRun.tap("btnBackpack"));
+		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
+		Assert.True(GameRun.tap(backpack.activeAction[2], "btnItem"));
 		BackpackActionsChangeGUI picker = Object.FindObjectOfType<BackpackActionsChangeGUI>();
-		picker.getObjectAt(0).GetComponent<BtnBackpackActionsChoose>().onClickedButton();
-		Assert.Equal(GameIds.ActionFuel, PlayerController.get().getActiveUserActionForPos(0));
+		Assert.Equal(FUEL, picker.getObjectAt(0).GetComponent<BtnBackpackActionsChoose>().getBtnId());
+		Assert.True(GameRun.tap(picker.getObjectAt(0).transform, "btnItem"));
+		Assert.Equal(GameIds.ActionFuel, PlayerController.get().getActiveUserActionForPos(2));
+		Assert.True(backpack.activeAction[2].activeSprites.activeSelf);
+		Assert.True(GameRun.tap(GameBackpackUI.create(), "btnClose"));
 		Assert.Equal(1f, Time.timeScale);
 
+		BtnInGameActionScript slot = MiningRun.slot(2);
 		Assert.True(GameRun.runUntil(() => slot.tvCount.text == "1" && slot.GetComponent<UIButton>().enabled, 120));
 		PlayerController.world().activeFuel = 100;
-		slot.gameObject.SendMessage("OnClick");
+		Assert.True(MiningRun.tap("Action2"));
 		Assert.Equal(105, PlayerController.world().activeFuel);
 		Assert.Equal(0, PlayerController.get().getActionNumberForId(GameIds.ActionFuel));
 		Assert.Equal(0, Engine.exceptionCount);
@@ -47,25 +55,23 @@ public class ActionTests
 		GC.game().unlockActions(GameIds.ActionFuel);
 		GC.game().unlockActions(GameIds.ActionDynamite);
 		GUtils.changeValueFor(GameIds.Ico_Coins, -GC.game().money);
-		GameGUI gui = UIController.getUI().getGameUI();
-		gui.onClickedBaseShopEnter();
-		GameShopUI shop = Object.FindObjectOfType<GameShopUI>();
-		shop.openTab(1);
-		BtnBuyActionScript fuel = (BtnBuyActionScript)Object.FindObjectOfType<BuyActionsGUI>().gridPanel.getObjectByBtnId(FUEL);
-		fuel.onClickedButton();
+		GameShopUI shop = openActionShop();
+		Transform fuel = Object.FindObjectOfType<BuyActionsGUI>().gridPanel.getObjectByBtnId(FUEL).transform;
+		Assert.True(GameRun.tap(fuel, "btnBuy"));
 		Assert.Equal(0, PlayerController.get().getActionNumberForId(GameIds.ActionFuel));
 
 		GUtils.changeValueFor(GameIds.Ico_Coins, 100000);
 		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, (short)PlayerController.get().getMaxActionsCapacity());
-		fuel.onClickedButton();
+		Assert.True(GameRun.tap(fuel, "btnBuy"));
 		Assert.Equal(0, PlayerController.get().getActionNumberForId(GameIds.ActionFuel));
 		Assert.Equal(100000, GC.game().money);
-		shop.onClickClose();
+		Assert.True(GameRun.tap(GameRun.shownDialog(TORVOROLoc.Get("dialog_no_more_place_for_item")), "btnOK"));
+		Assert.True(GameRun.tap(shop, "btnClose"));
 
 		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 0);
-		gui.onClickedBackpack();
+		Assert.True(MiningRun.tap("btnBackpack"));
 		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
-		backpack.activeAction[1].onClickedButton();
+		Assert.True(GameRun.tap(backpack.activeAction[1], "btnItem"));
 		BackpackActionsChangeGUI picker = Object.FindObjectOfType<BackpackActionsChangeGUI>();
 		Assert.Equal(1, picker.positionOfButton);
 		BtnBackpackActionsChoose offered = picker.getObjectAt(0).GetComponent<BtnBackpackActionsChoose>();

@@ -166,6 +166,11 @@ public static class GameRun
 		return null;
 	}
 
+	public static TORVORODialogBase shownDialog(string message)
+	{
+		return System.Linq.Enumerable.FirstOrDefault(UnityEngine.Object.FindObjectsOfType<TORVORODialogBase>(), dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);
+	}
+
 	public static bool isShown(string message)
 	{
 		return System.Linq.Enumerable.Any(UnityEngine.Object.FindObjectsOfType<TORVORODialogBase>(), dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);

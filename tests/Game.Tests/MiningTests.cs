@@ -183,9 +183,29 @@ static class MiningRun
 	{
 		GameRun.startCity();
 		TORVORO.conf().updateDailyRewardLastDate();
-		CitySC.get().openChooseMap().onClickedLetsPlay();
+		play();
+		GameRun.closeTutorial();
+	}
+
+	/// <summary>
+	/// From the city with its tutorial shown: the world-part building, Play, and the frames until the digger stands ready.
+	/// </summary>
+	public static void play()
+	{
+		GameRun.closeTutorial();
+		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
+		Assert.True(GameRun.tap(ChoosePlayerAndMapGUI.create(), "btnPlay"));
 		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+	}
+
+	public static bool tap(string button)
+	{
+		return GameRun.tap(UIController.getUI().getGameUI(), button);
+	}
+
+	public static BtnInGameActionScript slot(int position)
+	{
+		return UIController.getUI().getGameUI().transform.Find("Action" + position).GetComponent<BtnInGameActionScript>();
 	}
 
 	/// <summary>
@@ -243,7 +263,7 @@ static class MiningRun
 		if (Time.timeScale == 0f) {
 			CongratsTextWithIconPopup found = Object.FindObjectOfType<CongratsTextWithIconPopup>();
 			Assert.True(GameRun.runUntil(() => found.btnTapToHide.gameObject.activeSelf, 60));
-			found.onClickedHidePopup();
+			Assert.True(GameRun.tap(found, "btnTapToHide"));
 		}
 		return started && GameWorldHelper.getWorld(x, y) == MineralType.MineralEmpty;
 	}
