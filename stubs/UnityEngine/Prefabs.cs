@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N', and
 // 'field = value' for a number, flag or enum, 'field = x y' for a vector, 'field = [Type or path, ...]' for blank or copied children,
-// 'button name = Type.method, ...' for a wired button, 'tag = X', 'layer = Name'), inspector fields left null are filled with blank children,
+// 'button name = Type.method, ...' for a wired button, 'tag = X', 'layer = Name', 'active = false'), inspector fields left null are filled with blank children,
 // and Instantiate copies a tree as the engine does.
 using System;
 using System.Collections;
@@ -87,6 +87,10 @@ namespace UnityEngine
 				}
 				if (field == "layer") {
 					root.layer = LayerMask.NameToLayer(value);
+					continue;
+				}
+				if (field == "active") {
+					root.SetActive(bool.Parse(value));
 					continue;
 				}
 				foreach (Component c in root.components) {

@@ -184,18 +184,18 @@ static class MiningRun
 		GameRun.startCity();
 		TORVORO.conf().updateDailyRewardLastDate();
 		play();
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
 		GameRun.closeTutorial();
 	}
 
 	/// <summary>
-	/// From the city with its tutorial shown: the world-part building, Play, and the frames until the digger stands ready.
+	/// From the city with its tutorial shown: the world-part building and Play.
 	/// </summary>
 	public static void play()
 	{
 		GameRun.closeTutorial();
 		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
 		Assert.True(GameRun.tap(ChoosePlayerAndMapGUI.create(), "btnPlay"));
-		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
 	}
 
 	public static bool tap(string button)
@@ -206,6 +206,16 @@ static class MiningRun
 	public static BtnInGameActionScript slot(int position)
 	{
 		return UIController.getUI().getGameUI().transform.Find("Action" + position).GetComponent<BtnInGameActionScript>();
+	}
+
+	/// <summary>
+	/// Taps the action slot once its cooldown has ended.
+	/// </summary>
+	public static bool useAction(int position)
+	{
+		UIButton button = slot(position).GetComponent<UIButton>();
+		Assert.True(GameRun.runUntil(() => button.enabled && button.GetComponent<BoxCollider>().enabled, 200), "the slot is not ready");
+		return tap("Action" + position);
 	}
 
 	/// <summary>

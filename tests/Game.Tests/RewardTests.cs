@@ -79,20 +79,26 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void theDailyRewardPausesTheNewGameUntilOneCardIsTaken()
+	public void theDailyRewardPausesTheNewGameUntilOneCardIsTakenAndItsFlipPaysIt()
 	{
 		GameRun.startCity();
-		GameRun.closeTutorial();
-		CitySC.get().openChooseMap().onClickedLetsPlay();
+		MiningRun.play();
 		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<DailyRewardGUI>() != null, 300));
 		DailyRewardGUI daily = DailyRewardGUI.create();
 		Assert.Equal(0f, Time.timeScale);
+		SaveWorld world = PlayerController.world();
+		world.activeFuel = 1;
+		world.activeLife = 1;
+		System.Func<float> held = () => GC.game().money + GC.game().diamonds + GC.game().wood + PlayerController.get().getCurrentActionCapacity() + world.activeFuel + world.activeLife;
+		float before = held();
 
 		Assert.True(GameRun.tap(daily.btnRewards[1].gameObject));
 		Assert.False(GameRun.tap(daily.btnRewards[0].gameObject));
-		daily.btnRewards[1].onFlipImage();
+		Assert.Equal(string.Empty, daily.btnRewards[1].lText.text);
+		Assert.True(GameRun.runUntil(() => daily.btnRewards[1].lText.text.Length > 0, 10));
 
 		Assert.StartsWith("+", daily.btnRewards[1].lText.text);
+		Assert.True(held() > before);
 		Assert.True(GameRun.runUntil(() => !daily.gameObject.activeSelf, 60));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(DailyRewardGUI.checkIfWeCanOpen());
