@@ -10,9 +10,8 @@ public class BackpackTests
 		PlayerController.get().playerAddMineral(3);
 		PlayerController.get().playerAddMineral(3);
 		PlayerController.get().playerAddMineral(5);
-		GameGUI gui = UIController.getUI().getGameUI();
 
-		gui.onClickedBackpack();
+		Assert.True(MiningRun.tap("btnBackpack"));
 		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
 		// NGUI's layout moves the scroll view as it shows, which binds the grid's rows; the
 		// stand-in has no layout, so the rows are bound here.
@@ -20,18 +19,19 @@ public class BackpackTests
 		Assert.Equal("2", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(3)).tvCount.text);
 		Assert.Equal("1", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(5)).tvCount.text);
 		Assert.Equal("3/" + PlayerController.get().getMaxMineralCapacity(), backpack.icoValueMinerals.lValue.text);
-		backpack.GetComponentInParent<GameBackpackUI>().onClickClose();
+		Assert.True(GameRun.tap(GameBackpackUI.create(), "btnClose"));
+		Assert.Equal(1f, Time.timeScale);
 
 		long money = GC.game().money;
 		ulong value = 2 * GUtils.getMineralValueFor(3, 0) + GUtils.getMineralValueFor(5, 0);
-		gui.onClickedBaseShopEnter();
+		Assert.True(GameRun.runUntil(() => MiningRun.tap("btnEnterBase"), 30));
 		RepairFuelSellGUI shop = Object.FindObjectOfType<RepairFuelSellGUI>();
-		Assert.True(shop.btnSellAll.gameObject.activeSelf);
-		shop.onClickedSellAllMinerals();
+		Assert.True(GameRun.tap(shop, "btnSellAll"));
 
 		Assert.Equal(money + (long)value, GC.game().money);
 		Assert.Equal(0, PlayerController.get().getCurrentMineralCapacity());
 		Assert.True(shop.lNoMineralToSell.gameObject.activeSelf);
+		Assert.False(GameRun.tap(shop, "btnSellAll"));
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 
@@ -40,33 +40,34 @@ public class BackpackTests
 	{
 		MiningRun.startGame();
 		SaveWorld world = PlayerController.world();
-		GameGUI gui = UIController.getUI().getGameUI();
 		world.activeFuel = PlayerController.get().getMaxFuel() - 30;
 		GUtils.changeValueFor(GameIds.Ico_Coins, -GC.game().money);
-		gui.onClickedBaseShopEnter();
+		Assert.True(GameRun.runUntil(() => MiningRun.tap("btnEnterBase"), 30));
 		RepairFuelSellGUI shop = Object.FindObjectOfType<RepairFuelSellGUI>();
 		long price = GUtils.recountFuelPrice(30);
 		Assert.Equal(price.ToString(), shop.icoValueRefill.lValue.text);
-		shop.onClickedRefill();
+		Assert.True(GameRun.tap(shop, "btnRefill"));
 		Assert.Equal(PlayerController.get().getMaxFuel() - 30, world.activeFuel);
 		GUtils.changeValueFor(GameIds.Ico_Coins, price);
-		shop.onClickedRefill();
+		Assert.True(GameRun.tap(shop, "btnRefill"));
 		Assert.Equal(PlayerController.get().getMaxFuel(), world.activeFuel);
 		Assert.Equal(0, GC.game().money);
-		shop.GetComponentInParent<GameShopUI>().onClickClose();
+		Assert.False(GameRun.tap(shop, "btnRefill"));
+		Assert.True(GameRun.tap(GameShopUI.create(), "btnClose"));
 
 		world.activeLife = PlayerController.get().getMaxLife() / 2;
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, -GC.game().diamonds);
-		gui.onClickedLifeFuel();
+		Assert.True(MiningRun.tap("btnLifeFuel"));
 		RepairRefuelDialog dialog = Object.FindObjectOfType<RepairRefuelDialog>();
-		Assert.False(dialog.btnRefill.activeSelf);
+		Assert.False(GameRun.tap(dialog, "btnRefill"));
 		Assert.True(dialog.actualCostLife > 0);
-		dialog.onClickedBuyLife();
+		Assert.True(GameRun.tap(dialog, "btnRepair"));
 		Assert.Equal(PlayerController.get().getMaxLife() / 2, world.activeLife);
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, dialog.actualCostLife);
-		dialog.onClickedBuyLife();
+		Assert.True(GameRun.tap(dialog, "btnRepair"));
 		Assert.Equal(PlayerController.get().getMaxLife(), world.activeLife);
 		Assert.Equal(0, GC.game().diamonds);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -74,10 +75,10 @@ public class BackpackTests
 	{
 		MiningRun.startGame();
 		PlayerController.get().playerAddMineral(3);
-		UIController.getUI().getGameUI().onClickedBackpack();
+		Assert.True(MiningRun.tap("btnBackpack"));
 		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
 		backpack.refreshGrid();
-		((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(3)).onRemoveItemIn();
+		Assert.True(GameRun.tap(backpack.gridPanel.getObjectByBtnId(3), "btnThrow"));
 		Assert.Equal(0, PlayerController.get().getMineralCountFor(3));
 		Assert.True(backpack.lNoMinerals.gameObject.activeSelf);
 

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -9,11 +8,15 @@ public class BossTests
 	{
 		GameRun.startCity();
 		TORVORO.conf().updateDailyRewardLastDate();
-		ChoosePlayerAndMapGUI choose = CitySC.get().openChooseMap();
-		choose.onNotifyFromButton(10, -1);
-		choose.onClickedLetsPlay();
+		GC.game().setLevelAsPassed(9);
+		GC.game().userLevel = 20;
+		GameRun.closeTutorial();
+		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
+		ChoosePlayerAndMapGUI choose = ChoosePlayerAndMapGUI.create();
+		Assert.True(GameRun.tap(choose.getObjectAt(10).transform, "btnItem"));
+		Assert.True(GameRun.tap(choose, "btnPlay"));
 		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+		GameRun.closeTutorial();
 	}
 
 	private static void enterCage()
@@ -22,12 +25,12 @@ public class BossTests
 		Assert.True(GameRun.runUntil(() => BossCageController.isBossMode(), 100), "the digger did not enter the cage");
 	}
 
-	// The bomb goes off where the digger stands; the blast reaches a mammoth that has come close.
-	private static void throwBomb(GameIds bomb)
+	// The bomb in the first slot goes off where the digger stands; the blast reaches a mammoth that has come close.
+	private static void throwBomb()
 	{
 		BossController boss = BossCageController.getBossController();
 		Assert.True(GameRun.runUntil(() => boss.getDistanceXToPlayer() < 4f, 150), "the mammoth did not come");
-		Assert.True(GUtils.executeActionWithId(bomb));
+		Assert.True(MiningRun.useAction(0));
 		Assert.True(InGameController.getPlayer().bossStartStopParticles.gameObject.activeSelf);
 		GameRun.runUntil(() => false, 2);
 	}
@@ -51,7 +54,8 @@ public class BossTests
 		Assert.Equal(-106f, boss.transform.position.y, 3);
 
 		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 2);
-		throwBomb(GameIds.ActionDynamite);
+		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 0);
+		throwBomb();
 		float[] mamut = TORVORO.data().getFArray("mamutInfo");
 		float expected = 1 - GameData.getActionById(0).actions_boss_hit[0] * mamut[4] / mamut[0];
 		Assert.Equal(expected, boss.getCurrentBossLifeValue(), 4);
@@ -68,16 +72,17 @@ public class BossTests
 		BossController boss = BossCageController.getBossController();
 		GC.game().actionLevels[GameProgress.actionIndex(GameIds.ActionMegaBomb)] = 4;
 		PlayerController.get().addActionNumberForId(GameIds.ActionMegaBomb, 10);
+		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionMegaBomb, 0);
 		PlayerController.get().setAura(GameIds.ActionArmorHit, 1000);
 		enterCage();
 
-		throwBomb(GameIds.ActionMegaBomb);
+		throwBomb();
 		float afterOne = boss.getCurrentBossLifeValue();
-		throwBomb(GameIds.ActionMegaBomb);
+		throwBomb();
 		Assert.Equal(afterOne, boss.getCurrentBossLifeValue());
 		for (int n = 0; n < 10 && boss.getCurrentBossLifeValue() > 0; n++) {
 			GameRun.runUntil(() => false, 18);
-			throwBomb(GameIds.ActionMegaBomb);
+			throwBomb();
 		}
 		Assert.Equal(0f, boss.getCurrentBossLifeValue());
 		Assert.False(InGameController.getPlayer().isPlayerDead());
@@ -106,11 +111,12 @@ public class BossTests
 		enterCage();
 		GameWorldHelper.updateWorld(MineralType.Mineral_3, data.diggerRestartX, -data.diggerRestartY);
 
-		PauseGUI.create().onClickedMainMenu();
-		Assert.True(GameRun.isShown(TORVOROLoc.Get("dialog_leave_boss_fight")));
-		shownDialog().onClickedNO();
+		Assert.True(MiningRun.tap("btnPause"));
+		Assert.True(GameRun.tap(PauseGUI.create(), "btnMainMenu"));
+		Assert.True(GameRun.tap(GameRun.shownDialog(TORVOROLoc.Get("dialog_leave_boss_fight")), "btnNO"));
 		GameRun.runUntil(() => false, 10);
 		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+		Assert.True(GameRun.tap(PauseGUI.create(), "btnContinue"));
 
 		PlayerController.world().activeLife = 1;
 		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<RespawnGUI>() != null, 300), "the mammoth did not kill the digger");
@@ -118,7 +124,7 @@ public class BossTests
 		Assert.Equal(0, PlayerController.world().getGoalValueFor(GameIds.Goal_Beat_Boss - GameIds.Goal_Dig_Deep));
 
 		GUtils.changeValueFor(GameIds.Ico_Diamonds, 1000);
-		Object.FindObjectOfType<RespawnGUI>().onClickedRespawn();
+		Assert.True(GameRun.tap(RespawnGUI.create(), "btnRespawn"));
 		Assert.True(GameRun.runUntil(() => InGameController.getPlayer().isReadyToPlay(), 100));
 		Assert.Equal((Vector2)data.getDiggerRestartPosition() + new Vector2(0.5f, 0), (Vector2)InGameController.getPlayer().transform.position);
 		Assert.Equal(MineralType.MineralEmpty, GameWorldHelper.getWorld(data.diggerRestartX, -data.diggerRestartY));
@@ -126,11 +132,6 @@ public class BossTests
 		Assert.False(boss.gameObject.activeSelf);
 		Assert.Equal(1f, boss.getCurrentBossLifeValue());
 		Assert.Equal(0, Engine.exceptionCount);
-	}
-
-	private static TORVORODialogBase shownDialog()
-	{
-		return Object.FindObjectsOfType<TORVORODialogBase>().First(dialog => dialog.gameObject.activeInHierarchy);
 	}
 
 }

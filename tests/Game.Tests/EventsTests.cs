@@ -10,8 +10,8 @@ public class EventsTests
 		PlayerController.get().newGame((World)0, 0, MapWorldType.single_normal, 0);
 		GC.get().onLoadScene(3, true);
 		Assert.True(GameRun.runUntil(() => MapSC.get() != null && ZalveTixceneController.mainGameState == ZalveTixtatus.GameRun, 120));
-		MapSC.get().onClickedPause();
-		PauseGUI.create().onClickedSettings();
+		Assert.True(GameRun.tap(MapUI.create(), "btnPause"));
+		Assert.True(GameRun.tap(PauseGUI.create(), "btnSettings"));
 		SettingsGUI settings = SettingsGUI.create();
 
 		settings.openTab(2);

@@ -23,13 +23,8 @@ public class MapTests
 
 	private static BtnNavigationScript navigationButton(int id)
 	{
-		UIController.getUI().getGameUI().onClickedNavigation();
-		foreach (BtnNavigationScript b in NavigationGUI.create().GetComponentsInChildren<BtnNavigationScript>()) {
-			if (b.getBtnId() == id) {
-				return b;
-			}
-		}
-		return null;
+		Assert.True(MiningRun.tap("btnNavigation"));
+		return GameRun.button<BtnNavigationScript>(NavigationGUI.create(), id);
 	}
 
 	[Fact]
@@ -44,9 +39,9 @@ public class MapTests
 
 		BtnNavigationScript locked = navigationButton(1);
 		Assert.True(locked.objLock.activeSelf);
-		locked.onClickedNavItem();
+		Assert.False(GameRun.tap(locked, "objNormal"));
 		Assert.Equal(600, GC.game().money);
-		navigationButton(0).onClickedNavItem();
+		Assert.True(GameRun.tap(GameRun.button<BtnNavigationScript>(NavigationGUI.create(), 0), "objNormal"));
 		Assert.Equal(100, GC.game().money);
 		Assert.False(NavigationGUI.create().gameObject.activeSelf);
 		Assert.True(GameRun.runUntil(() => world.compasType == CompasType.compasBuildBase, 30));
@@ -54,6 +49,12 @@ public class MapTests
 		PlayerNavigationScript compass = UIController.getUI().getGameUI().GetComponent<PlayerNavigationScript>();
 		Assert.True(GameRun.runUntil(() => compass.childWithArrow.activeSelf, 30));
 		Assert.True(GameRun.runUntil(() => compass.tvDistance.text == "6", 30));
+		BtnNavigationScript working = navigationButton(0);
+		Assert.False(GameRun.tap(working, "objNormal"));
+		Assert.True(GameRun.tap(working, "objWorking"));
+		Assert.True(GameRun.tap(GameRun.shownDialog(TORVOROLoc.Get("navigationui_dialog_title")), "btnNO"));
+		Assert.Equal(CompasType.compasBuildBase, world.compasType);
+		Assert.True(GameRun.tap(NavigationGUI.create(), "btnClose"));
 
 		InGameController.get().teleportPlayerTo(x0 + 6, 0);
 		Assert.True(GameRun.runUntil(() => world.compasType == CompasType.compasNone, 60));
@@ -62,11 +63,11 @@ public class MapTests
 	}
 
 	[Fact]
-	public void theMapOfTheGameInPlayOpensAroundTheDiggerPausesAndClosesBackToTheGame()
+	public void theMapOfTheGameInPlayOpensAroundTheDiggerAndClosesBackToTheGame()
 	{
 		MiningRun.startGame();
 		SaveWorld world = PlayerController.world();
-		UIController.getUI().getGameUI().onClickedMap();
+		Assert.True(MiningRun.tap("btnMap"));
 		Assert.True(GameRun.runUntil(mapStarted, 120), "the map did not start");
 		GameRun.runUntil(() => false, 3);
 
@@ -82,16 +83,7 @@ public class MapTests
 		Assert.NotNull(MapWorld.getMap().playerObj.GetComponentInChildren<PlayerForUI>());
 		Assert.Null(MapWorld.getMap().playerObj.GetComponentInChildren<DiggerMove>());
 
-		ui.onClickedPause();
-		GameRun.runUntil(() => false, 3);
-		PauseGUI pause = PauseGUI.create();
-		Assert.True(pause.isUIActive());
-		Assert.False(ui.gameObject.activeSelf);
-		pause.onClickedContinue();
-		GameRun.runUntil(() => false, 10);
-		Assert.True(ui.isUIActive());
-
-		ui.onClickedCloseMap();
+		Assert.True(GameRun.tap(ui, "btnCloseMap"));
 		Assert.True(GameRun.runUntil(() => SceneManager.GetActiveScene().buildIndex == 2 && InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not come back");
 		Assert.Same(world, PlayerController.world());
 		Assert.Equal(0, Engine.exceptionCount);

@@ -65,18 +65,19 @@ public class MiningTests
 	{
 		MiningRun.startGame();
 		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 3);
+		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 1);
 		MiningRun.driveOut();
 		int x = InGameController.getPlayer().getPlayerFieldX();
 		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 		GameWorldHelper.updateWorld(MineralType.MineralHardToDestroy_1, x, -3);
 		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 
-		Assert.True(GUtils.executeActionWithId(GameIds.ActionDynamite));
+		Assert.True(MiningRun.useAction(1));
 		Assert.Equal(MineralType.MineralExplosion, GameWorldHelper.getWorld(x, -1));
 		Assert.Equal(MineralType.MineralHardToDestroy_AlmostDestroyed_1, GameWorldHelper.getWorld(x, -3));
-		Assert.True(GUtils.executeActionWithId(GameIds.ActionDynamite));
+		Assert.True(MiningRun.useAction(1));
 		Assert.Equal(MineralType.MineralHardToDestroy_AlmostDestroyed_2, GameWorldHelper.getWorld(x, -3));
-		Assert.True(GUtils.executeActionWithId(GameIds.ActionDynamite));
+		Assert.True(MiningRun.useAction(1));
 		Assert.Equal(MineralType.MineralExplosion, GameWorldHelper.getWorld(x, -3));
 		Assert.Equal(0, PlayerController.get().getActionNumberForId(GameIds.ActionDynamite));
 	}
@@ -100,8 +101,8 @@ public class MiningTests
 
 		Assert.True(GameRun.runUntil(() => GameWorldHelper.getWorld(x, -2) == MineralType.MineralStone_0, 150));
 		Assert.True(player.isPlayerDead());
-		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<RespawnGUI>() != null, 100));
-		Object.FindObjectOfType<RespawnGUI>().onClickClose();
+		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<RespawnGUI>() != null && Object.FindObjectOfType<RespawnGUI>().isUIActive(), 100));
+		Assert.True(GameRun.tap(RespawnGUI.create(), "btnClose"));
 		Assert.True(GameRun.runUntil(() => player.isReadyToPlay(), 100));
 
 		Assert.Equal(0, PlayerController.get().getCurrentMineralCapacity());
@@ -124,7 +125,7 @@ public class MiningTests
 
 		// The game drops a save made within 5 s of the last one.
 		PlayerPrefs.DeleteKey("getLastSaveInSec");
-		UIController.getUI().getGameUI().onClickedPause();
+		Assert.True(MiningRun.tap("btnPause"));
 		Assert.True(GameRun.runUntil(() => {
 			SaveWorld saved = TORVOROFilesUtils.Load<SaveWorld>("gameSave", "saves/");
 			return saved != null && saved.activeBackpackMinerals[3] == 1;
@@ -146,25 +147,30 @@ public class MiningTests
 	}
 
 	[Fact]
-	public void theWorldCanBeFinishedOnlyWithAllGoalsAndShowsItsWayOnToTheNextPart()
+	public void theWorldCanBeFinishedOnlyWithAllGoalsResumedOrLeftForTheNextPart()
 	{
 		MiningRun.startGame();
 		PlayerController.get().callUpdateDiggingDeepGoal(150);
 		PlayerController.get().callUpdateDiggingFieldNumberGoal(100);
-		UIController.getUI().getGameUI().onClickedUserPanel();
+		Assert.True(MiningRun.tap("btnUserPanel"));
 		PlayerStatsGUI stats = Object.FindObjectOfType<PlayerStatsGUI>();
 		Assert.Equal("2 / 3", stats.lFinishedGoalsAllGoals.text);
-		Assert.Equal(UIButtonColor.State.Disabled, stats.btnFinishWorld.GetComponent<UIButton>().state);
+		Assert.False(GameRun.tap(stats, "btnFinishWorld"));
+		Assert.True(GameRun.tap(GameUserUI.create(), "btnClose"));
 
 		PlayerController.get().callUpdateMineralsFindGoal(20);
-		stats.onShowUpdate();
-		Assert.Equal(UIButtonColor.State.Normal, stats.btnFinishWorld.GetComponent<UIButton>().state);
-		stats.onClickedNewWorlds();
-		FinishWorldGUI finish = Object.FindObjectOfType<FinishWorldGUI>();
+		Assert.True(MiningRun.tap("btnUserPanel"));
+		Assert.True(GameRun.tap(stats, "btnFinishWorld"));
+		FinishWorldGUI finish = FinishWorldGUI.create();
 		Assert.True(GC.game().isLevelPassed(0));
-		Assert.True(GameRun.runUntil(() => finish.btnLeft.gameObject.activeSelf && finish.btnRight.gameObject.activeSelf, 90));
-		finish.onClickedGoToNewWorld();
+		Assert.True(GameRun.runUntil(() => GameRun.tap(finish, "btnLeft"), 90));
+		Assert.False(finish.gameObject.activeSelf);
+		Assert.True(UIController.getUI().isGameUIOpened());
+		Assert.Equal(1f, Time.timeScale);
 
+		Assert.True(MiningRun.tap("btnUserPanel"));
+		Assert.True(GameRun.tap(stats, "btnFinishWorld"));
+		Assert.True(GameRun.runUntil(() => GameRun.tap(finish, "btnRight"), 90));
 		Assert.True(GameRun.runUntil(Scenes.cityStarted, 100));
 		ChoosePlayerAndMapGUI choose = Object.FindObjectOfType<ChoosePlayerAndMapGUI>();
 		Assert.Equal(1, choose.getSelectedWorldPart());
@@ -179,10 +185,13 @@ public class MiningTests
 /// </summary>
 static class MiningRun
 {
-	public static void startGame()
+	public static void startGame(System.Action inCity = null)
 	{
 		GameRun.startCity();
 		TORVORO.conf().updateDailyRewardLastDate();
+		if (inCity != null) {
+			inCity();
+		}
 		play();
 		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
 		GameRun.closeTutorial();
@@ -209,7 +218,7 @@ static class MiningRun
 	}
 
 	/// <summary>
-	/// Taps the action slot once its cooldown has ended.
+	/// Taps the action slot once it takes taps.
 	/// </summary>
 	public static bool useAction(int position)
 	{

@@ -6,16 +6,11 @@ public class PuzzleTests
 {
 	private static void startGame(int bonesFound = 0)
 	{
-		GameRun.startCity();
-		for (int part = 0; part < bonesFound; part++) {
-			GC.game().unlockPuzzleAnimalPart(part, PuzzleAnimalType.PuzzleMamut);
-		}
-		TORVORO.conf().updateDailyRewardLastDate();
-		GameRun.closeTutorial();
-		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
-		Assert.True(GameRun.tap(ChoosePlayerAndMapGUI.create(), "btnPlay"));
-		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+		MiningRun.startGame(delegate {
+			for (int part = 0; part < bonesFound; part++) {
+				GC.game().unlockPuzzleAnimalPart(part, PuzzleAnimalType.PuzzleMamut);
+			}
+		});
 	}
 
 	private static FoundPuzzleItemUI findBone(System.Action ended)
@@ -41,8 +36,7 @@ public class PuzzleTests
 		Assert.Equal(GameProgress.PUZZLE_PARTS - 1, GC.game().getNumberOfPuzzleToUnlock(PuzzleAnimalType.PuzzleMamut));
 		Assert.Equal(diamonds, GC.game().diamonds);
 
-		GameRun.runUntil(() => false, 40);
-		found.onClickedHidePopup();
+		Assert.True(GameRun.runUntil(() => GameRun.tap(found, "btnTapToHide"), 60));
 		GameRun.runUntil(() => false, 2);
 		Assert.True(ended);
 		Assert.Equal(1f, Time.timeScale);
@@ -51,17 +45,17 @@ public class PuzzleTests
 		Assert.Equal(exp + 100UL, GC.game().userExp);
 		Assert.Null(Object.FindObjectOfType<FoundPuzzleItemUI>());
 		foreach (NewLevelPanelUI panel in Object.FindObjectsOfType<NewLevelPanelUI>()) {
-			panel.onClickedHidePopup();
+			Assert.True(GameRun.runUntil(() => GameRun.tap(panel, "btnTapToHide"), 60));
 		}
 
-		UIController.getUI().getGameUI().onClickedUserPanel();
+		Assert.True(MiningRun.tap("btnUserPanel"));
 		GameRun.runUntil(() => false, 3);
 		GameUserUI user = GameUserUI.create();
 		PuzzleAnimalGUI puzzle = (PuzzleAnimalGUI)user.getTab(2);
 		while (puzzle.animalPartsFromObj.Count < GameProgress.PUZZLE_PARTS) {
 			puzzle.animalPartsFromObj.Add(new GameObject("bone"));
 		}
-		user.openTab(2);
+		Assert.True(GameRun.tapTab(user, 2));
 		Assert.True(puzzle.gameObject.activeInHierarchy);
 		int shown = Enumerable.Range(0, GameProgress.PUZZLE_PARTS).Single(part => puzzle.animalPartsFromObj[part].activeSelf);
 		Assert.True(GC.game().isPuzzleAnimalPartUnlocked(shown, PuzzleAnimalType.PuzzleMamut));
@@ -80,7 +74,7 @@ public class PuzzleTests
 		FoundPuzzleItemUI found = findBone(() => { });
 		Assert.True(GC.game().isPuzzleAnimalPartUnlocked(GameProgress.PUZZLE_PARTS - 1, PuzzleAnimalType.PuzzleMamut));
 		Assert.False(GC.game().isAvailablePuzzleToUnlock(PuzzleAnimalType.PuzzleMamut));
-		found.onClickedHidePopup();
+		Assert.True(GameRun.runUntil(() => GameRun.tap(found, "btnTapToHide"), 60));
 
 		int x = world.baseBuildings[0].baseTeleportX + 3;
 		GameWorldHelper.updateWorld(MineralType.Mineral_Special_Treasure_6, x, -1);

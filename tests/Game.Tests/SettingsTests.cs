@@ -57,23 +57,23 @@ public class SettingsTests
 		PlayerController.get().newGame((World)0, 0, MapWorldType.single_normal, 0);
 		GC.get().onLoadScene(3, true);
 		Assert.True(GameRun.runUntil(() => MapSC.get() != null && ZalveTixceneController.mainGameState == ZalveTixtatus.GameRun, 120));
-		MapSC.get().onClickedPause();
+		Assert.True(GameRun.tap(MapUI.create(), "btnPause"));
 		PauseGUI pause = PauseGUI.create();
 		Assert.True(pause.gameObject.activeSelf);
 		Assert.False(MapUI.create().gameObject.activeSelf);
-		pause.onClickedContinue();
+		Assert.True(GameRun.tap(pause, "btnContinue"));
 		Assert.False(pause.gameObject.activeSelf);
 		Assert.True(MapUI.create().gameObject.activeSelf);
 
-		MapSC.get().onClickedPause();
-		pause.onClickedSettings();
+		Assert.True(GameRun.tap(MapUI.create(), "btnPause"));
+		Assert.True(GameRun.tap(pause, "btnSettings"));
 		SettingsGUI settings = SettingsGUI.create();
 		Assert.True(settings.getTab(SettingsTabGuiType.SETTINGS_TAB).gameObject.activeSelf);
 		Assert.False(pause.gameObject.activeSelf);
 		Assert.True(GameRun.tap(settings, "btnClose"));
 		Assert.True(pause.gameObject.activeSelf);
 
-		pause.onClickedMainMenu();
+		Assert.True(GameRun.tap(pause, "btnMainMenu"));
 		Assert.True(GameRun.runUntil(Scenes.cityStarted, 300));
 		Assert.Equal(0, Engine.exceptionCount);
 	}

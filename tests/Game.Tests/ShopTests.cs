@@ -71,7 +71,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void offlinePurchasesGrantNothingAndRemovingAdsTurnsThemOff()
+	public void offlinePurchasesGrantNothing()
 	{
 		GameRun.startCity();
 		GameRun.closeTutorial();
@@ -91,20 +91,30 @@ public class ShopTests
 		TORVORODialogBase dialog = TORVORODialog.CreateViewAsDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO");
 		Assert.True(dialog.gameObject.activeSelf);
 		Assert.Equal(TORVOROLocalization.Get("dialog_no_internet"), dialog.lMessage.text);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
 
+	[Fact]
+	public void theGamesPauseRemovesAdsOnceBoughtAndLeavesToTheCity()
+	{
+		MiningRun.startGame();
+		Assert.True(MiningRun.tap("btnPause"));
 		PauseGUI pause = PauseGUI.create();
 		GameRun.goOnline();
 		try {
-			pause.onClickedRemoveAds();
+			Assert.True(GameRun.tap(pause, "btnRemoveAds"));
 			Assert.True(GameRun.runUntil(() => pause.gameObject.activeSelf, 10));
 			Assert.False(GC.get().areAdsRemoved());
 
 			UM_InAppPurchaseManager.Client.MarkPurchasedByTest(GameData.skiRemoveAds);
-			pause.onClickedRemoveAds();
+			Assert.True(GameRun.tap(pause, "btnRemoveAds"));
 		} finally {
 			TORVOROConst.isInternetConnection = false;
 		}
 		Assert.True(GC.get().areAdsRemoved());
+
+		Assert.True(GameRun.tap(pause, "btnMainMenu"));
+		Assert.True(GameRun.runUntil(Scenes.cityStarted, 300));
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 }
