@@ -13,7 +13,7 @@ public class AchievementTests
 
 	private static AchievementsGUI openAchievements()
 	{
-		UIController.getUI().getGameUI().onClickedUserPanel();
+		Assert.True(MiningRun.tap("btnUserPanel"));
 		GameRun.runUntil(() => false, 3);
 		Assert.True(GameRun.tapTab(GameUserUI.create(), 1));
 		return (AchievementsGUI)GameUserUI.create().getTab(1);
@@ -48,10 +48,10 @@ public class AchievementTests
 		Assert.True(reward.gameObject.activeSelf);
 		Assert.Equal(exp, GC.game().userExp);
 
-		reward.onClickClose();
+		Assert.True(GameRun.runUntil(() => GameRun.tap(reward, "btnClose"), 60));
 		DailyRewardGUI daily = Object.FindObjectOfType<DailyRewardGUI>();
 		Assert.True(daily.gameObject.activeSelf);
-		daily.onNotifyFromButton(0, -1);
+		Assert.True(GameRun.tap(daily.btnRewards[0].gameObject));
 		Assert.True(GameRun.runUntil(() => GC.game().userExp > exp, 60));
 		Assert.Equal(exp + (ulong)GameData.getAchievementExpFor(0, 2), GC.game().userExp);
 		Assert.Equal(0, Engine.exceptionCount);

@@ -7,7 +7,7 @@ public class GoalTests
 	private static void startCityWithGame(int worldPart)
 	{
 		GameRun.startCity();
-		Object.FindObjectOfType<TORVORODialogBase>().onClickedOK();
+		GameRun.closeTutorial();
 		PlayerController.get().newGame((World)0, worldPart, MapWorldType.single_normal, 0);
 	}
 
@@ -32,7 +32,7 @@ public class GoalTests
 		game.callUpdateDiggingFieldNumberGoal(40);
 		Assert.True(game.canFinishWorld());
 
-		CitySC.get().openFromCity(BuildingInMapType.BuildingTeleport);
+		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
 		GameRun.runUntil(() => false, 5);
 		ChoosePlayerAndMapGUI panel = ChoosePlayerAndMapGUI.create();
 		Assert.True(panel.gameObject.activeSelf);
@@ -82,8 +82,10 @@ public class GoalTests
 		startCityWithGame(6);
 		PlayerController.get().callUpdateDiggingDeepGoal(-100);
 		PlayerController.get().callUpdateDiggerLevelGoal();
+		GC.game().setLevelAsPassed(6);
+		GC.game().userLevel = 14;
 
-		CitySC.get().openFromCity(BuildingInMapType.BuildingTeleport);
+		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
 		ChoosePlayerAndMapGUI panel = ChoosePlayerAndMapGUI.create();
 		Dictionary<string, BtnWorldGoalsScript> goals = goalButtons(panel);
 		Assert.Equal("6630", goals["Dig deep"].lValue.text);
@@ -91,7 +93,7 @@ public class GoalTests
 		Assert.Equal("2", goals["Digger level"].lValue.text);
 		Assert.Equal("1", goals["Digger level"].lActiveValue.text);
 
-		panel.onNotifyFromButton(7, -1);
+		Assert.True(GameRun.tap(panel.getObjectAt(7).transform, "btnItem"));
 		goals = goalButtons(panel);
 		Assert.Equal(7, panel.getSelectedWorldPart());
 		Assert.Equal("7710", goals["Dig deep"].lValue.text);

@@ -32,8 +32,7 @@ public class ShopTests
 		Assert.Equal(diamonds + TORVORO.data().getIArrayValue("diamondsPacks", 1, 0), GC.game().diamonds);
 		GlobalRewardAchieveGUI reward = GlobalRewardAchieveGUI.create();
 		Assert.True(reward.gameObject.activeSelf);
-		Assert.True(GameRun.runUntil(() => reward.btnClose.gameObject.activeSelf, 60));
-		reward.onSaveAndHide();
+		Assert.True(GameRun.runUntil(() => GameRun.tap(reward, "btnClose"), 60));
 		Assert.False(reward.gameObject.activeSelf);
 		Assert.True(GameRun.tap(shop, "btnClose"));
 		Assert.True(CityGUI.create().isUIActive());

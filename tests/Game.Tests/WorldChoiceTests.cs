@@ -22,7 +22,7 @@ public class WorldChoiceTests
 
 		Assert.True(GameRun.tap(panel, "btnPlay"));
 		Assert.True(GameRun.runUntil(() => Object.FindObjectOfType<DailyRewardGUI>() != null, 300));
-		Object.FindObjectOfType<DailyRewardGUI>().btnRewards[0].onClickedButton();
+		Assert.True(GameRun.tap(Object.FindObjectOfType<DailyRewardGUI>().btnRewards[0].gameObject));
 
 		Assert.True(GameRun.runUntil(() => InGameController.getPlayer().isReadyToPlay(), 100));
 		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
@@ -50,7 +50,7 @@ public class WorldChoiceTests
 		Assert.Equal(2, PlayerController.world().diggerSettingsId);
 
 		Assert.True(GameRun.tap(Object.FindObjectOfType<TORVORODialogBase>(), "btnOK"));
-		UIController.getUI().getGameUI().onClickedUserPanel();
+		Assert.True(MiningRun.tap("btnUserPanel"));
 		GameRun.runUntil(() => false, 3);
 		TORVOROGuiPanelInterface stats = GameUserUI.create().getTab(0);
 		Assert.False(GameRun.tap(stats, "btnFinishWorld"));
