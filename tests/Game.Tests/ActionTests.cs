@@ -69,13 +69,15 @@ public class ActionTests
 		Assert.True(GameRun.tap(shop, "btnClose"));
 
 		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 0);
-		Assert.True(MiningRun.tap("btnBackpack"));
-		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
-		Assert.True(GameRun.tap(backpack.activeAction[1], "btnItem"));
+		Assert.True(GameRun.runUntil(() => GameRun.tap(MiningRun.slot(1), "btnAddAction"), 10));
+		Assert.Equal(0f, Time.timeScale);
 		BackpackActionsChangeGUI picker = Object.FindObjectOfType<BackpackActionsChangeGUI>();
 		Assert.Equal(1, picker.positionOfButton);
 		BtnBackpackActionsChoose offered = picker.getObjectAt(0).GetComponent<BtnBackpackActionsChoose>();
 		Assert.Equal(FUEL, offered.getBtnId());
 		Assert.False(picker.getObjectAt(1) != null && picker.getObjectAt(1).activeSelf);
+		Assert.True(GameRun.tap(picker, "btnClose"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(GameIds.ActionNone, PlayerController.get().getActiveUserActionForPos(1));
 	}
 }
