@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate: a callback, or a method found by name on a behaviour, that lists of them run.
+// Stand-in for NGUI's EventDelegate: a callback, or a method found by name on a behaviour (or on the scene's object of the type it names), that lists of them run.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,7 +8,7 @@ public class EventDelegate
 
 	private Callback callback;
 	internal MonoBehaviour target;
-	private string methodName;
+	internal string methodName;
 
 	public EventDelegate(Callback call)
 	{
@@ -32,6 +32,11 @@ public class EventDelegate
 			callback();
 		} else if (target != null) {
 			Engine.invokeByName(target, methodName);
+		} else if (methodName != null && methodName.Contains(".")) {
+			MonoBehaviour found = Object.FindObjectOfType(Prefabs.findType(methodName.Substring(0, methodName.LastIndexOf('.')))) as MonoBehaviour;
+			if (found != null) {
+				Engine.invokeByName(found, methodName.Substring(methodName.LastIndexOf('.') + 1));
+			}
 		}
 	}
 

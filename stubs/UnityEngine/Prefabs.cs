@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's prefabs: a prefab is a plain text file (components, 'field = path', 'field = N', and
 // 'field = value' for a number, flag or enum, 'field = x y' for a vector, 'field = [Type or path, ...]' for blank or copied children,
 // 'child name = Type, ...' for a named child, 'button name = Type.method, ...' for a wired button (a root component's field of that name
-// takes the named child or button), 'tag = X', 'layer = Name'), inspector fields left null are filled with blank children,
+// takes the named child or button), 'tag = X', 'layer = Name', 'active = false'), inspector fields left null are filled with blank children,
 // and Instantiate copies a tree as the engine does.
 using System;
 using System.Collections;
@@ -91,6 +91,10 @@ namespace UnityEngine
 					root.layer = LayerMask.NameToLayer(value);
 					continue;
 				}
+				if (field == "active") {
+					root.SetActive(bool.Parse(value));
+					continue;
+				}
 				foreach (Component c in root.components) {
 					FieldInfo fi = inspectorField(c.GetType(), field);
 					if (fi == null) {
@@ -143,9 +147,11 @@ namespace UnityEngine
 			foreach (string click in clicks) {
 				int dot = click.LastIndexOf('.');
 				Type type = findType(click.Substring(0, dot));
-				Component target = type == null ? null : Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c)) ?? Object.FindObjectOfType(type) as Component;
+				Component target = type == null ? null : Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c));
 				if (target is MonoBehaviour m) {
 					ui.onClick.Add(new EventDelegate(m, click.Substring(dot + 1)));
+				} else if (type != null) {
+					ui.onClick.Add(new EventDelegate(null, click));
 				} else {
 					Debug.LogError("prefab " + root.name + ": button " + name + " reaches no " + click);
 				}
@@ -174,11 +180,27 @@ namespace UnityEngine
 				objectsOf(copy, Engine.unregister);
 			}
 			copy.transform.SetParent(root.transform, false);
+			joinClicks(copy, root);
 			if (element == typeof(GameObject)) {
 				return copy;
 			}
 			Component[] found = copy.GetComponentsInChildren<Component>(true);
 			return Array.Find(found, c => element.IsInstanceOfType(c));
+		}
+
+		// A part's button may name a method of the view the part is copied into; it is joined here.
+		private static void joinClicks(GameObject part, GameObject root)
+		{
+			foreach (UIButton ui in part.GetComponentsInChildren<UIButton>(true)) {
+				foreach (EventDelegate del in ui.onClick) {
+					int dot = del.target == null && del.methodName != null ? del.methodName.LastIndexOf('.') : -1;
+					Type type = dot > 0 ? findType(del.methodName.Substring(0, dot)) : null;
+					if (type != null && Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c)) is MonoBehaviour m) {
+						del.target = m;
+						del.methodName = del.methodName.Substring(dot + 1);
+					}
+				}
+			}
 		}
 
 		private static void objectsOf(GameObject go, Action<GameObject> action)

@@ -50,7 +50,7 @@ public class WorldChoiceTests
 		Assert.Equal(2, PlayerController.world().diggerSettingsId);
 
 		Assert.True(GameRun.tap(Object.FindObjectOfType<TORVORODialogBase>(), "btnOK"));
-		UIController.getUI().getGameUI().onClickedUserPanel();
+		Assert.True(MiningRun.tap("btnUserPanel"));
 		GameRun.runUntil(() => false, 3);
 		TORVOROGuiPanelInterface stats = GameUserUI.create().getTab(0);
 		Assert.False(GameRun.tap(stats, "btnFinishWorld"));
