@@ -98,7 +98,7 @@ public class BackpackTests
 			PlayerController.get().playerAddMineral(mineral);
 		}
 		GameGUI gui = UIController.getUI().getGameUI();
-		gui.onClickedBackpack();
+		Assert.True(GameRun.tap(gui, "btnBackpack"));
 		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
 		Engine.runFrame();
 		Assert.Equal("1", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(1)).tvCount.text);
@@ -107,8 +107,8 @@ public class BackpackTests
 		backpack.GetComponent<UIScrollView>().MoveAbsolute(new Vector3(0, 5 * backpack.gridPanel.cellHeight, 0));
 		Engine.runFrame();
 		Assert.Null(backpack.gridPanel.getObjectByBtnId(1));
-		backpack.GetComponentInParent<GameBackpackUI>().onClickClose();
-		gui.onClickedBackpack();
+		Assert.True(GameRun.tap(backpack.GetComponentInParent<GameBackpackUI>(), "btnClose"));
+		Assert.True(GameRun.tap(gui, "btnBackpack"));
 		Engine.runFrame();
 		Assert.NotNull(backpack.gridPanel.getObjectByBtnId(1));
 		Assert.Equal(0, Engine.exceptionCount);

@@ -98,11 +98,16 @@ public class LanguageTests
 			saveTwoLanguages();
 			TORVOROFilesUtils.Save<GameConfig>(new GameConfig { language = "English" }, "gameConfigSave", string.Empty);
 			GameRun.startCity(newData: false);
+			GameRun.closeTutorial();
 			TORVOROFontMgr fonts = TORVOROFontMgr.mgr();
-			UILabel message = Object.FindObjectOfType<TORVORODialogBase>().lMessage;
+			SettingsGUI settings = GameRun.openFromCity<SettingsGUI>("btnSettings");
+			Assert.True(GameRun.tapTab(settings, 1));
+			UILabel message = Object.FindObjectOfType<FeedbackGUI>().tvFeedback;
 			Assert.Same(fonts.fontForNames[0], message.bitmapFont);
 
-			LanguageDialog.showLanguageDialog().gridLangs.transform.GetChild(1).gameObject.SendMessage("OnClick");
+			Assert.True(GameRun.tapTab(settings, 0));
+			Assert.True(GameRun.tap(settings.getTab(SettingsTabGuiType.SETTINGS_TAB), "btnLanguages"));
+			Assert.True(GameRun.tap(Object.FindObjectOfType<LanguageDialog>().gridLangs.transform.GetChild(1).gameObject));
 
 			Assert.Equal("Polski", TORVORO.conf().language);
 			Assert.Same(fonts.defaultFont, message.bitmapFont);
