@@ -69,4 +69,48 @@ public class SaveLoadTests
 		Assert.Equal(321, GC.game().money);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
+
+	[Fact]
+	public void aFieldDugJustAfterASaveIsThereWhenThePlayerLeavesThroughThePauseAndContinues()
+	{
+		MiningRun.startGame();
+		MiningRun.driveOut();
+		Player player = InGameController.getPlayer();
+		int x = player.getPlayerFieldX();
+		int y = player.getPlayerFieldY() - 1;
+		PlayerPrefs.SetInt("getLastSaveInSec", TORVOROUtils.getTimeInSecondsAsInt());
+		Assert.True(MiningRun.digDown(MineralType.Mineral_3));
+
+		Assert.True(MiningRun.tap("btnPause"));
+		Assert.True(GameRun.tap(PauseGUI.create(), "btnMainMenu"));
+		Assert.True(GameRun.runUntil(Scenes.cityStarted, 300));
+		Assert.True(GameRun.runUntil(() => {
+			SaveWorld saved = TORVOROFilesUtils.Load<SaveWorld>("gameSave", "saves/");
+			return saved != null && saved.worldArray[-y * saved.xSize + x] == (byte)MineralType.MineralEmpty;
+		}, 60));
+		Assert.True(GameRun.runUntil(() => CityGUI.create().isUIActive(), 100));
+		Assert.True(GameRun.tap(CityGUI.create(), "btnLoadGame"));
+
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300));
+		Assert.Equal(MineralType.MineralEmpty, GameWorldHelper.getWorld(x, y));
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void aGamePausedByItsPanelStaysPausedWhenItComesBackFromTheBackground()
+	{
+		MiningRun.startGame();
+		Engine.sendToAll("OnApplicationPause", true);
+		Assert.Equal(0f, Time.timeScale);
+		Engine.sendToAll("OnApplicationPause", false);
+		Assert.Equal(1f, Time.timeScale);
+
+		Assert.True(MiningRun.tap("btnPause"));
+		Engine.sendToAll("OnApplicationPause", true);
+		Engine.sendToAll("OnApplicationPause", false);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(GameRun.tap(PauseGUI.create(), "btnContinue"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
 }
