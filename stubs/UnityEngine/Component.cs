@@ -129,12 +129,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			Engine.invoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Engine.invoke(this, methodName, time, repeatRate);
+			Engine.invoke(this, methodName, time);
 		}
 	}
 }

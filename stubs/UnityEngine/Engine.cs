@@ -25,7 +25,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string method;
 			public float at;
-			public float repeat;
 		}
 
 		private const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -535,9 +534,9 @@ namespace UnityEngine
 			finish(r);
 		}
 
-		internal static void invoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void invoke(MonoBehaviour owner, string method, float time)
 		{
-			timers.Add(new Timer { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+			timers.Add(new Timer { owner = owner, method = method, at = Time.time + time });
 		}
 
 		internal static void cancelInvoke(MonoBehaviour owner, string method)
@@ -555,11 +554,7 @@ namespace UnityEngine
 					timers.Remove(t);
 					continue;
 				}
-				if (t.repeat > 0) {
-					t.at += t.repeat;
-				} else {
-					timers.Remove(t);
-				}
+				timers.Remove(t);
 				callMessage(t.owner, t.method, null);
 			}
 		}

@@ -50,11 +50,6 @@ namespace UnityEngine
 			return name + " (" + GetType().Name + ")";
 		}
 
-		internal object cloneFields()
-		{
-			return MemberwiseClone();
-		}
-
 		public static void Destroy(Object obj, float t = 0f)
 		{
 			Engine.destroy(obj, t);

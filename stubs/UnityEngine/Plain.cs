@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's animation, particles, audio, cameras, renderers and the 3D BoxCollider: plain components that
-// keep what is set on them; nothing is drawn or played. The 2D physics is in Physics2D.cs.
+// keep what is set on them; nothing is drawn. An AudioSource plays a clip for its length, and an Animator sends the animation
+// event its view names when that state plays. The 2D physics is in Physics2D.cs.
 using System;
 
 namespace UnityEngine
@@ -15,8 +16,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
-		public bool flipY;
 	}
 
 	public class Material : Object
@@ -38,7 +37,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public Color backgroundColor = Color.black;
 
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
@@ -70,9 +68,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		private bool playing;
 		private float played;
 		private int since;
