@@ -39,6 +39,19 @@ public class MiningTests
 	}
 
 	[Fact]
+	public void waterHurtsTheDiggerThatDigsIntoIt()
+	{
+		MiningRun.startGame();
+		MiningRun.driveOut();
+		float life = PlayerController.world().activeLife;
+
+		Assert.True(MiningRun.digDown(MineralType.MineralWater_0));
+
+		Assert.True(PlayerController.world().activeLife < life);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
 	public void theDrillStopsAtTheBaseFloorAndWithoutFuelAndATreasureIsPaidInCoins()
 	{
 		MiningRun.startGame();
