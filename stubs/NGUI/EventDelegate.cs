@@ -8,7 +8,7 @@ public class EventDelegate
 
 	private Callback callback;
 	internal MonoBehaviour target;
-	internal string methodName;
+	private string methodName;
 
 	public EventDelegate(Callback call)
 	{
@@ -26,17 +26,27 @@ public class EventDelegate
 		return (EventDelegate)MemberwiseClone();
 	}
 
+	// A delegate that no behaviour holds yet names its method as "Type.method".
+	internal System.Type unboundType()
+	{
+		int dot = target == null && methodName != null ? methodName.LastIndexOf('.') : -1;
+		return dot > 0 ? Prefabs.findType(methodName.Substring(0, dot)) : null;
+	}
+
+	internal void bind(MonoBehaviour behaviour)
+	{
+		methodName = methodName.Substring(methodName.LastIndexOf('.') + 1);
+		target = behaviour;
+	}
+
 	public void Execute()
 	{
 		if (callback != null) {
 			callback();
 		} else if (target != null) {
 			Engine.invokeByName(target, methodName);
-		} else if (methodName != null && methodName.Contains(".")) {
-			MonoBehaviour found = Object.FindObjectOfType(Prefabs.findType(methodName.Substring(0, methodName.LastIndexOf('.')))) as MonoBehaviour;
-			if (found != null) {
-				Engine.invokeByName(found, methodName.Substring(methodName.LastIndexOf('.') + 1));
-			}
+		} else if (unboundType() is System.Type type && Object.FindObjectOfType(type) is MonoBehaviour found) {
+			Engine.invokeByName(found, methodName.Substring(methodName.LastIndexOf('.') + 1));
 		}
 	}
 

@@ -172,7 +172,9 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (Component c in components.ToArray()) {
-				Engine.callMessage(c, methodName, value);
+				if (!c.destroyed) {
+					Engine.callMessage(c, methodName, value);
+				}
 			}
 		}
 

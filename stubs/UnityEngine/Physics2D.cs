@@ -373,13 +373,8 @@ namespace UnityEngine
 
 		private static void deliver(GameObject go, string message, object other)
 		{
-			if (go.destroyed || !go.activeInHierarchy) {
-				return;
-			}
-			foreach (Component c in go.components.ToArray()) {
-				if (!c.destroyed) {
-					Engine.callMessage(c, message, other);
-				}
+			if (!go.destroyed && go.activeInHierarchy) {
+				go.SendMessage(message, other);
 			}
 		}
 	}

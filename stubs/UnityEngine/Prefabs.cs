@@ -140,22 +140,19 @@ namespace UnityEngine
 			List<string> types = new List<string> { "UIButton", "BoxCollider" };
 			List<string> clicks = new List<string>();
 			foreach (string entry in entries) {
-				(entry.Contains(".") ? clicks : types).Add(entry.Trim());
+				(entry.Contains(".") && !entry.Contains("=") ? clicks : types).Add(entry.Trim());
 			}
 			build(go, types);
 			UIButton ui = go.GetComponent<UIButton>();
 			foreach (string click in clicks) {
-				int dot = click.LastIndexOf('.');
-				Type type = findType(click.Substring(0, dot));
-				Component target = type == null ? null : Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c));
-				if (target is MonoBehaviour m) {
-					ui.onClick.Add(new EventDelegate(m, click.Substring(dot + 1)));
-				} else if (type != null) {
-					ui.onClick.Add(new EventDelegate(null, click));
+				EventDelegate del = new EventDelegate(null, click);
+				if (del.unboundType() != null) {
+					ui.onClick.Add(del);
 				} else {
 					Debug.LogError("prefab " + root.name + ": button " + name + " reaches no " + click);
 				}
 			}
+			joinClicks(go, root);
 			intoField(root, go);
 		}
 
@@ -181,23 +178,22 @@ namespace UnityEngine
 			}
 			copy.transform.SetParent(root.transform, false);
 			joinClicks(copy, root);
-			if (element == typeof(GameObject)) {
-				return copy;
-			}
-			Component[] found = copy.GetComponentsInChildren<Component>(true);
-			return Array.Find(found, c => element.IsInstanceOfType(c));
+			return element == typeof(GameObject) ? (object)copy : componentIn(copy, element);
 		}
 
-		// A part's button may name a method of the view the part is copied into; it is joined here.
+		private static Component componentIn(GameObject root, Type type)
+		{
+			return Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c));
+		}
+
+		// A button's click names a method of the view it is built in, or of the view its part is copied into; it is joined here.
 		private static void joinClicks(GameObject part, GameObject root)
 		{
 			foreach (UIButton ui in part.GetComponentsInChildren<UIButton>(true)) {
 				foreach (EventDelegate del in ui.onClick) {
-					int dot = del.target == null && del.methodName != null ? del.methodName.LastIndexOf('.') : -1;
-					Type type = dot > 0 ? findType(del.methodName.Substring(0, dot)) : null;
-					if (type != null && Array.Find(root.GetComponentsInChildren<Component>(true), c => type.IsInstanceOfType(c)) is MonoBehaviour m) {
-						del.target = m;
-						del.methodName = del.methodName.Substring(dot + 1);
+					Type type = del.unboundType();
+					if (type != null && componentIn(root, type) is MonoBehaviour m) {
+						del.bind(m);
 					}
 				}
 			}

@@ -186,6 +186,6 @@ public static class GameRun
 
 	public static bool isShown(string message)
 	{
-		return System.Linq.Enumerable.Any(UnityEngine.Object.FindObjectsOfType<TORVORODialogBase>(), dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == message);
+		return shownDialog(message) != null;
 	}
 }

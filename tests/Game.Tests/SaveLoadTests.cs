@@ -63,7 +63,7 @@ public class SaveLoadTests
 
 		Assert.True(GameRun.tap(settings.getTab(SettingsTabGuiType.SETTINGS_TAB), "btnOnlineSavesLoad"));
 
-		Assert.Contains(Object.FindObjectsOfType<TORVORODialogBase>(), dialog => dialog.gameObject.activeInHierarchy && dialog.lMessage.text == "Loading saves failed");
+		Assert.True(GameRun.isShown("Loading saves failed"));
 		Assert.Null(GC.get().delLoadAction);
 		Assert.False(TORVOROConst.isLoadingSaves);
 		Assert.Equal(321, GC.game().money);
