@@ -50,7 +50,7 @@ public class BtnBuyActionScript : TORVOROButtonBaseScript {
 	/// </summary>
 	private long recountTotalCost() {
 		long cost = GameData.getActionFor(btnID).actions_cost_in_game;
-		if (btnID == (int)GameIds.ActionTeleport) {
+		if (btnID + 200 == (int)GameIds.ActionTeleport) {
 			cost = GameData.getActionFor(btnID).getTeleportCost();
 		}
 		cost = GUtils.getRecountedUpdatePrice(cost);

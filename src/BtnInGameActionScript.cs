@@ -147,9 +147,8 @@ public class BtnInGameActionScript : TORVOROCustomTimeRefreshScript
 
         } else {
             
-            // This path re-enables the button even during a cooldown, since it does not check the
-            // timer.
-            if (btnInside.enabled && btnInside.state == UIButtonColor.State.Normal && btnTORVOROInside.enabled) {
+            // During a cooldown the refresh overlay shows and onTimerEnd enables the slot.
+            if (icoRefreshable.gameObject.activeSelf || (btnInside.enabled && btnInside.state == UIButtonColor.State.Normal && btnTORVOROInside.enabled)) {
                 return;
             }
 

@@ -27,6 +27,8 @@ public class Field : FieldInterface
 
 	public GameObject backgroundTopField;
 
+	public GameObject explosion;
+
 	private MineralType prevFieldType = MineralType.MineralUnknown;
 
 	/// <summary>
@@ -123,6 +125,8 @@ public class Field : FieldInterface
 	private void enableOrDisableField()
 	{
 		updateTopFields();
+		// A blown field hurts the digger in it through its explosion trigger.
+		explosion.SetActive(fieldType == MineralType.MineralExplosion || fieldType == MineralType.MineralExplosion2);
 		if (fieldType == MineralType.MineralEmpty || fieldType == MineralType.MineralBaseEmpty)
 		{
 			disableField();
@@ -151,9 +155,9 @@ public class Field : FieldInterface
 
 	private void finishPrevActiveState(MineralType typeToCheck)
 	{
-		// Only mine types and MineralDigging pass this guard, so explosion branches below run only
-		// if those types sit in the mine range.
-		if ((typeToCheck < MineralType.MineralMine_0 || typeToCheck > MineralType.MineralMine_1) && typeToCheck != MineralType.MineralDigging)
+		// Only the explosion states (MineralGasExplosion to MineralExplosion) and MineralDigging pass
+		// this guard; the branches below turn them empty.
+		if ((typeToCheck < MineralType.MineralGasExplosion || typeToCheck > MineralType.MineralExplosion) && typeToCheck != MineralType.MineralDigging)
 		{
 			return;
 		}

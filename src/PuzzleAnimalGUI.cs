@@ -34,7 +34,7 @@ public class PuzzleAnimalGUI : RapidPanel
 	{
         refreshAnimal();
 
-        icoNumberOfBones.refreshAsText("3 / " + animalPartsFromObj.Count);
+        icoNumberOfBones.refreshAsText(animalPartsFromObj.FindAll(part => part.activeSelf).Count + " / " + animalPartsFromObj.Count);
 	}
 
     private void refreshAnimal()

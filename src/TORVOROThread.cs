@@ -1,11 +1,12 @@
 using UnityEngine;
 using System;
+using System.Collections;
 using System.Threading;
 
 /// <summary>
-/// Work on a background thread whose delegates come back on the main thread through TORVORO's
-/// timers. The delegates of an owner that is gone or inactive by then are dropped, as a coroutine
-/// of that owner would be.
+/// Work on a background thread whose delegates come back on the main thread, a step a frame, as a
+/// coroutine of their owner: they run for as long as the owner lives, across scenes when it does.
+/// The delegates of an owner that is gone or inactive by then are dropped.
 /// </summary>
 public class TORVOROThread : TORVOROSyncThread
 {
@@ -45,6 +46,22 @@ public class TORVOROThread : TORVOROSyncThread
 		return base.updateTimer();
 	}
 
+	private void start()
+	{
+		if (hasOwner && isOwnerAlive()) {
+			owner.StartCoroutine(steps());
+		} else {
+			addToTimers(this);
+		}
+	}
+
+	private IEnumerator steps()
+	{
+		do {
+			yield return null;
+		} while (!updateTimer());
+	}
+
 	/// <summary>
 	/// Runs work on a background thread; while it runs, update is called once a frame on the main
 	/// thread, and when it ends (or throws), finish. A null work goes straight to finish.
@@ -68,7 +85,7 @@ public class TORVOROThread : TORVOROSyncThread
 			background.Start();
 		}
 
-		addToTimers(thread);
+		thread.start();
 	}
 
 	/// <summary>
@@ -80,7 +97,7 @@ public class TORVOROThread : TORVOROSyncThread
 			return;
 		}
 
-		addToTimers(new TORVOROThread(owner, delayInMs, new RunOnThreadFinish(toRun), null));
+		new TORVOROThread(owner, delayInMs, new RunOnThreadFinish(toRun), null).start();
 	}
 
 	public static void wait(int ms)

@@ -220,7 +220,13 @@ namespace UnityEngine
 
 		private static bool isInspector(FieldInfo fi)
 		{
-			if (fi.IsStatic || fi.IsInitOnly || fi.IsDefined(typeof(HideInInspector), true) || fi.IsDefined(typeof(NonSerializedAttribute), true)) {
+			return isSerialized(fi) && !fi.IsDefined(typeof(HideInInspector), true);
+		}
+
+		// A hidden field is still kept in the view and copied with it.
+		private static bool isSerialized(FieldInfo fi)
+		{
+			if (fi.IsStatic || fi.IsInitOnly || fi.IsDefined(typeof(NonSerializedAttribute), true)) {
 				return false;
 			}
 			return fi.IsPublic || fi.IsDefined(typeof(SerializeField), true);
@@ -357,7 +363,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType) {
 				bool stubType = engineType || t.Assembly == typeof(Component).Assembly;
 				foreach (FieldInfo fi in t.GetFields(FIELDS)) {
-					if (fi.IsStatic || fi.IsLiteral || !(stubType || isInspector(fi))) {
+					if (fi.IsStatic || fi.IsLiteral || !(stubType || isSerialized(fi))) {
 						continue;
 					}
 					fi.SetValue(to, copyValue(fi.GetValue(from)));

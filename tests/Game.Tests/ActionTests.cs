@@ -80,4 +80,39 @@ public class ActionTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(GameIds.ActionNone, PlayerController.get().getActiveUserActionForPos(1));
 	}
+
+	[Fact]
+	public void aSlotStaysOffWhileItsRefreshOverlayShows()
+	{
+		MiningRun.startGame();
+		PlayerController.get().addActionNumberForId(GameIds.ActionFuel, 2);
+		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionFuel, 2);
+		Assert.True(MiningRun.useAction(2));
+		Assert.Equal(1, PlayerController.get().getActionNumberForId(GameIds.ActionFuel));
+		BtnInGameActionScript slot = MiningRun.slot(2);
+
+		GameRun.runUntil(() => false, 5);
+		Assert.True(slot.icoRefreshable.gameObject.activeSelf);
+		Assert.True(MiningRun.tap("Action2"));
+		Assert.Equal(1, PlayerController.get().getActionNumberForId(GameIds.ActionFuel));
+
+		Assert.True(MiningRun.useAction(2));
+		Assert.Equal(0, PlayerController.get().getActionNumberForId(GameIds.ActionFuel));
+	}
+
+	[Fact]
+	public void theBaseShopSellsTheTeleportAtItsOwnPrice()
+	{
+		MiningRun.startGame();
+		GC.game().unlockActions(GameIds.ActionTeleport);
+		GUtils.changeValueFor(GameIds.Ico_Coins, 100000);
+		long money = GC.game().money;
+		openActionShop();
+		int teleport = (int)GameIds.ActionTeleport - 200;
+
+		Assert.True(GameRun.tap(Object.FindObjectOfType<BuyActionsGUI>().gridPanel.getObjectByBtnId(teleport), "btnBuy"));
+
+		Assert.Equal(money - GUtils.getRecountedUpdatePrice(GameData.getActionFor(teleport).getTeleportCost()), GC.game().money);
+		Assert.Equal(1, PlayerController.get().getActionNumberForId(GameIds.ActionTeleport));
+	}
 }

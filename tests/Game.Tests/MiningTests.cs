@@ -96,6 +96,46 @@ public class MiningTests
 	}
 
 	[Fact]
+	public void aMineBlowingTheDiggersFieldHurtsIt()
+	{
+		MiningRun.startGame();
+		MiningRun.driveOut();
+		int x = InGameController.getPlayer().getPlayerFieldX();
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
+		float life = PlayerController.world().activeLife;
+
+		GameWorldHelper.updateWorld(MineralType.MineralMine_0, x + 1, -1);
+
+		Assert.True(GameRun.runUntil(() => GameWorldHelper.getWorld(x, -1) == MineralType.MineralExplosion, 150));
+		GameRun.runUntil(() => false, 2);
+		Assert.True(PlayerController.world().activeLife < life);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void theFieldsBlownByDynamiteAreEmptyWhenTheGameContinues()
+	{
+		MiningRun.startGame();
+		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 1);
+		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 1);
+		MiningRun.driveOut();
+		int x = InGameController.getPlayer().getPlayerFieldX();
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
+		Assert.True(MiningRun.useAction(1));
+		Assert.Equal(MineralType.MineralExplosion, GameWorldHelper.getWorld(x, -1));
+
+		Assert.True(MiningRun.tap("btnPause"));
+		Assert.True(GameRun.tap(PauseGUI.create(), "btnMainMenu"));
+		Assert.True(GameRun.runUntil(() => Scenes.cityStarted() && CityGUI.create().isUIActive(), 300));
+		Assert.True(GameRun.tap(CityGUI.create(), "btnLoadGame"));
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300));
+
+		Assert.Equal(MineralType.MineralEmpty, GameWorldHelper.getWorld(x, -1));
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
 	public void aStoneFallsIntoTheHollowDugUnderItAndTheRespawnPanelThenReturnsTheDiggerToTheBaseWithoutTheBackpack()
 	{
 		MiningRun.startGame();

@@ -52,11 +52,9 @@ public class PuzzleTests
 		GameRun.runUntil(() => false, 3);
 		GameUserUI user = GameUserUI.create();
 		PuzzleAnimalGUI puzzle = (PuzzleAnimalGUI)user.getTab(2);
-		while (puzzle.animalPartsFromObj.Count < GameProgress.PUZZLE_PARTS) {
-			puzzle.animalPartsFromObj.Add(new GameObject("bone"));
-		}
 		Assert.True(GameRun.tapTab(user, 2));
 		Assert.True(puzzle.gameObject.activeInHierarchy);
+		Assert.Equal("1 / " + GameProgress.PUZZLE_PARTS, puzzle.icoNumberOfBones.lValue.text);
 		int shown = Enumerable.Range(0, GameProgress.PUZZLE_PARTS).Single(part => puzzle.animalPartsFromObj[part].activeSelf);
 		Assert.True(GC.game().isPuzzleAnimalPartUnlocked(shown, PuzzleAnimalType.PuzzleMamut));
 		Assert.Equal(0, Engine.exceptionCount);

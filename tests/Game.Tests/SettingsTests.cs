@@ -80,6 +80,42 @@ public class SettingsTests
 	}
 
 	[Fact]
+	public void eachSceneFadesToItsOwnTrackFromTheCityToTheGameAndBackThroughThePause()
+	{
+		AudioClip[] tracks = null;
+		AudioSource music = null;
+		MiningRun.startGame(delegate {
+			tracks = FactorySound.factory().sceneMusic;
+			music = TORVOROSoundManager.sound().musicSource;
+			Assert.True(GameRun.runUntil(() => music.isPlaying && music.clip == tracks[1], 60));
+		});
+		Assert.True(GameRun.runUntil(() => music.isPlaying && music.clip == tracks[2] && music.volume > 0f, 100));
+
+		Assert.True(MiningRun.tap("btnPause"));
+		Assert.True(GameRun.tap(PauseGUI.create(), "btnMainMenu"));
+		Assert.True(GameRun.runUntil(Scenes.cityStarted, 300));
+		Assert.True(GameRun.runUntil(() => music.isPlaying && music.clip == tracks[1] && music.volume > 0f, 100));
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void theSettingsOpenedFromThePauseGoBackToItAndItsContinueRunsTheGameAgain()
+	{
+		MiningRun.startGame();
+		Assert.True(MiningRun.tap("btnPause"));
+		PauseGUI pause = PauseGUI.create();
+		Assert.True(GameRun.tap(pause, "btnSettings"));
+		Assert.True(GameRun.tap(SettingsGUI.create(), "btnClose"));
+		Assert.True(pause.gameObject.activeSelf);
+
+		Assert.True(GameRun.tap(pause, "btnContinue"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(ZalveTixtatus.GameRun, ZalveTixceneController.mainGameState);
+		Assert.True(UIController.getUI().isGameUIOpened());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
 	public void aNewTrackFadesTheOldOneAndMusicOffKeepsEveryTrackSilent()
 	{
 		GameRun.startCity();
