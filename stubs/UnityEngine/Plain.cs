@@ -164,28 +164,35 @@ namespace UnityEngine
 		private readonly System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();
 	}
 
+	// Plays its clip for the clip's length, as an AudioSource does; a blank clip lasts a second.
 	public class Animation : Behaviour
 	{
 		public WrapMode wrapMode;
-		public bool isPlaying;
 		public string clipName;
+		private const float LENGTH = 1f;
+		private bool playing;
+		private int since;
+
+		public bool isPlaying {
+			get { return playing && (Time.frameCount - since) * Time.STEP < LENGTH; }
+		}
 
 		public bool Play()
 		{
-			isPlaying = true;
+			playing = true;
+			since = Time.frameCount;
 			return true;
 		}
 
 		public bool Play(string animation)
 		{
 			clipName = animation;
-			isPlaying = true;
-			return true;
+			return Play();
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
+			playing = false;
 		}
 	}
 

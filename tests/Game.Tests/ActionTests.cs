@@ -45,6 +45,8 @@ public class ActionTests
 		Assert.True(MiningRun.tap("Action2"));
 		Assert.Equal(105, PlayerController.world().activeFuel);
 		Assert.Equal(0, PlayerController.get().getActionNumberForId(GameIds.ActionFuel));
+		TextGameScript[] console = Object.FindObjectOfType<InGameAnimControllerScript>().labelConsoleAnim;
+		Assert.True(GameRun.runUntil(() => System.Array.Exists(console, label => label.GetComponent<UILabel>().text == "Used: Fuel"), 15));
 		Assert.Equal(0, Engine.exceptionCount);
 	}
 

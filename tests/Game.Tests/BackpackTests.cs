@@ -16,9 +16,16 @@ public class BackpackTests
 		// NGUI's layout moves the scroll view as it shows, which binds the grid's rows; the
 		// stand-in has no layout, so the rows are bound here.
 		backpack.refreshGrid();
-		Assert.Equal("2", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(3)).tvCount.text);
+		BtnBackpackMineral iron = (BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(3);
+		Assert.Equal("2", iron.tvCount.text);
+		Assert.Equal("Iron", iron.tvName.text);
 		Assert.Equal("1", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(5)).tvCount.text);
 		Assert.Equal("3/" + PlayerController.get().getMaxMineralCapacity(), backpack.icoValueMinerals.lValue.text);
+		Assert.True(GameRun.tap(iron.transform, "btnTooltip"));
+		MineralsTooltip tooltip = Object.FindObjectOfType<MineralsTooltip>();
+		Assert.Equal(TORVOROLoc.Get("global_price") + ": " + TORVOROLoc.Get("global_unknown").ToUpper(), tooltip.lPrice.text);
+		Assert.True(GameRun.tap(tooltip, "btnClose"));
+		Assert.False(tooltip.gameObject.activeSelf);
 		Assert.True(GameRun.tap(GameBackpackUI.create(), "btnClose"));
 		Assert.Equal(1f, Time.timeScale);
 
@@ -31,6 +38,7 @@ public class BackpackTests
 		Assert.Equal(money + (long)value, GC.game().money);
 		Assert.Equal(0, PlayerController.get().getCurrentMineralCapacity());
 		Assert.True(shop.lNoMineralToSell.gameObject.activeSelf);
+		Assert.Equal("You have no minerals to sell", shop.lNoMineralToSell.text);
 		Assert.False(GameRun.tap(shop, "btnSellAll"));
 		Assert.Equal(0, Engine.exceptionCount);
 	}
@@ -100,7 +108,8 @@ public class BackpackTests
 		GameGUI gui = UIController.getUI().getGameUI();
 		Assert.True(GameRun.tap(gui, "btnBackpack"));
 		BackpackGUI backpack = Object.FindObjectOfType<BackpackGUI>();
-		Engine.runFrame();
+		// The panel resets its scroll again 50 ms after it opens.
+		GameRun.runUntil(() => false, 3);
 		Assert.Equal("1", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(1)).tvCount.text);
 		Assert.NotNull(backpack.gridPanel.getObjectByBtnId(8));
 

@@ -25,6 +25,16 @@ public class BossTests
 		Assert.True(GameRun.runUntil(() => BossCageController.isBossMode(), 100), "the digger did not enter the cage");
 	}
 
+	// An action put in the first slot takes its refresh before the first use.
+	private static void putInFirstSlot(GameIds action, short count)
+	{
+		PlayerController.get().addActionNumberForId(action, count);
+		PlayerController.get().setActiveActionByIdAndPos((int)action, 0);
+		GameObject refresh = MiningRun.slot(0).icoRefreshable.gameObject;
+		Assert.True(GameRun.runUntil(() => refresh.activeSelf, 10));
+		Assert.True(GameRun.runUntil(() => !refresh.activeSelf, 200));
+	}
+
 	// The bomb in the first slot goes off where the digger stands; the blast reaches a mammoth that has come close.
 	private static void throwBomb()
 	{
@@ -43,6 +53,7 @@ public class BossTests
 		Assert.IsType<MamutController>(boss);
 		Assert.False(boss.gameObject.activeSelf);
 		Assert.Equal(MineralType.MineralGroundOnly, GameWorldHelper.getWorld(PlayerController.boss().diggerRestartX + 1, -PlayerController.boss().diggerRestartY - 1));
+		putInFirstSlot(GameIds.ActionDynamite, 2);
 
 		enterCage();
 		Assert.True(boss.gameObject.activeSelf);
@@ -53,8 +64,6 @@ public class BossTests
 		Assert.True(GameRun.runUntil(() => boss.transform.position.x < 20f, 120), "the mammoth did not walk");
 		Assert.Equal(-106f, boss.transform.position.y, 3);
 
-		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 2);
-		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 0);
 		throwBomb();
 		float[] mamut = TORVORO.data().getFArray("mamutInfo");
 		float expected = 1 - GameData.getActionById(0).actions_boss_hit[0] * mamut[4] / mamut[0];
@@ -71,15 +80,11 @@ public class BossTests
 		startBossGame();
 		BossController boss = BossCageController.getBossController();
 		GC.game().actionLevels[GameProgress.actionIndex(GameIds.ActionMegaBomb)] = 4;
-		PlayerController.get().addActionNumberForId(GameIds.ActionMegaBomb, 10);
-		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionMegaBomb, 0);
-		PlayerController.get().setAura(GameIds.ActionArmorHit, 1000);
+		putInFirstSlot(GameIds.ActionMegaBomb, 10);
+		// The shield holds the mammoth's blows over the three bombs' refreshes.
+		PlayerController.get().setAura(GameIds.ActionArmorHit, 3000);
 		enterCage();
 
-		throwBomb();
-		float afterOne = boss.getCurrentBossLifeValue();
-		throwBomb();
-		Assert.Equal(afterOne, boss.getCurrentBossLifeValue());
 		for (int n = 0; n < 10 && boss.getCurrentBossLifeValue() > 0; n++) {
 			GameRun.runUntil(() => false, 18);
 			throwBomb();

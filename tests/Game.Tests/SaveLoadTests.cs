@@ -85,7 +85,11 @@ public class SaveLoadTests
 		Assert.True(GameRun.tap(PauseGUI.create(), "btnMainMenu"));
 		Assert.True(GameRun.runUntil(Scenes.cityStarted, 300));
 		Assert.True(GameRun.runUntil(() => {
-			SaveWorld saved = TORVOROFilesUtils.Load<SaveWorld>("gameSave", "saves/");
+			SaveWorld saved;
+			// The game's save writes the file under this lock.
+			lock (TORVORO.instance().fileLockThis) {
+				saved = TORVOROFilesUtils.Load<SaveWorld>("gameSave", "saves/");
+			}
 			return saved != null && saved.worldArray[-y * saved.xSize + x] == (byte)MineralType.MineralEmpty;
 		}, 60));
 		Assert.True(GameRun.runUntil(() => CityGUI.create().isUIActive(), 100));
