@@ -126,7 +126,8 @@ public class Field : FieldInterface
 	{
 		updateTopFields();
 		// A blown field hurts the digger in it through its explosion trigger.
-		explosion.SetActive(fieldType == MineralType.MineralExplosion || fieldType == MineralType.MineralExplosion2);
+		bool isBlown = fieldType == MineralType.MineralExplosion || fieldType == MineralType.MineralExplosion2;
+		explosion.SetActive(isBlown);
 		if (fieldType == MineralType.MineralEmpty || fieldType == MineralType.MineralBaseEmpty)
 		{
 			disableField();
@@ -143,7 +144,7 @@ public class Field : FieldInterface
 		{
 			diggingField();
 		}
-		else if (fieldType == MineralType.MineralExplosion || fieldType == MineralType.MineralExplosion2)
+		else if (isBlown)
 		{
 			disableOnlyCollision();
 		}
