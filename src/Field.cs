@@ -86,6 +86,16 @@ public class Field : FieldInterface
 			GameWorldHelper.updateWorld(MineralType.MineralGroundOnly, fieldX, fieldY);
 			return;
 		}
+		// A field that turns blown in place hurts the digger in it for the blast only: the 100 ms
+		// that GUtils.userActionBombImmortality gives a blast.
+		if ((fieldType == MineralType.MineralExplosion || fieldType == MineralType.MineralExplosion2) && fieldType != prevFieldType && prevFieldX == fieldX && prevFieldY == fieldY)
+		{
+			explosion.SetActive(true);
+			TORVOROSyncThread.onPostStart(100, delegate
+			{
+				explosion.SetActive(false);
+			});
+		}
 		oneMoreUpdate = false;
 		prevFieldType = fieldType;
 		prevFieldX = fieldX;
@@ -125,9 +135,6 @@ public class Field : FieldInterface
 	private void enableOrDisableField()
 	{
 		updateTopFields();
-		// A blown field hurts the digger in it through its explosion trigger.
-		bool isBlown = fieldType == MineralType.MineralExplosion || fieldType == MineralType.MineralExplosion2;
-		explosion.SetActive(isBlown);
 		if (fieldType == MineralType.MineralEmpty || fieldType == MineralType.MineralBaseEmpty)
 		{
 			disableField();
@@ -144,7 +151,7 @@ public class Field : FieldInterface
 		{
 			diggingField();
 		}
-		else if (isBlown)
+		else if (fieldType == MineralType.MineralExplosion || fieldType == MineralType.MineralExplosion2)
 		{
 			disableOnlyCollision();
 		}

@@ -113,6 +113,24 @@ public class MiningTests
 	}
 
 	[Fact]
+	public void theDiggerDropsUnhurtIntoTheFieldItsOwnDynamiteBlew()
+	{
+		MiningRun.startGame();
+		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 1);
+		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 1);
+		MiningRun.driveOut();
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
+		float life = PlayerController.world().activeLife;
+
+		Assert.True(MiningRun.useAction(1));
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer().getPlayerFieldY() == -3, 120));
+		GameRun.runUntil(() => false, 180);
+		Assert.Equal(life, PlayerController.world().activeLife);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
 	public void theFieldsBlownByDynamiteAreEmptyWhenTheGameContinues()
 	{
 		MiningRun.startGame();
@@ -216,6 +234,11 @@ public class MiningTests
 		Assert.True(GameRun.tap(stats, "btnFinishWorld"));
 		FinishWorldGUI finish = FinishWorldGUI.create();
 		Assert.True(GC.game().isLevelPassed(0));
+		Assert.True(GameRun.runUntil(() => GameRun.button<ItemStatsScript>(finish, 0) != null, 90));
+		Assert.True(GameRun.tap(GameRun.button<ItemStatsScript>(finish, 0), "btnTooltip"));
+		TORVOROToolTipInterface tooltip = System.Array.Find(Object.FindObjectsOfType<TORVOROToolTipInterface>(), t => t.gameObject.activeSelf);
+		Assert.Equal("Reach the given depth.", tooltip.tooltipText.text);
+		Assert.True(GameRun.tap(tooltip, "btnClose"));
 		Assert.True(GameRun.runUntil(() => GameRun.tap(finish, "btnLeft"), 90));
 		Assert.False(finish.gameObject.activeSelf);
 		Assert.True(UIController.getUI().isGameUIOpened());
