@@ -76,10 +76,7 @@ public class MiningTests
 	[Fact]
 	public void dynamiteBlowsTheFieldsAboveAndBelowAndAHardFieldBreaksOnlyOnTheThirdBlast()
 	{
-		MiningRun.startGame();
-		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 3);
-		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 1);
-		MiningRun.driveOut();
+		MiningRun.startWithDynamite(3);
 		int x = InGameController.getPlayer().getPlayerFieldX();
 		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 		GameWorldHelper.updateWorld(MineralType.MineralHardToDestroy_1, x, -3);
@@ -115,10 +112,7 @@ public class MiningTests
 	[Fact]
 	public void theDiggerDropsUnhurtIntoTheFieldItsOwnDynamiteBlew()
 	{
-		MiningRun.startGame();
-		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 1);
-		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 1);
-		MiningRun.driveOut();
+		MiningRun.startWithDynamite(1);
 		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 		float life = PlayerController.world().activeLife;
@@ -133,10 +127,7 @@ public class MiningTests
 	[Fact]
 	public void theFieldsBlownByDynamiteAreEmptyWhenTheGameContinues()
 	{
-		MiningRun.startGame();
-		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, 1);
-		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 1);
-		MiningRun.driveOut();
+		MiningRun.startWithDynamite(1);
 		int x = InGameController.getPlayer().getPlayerFieldX();
 		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
 		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
@@ -271,6 +262,17 @@ static class MiningRun
 		play();
 		Assert.True(GameRun.runUntil(() => InGameController.getPlayer() != null && InGameController.getPlayer().isReadyToPlay(), 300), "the game did not start");
 		GameRun.closeTutorial();
+	}
+
+	/// <summary>
+	/// Starts the game with the dynamite given in the second slot and the digger driven out.
+	/// </summary>
+	public static void startWithDynamite(short count)
+	{
+		startGame();
+		PlayerController.get().addActionNumberForId(GameIds.ActionDynamite, count);
+		PlayerController.get().setActiveActionByIdAndPos((int)GameIds.ActionDynamite, 1);
+		driveOut();
 	}
 
 	/// <summary>
