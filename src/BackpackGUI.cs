@@ -20,8 +20,8 @@ public class BackpackGUI : TORVOROVerticalGridGuiPanelInterface
     {
         createGrid();
 
-        icoValueActions.initAsText(GameIds.Ico_Capacity_Minerals, string.Empty);
-        icoValueMinerals.initAsText(GameIds.Ico_Capacity_Items, string.Empty);
+        icoValueActions.initAsText(GameIds.Ico_Capacity_Items, string.Empty);
+        icoValueMinerals.initAsText(GameIds.Ico_Capacity_Minerals, string.Empty);
     }
 
     public override int getCountOfGrid()

@@ -21,6 +21,10 @@ public class BackpackTests
 		Assert.Equal("Iron", iron.tvName.text);
 		Assert.Equal("1", ((BtnBackpackMineral)backpack.gridPanel.getObjectByBtnId(5)).tvCount.text);
 		Assert.Equal("3/" + PlayerController.get().getMaxMineralCapacity(), backpack.icoValueMinerals.lValue.text);
+		Assert.True(GameRun.tap(backpack.icoValueMinerals, "btnTooltip"));
+		TORVOROToolTipInterface capacity = System.Array.Find(Object.FindObjectsOfType<TORVOROToolTipInterface>(), t => t.gameObject.activeSelf);
+		Assert.Equal("How many minerals the digger can carry.", capacity.tooltipText.text);
+		Assert.True(GameRun.tap(capacity, "btnClose"));
 		Assert.True(GameRun.tap(iron.transform, "btnTooltip"));
 		MineralsTooltip tooltip = Object.FindObjectOfType<MineralsTooltip>();
 		Assert.Equal(TORVOROLoc.Get("global_price") + ": " + TORVOROLoc.Get("global_unknown").ToUpper(), tooltip.lPrice.text);
