@@ -759,11 +759,12 @@ public abstract class TORVORO : ZalveTixervices
     /// </summary>
     protected TORVOROGuiPanelInterface createLoadingViewPanel(string pathToPrefab)
     {
-        GameObject panel = Instantiate(Resources.Load(pathToPrefab, typeof(GameObject))) as GameObject;
+        GameObject panel = Resources.Load(pathToPrefab, typeof(GameObject)) as GameObject;
         if (panel == null)
         {
             return null;
         }
+        panel = Instantiate(panel);
 
         TORVOROGuiPanelInterface panelObj = panel.GetComponent<TORVOROGuiPanelInterface>();
         if (panelObj == null)
@@ -847,6 +848,7 @@ public abstract class TORVORO : ZalveTixervices
                 {
                     // timer is dead - remove from array
                     syncTimers.Remove(timer);
+                    i_i--;
                 }
             }
         }

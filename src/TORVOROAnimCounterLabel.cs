@@ -58,22 +58,22 @@ public class TORVOROAnimCounterLabel : TORVOROCounterLabel {
 		if (difference > 0) {
 			addTopText ("+ " + ((int) difference));
 		} else {
-			// A negative difference already carries its sign, so -5 shows as "- -5".
-			addTopText ("- " + ((int) difference));
+			// The sign is dropped from the number, so -5 shows as "- 5".
+			addTopText ("- " + ((int) -difference));
 		}
 	}
 	
 	// update from actualValue to toValue with blink animation
 	public void updateToValue(float toValue) {
-		// The difference is endValue minus the target. Going from 100 to 150 gives -50, so the
-		// label shows "- -50". Equal values show nothing.
-		float z = endValue - toValue;
+		// The difference is the target minus endValue. Going from 100 to 150 gives 50, so the
+		// label shows "+ 50". Equal values show nothing.
+		float z = toValue - endValue;
 		base.updateValue (z);
 		
 		if (z > 0) {
 			addTopText ("+ " + ((int) z));
 		} else if (z < 0) {
-			addTopText ("- " + ((int) z));
+			addTopText ("- " + ((int) -z));
 		}
 	}
 		

@@ -348,14 +348,13 @@ public class TORVOROGuiPanelInterface : TORVOROFunctionsBase
             return (T)guiAlreadyExist;
         }
 
-		// Instantiate is called on the loaded prefab directly, so a missing resource fails there,
-		// before the null check.
-		GameObject newUIGo = (UnityEngine.Object.Instantiate(Resources.Load(pathForObject, typeof(GameObject))) as GameObject);
+		GameObject newUIGo = (Resources.Load(pathForObject, typeof(GameObject)) as GameObject);
 		if(newUIGo == null)
         {
             TORVOROBaseAbstract.e ("Panel UI doesn't exist for " + pathForObject);
 			return null;
 		}
+		newUIGo = UnityEngine.Object.Instantiate(newUIGo);
         T newUIObject = newUIGo.GetComponent<T>();
 		if(newUIObject == null)
         {

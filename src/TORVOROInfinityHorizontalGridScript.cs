@@ -63,7 +63,7 @@ public class TORVOROInfinityHorizontalGridScript : MonoBehaviour
       
         if (NGUITools.GetActive(this))
         {
-            scrollMain.MoveAbsolute(new Vector3(-tmpBtn.gameObject.transform.position.y, 0f, 0f));
+            scrollMain.MoveAbsolute(new Vector3(-tmpBtn.gameObject.transform.position.x, 0f, 0f));
             scrollMain.UpdatePosition();
         }
         else
@@ -71,7 +71,7 @@ public class TORVOROInfinityHorizontalGridScript : MonoBehaviour
 		
 			// While the grid is inactive, the move waits 50 ms through TORVOROThread.
 			TORVOROThread.onPostStart(this, 50, ()=>{
-				scrollMain.MoveAbsolute(new Vector3(-tmpBtn.gameObject.transform.position.y, 0f, 0f));
+				scrollMain.MoveAbsolute(new Vector3(-tmpBtn.gameObject.transform.position.x, 0f, 0f));
                 scrollMain.UpdatePosition();
 				
 			});

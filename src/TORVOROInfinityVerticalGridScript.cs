@@ -208,7 +208,8 @@ public class TORVOROInfinityVerticalGridScript : MonoBehaviour {
 
 	/// <summary>
 	/// Sizes the collider and the first and last markers to the full list height. wasCreated is
-	/// cleared meanwhile so Update does not rebind during the reset.
+	/// cleared meanwhile so Update does not rebind during the reset, and is set again only once
+	/// createGrid has set the parent.
 	/// </summary>
 	public void reupdate() {
 		if (gridCollider == null || firstObj == null || lastObj == null)					
@@ -226,7 +227,7 @@ public class TORVOROInfinityVerticalGridScript : MonoBehaviour {
 		lastObj.transform.localPosition = new Vector3 (0f, -totalHeight + (cellHeight * 0.5f), 1f);
 
 		resetPosition ();
-		wasCreated = true;
+		wasCreated = parentUI != null;
 	}
 
 	/// <summary>
