@@ -46,7 +46,7 @@ public class TORVOROButtonLanguageScript : TORVOROButtonBaseScript {
 	/// </summary>
 	private void onSetFlag(string langID) {
 		try {
-			if (tvText != null &&  TORVOROConst.languageDictionary.ContainsKey ( languageID )) {
+			if (TORVOROConst.languageDictionary.ContainsKey ( languageID )) {
 				icoFlag.sprite2D = parentLang.findFlagForName (TORVOROConst.languageDictionary [ languageID ] [1] );
 			} else {
 				icoFlag.sprite2D = null;

@@ -15,6 +15,8 @@ public class TORVOROHideButtonScript : MonoBehaviour {
 
         #if UNITY_EDITOR
 
+        hidePlatform(hideInEditor);
+
         #if UNITY_IPHONE
             hidePlatform(hideInIOS);
         #elif UNITY_ANDROID

@@ -58,6 +58,9 @@ public class TORVOROToogleButtonScript : MonoBehaviour {
 	}
 	
 	public void changeButtonState() {
+		if (TORVORO.conf() == null) {
+			return;
+		}
 		btnState = !btnState;
 
 		if (buttonType == TORVOROButtonToogleType.soundButton) {
