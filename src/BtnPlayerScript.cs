@@ -16,7 +16,7 @@ public class BtnPlayerScript : TORVOROButtonBaseScript {
 
 	protected override void initButton () {
 		background = GetComponent<UISprite>();
-		// The diamond icon starts at 0 and refresh fills in the real unlock cost.
+		// The diamond icon starts at 0 and refresh fills in the real unlock or upgrade cost.
 		icoValue.initAs(GameIds.Ico_Diamonds, 0);
 		diggerSprite.sprite2D = FactorySprite.factory().getDigger(btnID);
 		lName.text = TextsUtils.getDiggerName(btnID);
@@ -34,9 +34,8 @@ public class BtnPlayerScript : TORVOROButtonBaseScript {
 			UIUtils.setGradientDependingOnDiamonds(background, cost);
 			return;
 		}
-		int level = GC.digger(btnID).getCurrentLevel();
 		levelScript.gameObject.SetActive(true);
-		levelScript.showLevel(level);
+		levelScript.showLevel(btnID);
 		// At max level the full state replaces the upgrade button and the background is greyed.
 		if(GC.digger(btnID).isMaxDiggerLevel()){
 			goNormal.SetActive(false);
@@ -46,6 +45,9 @@ public class BtnPlayerScript : TORVOROButtonBaseScript {
 			goNormal.SetActive(true);
 			goFull.SetActive(false);
 			lBtnText.text = TORVOROLocalization.Get("diggerui_btn_upgrade");
+			long cost = GC.digger(btnID).getCostForUpdate();
+			icoValue.refreshAs(cost);
+			UIUtils.setGradientDependingOnDiamonds(background, cost);
 		}
 	}
 

@@ -74,7 +74,11 @@ public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
 			updateGoalsFor(this.worldPart);
 		}
 
-		updatePlayerData();
+		// The part being played already shows its saved digger.
+		if(this.worldPart != activePlayingWorld || PlayerController.world() == null)
+		{
+			updatePlayerData();
+		}
 		this.refreshView();
 	}
 
@@ -304,7 +308,7 @@ public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
 
                 updateGoalsFor(worldPart);
 
-                btnPlay.SetActive(true);
+                btnPlay.SetActive(availableDigger.activeSelf);
                 btnContinue.SetActive(false);
                 btnRestart.SetActive(false);
                 btnChangePlayer.SetActive(true);

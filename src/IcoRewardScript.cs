@@ -55,7 +55,7 @@ public class IcoRewardScript : MonoBehaviour {
 		if (icoSprite == null) {
 			icoSprite = GetComponent<UI2DSprite>();
 		}
-		if (FactorySprite.factory() == null || (int)icoValueType < 0) {
+		if (GlobalSprites.factory() == null || (int)icoValueType < 0) {
 			return;
 		}
 		icoSprite.sprite2D = GlobalSprites.factory().rewardTypesToGlobalSprites((int)icoValueType);
