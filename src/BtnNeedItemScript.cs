@@ -124,13 +124,13 @@ public class BtnNeedItemScript : TORVOROButtonBaseScript
 		}
 		else
 		{
-			// Unknown cost types hide the button. The cost check below can turn it back on.
+			// Unknown cost types hide the button and skip the cost check below.
 			TORVOROBaseAbstract.w ("Item doesn't exist - disable");
 			gameObject.SetActive (false);
+			return;
 		}
 		
-		// A zero cost hides the button, and any other cost forces it visible, overriding the hide
-		// above.
+		// A zero cost hides the button, and any other cost shows it.
 		if (cost == 0)
 		{
 			gameObject.SetActive (false);

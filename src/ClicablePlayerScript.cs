@@ -46,6 +46,7 @@ public class ClicablePlayerScript : MonoBehaviour {
 			playerAnimator = playerForUI.AddComponent<PlayerForUI>();
 			playerAnimator.createPlayer(playerObject.GetComponent<Spine.Unity.SkeletonAnimation>());
 		}catch{
+			Destroy(playerForUI);
 			playerForUI = null;
 			playerAnimator = null;
 			TORVOROBaseAbstract.e("ClicablePlayerScript - Player doesn't exist! - " + playerID);

@@ -77,9 +77,9 @@ public class FinishWorldGUI : TORVOROGridGuiPanelInterface
                     if (obj != null)
                     {
                         obj.SetActive(true);
+                        var e = obj.GetComponent<ItemStatsScript>();
+                        e.showButton();
                     }
-                    var e = obj.GetComponent<ItemStatsScript>();
-                    e.showButton();
 
                     if (idxOfChild == numberOfGoals - 1)
                     {

@@ -19,14 +19,14 @@ public class PlayerInMap : Player
 			
 			objDigger.SetActive(true);
 			
-			// playerID is set only after the prefab loads, so the error log below reports the
-			// previous ID if loading fails.
+			// playerID is set only after the prefab loads; the error log below reports the digger
+			// ID that failed.
 			playerID = playerIDNew;
 			RemoveUnnecessaryComponents(objDigger);
 		}
 		catch
 		{
-			TORVOROBaseAbstract.e ("createPlayerAs for map - Player doesn't exist! - " + playerID);
+			TORVOROBaseAbstract.e ("createPlayerAs for map - Player doesn't exist! - " + diggerID);
 		}
 	}
 

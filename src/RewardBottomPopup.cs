@@ -22,11 +22,12 @@ public class RewardBottomPopup : MonoBehaviour {
 		rewardColor.alpha = 1.0f;
 		rewardAnimator.Play("tooltipShowToCenterAnim");
 		
-		// Stops older coroutines so a previous popup's hide is less likely to cut this one short.
+		// Stops the previous popup's delayed hide, which runs on this popup, so it cannot cut this
+		// one short.
 		StopAllCoroutines();
 		// Hides by animation after timeToHide rather than deactivating; hideReward deactivates at
 		// once.
-		TORVOROThread.onPostStart(GC.get(), timeToHide, () => {
+		TORVOROThread.onPostStart(this, timeToHide, () => {
 			rewardAnimator.Play("tooltipHideToBottomAnim");
 		});
 	}

@@ -43,11 +43,11 @@ public class RewardGUI : TORVOROGridGuiPanelInterface, IButtonToParentNotifier {
 	public void updateRewards() {
 		GC.game ().updateAllRewardStates ();
         bool allItemsAreCollected                = true;
-        // Slots 1 and up are compared with the default RewardTypes value, and one match shows the
+        // Every slot is checked as the clearing check does, and one slot not claimed shows the
         // timer instead of the claimed-all view.
-        for(int a = 1; a < REWARD_NUMBER;a++) {
+        for(int a = 0; a < REWARD_NUMBER;a++) {
             RewardTypes myValue             = GC.game().getRewardsState(a);
-            if(myValue == default(RewardTypes)) {
+            if(myValue != RewardTypes.RewardClaimed) {
                 allItemsAreCollected        = false;
                 break;
             }
