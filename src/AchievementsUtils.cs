@@ -167,9 +167,8 @@ public class AchievementsUtils : MonoBehaviour {
 			if(achievementValue == WAS_CALIMED || achievementValue < 1)
 				continue;
 
-			// This casts the absolute index, which includes the world offset, so it matches the
-			// mineral ID only for world 0.
-			MineralType miner = (MineralType)id;
+			// The world offset is taken off the absolute index, so the caller gets the mineral ID.
+			MineralType miner = (MineralType)(id - WORLD_OFFSET * worldID);
 			return miner;
 		}
 
@@ -187,17 +186,17 @@ public class AchievementsUtils : MonoBehaviour {
 		for(int id = 0; id < GC.game().achievementList.Length; ++id)
 		{
 
-			if(id >= 31)
+			if(id % WORLD_OFFSET >= 31)
 			{
 				 
-				if(FactoryWorldEarthSprite.factory().getTreasure(id - 31) == null)
+				if(FactoryWorldEarthSprite.factory().getTreasure(id % WORLD_OFFSET - 31) == null)
 				{
 					GC.game().achievementList[id] = 0;
 				}
 			}
 			else
 			{
-				if(FactoryWorldEarthSprite.factory().getMineral(id) == null)
+				if(FactoryWorldEarthSprite.factory().getMineral(id % WORLD_OFFSET) == null)
 				{
 					GC.game().achievementList[id] = 0;
 				}

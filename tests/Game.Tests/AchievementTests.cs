@@ -85,6 +85,25 @@ public class AchievementTests
 	}
 
 	[Fact]
+	public void aLaterWorldListsItsOwnAchievementsUnderTheirMineralIds()
+	{
+		MiningRun.startGame();
+		PlayerController.world().world = 1;
+		GC.game().achievementList = Enumerable.Repeat((byte)1, 2 * AchievementsUtils.WORLD_OFFSET).ToArray();
+		Assert.True(AchievementsUtils.unlockAchievement(1, MineralType.Mineral_2));
+
+		AchievementsGUI panel = openAchievements();
+		Assert.Equal(46, panel.getCountOfGrid());
+		Assert.Null(scrollTo(panel, 0, MineralType.Mineral_2));
+		BtnAchievementsScript button = scrollTo(panel, 45, MineralType.Mineral_2);
+		Assert.Equal(Color.white, button.icoSprite.color);
+		Assert.True(GameRun.tap(button, "btnClaim"));
+		Assert.True(AchievementsUtils.isAchievementClaimed(1, MineralType.Mineral_2));
+		Assert.False(AchievementsUtils.isAchievementClaimed(0, MineralType.Mineral_2));
+		Assert.Equal(45, panel.getCountOfGrid());
+	}
+
+	[Fact]
 	public void leadersFromTheCityNeedTheInternetAndASignedInPlayer()
 	{
 		GameRun.startCity();
