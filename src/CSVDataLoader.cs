@@ -94,6 +94,7 @@ public class CSVDataLoader
 						break;
 
 					case CSVData.Daily:
+						this.tempData = null;
 						break;
 				}
 				
@@ -265,7 +266,7 @@ public class CSVDataLoader
 		}
 		else if(type == "f")
 		{
-			whereAdd.addFloat(key, float.Parse(value));
+			whereAdd.addFloat(key, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		else if(type == "s")
 		{
@@ -294,7 +295,7 @@ public class CSVDataLoader
 		}
 		else if(type == "f")
 		{
-			TORVORO.data().addFloat(key, float.Parse(value));
+			TORVORO.data().addFloat(key, float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		else if(type == "af")
 		{
@@ -408,9 +409,9 @@ public class CSVDataLoader
 		
 		for(int i = 0; i < split.Length; ++i)
 		{
-			// A trailing "f" is removed, so "1.5f" parses as 1.5. Parsing uses the current
-			// culture's decimal separator.
-			values[i] = float.Parse(split[i].Replace("f",string.Empty));
+			// A trailing "f" is removed, so "1.5f" parses as 1.5. Parsing takes the dot as the
+			// decimal separator whatever the device's culture.
+			values[i] = float.Parse(split[i].Replace("f",string.Empty), System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		return values;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -50,6 +51,44 @@ public class DataTests
 		string log = File.ReadAllText(TORVOROConst.gameSavePath + TORVOROFilesUtils.LOG_FILE);
 		Assert.Contains("E: Unsuported global type: x withKey testOddGlobal", log);
 		Assert.Contains("E: Unsuported type: q withKey weird", log);
+	}
+
+	[Fact]
+	public void aDailySectionIsLeftOutAndDecimalsReadWithADotOnACommaLocale()
+	{
+		GameRun.startCity();
+		string table = string.Join("\n",
+			"GLOBAL",
+			"testFloatGlobal\tf\t2.5",
+			"testFloatsGlobal\taf\t1.5,0.25f",
+			"",
+			"DAILY",
+			"daily_money\tai\t10,20,30",
+			"daily_diamonds\tai\t1,2,3",
+			"",
+			"ACTIONS",
+			"name\ts\tA\tB",
+			"actions_id\ti\t4\t5",
+			"actions_speed\tf\t1.5\t2.25",
+			"",
+			"");
+		TORVOROFilesUtils.SaveFastBinary("Digger2 - Diggers", AesEncryptor.EncryptIV(Encoding.UTF8.GetBytes(table), vector()), "data/");
+		TORVOROFilesUtils.SaveFastBinary("Digger2 - World0", new byte[] { 1, 2, 3, 4, 5 }, "data/");
+		GameData.actionsArray.Clear();
+
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			CSVDataLoader.loadCSVData(vector());
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+
+		Assert.Equal(2.5f, TORVORO.data().getFloat("testFloatGlobal", 0f));
+		Assert.Equal(new float[] { 1.5f, 0.25f }, TORVORO.data().getFArray("testFloatsGlobal"));
+		Assert.Equal(2, GameData.actionsArray.Count);
+		Assert.Equal(2.25f, GameData.getActionFor(5).getFloat("actions_speed", 0f));
+		Assert.Null(GameData.getActionFor(5).getIArray("daily_diamonds"));
 	}
 
 	private static byte[] vector()
