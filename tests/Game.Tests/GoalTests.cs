@@ -101,4 +101,20 @@ public class GoalTests
 		Assert.Equal(string.Empty, goals["Dig deep"].lActiveValue.text);
 		Assert.Equal(string.Empty, goals["Digger level"].lActiveValue.text);
 	}
+
+	[Fact]
+	public void theDiggerLevelGoalShowsTheLevelReachedAfterEachRise()
+	{
+		startCityWithGame(6);
+		PlayerDiggerSettings digger = GC.digger(PlayerController.world().diggerSettingsId);
+		digger.upgradeDiggerLevel();
+		PlayerController.get().callUpdateDiggerLevelGoal();
+		digger.upgradeDiggerLevel();
+		PlayerController.get().callUpdateDiggerLevelGoal();
+		GC.game().setLevelAsPassed(6);
+		GC.game().userLevel = 14;
+
+		GameRun.tapBuilding(BuildingInMapType.BuildingTeleport);
+		Assert.Equal("3", goalButtons(ChoosePlayerAndMapGUI.create())["Digger level"].lActiveValue.text);
+	}
 }
