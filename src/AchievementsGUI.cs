@@ -31,11 +31,11 @@ public class AchievementsGUI : TORVOROHorizontalGridGuiPanelInterface {
 		}
 		
 		// Claimable achievements are given a higher sort rank, so they are ordered after the rest.
-		// The comparer is not a consistent ordering when both are claimable.
+		// Two claimable ones, or two others, compare equal.
 		idsList.Sort(delegate(int x, int y) {
-			if (canClaim((MineralType)(byte)x))
+			if (canClaim((MineralType)(byte)x) && !canClaim((MineralType)(byte)y))
 				return 1;
-			else if (canClaim((MineralType)(byte)y))
+			else if (canClaim((MineralType)(byte)y) && !canClaim((MineralType)(byte)x))
 				return -1;
 			return 0;
 		});

@@ -75,8 +75,8 @@ public class CityGUI : TORVOROShareInterface
 	
 	void FixedUpdate ()
     {
-        // Unscaled time is used so the badge timer keeps running when timeScale is 0.
-        currentTime -= Time.unscaledDeltaTime;
+        // The fixed step's unscaled time is used so the badge timer counts real seconds at any frame rate.
+        currentTime -= Time.fixedUnscaledDeltaTime;
         if(currentTime < 0)
         {
             TORVOROBaseAbstract.d("Checking badges...");

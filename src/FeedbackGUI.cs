@@ -32,9 +32,9 @@ public class FeedbackGUI : TORVOROGuiPanelInterface
 	public override void onHide()
 	{
 		base.onHide();
-		// Text is kept on hide so an unsent draft reappears on the next show.
-		PlayerPrefs.SetString("latest_feedback", this.tvFeedback.text);
-		PlayerPrefs.SetString("latest_email", this.tvEmail.text);
+		// Text is kept on hide so an unsent draft reappears on the next show; the placeholders are not a draft.
+		PlayerPrefs.SetString("latest_feedback", this.tvFeedback.text == TORVOROLoc.Get("settingsui_your_feedback") ? string.Empty : this.tvFeedback.text);
+		PlayerPrefs.SetString("latest_email", this.tvEmail.text == TORVOROLoc.Get("settingsui_your_email") ? string.Empty : this.tvEmail.text);
 	}
 
 	public void onClickedFeedback()

@@ -48,9 +48,12 @@ public class TORVOROLeaderScript : MonoBehaviour {
 
 	private bool isUserHighscore = false;
 	private void showUserHighscore() {
-		// Keeps the user's own row from being redrawn on every search; cleared again when a rival
-		// is shown.
+		// Keeps the user's own row from being redrawn on every search, only its score follows;
+		// cleared again when a rival is shown.
 		if (isUserHighscore) {
+			if (tvText != null) {
+				tvText.text = string.Empty+distanceToBeat;
+			}
 			return;
 		}
 		isUserHighscore = true;

@@ -31,7 +31,7 @@ public class TypeValueData
         {
             String[] subStirng = reqs[i].Split(',');
             // A third comma part becomes desc; any parts beyond the third are ignored.
-            if (subStirng.Length == 3)
+            if (subStirng.Length >= 3)
             {
                 // Parts are not trimmed here, so " 5" parses but "5 " throws.
                 arr[i] = new TypeValueData(Int32.Parse(subStirng[0]), Int64.Parse(subStirng[1]), subStirng[2]);

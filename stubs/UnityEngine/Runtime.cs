@@ -17,6 +17,7 @@ namespace UnityEngine
 
 		public static float deltaTime { get { return STEP * timeScale; } }
 		public static float unscaledDeltaTime { get { return STEP; } }
+		public static float fixedUnscaledDeltaTime { get { return STEP; } }
 
 		internal static void step()
 		{
