@@ -116,9 +116,8 @@ public class GUtils
 
     private static void addToTheActiveWorldGame(GameIds gameID, long amount)
     {
-        // Bails out only when both the controller and the world are missing; if just the
-        // controller is null the calls below fail.
-        if (PlayerController.get() == null && PlayerController.world() == null)
+        // Bails out when the controller or the world is missing, since the calls below need both.
+        if (PlayerController.get() == null || PlayerController.world() == null)
         {
             TORVOROBaseAbstract.e("No active game for reward!!!");
             return;

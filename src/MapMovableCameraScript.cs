@@ -11,7 +11,7 @@ public class MapMovableCameraScript : MonoBehaviour {
 	/// <summary>
 	/// -9999 on both axes means "no drag in progress".
 	/// </summary>
-	private Vector2 startPos = new Vector2(-1, -1);
+	private Vector2 startPos = new Vector2(-9999, -9999);
 	
 	// Update is called once per frame
 	void Update () {

@@ -15,7 +15,7 @@ public class MovableCamera : MonoBehaviour
     public float bottomOffset;
     public float smoothTime = .15f;
     /// <summary>
-    /// Only y is used, as the SmoothDamp velocity for both the follow and the zoom.
+    /// The SmoothDamp velocities: y for the vertical follow, x for the zoom.
     /// </summary>
     private Vector2 velocity = new Vector2(0f, 10f);
 
@@ -86,7 +86,10 @@ public class MovableCamera : MonoBehaviour
         }
         else if (isRotate)
         {
-            if (Mathf.Abs(transform.rotation.eulerAngles.z) >= Mathf.Abs(toRotateZ))
+            // eulerAngles.z reads 0–360, so a backward turn is read as the negative angle it is.
+            float rotatedZ = transform.rotation.eulerAngles.z;
+            if (toRotateZ < 0 && rotatedZ > 180) rotatedZ -= 360;
+            if (Mathf.Abs(rotatedZ) >= Mathf.Abs(toRotateZ))
             {
                 return;
             }
@@ -121,7 +124,7 @@ public class MovableCamera : MonoBehaviour
     {
         isZoomOut = false;
 
-        mainCamera.orthographicSize = Mathf.SmoothDamp(mainCamera.orthographicSize, 1.5f, ref velocity.y, 0.01f);
+        mainCamera.orthographicSize = Mathf.SmoothDamp(mainCamera.orthographicSize, 1.5f, ref velocity.x, 0.01f);
         if (mainCamera.orthographicSize <= 1.71f)
         {
             mainCamera.orthographicSize = 1.7f;
@@ -133,7 +136,7 @@ public class MovableCamera : MonoBehaviour
     {
         isZoomIn = false;
 
-        mainCamera.orthographicSize = Mathf.SmoothDamp(mainCamera.orthographicSize, 2.4f, ref velocity.y, 0.01f);
+        mainCamera.orthographicSize = Mathf.SmoothDamp(mainCamera.orthographicSize, 2.4f, ref velocity.x, 0.01f);
         if (mainCamera.orthographicSize >= 2.19f)
         {
             mainCamera.orthographicSize = 2.2f;

@@ -101,6 +101,9 @@ public class Player : MonoBehaviour
 			FactorySound.factory().playEnterTeleport();
 			TORVOROSyncThread.onPostStart(500, () =>
             {
+				if(this == null){
+					return;
+				}
 				playerMove.setPlayerPhisicsState(true);
 				waitForStart = false;
             });
@@ -136,9 +139,9 @@ public class Player : MonoBehaviour
 		int playerFieldX = (int)(worldSave.diggerPosX / GC.worldBoxSize.x);
 		int playerFieldY = (int)(worldSave.diggerPosY / GC.worldBoxSize.y);
 
-		// The stored field overrides the save only when both coordinates differ; +0.5 on x centers
+		// The stored field overrides the save when either coordinate differs; +0.5 on x centers
 		// the digger in the box.
-		if(playerFieldX != cX && playerFieldY != cY){
+		if(playerFieldX != cX || playerFieldY != cY){
 			worldSave.diggerPosX = cX * GC.worldBoxSize.x + 0.5f;
 			worldSave.diggerPosY = cY * GC.worldBoxSize.y;
 		}

@@ -1571,7 +1571,8 @@ public class PlayerController
 
     /// <summary>
     /// The digger position is updated before the throttle check, so a skipped save still records
-    /// the position in memory. The file is written on a worker thread under the shared file lock.
+    /// the position in memory. The world is serialized at once and the file written on a worker
+    /// thread under the shared file lock.
     /// The callback only logs the result.
     /// </summary>
     public void save()
@@ -1615,13 +1616,15 @@ public class PlayerController
         }
 
         Exception excption = null;
+        // The world is read here, on the main thread that changes it; the worker only writes.
+        byte[] worldBytes = TORVOROFilesUtils.toBytes<SaveWorld>(activeWorld);
 
         TORVOROThread.onStart(GC.get(), delegate {
             try
             {
                 lock (TORVORO.instance().fileLockThis)
                 {
-                    TORVOROFilesUtils.Save<SaveWorld>(activeWorld, "gameSave", "saves/");
+                    TORVOROFilesUtils.SaveFastBinary("gameSave", worldBytes, "saves/");
                 }
             }
             catch (Exception ex)

@@ -31,7 +31,15 @@ public class TORVOROFilesUtils
 
 	public static void Save<T>(T toSave, string name, string folder)
 	{
-		SaveFastBinary(name, JsonSerializer.SerializeToUtf8Bytes(toSave, jsonOptions), folder);
+		SaveFastBinary(name, toBytes(toSave), folder);
+	}
+
+	/// <summary>
+	/// The bytes Save writes for toSave, for a caller that writes them later with SaveFastBinary.
+	/// </summary>
+	public static byte[] toBytes<T>(T toSave)
+	{
+		return JsonSerializer.SerializeToUtf8Bytes(toSave, jsonOptions);
 	}
 
 	/// <summary>

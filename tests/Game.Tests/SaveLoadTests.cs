@@ -101,6 +101,38 @@ public class SaveLoadTests
 	}
 
 	[Fact]
+	public void anAutosaveKeepsTheWorldAsItWasWhenItRanWhileTheDiggerDigsBeforeTheFileIsWritten()
+	{
+		MiningRun.startGame();
+		MiningRun.driveOut();
+		Player player = InGameController.getPlayer();
+		int x = player.getPlayerFieldX();
+		int y = player.getPlayerFieldY() - 1;
+		GameWorldHelper.updateWorld(MineralType.Mineral_3, x, y);
+		object fileLock = TORVORO.instance().fileLockThis;
+		// The file waits for the game's file lock, held here until the field is dug.
+		lock (fileLock) {
+			TORVOROFilesUtils.DeleteSave("gameSave", "saves/");
+			PlayerPrefs.SetInt("getLastSaveInSec", 0);
+			PlayerController.get().lastSaveTimeInSeconds = 0;
+			Assert.True(GameRun.runUntil(() => PlayerController.get().lastSaveTimeInSeconds != 0, 10), "no autosave");
+			Assert.True(MiningRun.digDown(MineralType.Mineral_3));
+		}
+
+		SaveWorld saved = null;
+		Assert.True(GameRun.runUntil(() => {
+			lock (fileLock) {
+				saved = TORVOROFilesUtils.Load<SaveWorld>("gameSave", "saves/");
+			}
+			return saved != null;
+		}, 60));
+		Assert.Equal((byte)MineralType.Mineral_3, saved.worldArray[-y * saved.xSize + x]);
+		Assert.Equal(0, saved.activeBackpackMinerals[3]);
+		Assert.Equal(1, PlayerController.world().activeBackpackMinerals[3]);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
 	public void aGamePausedByItsPanelStaysPausedWhenItComesBackFromTheBackground()
 	{
 		MiningRun.startGame();
