@@ -72,12 +72,13 @@ public class ConsoleUtils {
 		if(!isGameUIOpen())
 			return;
 		
-		// Runs the text animation at normal time scale, then restores the old scale, so a message
-		// can start while the game is paused.
+		// Queues and starts the text at normal time scale, then restores the old scale, so a
+		// message can start while the game is paused, when the queue is not emptied.
 		float myTimeScale = Time.timeScale;
 		Time.timeScale = 1;
 
 		UIController.getUI().getInGameAnimatioController().playTextAnim(text,color);
+		UIController.getUI().getInGameAnimatioController().forceUpdate();
 
 		Time.timeScale = myTimeScale;
 	}
