@@ -253,7 +253,7 @@ public class TORVOROOurAds : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The skip delegate is called on every exit path, and the component then disables itself, so
+	/// The skip delegate is called once on every exit path, and the component then disables itself, so
 	/// later showAds calls end at once.
 	/// </summary>
 	private void destroyAndCallDelegates()
@@ -262,6 +262,7 @@ public class TORVOROOurAds : MonoBehaviour
 		if(endDel != null)
 		{
 			endDel();
+			endDel = null;
 		}
 
 		if(mainAdsParent != null)
@@ -374,7 +375,7 @@ public class TORVOROOurAds : MonoBehaviour
 	{
 		downloadingImages++;
 
-		Texture2D texture = Texture2D.blackTexture;
+		Texture2D texture = new Texture2D(2, 2, TextureFormat.RGB24, false);
 
         WWW www = new WWW(url);
         yield return www;
@@ -383,6 +384,10 @@ public class TORVOROOurAds : MonoBehaviour
 		{
 			TORVOROBaseAbstract.fd("Downloading ads image...", "!@#");
 			
+			if(!string.IsNullOrEmpty(www.error))
+			{
+				throw new System.Exception(www.error);
+			}
 			www.LoadImageIntoTexture(texture);
 
 			TORVOROBaseAbstract.fd("Saving ads image...", "!@#");
@@ -395,7 +400,7 @@ public class TORVOROOurAds : MonoBehaviour
 
 			// When the last pending download ends and no panel is showing, the pending showAds
 			// call is closed through the delegates.
-			if(downloadingImages <= 0) 
+			if(downloadingImages <= 0 && endDel != null) 
 			{
 				if(mainAdsParent == null || !mainAdsParent.isActiveAndEnabled)
 				{
@@ -403,8 +408,10 @@ public class TORVOROOurAds : MonoBehaviour
 				}
 			}
 		}
-		catch(System.Exception)
+		catch(System.Exception e)
 		{
+			downloadingImages--;
+			TORVOROBaseAbstract.e("Can't download ads image: " + e.Message);
 		}
 
 	}

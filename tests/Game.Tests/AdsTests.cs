@@ -40,6 +40,51 @@ public class AdsTests : IDisposable
 	}
 
 	[Fact]
+	public void anAdImageMissingOnTheServerIsNotKeptAndAnImageNotYetOnDiskEndsTheAdStepOnce()
+	{
+		server = GameRun.startServer();
+		Directory.CreateDirectory(Path.Combine(server, "ADS", "images"));
+		File.WriteAllText(Path.Combine(server, "ADS", "ads.php"), "{\"version\":\"1\",\"status\":\"OK\",\"response\":[{\"name\":\"other_game\",\"android\":\"market://details?id=other\"}]}");
+		TORVOROConst.isInternetConnection = true;
+		GameRun.startCity();
+		GameRun.closeTutorial();
+		Assert.True(GameRun.runUntil(() => log().Contains("Downloading ads image..."), 100));
+		Engine.runFrame();
+		Assert.False(File.Exists(TORVOROConst.gameSavePath + "other_game.jpg"));
+
+		File.WriteAllBytes(Path.Combine(server, "ADS", "images", "other_game_l.jpg"), new byte[] { 0xff, 0xd8, 0xff, 0xe0 });
+		GameRun.startCity(false);
+		Assert.Null(shownAd());
+		Assert.True(CityGUI.create().isUIActive());
+		Assert.True(GameRun.runUntil(() => File.Exists(TORVOROConst.gameSavePath + "other_game.jpg"), 100));
+		Engine.runFrame();
+		Assert.Equal(1, log().Split("Starting City UI from Ads").Length - 1);
+		Assert.True(CityGUI.create().isUIActive());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void aReturningPlayerWhoseAdListIsFetchedAgainStillSeesTheAd()
+	{
+		server = GameRun.startServer();
+		Directory.CreateDirectory(Path.Combine(server, "ADS", "images"));
+		File.WriteAllText(Path.Combine(server, "ADS", "ads.php"), "{\"version\":\"1\",\"status\":\"OK\",\"response\":[{\"name\":\"other_game\",\"android\":\"market://details?id=other\"}]}");
+		File.WriteAllBytes(Path.Combine(server, "ADS", "images", "other_game_l.jpg"), new byte[] { 0xff, 0xd8, 0xff, 0xe0 });
+		TORVOROConst.isInternetConnection = true;
+		GameRun.startCity();
+		GameRun.closeTutorial();
+		Assert.True(GameRun.runUntil(() => File.Exists(TORVOROConst.gameSavePath + "other_game.jpg"), 100));
+
+		PlayerPrefs.SetString("last_sync", "0");
+		GameRun.startCity(false);
+		Assert.Contains("Rechecking new ads", log());
+		Assert.NotNull(shownAd());
+		Assert.True(GameRun.tap(shownAd(), "btnClose"));
+		Assert.True(CityGUI.create().isUIActive());
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
 	public void aBuildingOpensItsPanelAfterTheAdStepAndClosingItReturnsToTheCity()
 	{
 		GameRun.startCity();
@@ -97,5 +142,16 @@ public class AdsTests : IDisposable
 		Assert.True(ended);
 		Assert.Equal(sessions, GameAds.get().gameSessions);
 		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	private static string log()
+	{
+		return File.ReadAllText(TORVOROConst.gameSavePath + TORVOROFilesUtils.LOG_FILE);
+	}
+
+	private static TORVOROAdsGuiPanelInterface shownAd()
+	{
+		TORVOROAdsGuiPanelInterface ad = UnityEngine.Object.FindObjectOfType<TORVOROAdsGuiPanelInterface>();
+		return ad != null && ad.gameObject.activeInHierarchy ? ad : null;
 	}
 }
