@@ -39,7 +39,7 @@ public abstract class TORVOROAds : MonoBehaviour {
     protected virtual void onCloseAds() {
     }
     protected virtual void onCloseRewardsAds() {
-
+        onCloseAds();
     }
     /** return true if you preload ads and nothing is available right now and you start to load it
     **/
@@ -150,7 +150,7 @@ public abstract class TORVOROAds : MonoBehaviour {
             TORVOROSoundManager.sound().resumeMusic();
         }
 
-        onCloseAds();
+        onCloseRewardsAds();
 
         if (delegateEndRewardAds != null) {
             delegateEndRewardAds(isSuccess);
