@@ -225,6 +225,7 @@ public class TORVOROExportImportScript : TORVOROGuiPanelInterface
 					}
 					File.WriteAllBytes (TORVOROConst.gameSavePath + name, fullFile);
 				}catch(Exception e) {
+					isError = true;
 					Debug.LogException(e);
 				}
 
@@ -243,7 +244,7 @@ public class TORVOROExportImportScript : TORVOROGuiPanelInterface
 		www = new WWW (url);
 		yield return www;
 
-		if(www.bytes == null || www.bytes.Length < 1) {
+		if(!string.IsNullOrEmpty(www.error) || www.bytes == null || www.bytes.Length < 1) {
 			www = null;
 			isError = true;
 			delFinish(null);

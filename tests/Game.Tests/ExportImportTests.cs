@@ -1,5 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 using UnityEngine;
 using Xunit;
 
@@ -93,6 +101,43 @@ public class ExportImportTests : IDisposable
 		}
 		Assert.Contains("File gameConfigSave.save doesn't exist", export.tvConsole.text);
 		Assert.EndsWith("Error while importing save. Please try again and check your internet connection.", export.tvConsole.text);
+		Assert.Equal(900, GC.game().money);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void anImportAnsweredWithAnErrorPageReportsTheErrorAndLeavesTheSavesAlone()
+	{
+		GameRun.startCity();
+		TORVOROExportImportScript export = openExportImport();
+		GUtils.changeValueFor(GameIds.Ico_Coins, 900);
+		GC.get().saveConfig();
+		byte[] config = File.ReadAllBytes(TORVOROConst.gameSavePath + "gameConfigSave.save");
+		IWebProxy closed = HttpClient.DefaultProxy;
+		WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
+		builder.Logging.ClearProviders();
+		builder.WebHost.UseUrls("http://127.0.0.1:0");
+		WebApplication errorPages = builder.Build();
+		errorPages.Run(context => {
+			context.Response.StatusCode = 404;
+			return context.Response.WriteAsync("<html><body><h1>404 Not Found</h1></body></html>");
+		});
+		errorPages.Start();
+		GameRun.useProxy(errorPages.Urls.First());
+		GameRun.goOnline();
+		try {
+			Assert.True(GameRun.tap(export, "btnImport"));
+			Assert.True(GameRun.runUntil(() => export.btnImport.activeSelf, 30));
+			Engine.runFrame();
+		} finally {
+			TORVOROConst.isInternetConnection = false;
+			errorPages.StopAsync().Wait();
+			HttpClient.DefaultProxy = closed;
+			WebRequest.DefaultWebProxy = closed;
+		}
+		Assert.Contains("File gameConfigSave.save doesn't exist", export.tvConsole.text);
+		Assert.EndsWith("Error while importing save. Please try again and check your internet connection.", export.tvConsole.text);
+		Assert.Equal(config, File.ReadAllBytes(TORVOROConst.gameSavePath + "gameConfigSave.save"));
 		Assert.Equal(900, GC.game().money);
 		Assert.Equal(0, Engine.exceptionCount);
 	}
