@@ -73,6 +73,9 @@ public class TORVOROFeedback:MonoBehaviour
 	void onClickedStartExporting()
 	{
 		if (!TORVOROConst.isInternetConnection) {
+			if(finishDel != null) {
+				finishDel(false);
+			}
 			return;
 		}
 		
@@ -124,7 +127,7 @@ public class TORVOROFeedback:MonoBehaviour
 		}
 		
 		if (file == null) {
-			isError = false;
+			isError = true;
 			TORVOROBaseAbstract.e ("Can't find " + name + " for sending...");
 			endDelegate();
 			return;
@@ -216,7 +219,7 @@ public class TORVOROFeedback:MonoBehaviour
 		WWW w2 = new WWW(link);
 		yield return w2;
 
-		if (w2.bytesDownloaded > 10) {
+		if (string.IsNullOrEmpty(w2.error) && w2.bytesDownloaded > 10) {
 			if (endDelegate != null) {
 				endDelegate (null);
 			}
