@@ -291,6 +291,10 @@ public abstract class TORVOROMobileServices : TORVOROBaseAbstract
                 UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
                 Singleton<UM_GameServiceManager>.Instance.SubmitScore(board, newScore, 0);
             }
+            else if (finishDelegate != null)
+            {
+                finishDelegate(null);
+            }
         }
         catch {
             return;

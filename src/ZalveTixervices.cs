@@ -241,7 +241,7 @@ public abstract class ZalveTixervices : TORVOROMobileServices
             leaderboardScoreList = newScore;
         }
 
-        if (!TORVOROConst.isRelease) {
+        if (!TORVOROConst.isRelease && leaderboardScoreList != null) {
             for (int i = 0; i < leaderboardScoreList.Count; i++)
             {
                 UM_Score board1 = (UM_Score)leaderboardScoreList[i];
@@ -376,7 +376,8 @@ public abstract class ZalveTixervices : TORVOROMobileServices
             reader.Close();
         }
         catch {
-
+            // checkForANewData stops before it counts the new version.
+            throw;
         }
     }
 
