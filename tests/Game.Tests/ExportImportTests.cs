@@ -113,6 +113,7 @@ public class ExportImportTests : IDisposable
 		GUtils.changeValueFor(GameIds.Ico_Coins, 900);
 		GC.get().saveConfig();
 		byte[] config = File.ReadAllBytes(TORVOROConst.gameSavePath + "gameConfigSave.save");
+		// A server that answers every request with an error page, as a web server does for a file it lacks.
 		IWebProxy closed = HttpClient.DefaultProxy;
 		WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
 		builder.Logging.ClearProviders();
@@ -132,6 +133,7 @@ public class ExportImportTests : IDisposable
 		} finally {
 			TORVOROConst.isInternetConnection = false;
 			errorPages.StopAsync().Wait();
+			errorPages.DisposeAsync().AsTask().Wait();
 			HttpClient.DefaultProxy = closed;
 			WebRequest.DefaultWebProxy = closed;
 		}
