@@ -426,7 +426,7 @@ public abstract class BossController : TORVOROCustomRealTimeRefreshScript {
 		}
 
 		/// <summary>
-		/// Target is clamped to the cage horizontally and only from below vertically.
+		/// Target is clamped to the cage, horizontally and vertically.
 		/// </summary>
 		public void goToPoint(float x, float y, float speed)
 		{
@@ -439,16 +439,20 @@ public abstract class BossController : TORVOROCustomRealTimeRefreshScript {
 				x = this.bossMaxX;
 			}
 			
-			if (y < this.bossMinY) 
+			if (y > this.bossMinY) 
 			{
 				y = this.bossMinY;
+			}
+			else if (y < this.bossMaxY) 
+			{
+				y = this.bossMaxY;
 			}
 		
 			
 			destPoint = new Vector2(x,y);
 			gameObject.MoveTo((Vector3)destPoint, speed, 0f, EaseType.linear);
 
-			rigidbody2d.AddForce (new Vector2(x,y), ForceMode2D.Force);
+			rigidbody2d.AddForce (destPoint - (Vector2)transform.position, ForceMode2D.Force);
 		}
 
 		public void go(float x, float y)

@@ -364,7 +364,7 @@ public class DiggerMove : MonoBehaviour
 				if(
 					x.Equals(0f) 
 					&& y.Equals(0f) 
-					&& this.playerRigidbody.velocity.y < -0.2f * PlayerController.@get().getMaxFallSpeed()
+					&& this.playerRigidbody.velocity.y < 0.2f * PlayerController.@get().getMaxFallSpeed()
 				)
 				{
 					this.playerRigidbody.velocity = new Vector2(0f, this.playerRigidbody.velocity.y);
@@ -682,9 +682,6 @@ public class DiggerMove : MonoBehaviour
 			return false;
 		}
 
-		// The reward is granted as soon as the dig starts, before the tile is taken.
-		this.addIfMineral(this.lastMineral);
-
 		// Getting our active box for dig in chooser
 		Field belowField = this.boxChooser.belowField;
 		
@@ -694,6 +691,10 @@ public class DiggerMove : MonoBehaviour
 			TORVOROBaseAbstract.e("Something is wrong with digging.... Abort");
 			return false;
 		}
+
+		// The reward is granted as soon as the dig starts, before the tile is taken.
+		this.addIfMineral(this.lastMineral);
+
 		belowField.checkEmiterForActions();
 		this.activeDiggingField = belowField;
 
@@ -788,8 +789,6 @@ public class DiggerMove : MonoBehaviour
 			return false;
 		}
 
-		this.addIfMineral(this.lastMineral);
-
 		// Getting our active box for dig in chooser
 		Field belowField = this.boxChooserRight.belowField;
 		
@@ -799,6 +798,9 @@ public class DiggerMove : MonoBehaviour
 			TORVOROBaseAbstract.e("Something is wrong with digging.... Abort");
 			return false;
 		}
+
+		this.addIfMineral(this.lastMineral);
+
 		belowField.checkEmiterForActions();
 		this.activeDiggingField = belowField;
 

@@ -158,6 +158,11 @@ public class GameWorldHelper
 				return false;
 			}
 
+			if (x >= worldXSize)
+			{
+				return false;
+			}
+
 			int pos = -y * worldXSize + x;
 			if (pos >= worldArray.Length || pos < 0) 
 			{
@@ -254,6 +259,11 @@ public class GameWorldHelper
 		byte[] worldArray = world.worldArray;
 		int worldXSize = world.xSize;
 		if (x >= worldArray.Length || x < 0)
+		{
+			return;
+		}
+
+		if (x >= worldXSize)
 		{
 			return;
 		}

@@ -78,7 +78,7 @@ public class PlayerCheckCollision : MonoBehaviour
 		// Truncation makes fractional parts below 1 count as power 0, which still deals damage.
 		int damagePower = (int)velMod;
 
-		if(damagePower < 0 || isWaiting) {
+		if(velMod < 0 || isWaiting) {
 			return;
 		}
 

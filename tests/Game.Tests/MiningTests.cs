@@ -176,6 +176,65 @@ public class MiningTests
 	}
 
 	[Fact]
+	public void theDiggerDriftsOnInASlowFallAndATwoFieldDropNeitherHurtsNorHoldsIt()
+	{
+		MiningRun.startGame();
+		Player player = InGameController.getPlayer();
+		DiggerInputManager input = DiggerInputManager.input();
+		ArrowMoveController outward = MiningRun.driveOut();
+		MiningRun.hold(input.topArrow, () => false, 10);
+		MiningRun.hold(outward, () => false, 8);
+		Assert.True(GameRun.runUntil(() => player.getPlayerVelY() < 0f, 30));
+		float x = player.transform.position.x;
+		Assert.True(GameRun.runUntil(() => player.getPlayerVelY() < -3f, 30));
+		Assert.True(Mathf.Abs(player.transform.position.x - x) > 1f);
+		Assert.True(GameRun.runUntil(() => player.getPlayerVelY() == 0f && player.getPlayerVelX() == 0f, 90));
+
+		int side = outward == input.rightArrow ? 1 : -1;
+		int fieldX = player.getPlayerFieldX() + side;
+		GameWorldHelper.updateWorld(MineralType.MineralEmpty, fieldX, -2);
+		GameWorldHelper.updateWorld(MineralType.MineralEmpty, fieldX, -3);
+		GameWorldHelper.updateWorld(MineralType.MineralGroundOnly, fieldX, -4);
+		Assert.True(MiningRun.digDown(MineralType.MineralGroundOnly));
+		float life = PlayerController.world().activeLife;
+		Assert.True(MiningRun.dig(outward, side, MineralType.MineralGroundOnly));
+		bool held = false;
+		GameRun.runUntil(() => {
+			held |= GC.get().blockControllAfterHit;
+			return false;
+		}, 60);
+		Assert.Equal(-3, player.getPlayerFieldY());
+		Assert.False(held);
+		Assert.Equal(life, PlayerController.world().activeLife);
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
+	public void aDynamiteStoneFallingAtTheRightEdgeLeavesItsShaftOpenAndBlastsNothingOnTheLeftEdge()
+	{
+		MiningRun.startGame();
+		int edge = PlayerController.world().xSize - 1;
+		InGameController.get().teleportPlayerTo(edge - 3, 0);
+		GameRun.runUntil(() => false, 40);
+		Assert.True(GameRun.runUntil(() => InGameController.getPlayer().isReadyToPlay(), 100));
+		for (int y = -3; y >= -5; y--) {
+			GameWorldHelper.updateWorld(MineralType.MineralGroundOnly, 0, y);
+		}
+		GameWorldHelper.updateWorld(MineralType.MineralEmpty, edge, -2);
+		GameWorldHelper.updateWorld(MineralType.MineralEmpty, edge, -3);
+		GameWorldHelper.updateWorld(MineralType.MineralGroundOnly, edge, -4);
+
+		GameWorldHelper.updateWorld(MineralType.MineralExplosionStone_0, edge, -1);
+
+		Assert.True(GameRun.runUntil(() => GameWorldHelper.getWorld(edge, -4) == MineralType.MineralExplosion, 300));
+		Assert.Equal(MineralType.MineralEmpty, GameWorldHelper.getWorld(edge, -1));
+		for (int y = -3; y >= -5; y--) {
+			Assert.Equal(MineralType.MineralGroundOnly, GameWorldHelper.getWorld(0, y));
+		}
+		Assert.Equal(0, Engine.exceptionCount);
+	}
+
+	[Fact]
 	public void theWorldInPlaySurvivesASaveAndALoad()
 	{
 		MiningRun.startGame();
