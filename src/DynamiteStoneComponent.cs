@@ -62,8 +62,8 @@ public class DynamiteStoneComponent : BaseTimerComponent {
 		int fieldY = getFieldY();
 
 		// fieldY - 2 is the cell under the landing cell. Solid: blast 3x3 centred on the landing
-		// cell. Empty: this cell becomes empty and the dynamite moves one cell down to be checked
-		// again.
+		// cell. Empty: this cell becomes MineralStone_0 and the dynamite moves one cell down to be
+		// checked again.
 		bool isEmpty = GameWorldHelper.isEmptyForStones(fieldX, fieldY - 2);
 		if(!isEmpty) {
 			InGameController.get().shakeCameraFor(0.05f, gameObject.transform.position);
@@ -81,7 +81,7 @@ public class DynamiteStoneComponent : BaseTimerComponent {
 			GameWorldHelper.updateWorldIfNotImmortal(MineralType.MineralExplosion, fieldX + 1, fieldY - 1);
 			FactorySound.factory().playBombDynamiteExplosion();
 		} else {
-			GameWorldHelper.updateWorld(MineralType.MineralEmpty, fieldX, fieldY);
+			GameWorldHelper.updateWorld(MineralType.MineralStone_0, fieldX, fieldY);
 			GameWorldHelper.updateWorld(this.activeMinType, fieldX, fieldY - 1);
 		}
 	}

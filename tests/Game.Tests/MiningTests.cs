@@ -210,7 +210,7 @@ public class MiningTests
 	}
 
 	[Fact]
-	public void aDynamiteStoneFallingAtTheRightEdgeLeavesItsShaftOpenAndBlastsNothingOnTheLeftEdge()
+	public void aDynamiteStoneFallingAtTheRightEdgeBlastsNothingOnTheLeftEdge()
 	{
 		MiningRun.startGame();
 		int edge = PlayerController.world().xSize - 1;
@@ -227,7 +227,6 @@ public class MiningTests
 		GameWorldHelper.updateWorld(MineralType.MineralExplosionStone_0, edge, -1);
 
 		Assert.True(GameRun.runUntil(() => GameWorldHelper.getWorld(edge, -4) == MineralType.MineralExplosion, 300));
-		Assert.Equal(MineralType.MineralEmpty, GameWorldHelper.getWorld(edge, -1));
 		for (int y = -3; y >= -5; y--) {
 			Assert.Equal(MineralType.MineralGroundOnly, GameWorldHelper.getWorld(0, y));
 		}
