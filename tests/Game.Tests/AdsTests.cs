@@ -14,8 +14,8 @@ public class AdsTests : IDisposable
 		}
 	}
 
-	[Fact]
-	public void aReturningPlayerOnlineSeesTheOwnAdAndClosingItShowsTheCity()
+	// A first start online with one own ad on the server, whose image the game keeps.
+	private void startCityWithOwnAd()
 	{
 		server = GameRun.startServer();
 		Directory.CreateDirectory(Path.Combine(server, "ADS", "images"));
@@ -25,6 +25,12 @@ public class AdsTests : IDisposable
 		GameRun.startCity();
 		GameRun.closeTutorial();
 		Assert.True(GameRun.runUntil(() => File.Exists(TORVOROConst.gameSavePath + "other_game.jpg"), 100));
+	}
+
+	[Fact]
+	public void aReturningPlayerOnlineSeesTheOwnAdAndClosingItShowsTheCity()
+	{
+		startCityWithOwnAd();
 
 		GameRun.startCity(false);
 		GameRun.waitForChecks();
@@ -66,14 +72,7 @@ public class AdsTests : IDisposable
 	[Fact]
 	public void aReturningPlayerWhoseAdListIsFetchedAgainStillSeesTheAd()
 	{
-		server = GameRun.startServer();
-		Directory.CreateDirectory(Path.Combine(server, "ADS", "images"));
-		File.WriteAllText(Path.Combine(server, "ADS", "ads.php"), "{\"version\":\"1\",\"status\":\"OK\",\"response\":[{\"name\":\"other_game\",\"android\":\"market://details?id=other\"}]}");
-		File.WriteAllBytes(Path.Combine(server, "ADS", "images", "other_game_l.jpg"), new byte[] { 0xff, 0xd8, 0xff, 0xe0 });
-		TORVOROConst.isInternetConnection = true;
-		GameRun.startCity();
-		GameRun.closeTutorial();
-		Assert.True(GameRun.runUntil(() => File.Exists(TORVOROConst.gameSavePath + "other_game.jpg"), 100));
+		startCityWithOwnAd();
 
 		PlayerPrefs.SetString("last_sync", "0");
 		GameRun.startCity(false);
