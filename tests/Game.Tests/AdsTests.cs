@@ -14,12 +14,18 @@ public class AdsTests : IDisposable
 		}
 	}
 
-	// A first start online with one own ad on the server, whose image the game keeps.
-	private void startCityWithOwnAd()
+	// The server lists one own ad, other_game, and has a folder for its images.
+	private void listOwnAd()
 	{
 		server = GameRun.startServer();
 		Directory.CreateDirectory(Path.Combine(server, "ADS", "images"));
 		File.WriteAllText(Path.Combine(server, "ADS", "ads.php"), "{\"version\":\"1\",\"status\":\"OK\",\"response\":[{\"name\":\"other_game\",\"android\":\"market://details?id=other\"}]}");
+	}
+
+	// A first start online with one own ad on the server, whose image the game keeps.
+	private void startCityWithOwnAd()
+	{
+		listOwnAd();
 		File.WriteAllBytes(Path.Combine(server, "ADS", "images", "other_game_l.jpg"), new byte[] { 0xff, 0xd8, 0xff, 0xe0 });
 		TORVOROConst.isInternetConnection = true;
 		GameRun.startCity();
@@ -48,9 +54,7 @@ public class AdsTests : IDisposable
 	[Fact]
 	public void anAdImageMissingOnTheServerIsNotKeptAndAnImageNotYetOnDiskEndsTheAdStepOnce()
 	{
-		server = GameRun.startServer();
-		Directory.CreateDirectory(Path.Combine(server, "ADS", "images"));
-		File.WriteAllText(Path.Combine(server, "ADS", "ads.php"), "{\"version\":\"1\",\"status\":\"OK\",\"response\":[{\"name\":\"other_game\",\"android\":\"market://details?id=other\"}]}");
+		listOwnAd();
 		TORVOROConst.isInternetConnection = true;
 		GameRun.startCity();
 		GameRun.closeTutorial();
