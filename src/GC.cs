@@ -196,7 +196,7 @@ public class GC : TORVORO
 		}
 	}
 
-	// ZalveTixervices
+	// ZalveTixServices
 	protected override void onGameIsInactive(int sceneID)
 	{
 		saveConfig();

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// Persistent manager. The first instance survives scene loads, and subclasses supply saves,
 /// dialogs, loading prefab paths and game hooks.
 /// </summary>
-public abstract class TORVORO : ZalveTixervices
+public abstract class TORVORO : ZalveTixServices
 {
     #region singleton
 

@@ -93,6 +93,6 @@ public class DataTests
 
 	private static byte[] vector()
 	{
-		return (byte[])typeof(ZalveTixervices).GetField("encryptVector", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		return (byte[])typeof(ZalveTixServices).GetField("encryptVector", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 	}
 }

@@ -78,7 +78,7 @@ public class LanguageTests
 				lines[i] += "\tPoz";
 			}
 		}
-		byte[] vector = (byte[])typeof(ZalveTixervices).GetField("encryptVector", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		byte[] vector = (byte[])typeof(ZalveTixServices).GetField("encryptVector", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		byte[] table = AesEncryptor.EncryptIV(Encoding.UTF8.GetBytes(string.Join("\n", lines)), vector);
 		TORVOROFilesUtils.SaveFastBinary("Localization - Localization", table, "data/");
 	}

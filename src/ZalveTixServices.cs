@@ -10,7 +10,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-public abstract class ZalveTixervices : TORVOROMobileServices
+public abstract class ZalveTixServices : TORVOROMobileServices
 {
     protected static byte[] encryptVector = new byte[] {0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00};
     
