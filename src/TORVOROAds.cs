@@ -281,11 +281,11 @@ public abstract class TORVOROAds : MonoBehaviour {
             lastAdsID = 0;
         }
 
-        bool returnObj = _adsList[lastAdsID].onShowNormalAds();
+        bool isShown = _adsList[lastAdsID].onShowNormalAds();
 
-        TORVOROBaseAbstract.d("Try to show ads with id: " + lastAdsID + " is visible: " + returnObj);
+        TORVOROBaseAbstract.d("Try to show ads with id: " + lastAdsID + " is visible: " + isShown);
 
-        if (returnObj) {
+        if (isShown) {
             updateAdsShowingTime();
             return true;
         }
@@ -294,9 +294,9 @@ public abstract class TORVOROAds : MonoBehaviour {
         // If the rotated provider fails, all providers are tried from index 0, that one included;
         // the first success becomes the new rotation position.
         for (int i = 0; i < _adsList.Length; i++) {
-            bool returnObjTemp = _adsList[i].onShowNormalAds();
+            bool isFallbackShown = _adsList[i].onShowNormalAds();
 
-            if (returnObjTemp) {
+            if (isFallbackShown) {
                 updateAdsShowingTime();
                 lastAdsID = i;
                 return true;
