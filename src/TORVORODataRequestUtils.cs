@@ -117,7 +117,7 @@ public class TORVORODataRequestUtils {
 	        //Set type to POST  
 	        request.ContentType = "application/x-www-form-urlencoded";  
 	        request.Method = "POST";  
-	        request.Timeout = (int)TORVOROConst.serverTimeOut;
+	        request.Timeout = TORVOROConst.serverTimeOut;
 	          
 	        //Create the data we want to send  
 	        StringBuilder data = new StringBuilder();  
