@@ -32,8 +32,8 @@ public class TORVOROFeedback:MonoBehaviour
 	private string formatDate(Int64 seconds)
 	{
 		System.DateTime epoch = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		System.DateTime DateTime = epoch.AddSeconds(seconds).ToLocalTime();
-		return DateTime.ToString("yyyy-MM-dd hh:mm:ss");
+		System.DateTime localTime = epoch.AddSeconds(seconds).ToLocalTime();
+		return localTime.ToString("yyyy-MM-dd hh:mm:ss");
 	}
 
 	private string getText(OnFeedbackDelegate feedbackDelegate)
