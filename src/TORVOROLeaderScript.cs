@@ -155,10 +155,10 @@ public class TORVOROLeaderScript : MonoBehaviour {
 		}
 	}
 
-	private void SmallPhotoLoaded (Texture2D obj) {
+	private void SmallPhotoLoaded (Texture2D photo) {
 
-		if (obj != null) {
-			playerIco.sprite2D = Sprite.Create(obj, new Rect(0, 0, obj.width, obj.height), new Vector2(0.5f, 0.5f));
+		if (photo != null) {
+			playerIco.sprite2D = Sprite.Create(photo, new Rect(0, 0, photo.width, photo.height), new Vector2(0.5f, 0.5f));
 
 		} else {
 			playerIco.sprite2D = defaultIco;
