@@ -312,8 +312,7 @@ public abstract class TORVOROMobileServices : TORVOROBaseAbstract
             return null;
         }
 
-        UM_Score score = board.GetCurrentPlayerScore (UM_TimeSpan.ALL_TIME, UM_CollectionType.GLOBAL_TOP);
-        return score;
+        return board.GetCurrentPlayerScore (UM_TimeSpan.ALL_TIME, UM_CollectionType.GLOBAL_TOP);
 	}
 
 	private void HandleActionScoreSubmitted (UM_LeaderboardResult res)
