@@ -353,8 +353,7 @@ public class TORVOROOurAds : MonoBehaviour
 				{
 					using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.UTF8)) 
 					{
-						string strResponse = sr.ReadToEnd();
-						return strResponse;
+						return sr.ReadToEnd();
 					}
 				} 
 				else 
