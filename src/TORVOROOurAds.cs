@@ -10,10 +10,10 @@ public class TORVOROOneAdObject
 	public string name;
 	public string link;
 
-	public TORVOROOneAdObject(JsonObject obj)
+	public TORVOROOneAdObject(JsonObject adJson)
 	{
-		link = (string)obj["android"];
-		name = (string)obj["name"];
+		link = (string)adJson["android"];
+		name = (string)adJson["name"];
 	}
 }
 
