@@ -12,9 +12,7 @@ public class TORVOROUnity : TORVOROAdsBase
 
 	void Start()
 	{
-		string gameId = null;
-		
-		gameId = androidGameId;
+		string gameId = androidGameId;
 
 		// An empty game id is not null, so initialization is still tried with it.
 		if (gameId == null) return;
@@ -48,9 +46,7 @@ public class TORVOROUnity : TORVOROAdsBase
 		// check initialization...
 		if (!Advertisement.isInitialized)
 		{
-			var gameId = string.Empty;
-			gameId = androidGameId;
-			Advertisement.Initialize(gameId, testMode);
+			Advertisement.Initialize(androidGameId, testMode);
 			return false;
 		}
 		
