@@ -3,7 +3,7 @@ using UnityEngine;
 public class LeaderboardsUtils
 {
 	static DelegateOnFinishAction doLBSkiF;
-	static DelegateOnFinishAction doGoldF;
+	static DelegateOnFinishAction doDiamondsF;
 	static DelegateOnFinishAction doMinF;
 
 	public LeaderboardsUtils ()
@@ -56,7 +56,7 @@ public class LeaderboardsUtils
 
             TORVOROBaseAbstract.d("Leaderboards sending " + GameCenter.skiLeaderboardsTable[2] + "...");
             GC.get().submitScoreFor(GameCenter.skiLeaderboardsTable[2], GC.game().diamonds, 
-                doGoldF = (returnData2) =>
+                doDiamondsF = (returnData2) =>
             {
                 TORVOROBaseAbstract.d("Leaderboards sending " + GameCenter.skiLeaderboardsTable[1] + "...");
                 GC.get().submitScoreFor(GameCenter.skiLeaderboardsTable[1], GC.game().foundMinerals,
