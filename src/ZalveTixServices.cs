@@ -86,8 +86,6 @@ public abstract class ZalveTixServices : TORVOROMobileServices
 			return;
 		}
 
-        int num = SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.AvailableGameSaves.Count;
-
 		GP_SnapshotMeta youngestSave = null;
 		foreach (var item in SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.AvailableGameSaves) {
 			if (youngestSave == null) { 
