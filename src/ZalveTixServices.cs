@@ -168,13 +168,13 @@ public abstract class ZalveTixServices : TORVOROMobileServices
 
         try
         {
-            byte[] array = getNewOnlineSaveArray(gameConfig.saveSync);
+            byte[] saveBytes = getNewOnlineSaveArray(gameConfig.saveSync);
 
-            TORVOROBaseAbstract.i ("(" + gameConfig.saveSync + ")Saving data... please wait (" + array + ")");
+            TORVOROBaseAbstract.i ("(" + gameConfig.saveSync + ")Saving data... please wait (" + saveBytes + ")");
 
-            string who = "(v" + gameConfig.saveSync + ")Modified data at: " + DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
+            string description = "(v" + gameConfig.saveSync + ")Modified data at: " + DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
 
-            Singleton<GooglePlaySavedGamesManager>.Instance.CreateNewSnapshot(gameSaveName, who, texForSave, array, gameConfig.saveSync);
+            Singleton<GooglePlaySavedGamesManager>.Instance.CreateNewSnapshot(gameSaveName, description, texForSave, saveBytes, gameConfig.saveSync);
         }
         catch {
             TORVOROBaseAbstract.w ("exception in saveOnlineGameState");
