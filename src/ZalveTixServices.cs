@@ -242,14 +242,14 @@ public abstract class ZalveTixServices : TORVOROMobileServices
         if (!TORVOROConst.isRelease && leaderboardScoreList != null) {
             for (int i = 0; i < leaderboardScoreList.Count; i++)
             {
-                UM_Score board1 = (UM_Score)leaderboardScoreList[i];
-                string t = "YES";
+                UM_Score score = leaderboardScoreList[i];
+                string photoExists = "YES";
 
-                if (board1.Player.SmallPhoto == null) {
-                    t = "NO";
+                if (score.Player.SmallPhoto == null) {
+                    photoExists = "NO";
                 }
 
-                TORVOROBaseAbstract.d ("SCORE: " + board1.Player.Name + "(" + board1.Player.PlayerId + ") - " + board1.LongScore + "\nPHOTO EXIST: " + t);
+                TORVOROBaseAbstract.d ("SCORE: " + score.Player.Name + "(" + score.Player.PlayerId + ") - " + score.LongScore + "\nPHOTO EXIST: " + photoExists);
             }
         }
         } catch(Exception e) {
