@@ -465,13 +465,13 @@ public abstract class ZalveTixServices : TORVOROMobileServices
                 return;
             }
             
-            JsonObject jssONObject = (JsonObject)JsonNode.ParseJsonString(TORVOROConst.dataString);
-            if (jssONObject == null)
+            JsonObject dataJson = (JsonObject)JsonNode.ParseJsonString(TORVOROConst.dataString);
+            if (dataJson == null)
             {
                 return;
             }
 
-            JsonObject configurations = (JsonObject)jssONObject["data"];
+            JsonObject configurations = (JsonObject)dataJson["data"];
 
             recParseJSON(configurations, dataGame);
         }
@@ -479,7 +479,7 @@ public abstract class ZalveTixServices : TORVOROMobileServices
         {
             if (ex != null)
             {
-                TORVOROBaseAbstract.e(string.Empty.ToString() + ex.Message);
+                TORVOROBaseAbstract.e(string.Empty + ex.Message);
             }
         }
     }
