@@ -504,7 +504,7 @@ public abstract class ZalveTixServices : TORVOROMobileServices
         }
     }
 
-    protected void recParseJSON(JsonObject array, TORVOROData mainData, string parentName = "")
+    protected void recParseJSON(JsonObject json, TORVOROData mainData, string parentName = "")
     {
 
     }
