@@ -447,13 +447,13 @@ public abstract class ZalveTixServices : TORVOROMobileServices
         if (!TORVOROFilesUtils.ExistSave ("Localization - Localization", "data/")) {
             return;
         }
-        byte[] array = TORVOROFilesUtils.LoadFastBinary("Localization - Localization", "data/");
+        byte[] encrypted = TORVOROFilesUtils.LoadFastBinary("Localization - Localization", "data/");
 
-        if (array == null) {
+        if (encrypted == null) {
             return;
         }
 
-        TORVOROConst.localizableBytes = AesEncryptor.DecryptIV(array, encryptVector);
+        TORVOROConst.localizableBytes = AesEncryptor.DecryptIV(encrypted, encryptVector);
     }
 
     public void loadData()
