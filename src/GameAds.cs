@@ -20,8 +20,8 @@ public class GameAds : TORVOROAds {
 			if (gameSessions < TORVOROConst.gameSessionToNextAds)
 				return true;
 
-			long current_time = getTimeInMsSinceLastShow();
-			if (current_time < TORVOROConst.timeBetweenAdsInMs)
+			long timeSinceLastShow = getTimeInMsSinceLastShow();
+			if (timeSinceLastShow < TORVOROConst.timeBetweenAdsInMs)
 				return true;
 		}
 		
