@@ -10,10 +10,10 @@ public class TORVOROOneAdObject
 	public string name;
 	public string link;
 
-	public TORVOROOneAdObject(JsonObject obj)
+	public TORVOROOneAdObject(JsonObject adJson)
 	{
-		link = (string)obj["android"];
-		name = (string)obj["name"];
+		link = (string)adJson["android"];
+		name = (string)adJson["name"];
 	}
 }
 
@@ -353,8 +353,7 @@ public class TORVOROOurAds : MonoBehaviour
 				{
 					using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.UTF8)) 
 					{
-						string strResponse = sr.ReadToEnd();
-						return strResponse;
+						return sr.ReadToEnd();
 					}
 				} 
 				else 

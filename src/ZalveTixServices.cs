@@ -10,7 +10,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-public abstract class ZalveTixervices : TORVOROMobileServices
+public abstract class ZalveTixServices : TORVOROMobileServices
 {
     protected static byte[] encryptVector = new byte[] {0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00};
     
@@ -85,8 +85,6 @@ public abstract class ZalveTixervices : TORVOROMobileServices
 			TORVOROBaseAbstract.w ("No saves available");
 			return;
 		}
-
-        int num = SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.AvailableGameSaves.Count;
 
 		GP_SnapshotMeta youngestSave = null;
 		foreach (var item in SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.AvailableGameSaves) {
@@ -170,13 +168,13 @@ public abstract class ZalveTixervices : TORVOROMobileServices
 
         try
         {
-            byte[] array = getNewOnlineSaveArray(gameConfig.saveSync);
+            byte[] saveBytes = getNewOnlineSaveArray(gameConfig.saveSync);
 
-            TORVOROBaseAbstract.i ("(" + gameConfig.saveSync + ")Saving data... please wait (" + array + ")");
+            TORVOROBaseAbstract.i ("(" + gameConfig.saveSync + ")Saving data... please wait (" + saveBytes + ")");
 
-            string who = "(v" + gameConfig.saveSync + ")Modified data at: " + DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
+            string description = "(v" + gameConfig.saveSync + ")Modified data at: " + DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
 
-            Singleton<GooglePlaySavedGamesManager>.Instance.CreateNewSnapshot(gameSaveName, who, texForSave, array, gameConfig.saveSync);
+            Singleton<GooglePlaySavedGamesManager>.Instance.CreateNewSnapshot(gameSaveName, description, texForSave, saveBytes, gameConfig.saveSync);
         }
         catch {
             TORVOROBaseAbstract.w ("exception in saveOnlineGameState");
@@ -244,14 +242,14 @@ public abstract class ZalveTixervices : TORVOROMobileServices
         if (!TORVOROConst.isRelease && leaderboardScoreList != null) {
             for (int i = 0; i < leaderboardScoreList.Count; i++)
             {
-                UM_Score board1 = (UM_Score)leaderboardScoreList[i];
-                string t = "YES";
+                UM_Score score = leaderboardScoreList[i];
+                string photoExists = "YES";
 
-                if (board1.Player.SmallPhoto == null) {
-                    t = "NO";
+                if (score.Player.SmallPhoto == null) {
+                    photoExists = "NO";
                 }
 
-                TORVOROBaseAbstract.d ("SCORE: " + board1.Player.Name + "(" + board1.Player.PlayerId + ") - " + board1.LongScore + "\nPHOTO EXIST: " + t);
+                TORVOROBaseAbstract.d ("SCORE: " + score.Player.Name + "(" + score.Player.PlayerId + ") - " + score.LongScore + "\nPHOTO EXIST: " + photoExists);
             }
         }
         } catch(Exception e) {
@@ -449,13 +447,13 @@ public abstract class ZalveTixervices : TORVOROMobileServices
         if (!TORVOROFilesUtils.ExistSave ("Localization - Localization", "data/")) {
             return;
         }
-        byte[] array = TORVOROFilesUtils.LoadFastBinary("Localization - Localization", "data/");
+        byte[] encrypted = TORVOROFilesUtils.LoadFastBinary("Localization - Localization", "data/");
 
-        if (array == null) {
+        if (encrypted == null) {
             return;
         }
 
-        TORVOROConst.localizableBytes = AesEncryptor.DecryptIV(array, encryptVector);
+        TORVOROConst.localizableBytes = AesEncryptor.DecryptIV(encrypted, encryptVector);
     }
 
     public void loadData()
@@ -467,13 +465,13 @@ public abstract class ZalveTixervices : TORVOROMobileServices
                 return;
             }
             
-            JsonObject jssONObject = (JsonObject)JsonNode.ParseJsonString(TORVOROConst.dataString);
-            if (jssONObject == null)
+            JsonObject dataJson = (JsonObject)JsonNode.ParseJsonString(TORVOROConst.dataString);
+            if (dataJson == null)
             {
                 return;
             }
 
-            JsonObject configurations = (JsonObject)jssONObject["data"];
+            JsonObject configurations = (JsonObject)dataJson["data"];
 
             recParseJSON(configurations, dataGame);
         }
@@ -481,7 +479,7 @@ public abstract class ZalveTixervices : TORVOROMobileServices
         {
             if (ex != null)
             {
-                TORVOROBaseAbstract.e(string.Empty.ToString() + ex.Message);
+                TORVOROBaseAbstract.e(string.Empty + ex.Message);
             }
         }
     }
@@ -506,7 +504,7 @@ public abstract class ZalveTixervices : TORVOROMobileServices
         }
     }
 
-    protected void recParseJSON(JsonObject array, TORVOROData mainData, string parentName = "")
+    protected void recParseJSON(JsonObject json, TORVOROData mainData, string parentName = "")
     {
 
     }
