@@ -56,6 +56,6 @@ public static class Scenes
 
 	public static bool cityStarted()
 	{
-		return CitySC.get() != null && ZalveTixceneController.mainGameState == ZalveTixtatus.GameRun;
+		return CitySC.get() != null && ZalveTixSceneController.mainGameState == ZalveTixStatus.GameRun;
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Scene controller for the city hub. The single live instance is kept in a static set in Awake, so
 /// get() returns null until this scene has been awakened.
 /// </summary>
-public class CitySC : ZalveTixceneController {
+public class CitySC : ZalveTixSceneController {
 	protected static CitySC instance = null;
 
 	public Animator counterAnimator;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DefaultValues : ZalveTixettings {
+public class DefaultValues : ZalveTixSettings {
     public static int SKIP_STORY = 0;
     /// <summary>
     /// Components lie in 0..1 and are multiples of 1/256, for example 0.6796875 = 174/256.

@@ -185,7 +185,7 @@ public class DiggerMove : MonoBehaviour
 		{
 			return;
 		}
-		if(ZalveTixceneController.mainGameState != ZalveTixtatus.GameRun)
+		if(ZalveTixSceneController.mainGameState != ZalveTixStatus.GameRun)
 		{
 			return;
 		}

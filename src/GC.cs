@@ -205,7 +205,7 @@ public class GC : TORVORO
 
 	protected override bool onGameIsActive(int sceneId)
 	{
-		return ZalveTixceneController.mainGameState != ZalveTixtatus.GamePause;
+		return ZalveTixSceneController.mainGameState != ZalveTixStatus.GamePause;
 	}
 
 	protected override byte[] getOnlineSave()

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Controller for the mining scene. The file name differs from the class name.
 /// </summary>
-public class GameSC : ZalveTixceneController {
+public class GameSC : ZalveTixSceneController {
 	protected static GameSC instance = null;
 
 	private void gameStarted() {

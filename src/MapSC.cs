@@ -2,7 +2,7 @@ using System;
 
 using UnityEngine;
 
-public class MapSC : ZalveTixceneController {
+public class MapSC : ZalveTixSceneController {
 	protected static MapSC instance = null;
 	
 	private MapUI mapUI = null;

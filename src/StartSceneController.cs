@@ -1,5 +1,5 @@
 using System;
-public class StartSceneController : ZalveTixceneController
+public class StartSceneController : ZalveTixSceneController
 {
 	private static StartSceneController instance = null;
 

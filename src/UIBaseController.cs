@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Shared base for in-game controllers. It owns the game panel and the top counters.
 /// </summary>
-public abstract class UIBaseController : ZalveTixceneController {
+public abstract class UIBaseController : ZalveTixSceneController {
 	protected GameGUI gameUI;
 	public GameObject globalUIObj;
 	public TORVOROCounterScript[] counters;

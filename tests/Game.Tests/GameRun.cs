@@ -88,7 +88,7 @@ public static class GameRun
 		typeof(PlayerController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		typeof(TutorialController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		typeof(FactoryWorldEarthSprite).GetField("_world", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		ZalveTixceneController.mainGameState = ZalveTixtatus.GameNone;
+		ZalveTixSceneController.mainGameState = ZalveTixStatus.GameNone;
 		TORVOROConst.isClosing = false;
 		GC.setCityDigger(GameProgress.START_DIGGER);
 		Engine.realTime = true;

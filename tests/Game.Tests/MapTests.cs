@@ -6,7 +6,7 @@ public class MapTests
 {
 	private static bool mapStarted()
 	{
-		return MapSC.get() != null && SceneManager.GetActiveScene().buildIndex == 3 && ZalveTixceneController.mainGameState == ZalveTixtatus.GameRun;
+		return MapSC.get() != null && SceneManager.GetActiveScene().buildIndex == 3 && ZalveTixSceneController.mainGameState == ZalveTixStatus.GameRun;
 	}
 
 	private static void openMapOfNewGame(System.Action<SaveWorld> change = null, int worldPart = 0)

@@ -57,7 +57,7 @@ public class SettingsTests
 		GameRun.startCity();
 		PlayerController.get().newGame((World)0, 0, MapWorldType.single_normal, 0);
 		GC.get().onLoadScene(3, true);
-		Assert.True(GameRun.runUntil(() => MapSC.get() != null && ZalveTixceneController.mainGameState == ZalveTixtatus.GameRun, 120));
+		Assert.True(GameRun.runUntil(() => MapSC.get() != null && ZalveTixSceneController.mainGameState == ZalveTixStatus.GameRun, 120));
 		Assert.True(GameRun.tap(MapUI.create(), "btnPause"));
 		PauseGUI pause = PauseGUI.create();
 		Assert.True(pause.gameObject.activeSelf);
@@ -110,7 +110,7 @@ public class SettingsTests
 
 		Assert.True(GameRun.tap(pause, "btnContinue"));
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(ZalveTixtatus.GameRun, ZalveTixceneController.mainGameState);
+		Assert.Equal(ZalveTixStatus.GameRun, ZalveTixSceneController.mainGameState);
 		Assert.True(UIController.getUI().isGameUIOpened());
 		Assert.Equal(0, Engine.exceptionCount);
 	}

@@ -1,7 +1,7 @@
 /// <summary>
 /// State of the scene in play; the digger moves only while it is GameRun.
 /// </summary>
-public enum ZalveTixtatus
+public enum ZalveTixStatus
 {
 	GameNone,
 	GameRun,

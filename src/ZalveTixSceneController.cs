@@ -5,9 +5,9 @@ using UnityEngine;
 /// then starts it through startGame, and pauseGame/resumeGame move it between the states of
 /// mainGameState, calling the matching hook. Leaving the scene ends it.
 /// </summary>
-public abstract class ZalveTixceneController : MonoBehaviour
+public abstract class ZalveTixSceneController : MonoBehaviour
 {
-	public static ZalveTixtatus mainGameState = ZalveTixtatus.GameNone;
+	public static ZalveTixStatus mainGameState = ZalveTixStatus.GameNone;
 
 	public string CtrlID;
 
@@ -40,27 +40,27 @@ public abstract class ZalveTixceneController : MonoBehaviour
 
 	public void startGame()
 	{
-		mainGameState = ZalveTixtatus.GameRun;
+		mainGameState = ZalveTixStatus.GameRun;
 		start();
 	}
 
 	public void pauseGame()
 	{
-		mainGameState = ZalveTixtatus.GamePause;
+		mainGameState = ZalveTixStatus.GamePause;
 		Time.timeScale = 0;
 		pause();
 	}
 
 	public void resumeGame()
 	{
-		mainGameState = ZalveTixtatus.GameRun;
+		mainGameState = ZalveTixStatus.GameRun;
 		Time.timeScale = 1;
 		resume();
 	}
 
 	private void OnDestroy()
 	{
-		mainGameState = ZalveTixtatus.GameEnd;
+		mainGameState = ZalveTixStatus.GameEnd;
 		end();
 	}
 }
