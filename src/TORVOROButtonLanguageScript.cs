@@ -23,9 +23,9 @@ public class TORVOROButtonLanguageScript : TORVOROButtonBaseScript {
 		}
 
 		onSetFlag (languageID);
-		UIButton button_1 = GetComponent<UIButton>();
-		if (button_1 != null) {
-			EventDelegate.Add(button_1.onClick, this.onChangeLanguage);
+		UIButton button = GetComponent<UIButton>();
+		if (button != null) {
+			EventDelegate.Add(button.onClick, this.onChangeLanguage);
 		}
 	}
 	

@@ -24,9 +24,9 @@ public class TORVOROButtonSmallLanguageScript : MonoBehaviour {
 			spriteFlag.sprite2D = null;
 		}
 		
-		UIButton button_1 = GetComponent<UIButton>();
+		UIButton button = GetComponent<UIButton>();
 		// Requires a UIButton on the same object; without one this throws.
-		EventDelegate.Add(button_1.onClick, this.onChangeLanguage);
+		EventDelegate.Add(button.onClick, this.onChangeLanguage);
 	}
 
 	public void onChangeLanguage() {
