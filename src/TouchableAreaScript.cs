@@ -18,13 +18,11 @@ public class TouchableAreaScript : MonoBehaviour
 	{
 		// Scales screen pixels to the 1024x768 reference layout; on a 2048-wide screen x becomes
 		// 0.5.
-		float x = 1024f / (float)UICamera.mainCamera.pixelWidth;
-		float y = 768f / (float)UICamera.mainCamera.pixelHeight;
+		float x = 1024f / UICamera.mainCamera.pixelWidth;
+		float y = 768f / UICamera.mainCamera.pixelHeight;
 		scaleCamera = new Vector2(x, y);
 		// Fixed factors mapping the reference layout onto the mask texture's own pixel size.
-		float x2 = 0.9174312f;
-		float y2 = 0.92348284f;
-		scaleTexture = new Vector2(x2, y2);
+		scaleTexture = new Vector2(0.9174312f, 0.92348284f);
 	}
 
 	private void OnPress(bool touch)
@@ -37,17 +35,17 @@ public class TouchableAreaScript : MonoBehaviour
 
 	private void Update()
 	{
-		Vector2 vector = UICamera.mainCamera.WorldToScreenPoint(movableObject.transform.position);
-		Vector2 vector2 = UICamera.mainCamera.WorldToScreenPoint(base.transform.position);
-		vector2 = vector - vector2;
+		Vector2 movablePos = UICamera.mainCamera.WorldToScreenPoint(movableObject.transform.position);
+		Vector2 posInArea = UICamera.mainCamera.WorldToScreenPoint(base.transform.position);
+		posInArea = movablePos - posInArea;
 		// Only positions above and right of this area's origin map onto the texture.
-		if (!(vector2.x < 0f) && !(vector2.y < 0f))
+		if (!(posInArea.x < 0f) && !(posInArea.y < 0f))
 		{
-			vector2 = new Vector2(vector2.x * scaleCamera.x, vector2.y * scaleCamera.y);
-			vector2 = new Vector2(vector2.x * scaleTexture.x, vector2.y * scaleTexture.y);
+			posInArea = new Vector2(posInArea.x * scaleCamera.x, posInArea.y * scaleCamera.y);
+			posInArea = new Vector2(posInArea.x * scaleTexture.x, posInArea.y * scaleTexture.y);
 			// Limits reads to a 600x350 region of the texture; a red channel above 0.7 marks a
 			// hit.
-			if (!(vector2.x >= 600f) && !(vector2.y >= 350f) && mainSprite.GetPixel((int)vector2.x, (int)vector2.y).r > 0.7f)
+			if (!(posInArea.x >= 600f) && !(posInArea.y >= 350f) && mainSprite.GetPixel((int)posInArea.x, (int)posInArea.y).r > 0.7f)
 			{
 				onEnd();
 			}
