@@ -10,21 +10,21 @@ public class DialogUtils
 
 	public static void showTooltip(string textToShow)
 	{
-		TORVOROToolTipInterface torvoRoToolTipInterface = TORVORODialog.CreateViewAsTooltip<TORVOROToolTipInterface>("Prefab/tooltipWithText");
-		torvoRoToolTipInterface.destroyOnHide = true;
-		torvoRoToolTipInterface.onShowAsTooltipStatic(textToShow);
+		TORVOROToolTipInterface tooltip = TORVORODialog.CreateViewAsTooltip<TORVOROToolTipInterface>("Prefab/tooltipWithText");
+		tooltip.destroyOnHide = true;
+		tooltip.onShowAsTooltipStatic(textToShow);
 	}
 
 	public static void showTopTooltip(string text, int hideTimer = 1000)
 	{
 		// Shown as a dialog rather than a tooltip so it can be hidden by timer; the default is
 		// 1000 ms.
-		TORVORODialogBase torvoRoDialogBase = TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/oneLineTootlip", string.Empty, text);
-		torvoRoDialogBase.destroyOnHide = true;
+		TORVORODialogBase dialog = TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/oneLineTootlip", string.Empty, text);
+		dialog.destroyOnHide = true;
 		// Timer runs on the GC object, so it still fires after the caller is destroyed.
 		TORVOROThread.onPostStart(GC.get(), hideTimer, delegate
 		{
-			torvoRoDialogBase.onHide();
+			dialog.onHide();
 		});
 	}
 
@@ -66,33 +66,33 @@ public class DialogUtils
 
 	public static void showDialogYesNo(string message, string title, DelegateOnDialogClicked delegateForDialog)
 	{
-		TORVORODialogBase torvoRoDialogBase = TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO", title, message);
-		torvoRoDialogBase.setStateForButtonNO();
-		torvoRoDialogBase.setStateForButtonOK();
-		torvoRoDialogBase.setStateForTitle();
-		torvoRoDialogBase.destroyOnHide = true;
-		torvoRoDialogBase.setDelegate(delegateForDialog);
+		TORVORODialogBase dialog = TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO", title, message);
+		dialog.setStateForButtonNO();
+		dialog.setStateForButtonOK();
+		dialog.setStateForTitle();
+		dialog.destroyOnHide = true;
+		dialog.setDelegate(delegateForDialog);
 	}
 
 	public static void showDialogYes(DelegateOnDialogClicked delegateForDialog, string text)
 	{
 		// The same text is passed as title and message, but the title is hidden, so only the
 		// message shows.
-		TORVORODialogBase torvoRoDialogBase = TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO", text, text);
-		torvoRoDialogBase.setStateForButtonNO(false);
-		torvoRoDialogBase.setStateForButtonOK();
-		torvoRoDialogBase.setStateForTitle(false);
-		torvoRoDialogBase.destroyOnHide = true;
-		torvoRoDialogBase.setDelegate(delegateForDialog);
+		TORVORODialogBase dialog = TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO", text, text);
+		dialog.setStateForButtonNO(false);
+		dialog.setStateForButtonOK();
+		dialog.setStateForTitle(false);
+		dialog.destroyOnHide = true;
+		dialog.setDelegate(delegateForDialog);
 	}
 
 	public static void showOKDialog(string message, string title, DelegateOnDialogClicked dialogDel)
 	{
-		TORVORODialogBase torvoRoDialogBase = TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO", title, message);
-		torvoRoDialogBase.setStateForButtonNO(false);
-		torvoRoDialogBase.setStateForButtonOK();
-		torvoRoDialogBase.setStateForTitle(false);
-		torvoRoDialogBase.destroyOnHide = true;
-		torvoRoDialogBase.setDelegate(dialogDel);
+		TORVORODialogBase dialog = TORVORODialog.ShowDialog<TORVORODialogBase>("Prefab/Dialogs/DialogAutoOKNO", title, message);
+		dialog.setStateForButtonNO(false);
+		dialog.setStateForButtonOK();
+		dialog.setStateForTitle(false);
+		dialog.destroyOnHide = true;
+		dialog.setDelegate(dialogDel);
 	}
 }
