@@ -6,8 +6,6 @@ using UnityEngine;
 /// </summary>
 public class DialogUtils
 {
-	private static DelegateOnDialogClicked ol;
-
 	public static void showTooltip(string textToShow)
 	{
 		TORVOROToolTipInterface tooltip = TORVORODialog.CreateViewAsTooltip<TORVOROToolTipInterface>("Prefab/tooltipWithText");
