@@ -78,17 +78,17 @@ public class StartStopParticleScript : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int aliveCount = 0;
 		for (int i = 0; i < particles.Length; i++)
 		{
 			if (particles[i].IsAlive())
 			{
-				num++;
+				aliveCount++;
 			}
 		}
 		// Fires only when no system is alive, then clears the delegate so it runs once per
 		// playParticles call.
-		if (num == 0)
+		if (aliveCount == 0)
 		{
 			if (endDelegate != null)
 			{
