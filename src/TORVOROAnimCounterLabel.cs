@@ -67,13 +67,13 @@ public class TORVOROAnimCounterLabel : TORVOROCounterLabel {
 	public void updateToValue(float toValue) {
 		// The difference is the target minus endValue. Going from 100 to 150 gives 50, so the
 		// label shows "+ 50". Equal values show nothing.
-		float z = toValue - endValue;
-		base.updateValue (z);
+		float difference = toValue - endValue;
+		base.updateValue (difference);
 		
-		if (z > 0) {
-			addTopText ("+ " + ((int) z));
-		} else if (z < 0) {
-			addTopText ("- " + ((int) -z));
+		if (difference > 0) {
+			addTopText ("+ " + ((int) difference));
+		} else if (difference < 0) {
+			addTopText ("- " + ((int) -difference));
 		}
 	}
 		
