@@ -79,10 +79,10 @@ public class TORVOROFontMgr: MonoBehaviour {
                 UILabel      gameLabel  = (UILabel    )listOfLabels[i];
                 if(gameLabel != null && 
                    gameLabel.gameObject != null) {
-						TORVOROFont r = gameLabel.gameObject.GetComponent<TORVOROFont>();
-						if(r != null){
-							r.setNeedRefresh();
-							r.refreshText();
+						TORVOROFont fontScript = gameLabel.gameObject.GetComponent<TORVOROFont>();
+						if(fontScript != null){
+							fontScript.setNeedRefresh();
+							fontScript.refreshText();
 						}
                 }
                 // A null entry throws here, and the empty catch skips it, so one bad label never
