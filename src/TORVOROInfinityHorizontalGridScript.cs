@@ -55,15 +55,15 @@ public class TORVOROInfinityHorizontalGridScript : MonoBehaviour
             return;
         }
 
-       TORVOROButtonBaseScript tmpBtn = getObjectByBtnId(pos);
-		if(tmpBtn == null){
+       TORVOROButtonBaseScript button = getObjectByBtnId(pos);
+		if(button == null){
 			TORVOROBaseAbstract.e("Object for scrolling is null - " + pos);
 			return;
 		}
       
         if (NGUITools.GetActive(this))
         {
-            scrollMain.MoveAbsolute(new Vector3(-tmpBtn.gameObject.transform.position.x, 0f, 0f));
+            scrollMain.MoveAbsolute(new Vector3(-button.gameObject.transform.position.x, 0f, 0f));
             scrollMain.UpdatePosition();
         }
         else
@@ -71,7 +71,7 @@ public class TORVOROInfinityHorizontalGridScript : MonoBehaviour
 		
 			// While the grid is inactive, the move waits 50 ms through TORVOROThread.
 			TORVOROThread.onPostStart(this, 50, ()=>{
-				scrollMain.MoveAbsolute(new Vector3(-tmpBtn.gameObject.transform.position.x, 0f, 0f));
+				scrollMain.MoveAbsolute(new Vector3(-button.gameObject.transform.position.x, 0f, 0f));
                 scrollMain.UpdatePosition();
 				
 			});
@@ -86,13 +86,13 @@ public class TORVOROInfinityHorizontalGridScript : MonoBehaviour
 		return objectList[pos];
 	}
 	
-	public TORVOROButtonBaseScript getObjectByBtnId(int pos){
+	public TORVOROButtonBaseScript getObjectByBtnId(int btnId){
 		for(int i=0;i<startNumberOfItems;i++){
-			TORVOROButtonBaseScript tmpOBJ = getObjectAt(i);
-			if(tmpOBJ == null)
+			TORVOROButtonBaseScript button = getObjectAt(i);
+			if(button == null)
 				continue;
-			if(tmpOBJ.getBtnId() == pos){
-				return tmpOBJ;
+			if(button.getBtnId() == btnId){
+				return button;
 			}
 		}
 		

@@ -36,19 +36,19 @@ public class TORVOROInfinityVerticalGridScript : MonoBehaviour {
 	/// </summary>
 	public void scrollToPosition(int pos) {
 		if(pos == 0) { resetPosition(); return; }
-		TORVOROButtonBaseScript obj = getObjectByBtnId (pos);
-		if (obj == null) {
+		TORVOROButtonBaseScript button = getObjectByBtnId (pos);
+		if (button == null) {
 			TORVOROBaseAbstract.e ("Object for scrolling is null - " + pos);
 			return;
 		}
 
 		// While inactive the move is deferred by 50 so it runs once the object can be positioned.
 		if ( NGUITools.GetActive (this) ) {
-			scrollMain.MoveAbsolute (new Vector3(0, -obj.gameObject.transform.position.y, 0));
+			scrollMain.MoveAbsolute (new Vector3(0, -button.gameObject.transform.position.y, 0));
 			scrollMain.UpdatePosition();
 		} else {
 			TORVOROThread.onPostStart( this, 50, delegate() {
-				scrollMain.MoveAbsolute (new Vector3(0, -obj.gameObject.transform.position.y, 0));
+				scrollMain.MoveAbsolute (new Vector3(0, -button.gameObject.transform.position.y, 0));
 				scrollMain.UpdatePosition();
 			} );
 		}
@@ -63,11 +63,11 @@ public class TORVOROInfinityVerticalGridScript : MonoBehaviour {
 	/// <summary>
 	/// Searches only the pooled rows, so an id outside the currently visible window returns null.
 	/// </summary>
-	public TORVOROButtonBaseScript getObjectByBtnId(int pos) {
+	public TORVOROButtonBaseScript getObjectByBtnId(int btnId) {
 		for (int i = 0; i < startNumberOfItems; ++i) {
-			TORVOROButtonBaseScript obj = getObjectAt (i);
-			if(obj == null) continue;
-			if(obj.getBtnId() == pos) return obj;
+			TORVOROButtonBaseScript button = getObjectAt (i);
+			if(button == null) continue;
+			if(button.getBtnId() == btnId) return button;
 		}
 		return null;
 	}
