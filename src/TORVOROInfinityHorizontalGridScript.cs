@@ -205,7 +205,7 @@ public class TORVOROInfinityHorizontalGridScript : MonoBehaviour
 		
 		for(int i=0;i<startNumberOfItems;i++)
         {
-			var go = (GameObject) Instantiate(oneItem, Vector3.zero, Quaternion.identity);
+			var go = Instantiate(oneItem, Vector3.zero, Quaternion.identity);
             go.SetActive(true);
             go.transform.SetParent(transform);
             go.transform.localScale = Vector3.one;

@@ -175,7 +175,7 @@ public class TORVOROInfinityVerticalGridScript : MonoBehaviour {
 			startNumberOfItems = 4;
 		
 		for (int i = 0; i < startNumberOfItems; i++) {
-			GameObject cellItem = (GameObject) Instantiate( oneItem, Vector3.zero, Quaternion.identity );
+			GameObject cellItem = Instantiate( oneItem, Vector3.zero, Quaternion.identity );
 			cellItem.SetActive (true);
 			cellItem.transform.SetParent( transform );
 			cellItem.transform.localScale = Vector3.one;

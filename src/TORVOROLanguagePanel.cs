@@ -38,7 +38,7 @@ public class TORVOROLanguagePanel : TORVOROGuiPanelInterface, IChooseLanguageInt
 		}
 
 		for (int i = 0; i < size; i++) {
-			GameObject langsButton = (GameObject)Instantiate (oneButtonLang.gameObject);
+			GameObject langsButton = Instantiate (oneButtonLang.gameObject);
 			langsButton.transform.SetParent( gridLangs.transform );
 			// A failing row is logged and still kept in the grid, without text or a flag.
 			try {

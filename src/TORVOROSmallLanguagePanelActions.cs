@@ -33,7 +33,7 @@ public class TORVOROSmallLanguagePanelActions : TORVOROGuiPanelInterface {
 		}
 
 		for (int i = 0; i < size; i++) {
-			GameObject langsButton = (GameObject)Instantiate (oneButtonLang.gameObject);
+			GameObject langsButton = Instantiate (oneButtonLang.gameObject);
 			langsButton.transform.SetParent( gridLangs.transform );
 			TORVOROButtonSmallLanguageScript tmpScript = langsButton.GetComponent<TORVOROButtonSmallLanguageScript> ();
 			tmpScript.parentActions = this;
