@@ -807,13 +807,13 @@ public abstract class TORVORO : ZalveTixervices
             return;
         }
 
-        for (int i_i = 0; i_i < syncTimers.Count; i_i++)
+        for (int i = 0; i < syncTimers.Count; i++)
         {
-            TORVOROSyncThread i = (TORVOROSyncThread)syncTimers[i_i];
+            TORVOROSyncThread syncTimer = (TORVOROSyncThread)syncTimers[i];
 
-            if (i.ID == timer.ID)
+            if (syncTimer.ID == timer.ID)
             {
-                syncTimers.RemoveAt(i_i);
+                syncTimers.RemoveAt(i);
                 return;
             }
         }
@@ -836,9 +836,9 @@ public abstract class TORVORO : ZalveTixervices
     {
         try
         {
-            for (int i_i = 0; i_i < syncTimers.Count; i_i++)
+            for (int i = 0; i < syncTimers.Count; i++)
             {
-                TORVOROSyncThread timer = (TORVOROSyncThread)syncTimers[i_i];
+                TORVOROSyncThread timer = (TORVOROSyncThread)syncTimers[i];
                 if (timer == null)
                 {
                     continue;
@@ -848,7 +848,7 @@ public abstract class TORVORO : ZalveTixervices
                 {
                     // timer is dead - remove from array
                     syncTimers.Remove(timer);
-                    i_i--;
+                    i--;
                 }
             }
         }
