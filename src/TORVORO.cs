@@ -630,8 +630,8 @@ public abstract class TORVORO : ZalveTixervices
             return -1;
         }
 
-        int toRet = _instance.stackUI.Peek();
-        if (toRet == toRemoveID)
+        int topID = _instance.stackUI.Peek();
+        if (topID == toRemoveID)
         {
             _instance.stackPanelUI.Pop();
             return _instance.stackUI.Pop();
