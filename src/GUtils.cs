@@ -45,18 +45,18 @@ public class GUtils
         // longs, then scaled by the percent and truncated to int. With 250 found, 100 needed and 5
         // percent, 250/100 = 2, times 5 gives a 10 percent loss. A zero config value makes the
         // long division throw.
-        float num2 = (int)((minerals_digger_get / (TORVORO.data().getInt("mineralNeedToFindToLostValue", 0)) * TORVORO.data().getFloat("mineralOneTimeLostValueInPercent", 0f)));
-        num2 = 100 - num2;
+        float percent = (int)((minerals_digger_get / (TORVORO.data().getInt("mineralNeedToFindToLostValue", 0)) * TORVORO.data().getFloat("mineralOneTimeLostValueInPercent", 0f)));
+        percent = 100 - percent;
         // Caps the loss so a mineral always keeps at least 10 percent of its base cost; 300 found
         // at 100 needed and 40 percent would give -20, which is raised to 10.
-        if (num2 < 10)
+        if (percent < 10)
         {
-            num2 = 10;
+            percent = 10;
         }
-        num2 /= 100;
+        percent /= 100;
         // Example: a base cost of 1000 with 90 percent left gives 900.
-        long num3 = (long)(mineralCostFor * num2);
-        return (ulong)num3;
+        long mineralValue = (long)(mineralCostFor * percent);
+        return (ulong)mineralValue;
     }
 
     /// <summary>
@@ -187,7 +187,7 @@ public class GUtils
         }
         // Float accumulation: results lose precision above about 16 million and are truncated when
         // cast to ulong.
-        float num = secValue;
+        float money = secValue;
         // Each step uses a rate picked by its index: 40 percent for the first four steps, then 20,
         // 13, 5, 2, 0.5 and finally 0.05 percent. The loop runs n times, so n 1 is handled before
         // it.
@@ -195,36 +195,36 @@ public class GUtils
         {
             if (i < 4)
             {
-                num += num * 0.4f;
+                money += money * 0.4f;
             }
             else if (i < 10)
             {
-                num += num * 0.2f;
+                money += money * 0.2f;
             }
             else if (i < 30)
             {
-                num += num * 0.13f;
+                money += money * 0.13f;
             }
             else if (i < 50)
             {
-                num += num * 0.05f;
+                money += money * 0.05f;
             }
             else if (i < 80)
             {
-                num += num * 0.02f;
+                money += money * 0.02f;
             }
             else if (i < 120)
             {
-                num += num * 0.005f;
+                money += money * 0.005f;
             }
             else
             {
-                num += num * 0.0005f;
+                money += money * 0.0005f;
             }
         }
         prevN = n;
-        prevValue = (ulong)num;
-        return (ulong)num;
+        prevValue = (ulong)money;
+        return (ulong)money;
     }
 
     public static long getRecountedUpdatePrice(long itemPrice)
@@ -479,8 +479,8 @@ public class GUtils
     /* Method for executing some item */
     public static bool executeActionWithId(GameIds id)
     {
-        int id2 = PlayerController.get().getActionNumberForId(id);
-        if (id2 <= 0)
+        int actionCount = PlayerController.get().getActionNumberForId(id);
+        if (actionCount <= 0)
         {
             return false;
         }
@@ -614,29 +614,29 @@ public class GUtils
     private static void useGoldenDrill()
     {
         int actionLevelFor = PlayerController.get().getActionLevelFor(GameIds.Ico_Armor_Water);
-        int num = 2;
+        int charges = 2;
         if (actionLevelFor > 0)
         {
-            num += 2;
+            charges += 2;
         }
         if (actionLevelFor > 1)
         {
-            num += 2;
+            charges += 2;
         }
         if (actionLevelFor > 2)
         {
-            num += 2;
+            charges += 2;
         }
         if (actionLevelFor > 3)
         {
-            num += 2;
+            charges += 2;
         }
         if (actionLevelFor > 4)
         {
-            num += 4;
+            charges += 4;
         }
         FactorySound.factory().playAddShield();
-        PlayerController.get().addAura(GameIds.ActionGoldenDrill, num);
+        PlayerController.get().addAura(GameIds.ActionGoldenDrill, charges);
     }
 
     /// <summary>
@@ -646,29 +646,29 @@ public class GUtils
     private static void useShield(GameIds shieldID)
     {
         int actionLevelFor = PlayerController.get().getActionLevelFor(shieldID - 200);
-        int num = 5;
+        int duration = 5;
 
         if (actionLevelFor > 0)
         {
-            num += 10;
+            duration += 10;
         }
         if (actionLevelFor > 1)
         {
-            num += 15;
+            duration += 15;
         }
         if (actionLevelFor > 2)
         {
-            num += 20;
+            duration += 20;
         }
         if (actionLevelFor > 3)
         {
-            num += 20;
+            duration += 20;
         }
         if (actionLevelFor > 4)
         {
-            num += 50;
+            duration += 50;
         }
-        PlayerController.get().addAura(shieldID, num);
+        PlayerController.get().addAura(shieldID, duration);
     }
 
     /// <summary>
@@ -813,10 +813,10 @@ public class GUtils
         }
         // Teleport cap is 2 plus 2 per capacity level; building is refused once the built count
         // reaches it.
-        int num = PlayerController.get().getActionLevelFor(GameIds.Ico_Capacity_Items) * 2;
-        int num2 = num + 2;
+        int extraTeleports = PlayerController.get().getActionLevelFor(GameIds.Ico_Capacity_Items) * 2;
+        int maxTeleports = extraTeleports + 2;
         int numberOfBuildedTeleports = PlayerController.world().getNumberOfBuildedTeleports();
-        if (num2 <= numberOfBuildedTeleports)
+        if (maxTeleports <= numberOfBuildedTeleports)
         {
             UIController.getUI().pauseGame();
             DialogUtils.showDialogYes(delegate
@@ -1100,13 +1100,13 @@ public class GUtils
         PlayerDiggerSettings playerDiggerSettings = GC.digger(diggerID);
         int levelFor = playerDiggerSettings.getLevelFor(upgradeID);
         int currentLevel = playerDiggerSettings.getCurrentLevel();
-        int num = TORVORO.data().getIArrayValue("maxLevelOfUpdateDependsOnDiggerLevel", currentLevel, 99);
+        int diggerLevelCap = TORVORO.data().getIArrayValue("maxLevelOfUpdateDependsOnDiggerLevel", currentLevel, 99);
         // Cells at or past max level minus 1 are hidden. Those below the current level show as
         // selected, and those at or above the digger-level cap are disabled.
-        int num2 = playerDiggerSettings.getMaxLevelFor(upgradeID) - 1;
+        int shownLevels = playerDiggerSettings.getMaxLevelFor(upgradeID) - 1;
         for (int i = 0; i < levelOne.Length; i++)
         {
-            if (i >= num2)
+            if (i >= shownLevels)
             {
                 levelOne[i].gameObject.SetActive(false);
                 continue;
@@ -1120,7 +1120,7 @@ public class GUtils
             {
                 levelOne[i].refreshAndSelect(false);
             }
-            if (i < num)
+            if (i < diggerLevelCap)
             {
                 levelOne[i].setAsDisabled(false);
             }
