@@ -453,23 +453,23 @@ public class GUtils
     /// <summary>
     /// Same tiers as recountFuelPrice; the parameter is the amount of life needed.
     /// </summary>
-    public static long recountLifePrice(float needFuel)
+    public static long recountLifePrice(float needLife)
     {
-        if (needFuel < 10)
+        if (needLife < 10)
         {
-            return (long)(needFuel * 2);
+            return (long)(needLife * 2);
         }
-        if (needFuel < 50)
+        if (needLife < 50)
         {
-            long pr1 = (long)((needFuel - 10) * 4);
+            long pr1 = (long)((needLife - 10) * 4);
             return pr1 + 20;
         }
-        if (needFuel < 100)
+        if (needLife < 100)
         {
-            long pr1 = (long)((needFuel - 50) * 6);
+            long pr1 = (long)((needLife - 50) * 6);
             return pr1 + 20 + 40;
         }
-        return (long)(needFuel * 12);
+        return (long)(needLife * 12);
     }
     #endregion
 
