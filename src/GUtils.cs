@@ -680,7 +680,7 @@ public class GUtils
         player.setAsImmortal(true);
         TORVOROSyncThread.onPostStart(100, delegate
         {
-            if (!(bool)player)
+            if (!player)
             {
                 return;
             }
@@ -851,7 +851,7 @@ public class GUtils
             PlayerController.get().useActionForId(GameIds.ActionTeleport);
             // Random destination: x from 5 to world width minus 1 (the int overload excludes the
             // max), y 1..3.
-            float x = UnityEngine.Random.Range(5, (int)PlayerController.world().xSize);
+            float x = UnityEngine.Random.Range(5, PlayerController.world().xSize);
             float y = UnityEngine.Random.Range(1, 4);
             InGameController.get().teleportPlayerToCoordinates(x, y);
         }
