@@ -30,6 +30,6 @@ public class FactorySprite : GlobalSprites
 		if (isMineral)
 			return checkAndReturn(worldMinerals, mineralType);
 
-		return checkAndReturn(worldTreasures, mineralType - 31);
+		return checkAndReturn(worldTreasures, mineralType - (int)MineralType.Mineral_Treasure_0);
 	}
 }
