@@ -114,8 +114,7 @@ public abstract class BaseTimerComponent : BaseFieldComponent {
 			isFalling = true;
 			isActivated = true;
 
-			int value = createFalling ();
-			startFallTimer (value);
+			startFallTimer (createFalling ());
 		});
 	}
 
