@@ -630,8 +630,8 @@ public abstract class TORVORO : ZalveTixServices
             return -1;
         }
 
-        int toRet = _instance.stackUI.Peek();
-        if (toRet == toRemoveID)
+        int topID = _instance.stackUI.Peek();
+        if (topID == toRemoveID)
         {
             _instance.stackPanelUI.Pop();
             return _instance.stackUI.Pop();
@@ -807,13 +807,13 @@ public abstract class TORVORO : ZalveTixServices
             return;
         }
 
-        for (int i_i = 0; i_i < syncTimers.Count; i_i++)
+        for (int i = 0; i < syncTimers.Count; i++)
         {
-            TORVOROSyncThread i = (TORVOROSyncThread)syncTimers[i_i];
+            TORVOROSyncThread syncTimer = (TORVOROSyncThread)syncTimers[i];
 
-            if (i.ID == timer.ID)
+            if (syncTimer.ID == timer.ID)
             {
-                syncTimers.RemoveAt(i_i);
+                syncTimers.RemoveAt(i);
                 return;
             }
         }
@@ -836,9 +836,9 @@ public abstract class TORVORO : ZalveTixServices
     {
         try
         {
-            for (int i_i = 0; i_i < syncTimers.Count; i_i++)
+            for (int i = 0; i < syncTimers.Count; i++)
             {
-                TORVOROSyncThread timer = (TORVOROSyncThread)syncTimers[i_i];
+                TORVOROSyncThread timer = (TORVOROSyncThread)syncTimers[i];
                 if (timer == null)
                 {
                     continue;
@@ -848,7 +848,7 @@ public abstract class TORVORO : ZalveTixServices
                 {
                     // timer is dead - remove from array
                     syncTimers.Remove(timer);
-                    i_i--;
+                    i--;
                 }
             }
         }
