@@ -727,7 +727,7 @@ public class DiggerMove : MonoBehaviour
 		);
 
 		// The dig time is derived from the row depth and the golden drill aura.
-		float num = PlayerController.@get().getCountedDigTime((int)fieldY, isGoldenDrill);
+		float digSpeed = PlayerController.@get().getCountedDigTime(fieldY, isGoldenDrill);
 		this.setPlayerPhisicsState(false);
 		this.isFlying = false;
 		this.digger.playDigDown();
@@ -738,7 +738,7 @@ public class DiggerMove : MonoBehaviour
 		}
 		else
 		{
-			belowField.digField(DigDirection.DigDown, num);
+			belowField.digField(DigDirection.DigDown, digSpeed);
 			this.playerObj.startDiggingFieldParticles(DigDirection.DigDown);
 		}
 
@@ -748,15 +748,15 @@ public class DiggerMove : MonoBehaviour
             base.transform.position.z
         );
 
-        // num is used as a rate. The tween and callback last 1/num seconds, so num = 2 gives 0.5 s
-        // and a callback after 500 ms.
-        float num2 = 1f / num;
-        iTweenExtensions.MoveTo(this.playerObj.gameObject, pos, num2, 0f, EaseType.easeOutSine);
+        // digSpeed is used as a rate. The tween and callback last 1/digSpeed seconds, so digSpeed = 2
+        // gives 0.5 s and a callback after 500 ms.
+        float digDuration = 1f / digSpeed;
+        iTweenExtensions.MoveTo(this.playerObj.gameObject, pos, digDuration, 0f, EaseType.easeOutSine);
 		FactorySound.factory().playDigging();
 		// The body is made kinematic after the MoveTo starts, so gravity does not fight the tween.
 		this.playerRigidbody.isKinematic = true;
 
-		TORVOROSyncThread.onPostStart((int)(num2 * 1000f), new RunOnThreadFinish(() => 
+		TORVOROSyncThread.onPostStart((int)(digDuration * 1000f), new RunOnThreadFinish(() => 
 		{
 			// The callback can fire after the Unity object is destroyed. Unity's overloaded ==
 			// makes this null check catch that case.
@@ -837,7 +837,7 @@ public class DiggerMove : MonoBehaviour
 			base.transform.position.z
 		);
 
-		float num = PlayerController.@get().getCountedDigTime((int)fieldY, isGoldenDrill);
+		float digSpeed = PlayerController.@get().getCountedDigTime(fieldY, isGoldenDrill);
 		this.setPlayerPhisicsState(false);
 		this.isFlying = false;
 		this.digger.playDigHorizontal();
@@ -850,12 +850,12 @@ public class DiggerMove : MonoBehaviour
 		{
 			if(isRight)
 			{
-				belowField.digField(DigDirection.DigRight, num);
+				belowField.digField(DigDirection.DigRight, digSpeed);
 				this.playerObj.startDiggingFieldParticles(DigDirection.DigRight);
 			}
 			else
 			{
-				belowField.digField(DigDirection.DigLeft, num);
+				belowField.digField(DigDirection.DigLeft, digSpeed);
 				this.playerObj.startDiggingFieldParticles(DigDirection.DigLeft);
 			}
 		}
@@ -866,12 +866,12 @@ public class DiggerMove : MonoBehaviour
             base.transform.position.z
         );
 
-        float num2 = 1f / num;
-        iTweenExtensions.MoveTo(this.playerObj.gameObject, pos, num2, 0f, EaseType.easeOutSine);
+        float digDuration = 1f / digSpeed;
+        iTweenExtensions.MoveTo(this.playerObj.gameObject, pos, digDuration, 0f, EaseType.easeOutSine);
 		FactorySound.factory().playDigging();
 		this.playerRigidbody.isKinematic = true;
 
-		TORVOROSyncThread.onPostStart((int)(num2 * 1000f), new RunOnThreadFinish(() => 
+		TORVOROSyncThread.onPostStart((int)(digDuration * 1000f), new RunOnThreadFinish(() => 
 		{
 			if(this == null) return;
 			this.stopDigging(fieldX, fieldY, false);
