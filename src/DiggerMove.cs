@@ -249,9 +249,9 @@ public class DiggerMove : MonoBehaviour
 		{
 			y = 0f;
 		}
-		// num keeps the raw vertical input. Down thrust is cancelled below when not rising, but
+		// rawY keeps the raw vertical input. Down thrust is cancelled below when not rising, but
 		// checkDigging still needs to see that down was pressed.
-		float num = y;
+		float rawY = y;
 		if((double)this.playerRigidbody.velocity.y <= 0.0 && (double)y < 0.0)
 		{
 			y = 0f;
@@ -262,14 +262,14 @@ public class DiggerMove : MonoBehaviour
 			// input.
 			this.playerRigidbody.AddForce(new Vector2(x * this.changableSpeedX, y * this.changableSpeedY + this.toAddY));
 			this.checkSpeedAndFlying(x, y);
-			this.checkDigging(x, num);
+			this.checkDigging(x, rawY);
 		}
 		else
 		{
 			x = 0f;
 			y = 0f;
 			// During the post-hit block all input counts as zero, and no digging is checked.
-			num = 0f;
+			rawY = 0f;
 			this.checkSpeedAndFlying(x, y);
 		}
 		this.setFireSoundForFlying(x, y);
@@ -307,26 +307,26 @@ public class DiggerMove : MonoBehaviour
 			maxDriveSpeed *= 0.5f;
 			maxFlySpeed *= 0.5f;
 		}
-		float x2 = this.playerRigidbody.velocity.x;
-		float y2 = this.playerRigidbody.velocity.y;
+		float velocityX = this.playerRigidbody.velocity.x;
+		float velocityY = this.playerRigidbody.velocity.y;
 		if((double)this.playerRigidbody.velocity.x > (double)maxDriveSpeed)
 		{
-			x2 = maxDriveSpeed;
+			velocityX = maxDriveSpeed;
 		}
 		if((double)this.playerRigidbody.velocity.x < (double)(-(double)maxDriveSpeed))
 		{
-			x2 = -maxDriveSpeed;
+			velocityX = -maxDriveSpeed;
 		}
 		if((double)this.playerRigidbody.velocity.y > (double)maxFlySpeed)
 		{
-			y2 = maxFlySpeed;
+			velocityY = maxFlySpeed;
 		}
 		// maxFallSpeed is compared as a lower bound, so it is expected to be negative.
 		if((double)this.playerRigidbody.velocity.y < (double)maxFallSpeed)
 		{
-			y2 = maxFallSpeed;
+			velocityY = maxFallSpeed;
 		}
-		this.playerRigidbody.velocity = new Vector2(x2, y2);
+		this.playerRigidbody.velocity = new Vector2(velocityX, velocityY);
 		this.isDriving = this.drivingFlyingScript.getIsDriving();
 		this.historyMove.Add(this.isDriving);
 
@@ -399,7 +399,7 @@ public class DiggerMove : MonoBehaviour
 		}
 		else
 		{
-			this.digger.updateSpeed(Mathf.Abs(x), y, Mathf.Abs(x2), y2);
+			this.digger.updateSpeed(Mathf.Abs(x), y, Mathf.Abs(velocityX), velocityY);
 		}
 		this.digger.updateBools(this.isDigging, this.isFlying);
 	}
@@ -467,9 +467,9 @@ public class DiggerMove : MonoBehaviour
 					// must have been on the ground steadily and not have just landed.
 					if(this.historyMove.size > 1)
 					{
-						bool item = this.historyMove.buffer[1];
-						bool item2 = this.historyMove.buffer[0];
-						if(!item || !item2)
+						bool lastDriving = this.historyMove.buffer[1];
+						bool earlierDriving = this.historyMove.buffer[0];
+						if(!lastDriving || !earlierDriving)
 						{
 							return;
 						}
@@ -492,19 +492,19 @@ public class DiggerMove : MonoBehaviour
 		{
 			if(direction == DIG_DIRECTION.DIG_DOWN)
 			{
-				float y = this.historySpeed.buffer[0].y;
-				float y2 = this.historySpeed.buffer[1].y;
-				float y3 = this.historySpeed.buffer[2].y;
-				if(y < -2f || y2 < -2f || y3 < -2f)
+				float speedY1 = this.historySpeed.buffer[0].y;
+				float speedY2 = this.historySpeed.buffer[1].y;
+				float speedY3 = this.historySpeed.buffer[2].y;
+				if(speedY1 < -2f || speedY2 < -2f || speedY3 < -2f)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				float num = Math.Abs(this.historySpeed.buffer[0].x);
-				float num2 = Math.Abs(this.historySpeed.buffer[1].x);
-				if(num > 1.5f || num2 > 1.5f)
+				float speedX1 = Math.Abs(this.historySpeed.buffer[0].x);
+				float speedX2 = Math.Abs(this.historySpeed.buffer[1].x);
+				if(speedX1 > 1.5f || speedX2 > 1.5f)
 				{
 					return false;
 				}
@@ -604,9 +604,9 @@ public class DiggerMove : MonoBehaviour
 		}
 		if((byte)mineralId >= 31 && (byte)mineralId <= 45)
 		{
-			long num = PlayerController.@get().playerAddSpecial(mineralId);
+			long treasureValue = PlayerController.@get().playerAddSpecial(mineralId);
 			PlayerController.@get().callUpdateTreasureFindGoal(1);
-			PlayerController.@get().callUpdateMoneyGoal(num);
+			PlayerController.@get().callUpdateMoneyGoal(treasureValue);
 			GC.game().updateTreasureNumber();
 			return;
 		}
