@@ -173,7 +173,7 @@ public class DiggerMove : MonoBehaviour
 		{
 			// Player.playerSpeedY only ever takes a downward (negative) velocity. Upward motion
 			// leaves the previous value.
-			if((double)this.playerRigidbody.velocity.y < 0.0)
+			if(this.playerRigidbody.velocity.y < 0.0)
 			{
 				Player.playerSpeedY = this.playerRigidbody.velocity.y;
 			}
@@ -209,7 +209,7 @@ public class DiggerMove : MonoBehaviour
 	private void inputPlayerAndMove()
 	{
 		// Movement pauses while the congrats toast holds Time.timeScale at 0.
-		if((double)Time.timeScale < 0.1 || this.isDigging)
+		if(Time.timeScale < 0.1 || this.isDigging)
 		{
 			return;
 		}
@@ -252,7 +252,7 @@ public class DiggerMove : MonoBehaviour
 		// rawY keeps the raw vertical input. Down thrust is cancelled below when not rising, but
 		// checkDigging still needs to see that down was pressed.
 		float rawY = y;
-		if((double)this.playerRigidbody.velocity.y <= 0.0 && (double)y < 0.0)
+		if(this.playerRigidbody.velocity.y <= 0.0 && y < 0.0)
 		{
 			y = 0f;
 		}
@@ -302,27 +302,27 @@ public class DiggerMove : MonoBehaviour
 		float maxFallSpeed = PlayerController.@get().getMaxFallSpeed();
 		// With no fuel left, the drive and fly caps are halved. The fall cap stays as it is. For
 		// example, a max drive of 8 becomes 4.
-		if((double)PlayerController.world().activeFuel <= 0.0)
+		if(PlayerController.world().activeFuel <= 0.0)
 		{
 			maxDriveSpeed *= 0.5f;
 			maxFlySpeed *= 0.5f;
 		}
 		float velocityX = this.playerRigidbody.velocity.x;
 		float velocityY = this.playerRigidbody.velocity.y;
-		if((double)this.playerRigidbody.velocity.x > (double)maxDriveSpeed)
+		if(this.playerRigidbody.velocity.x > maxDriveSpeed)
 		{
 			velocityX = maxDriveSpeed;
 		}
-		if((double)this.playerRigidbody.velocity.x < (double)(-(double)maxDriveSpeed))
+		if(this.playerRigidbody.velocity.x < -maxDriveSpeed)
 		{
 			velocityX = -maxDriveSpeed;
 		}
-		if((double)this.playerRigidbody.velocity.y > (double)maxFlySpeed)
+		if(this.playerRigidbody.velocity.y > maxFlySpeed)
 		{
 			velocityY = maxFlySpeed;
 		}
 		// maxFallSpeed is compared as a lower bound, so it is expected to be negative.
-		if((double)this.playerRigidbody.velocity.y < (double)maxFallSpeed)
+		if(this.playerRigidbody.velocity.y < maxFallSpeed)
 		{
 			velocityY = maxFallSpeed;
 		}
@@ -357,7 +357,7 @@ public class DiggerMove : MonoBehaviour
 		}
 		if(!this.isDriving)
 		{
-			if((double)this.playerRigidbody.velocity.y < 0.0)
+			if(this.playerRigidbody.velocity.y < 0.0)
 			{
 				// When falling fast with no input (more than 20% of the fall cap, compared by
 				// magnitude), the horizontal drift is cut to zero.
@@ -372,7 +372,7 @@ public class DiggerMove : MonoBehaviour
 			}
 			else
 			{
-				if((double)this.playerRigidbody.velocity.y > 0.0 && x.Equals(0f))
+				if(this.playerRigidbody.velocity.y > 0.0 && x.Equals(0f))
 				{
 					// When rising above 60% of the fly cap with no horizontal input, the
 					// horizontal speed is cut to zero.
