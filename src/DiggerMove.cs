@@ -595,14 +595,14 @@ public class DiggerMove : MonoBehaviour
 		GC.updateStatsFor(mineralId);
 		// Values 0–30 are minerals and 31–45 are treasures worth money. Special treasures 4 and 5
 		// add nothing here.
-		if((byte)mineralId <= 30)
+		if(mineralId <= MineralType.Mineral_30)
 		{
 			PlayerController.@get().playerAddMineral((byte)mineralId);
 			PlayerController.@get().callUpdateMineralsFindGoal(1);
 			GC.game().updateMineralsNumber();
 			return;
 		}
-		if((byte)mineralId >= 31 && (byte)mineralId <= 45)
+		if(mineralId >= MineralType.Mineral_Treasure_0 && mineralId <= MineralType.Mineral_Treasure_14)
 		{
 			long treasureValue = PlayerController.@get().playerAddSpecial(mineralId);
 			PlayerController.@get().callUpdateTreasureFindGoal(1);
@@ -968,14 +968,14 @@ public class DiggerMove : MonoBehaviour
 			CongratsUI congratsUI = CongratsUI.create();
 			string text = string.Empty;
 			string message = string.Empty;
-			if((byte)this.lastMineral <= 30)
+			if(this.lastMineral <= MineralType.Mineral_30)
 			{
 				text = TORVOROLoc.Get("console_found_new_mineral");
 				message = TextsUtils.getMineralName((byte)this.lastMineral, PlayerController.world().world);
 			}
 			else
 			{
-				if((byte)this.lastMineral >= 31 && (byte)this.lastMineral <= 45)
+				if(this.lastMineral >= MineralType.Mineral_Treasure_0 && this.lastMineral <= MineralType.Mineral_Treasure_14)
 				{
 					text = TORVOROLoc.Get("console_found_new_treasure");
 					message = TextsUtils.getMineralName((byte)this.lastMineral, PlayerController.world().world);
