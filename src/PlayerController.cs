@@ -229,7 +229,7 @@ public class PlayerController
         FactorySound.factory().playTakeMineral();
 
         // The casts to byte assume MineralType values fit in 0..255.
-        if ((byte)mineralId >= 31 && (byte)mineralId <= 45)
+        if (mineralId >= MineralType.Mineral_Treasure_0 && mineralId <= MineralType.Mineral_Treasure_14)
         {
             ConsoleUtils.onPlayTreasureFoundAnim(mineralId);
             long val = GameData.getMineralCostFor(world().world, (byte)mineralId);
@@ -455,10 +455,9 @@ public class PlayerController
         {
             return 0;
         }
-        // getActiveUserActionForPos never returns 255 itself; an empty slot comes back as
-        // ActionNone, so this check relies on ActionNone having the value 255.
+        // getActiveUserActionForPos returns an empty slot as ActionNone.
         int actionId = (int)getActiveUserActionForPos(position);
-        if (actionId == 255)
+        if (actionId == (int)GameIds.ActionNone)
         {
             return -1;
         }
@@ -1481,7 +1480,7 @@ public class PlayerController
         {
             int builded = 0;
             // Counts bases 1 to 4 only; index 0 is skipped.
-            for (int i = 1; i < 5; ++i)
+            for (int i = 1; i < SaveWorld.BASES; ++i)
             {
                 if (activeWorld.baseBuildings[i].isBuild)
                 {
