@@ -934,9 +934,7 @@ public class PlayerController
                 break;
         }
 
-        float toReturn = startDamage - (startDamage * (val * 0.01f));
-
-        return toReturn;
+        return startDamage - (startDamage * (val * 0.01f));
     }
 
     public float getFallArmorDamage(float startDamage)
@@ -1192,16 +1190,16 @@ public class PlayerController
 
     public int alreadyFinishedGoalsNumber()
     {
-        int num = 0;
+        int finishedGoals = 0;
         WorldData wData = GameData.getWorldPartFor(activeWorld.worldPart);
         for (int i = 0; i < wData.availableGoals.Length; ++i)
         {
             if (isFinishedGoalFor(i, wData) == true)
             {
-                num++;
+                finishedGoals++;
             }
         }
-        return num;
+        return finishedGoals;
     }
 
     /// <summary>
@@ -1222,29 +1220,29 @@ public class PlayerController
         // Goal values are indexed by type minus Goal_Dig_Deep, the same index used for goalList.
         if (gData.needValue <= activeWorld.getGoalValueFor(gData.type - GameIds.Goal_Dig_Deep))
         {
-            GameIds ti = gData.type;
-            if (ti == GameIds.Goal_Gold)
+            GameIds goalType = gData.type;
+            if (goalType == GameIds.Goal_Gold)
             {
                 if (!GUtils.isAwailableForPlayerMoney(gData.needValue))
                 {
                     return false;
                 }
             }
-            else if (ti == GameIds.Goal_Diamonds)
+            else if (goalType == GameIds.Goal_Diamonds)
             {
                 if (!GUtils.isAwailableForPlayerDiamonds(gData.needValue))
                 {
                     return false;
                 }
             }
-            if (ti == GameIds.Goal_Pills)
+            if (goalType == GameIds.Goal_Pills)
             {
                 if (!GUtils.isAwailableForPlayerPills(gData.needValue))
                 {
                     return false;
                 }
             }
-            if (ti == GameIds.Goal_Wood)
+            if (goalType == GameIds.Goal_Wood)
             {
                 if (!GUtils.isAwailableForPlayerWood(gData.needValue))
                 {
