@@ -229,8 +229,7 @@ public abstract class BossController : TORVOROCustomRealTimeRefreshScript {
 
 	public float getDistanceXToPlayer()
 	{
-		float returnValue = Mathf.Abs(playerPos.position.x - transform.position.x);
-		return returnValue;
+		return Mathf.Abs(playerPos.position.x - transform.position.x);
 	}
 
 	public bool getIfPlayerIsFlying()
@@ -450,7 +449,7 @@ public abstract class BossController : TORVOROCustomRealTimeRefreshScript {
 		
 			
 			destPoint = new Vector2(x,y);
-			gameObject.MoveTo((Vector3)destPoint, speed, 0f, EaseType.linear);
+			gameObject.MoveTo(destPoint, speed, 0f, EaseType.linear);
 
 			rigidbody2d.AddForce (destPoint - (Vector2)transform.position, ForceMode2D.Force);
 		}
