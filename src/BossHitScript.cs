@@ -4,13 +4,13 @@ public class BossHitScript : MonoBehaviour {
 	/// <summary>
 	/// Tags are compared by hash code.
 	/// </summary>
-	private int playerTag = "Bullet".GetHashCode();
+	private int bulletTag = "Bullet".GetHashCode();
 	private bool isWaiting;
 	public BossHitScript(){}
 	 
 	void OnTriggerEnter2D(Collider2D col)
 	{		
-		if ( col.tag.GetHashCode() != playerTag)
+		if ( col.tag.GetHashCode() != bulletTag)
 		{
 			return;
 		}
