@@ -21,11 +21,11 @@ public class DevilController : BossController {
 	
 	protected override void doLogic()
 	{
-		// State 0 or idle with the player farther than 3 units walks toward them; a nearby player
+		// Unknown or idle with the player farther than 3 units walks toward them; a nearby player
 		// more than 3 units higher triggers a jump; otherwise idle switches to attack 1.
 		float playerXDistance = this.getDistanceXToPlayer();
 		TORVOROBaseAbstract.w ("STATE: " + this.bossState + " DISTANCE: " + playerXDistance);
-		if ((int)bossState == 0 || bossState == BossState.BossIdle) 
+		if (bossState == BossState.BossUnknown || bossState == BossState.BossIdle) 
 		{
 			if (playerXDistance > 3) 
 			{
