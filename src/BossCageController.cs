@@ -54,10 +54,10 @@ public class BossCageController : TORVOROCustomTimeRefreshScript
 			int y = -PlayerController.boss().diggerRestartY - 1;
 
 			// Clear just hole only when it is needed
-			MineralType world = GameWorldHelper.getWorld(x, y);
+			MineralType cellType = GameWorldHelper.getWorld(x, y);
 			// This is checked every tick while in the cage, but the world is written only when the
 			// cell is not already empty or being dug.
-			if (world != MineralType.MineralDigging && world != MineralType.MineralEmpty)
+			if (cellType != MineralType.MineralDigging && cellType != MineralType.MineralEmpty)
 			{
 				GameWorldHelper.updateWorld(MineralType.MineralEmpty, x, y);
 			}
@@ -242,11 +242,11 @@ public class BossCageController : TORVOROCustomTimeRefreshScript
 	{
 		for (int i = 0; i < fallingStone.Count; i++)
 		{
-			BossFallingStone obj = (BossFallingStone)fallingStone[i];
-			obj.transform.localPosition = new Vector3(0, 0, 1);
+			BossFallingStone stone = (BossFallingStone)fallingStone[i];
+			stone.transform.localPosition = new Vector3(0, 0, 1);
 			// Z order starts at 1 and follows list order.
-			obj.setZOrder(i + 1);
-			obj.destroyStone();
+			stone.setZOrder(i + 1);
+			stone.destroyStone();
 		}
 	}
 
@@ -256,9 +256,9 @@ public class BossCageController : TORVOROCustomTimeRefreshScript
 	public void showRandomFallingFields(int pX)
 	{
 		// Stone 0 falls at pX immediately, and at least one stone must exist.
-		BossFallingStone obj = (BossFallingStone)fallingStone[0];
-		obj.transform.localPosition = new Vector3(pX, 0, 1);
-		obj.go();
+		BossFallingStone firstStone = (BossFallingStone)fallingStone[0];
+		firstStone.transform.localPosition = new Vector3(pX, 0, 1);
+		firstStone.go();
 		for (int i = 1; i < fallingStone.Count; i++)
 		{
 			BossFallingStone bfStone = (BossFallingStone)fallingStone[i];
