@@ -15,12 +15,12 @@ public static class ForegroundController
 			TORVOROBaseAbstract.e("Loading foreground - camera or movable object are null");
 			return null;
 		}
-		string str = "Ice";
+		string prefabName = "Ice";
 		int worldPart = PlayerController.world().worldPart;
 		// World part 0 uses the top prefab and any other part the bottom one, for example
 		// "Foregrounds/IceBottom".
-		str = ((worldPart != 0) ? (str + "Bottom") : (str + "Top"));
-		EZParallax eZParallax = loadResource("Foregrounds/" + str);
+		prefabName = ((worldPart != 0) ? (prefabName + "Bottom") : (prefabName + "Top"));
+		EZParallax eZParallax = loadResource("Foregrounds/" + prefabName);
 		if (eZParallax == null)
 		{
 			TORVOROBaseAbstract.e("Resource foreground doesn't have exparalax object as top...");
@@ -41,15 +41,15 @@ public static class ForegroundController
 
 	private static EZParallax loadResource(string resource)
 	{
-		GameObject gameObject = (GameObject)Resources.Load(resource, typeof(GameObject));
+		GameObject prefab = (GameObject)Resources.Load(resource, typeof(GameObject));
 		// A missing resource makes Resources.Load return null, and Instantiate then throws before
 		// the null check below is reached.
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
-		if (gameObject2 == null)
+		GameObject foreground = UnityEngine.Object.Instantiate(prefab);
+		if (foreground == null)
 		{
 			TORVOROBaseAbstract.e("Resource foreground doesn't exist: " + resource);
 			return null;
 		}
-		return gameObject2.GetComponent<EZParallax>();
+		return foreground.GetComponent<EZParallax>();
 	}
 }
