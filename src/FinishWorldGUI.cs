@@ -77,8 +77,8 @@ public class FinishWorldGUI : TORVOROGridGuiPanelInterface
                     if (obj != null)
                     {
                         obj.SetActive(true);
-                        var e = obj.GetComponent<ItemStatsScript>();
-                        e.showButton();
+                        var itemStats = obj.GetComponent<ItemStatsScript>();
+                        itemStats.showButton();
                     }
 
                     if (idxOfChild == numberOfGoals - 1)
