@@ -8,7 +8,7 @@ public class FuelLifeUserBarScript : TORVOROCustomTimeRefreshScript {
 	public UILabel tvActions;
 	public UILabel lLife;
 	public UILabel lFuel;
-	private Player tmpPlayer;
+	private Player player;
 	public UITweener lifeAnim;
 	public UITweener fuelAnim;
 	public UI2DSprite playerActiveIco;
@@ -44,14 +44,14 @@ public class FuelLifeUserBarScript : TORVOROCustomTimeRefreshScript {
 		}
 		// Until the player exists, depth shows " - "; lookup is only tried once the game scene
 		// controller is present.
-		if (tmpPlayer == null) {
+		if (player == null) {
 			if (GameSC.@get() != null) {
-				tmpPlayer = InGameController.getPlayer();
+				player = InGameController.getPlayer();
 			}
 			tvDistance.text = " - ";
 			return;
 		}
-		navScript.updateNavigation(tmpPlayer);
+		navScript.updateNavigation(player);
 		updateAuraList();
 		lifeBar.value = PlayerController.@get().getCurrentLifeValue();
 		fuelBar.value = PlayerController.@get().getCurrentFuelValue();
@@ -91,7 +91,7 @@ public class FuelLifeUserBarScript : TORVOROCustomTimeRefreshScript {
 				fuelAnim.enabled = false;
 			}
 		}
-		tvDistance.text = ""+(tmpPlayer.getPlayerFieldY()-worldOffset);
+		tvDistance.text = ""+(player.getPlayerFieldY()-worldOffset);
 		moneyCounter.updateValue();
 		diamondCounter.updateValue();
 		woodCounter.updateValue();
