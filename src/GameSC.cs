@@ -73,19 +73,16 @@ public class GameSC : ZalveTixceneController {
 	}
 
 	public void forceRepositionWorldForPlayerToPos(double posX, double posY) {
-		double newPosX = posX;
-		double newPosY = posY;
-
 		Player player = InGameController.getPlayer();
 		player.waitForMapUpdate(true);
-		player.gameObject.transform.position = new Vector3((float)newPosX, (float)newPosY, player.gameObject.transform.position.z);
+		player.gameObject.transform.position = new Vector3((float)posX, (float)posY, player.gameObject.transform.position.z);
 		InGameController.get().updatePlayerCam();
 		InGameController.getGameWorld().movableObject = player.gameObject.transform;
 
 		// The world is repositioned twice, with the player placed again in between, because the
 		// first repositioning can move the player's transform.
 		InGameController.getGameWorld().repositionWorld();
-		player.gameObject.transform.position = new Vector3((float)newPosX, (float)newPosY, player.gameObject.transform.position.z);
+		player.gameObject.transform.position = new Vector3((float)posX, (float)posY, player.gameObject.transform.position.z);
 		InGameController.getGameWorld().repositionWorld();
 	}
 
