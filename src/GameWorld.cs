@@ -44,10 +44,10 @@ public class GameWorld : MapXY {
 		}
 
 	
-		float playerPosY1 = InGameController.getPlayer ().getPlayerPosY ();
-		this.baseContrl.updateBaseData (InGameController.getPlayer ().gameObject.transform.position, playerPosY1, false);
+		float playerPosY = InGameController.getPlayer ().getPlayerPosY ();
+		this.baseContrl.updateBaseData (InGameController.getPlayer ().gameObject.transform.position, playerPosY, false);
 		// The foreground state switches when the player is below Y -10.
-		if (playerPosY1 < -10)
+		if (playerPosY < -10)
 		{
 			InGameController.get().setStateForForeground(false);
 		} 
