@@ -48,30 +48,30 @@ public class GameWorldHelper
 	public static bool isEmptyInWorld(int x, int y)
 	{
 		
-		MineralType pos = GameWorldHelper.getWorldPriv (x, y);
-		if (pos == MineralType.MineralEmpty)
+		MineralType fieldType = GameWorldHelper.getWorldPriv (x, y);
+		if (fieldType == MineralType.MineralEmpty)
 		{
 			return true;
 		}
 		
-		if (pos == MineralType.MineralBaseEmpty || pos == MineralType.MineralImmortal_Base) 
+		if (fieldType == MineralType.MineralBaseEmpty || fieldType == MineralType.MineralImmortal_Base) 
 		{
 			return false;	
 		}
 		
-		if (pos == MineralType.MineralDigging || pos == MineralType.MineralExplosion || pos == MineralType.MineralDeath 
-		    || pos == MineralType.MineralExplosion2) {
+		if (fieldType == MineralType.MineralDigging || fieldType == MineralType.MineralExplosion || fieldType == MineralType.MineralDeath 
+		    || fieldType == MineralType.MineralExplosion2) {
 			return true;
 		}
 		
 		
-		if (pos == MineralType.MineralGasExplosion || pos == MineralType.MineralLawaExplosion || pos == MineralType.MineralWaterExplosion)
+		if (fieldType == MineralType.MineralGasExplosion || fieldType == MineralType.MineralLawaExplosion || fieldType == MineralType.MineralWaterExplosion)
 		{
 			return true;
 		}
 		
-		if (pos == MineralType.MineralMetalHolder || pos == MineralType.MineralWoodHolder ||
-		    pos == MineralType.MineralTeleport) 
+		if (fieldType == MineralType.MineralMetalHolder || fieldType == MineralType.MineralWoodHolder ||
+		    fieldType == MineralType.MineralTeleport) 
 		{
 			return true;	
 		}
@@ -86,21 +86,21 @@ public class GameWorldHelper
 		public static bool isEmptyForStones(int x, int y)
 		{
 			
-			MineralType pos = GameWorldHelper.getWorldPriv (x, y);
-			if (pos == MineralType.MineralEmpty)
+			MineralType fieldType = GameWorldHelper.getWorldPriv (x, y);
+			if (fieldType == MineralType.MineralEmpty)
 			{
 				return true;
 			}
 			
-			if (pos == MineralType.MineralGasExplosion || pos == MineralType.MineralLawaExplosion 
-			    || pos == MineralType.MineralWaterExplosion || pos == MineralType.MineralExplosion
-			    || pos == MineralType.MineralExplosion2) 
+			if (fieldType == MineralType.MineralGasExplosion || fieldType == MineralType.MineralLawaExplosion 
+			    || fieldType == MineralType.MineralWaterExplosion || fieldType == MineralType.MineralExplosion
+			    || fieldType == MineralType.MineralExplosion2) 
 			{
 					return false;
 			}
 
-			if (pos == MineralType.MineralDigging || pos == MineralType.MineralDeath 
-			    || pos == MineralType.MineralBaseEmpty || pos == MineralType.MineralImmortal_Base)
+			if (fieldType == MineralType.MineralDigging || fieldType == MineralType.MineralDeath 
+			    || fieldType == MineralType.MineralBaseEmpty || fieldType == MineralType.MineralImmortal_Base)
 			{
 				return false;
 			}
