@@ -19,17 +19,17 @@ public class GemsFoundAnimScript : MonoBehaviour {
 	
 	public void playAnimation(GameIds idGame){
 		idForAnim = 0;
-		// The raw IDs 46, 47 and 48 are handled the same way as diamonds, pills and wood.
-		if(idGame == GameIds.Ico_Diamonds || idGame == (GameIds)46){
+		// The special treasure cells 1, 2 and 3 are handled the same way as diamonds, pills and wood.
+		if(idGame == GameIds.Ico_Diamonds || idGame == (GameIds)MineralType.Mineral_Special_Treasure_1){
 			animaterSprite.sprite2D = GlobalSprites.factory().getDiamond();
 			idForAnim = 0;
-		} else if(idGame == GameIds.Ico_Pills || idGame == (GameIds)47){
+		} else if(idGame == GameIds.Ico_Pills || idGame == (GameIds)MineralType.Mineral_Special_Treasure_2){
 			animaterSprite.sprite2D = GlobalSprites.factory().getPills();
 			idForAnim = 1;
 		} else if(idGame == GameIds.Ico_Coins){
 			animaterSprite.sprite2D = GlobalSprites.factory().getMoney();
 			idForAnim = 2;
-		}  else if(idGame == GameIds.Ico_Wood || idGame == (GameIds)48){
+		}  else if(idGame == GameIds.Ico_Wood || idGame == (GameIds)MineralType.Mineral_Special_Treasure_3){
 			animaterSprite.sprite2D = GlobalSprites.factory().getWood();
 			idForAnim = 3;
 		} else {

@@ -92,11 +92,11 @@ public class InGameAnimControllerScript : TORVOROCustomRealTimeRefreshScript {
 	public void playGemsAnim(GameIds gemID){
 		for(int i = 0; i < treasureAnim.Length; i ++){
 			if(!treasureAnim[i].isActiveAndEnabled){
-				if(gemID == GameIds.Ico_Diamonds || gemID == (GameIds)46){
+				if(gemID == GameIds.Ico_Diamonds || gemID == (GameIds)MineralType.Mineral_Special_Treasure_1){
 					treasureAnim[i].playAnimationSpecial(MineralType.Mineral_Special_Treasure_1, TORVOROLoc.Get("console_found_gems"));
-				} else if(gemID == GameIds.Ico_Wood || gemID == (GameIds)48){
+				} else if(gemID == GameIds.Ico_Wood || gemID == (GameIds)MineralType.Mineral_Special_Treasure_3){
 					treasureAnim[i].playAnimationSpecial(MineralType.Mineral_Special_Treasure_3, TORVOROLoc.Get("console_found_wood"));
-				} else if(gemID == GameIds.Ico_Pills || gemID == (GameIds)47){
+				} else if(gemID == GameIds.Ico_Pills || gemID == (GameIds)MineralType.Mineral_Special_Treasure_2){
 					treasureAnim[i].playAnimationSpecial(MineralType.Mineral_Special_Treasure_2, TORVOROLoc.Get("console_found_pills"));
 				}
 				return;
