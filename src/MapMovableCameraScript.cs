@@ -44,7 +44,7 @@ public class MapMovableCameraScript : MonoBehaviour {
 				}
 			}
 			Vector3 playerStartPos = MapSC.get().getMapUI().getPlayerStartPos();
-			float fDistance = Vector2.Distance ((Vector2)playerStartPos, (Vector2)transform.position);
+			float fDistance = Vector2.Distance (playerStartPos, transform.position);
 			// Pulls the camera back onto the circle of MAP_MAX_DISTANCE around the player's start
 			// position.
 			if(fDistance > MapSC.get().MAP_MAX_DISTANCE){
@@ -54,19 +54,19 @@ public class MapMovableCameraScript : MonoBehaviour {
 				transform.position = transform.position + norm;
 			}
 			// Clamps x into [2, 120] and y to at most 2; z is always forced to -10.
-			float minX = transform.position.x;
-			if(minX > 120){
-				minX = 120;
+			float clampedX = transform.position.x;
+			if(clampedX > 120){
+				clampedX = 120;
 			}
-			if(minX < 2){
-				minX = 2;
+			if(clampedX < 2){
+				clampedX = 2;
 			}
-			float maxY = transform.position.y;
-			if(maxY > 2){
-				maxY = 2;
+			float clampedY = transform.position.y;
+			if(clampedY > 2){
+				clampedY = 2;
 			}
-			transform.position = new Vector3(minX,
-			                                 maxY,
+			transform.position = new Vector3(clampedX,
+			                                 clampedY,
 			                                 -10);
 
 		}catch(Exception exc){
