@@ -39,10 +39,10 @@ public class MapSC : ZalveTixceneController {
 
 		PlayerDiggerSettings digger = GC.game().getActiveDigger();
 		if (digger != null) {
-			int level2 = digger.getLevelFor(GameIds.Ico_Map_Range);
+			int mapRangeLevel = digger.getLevelFor(GameIds.Ico_Map_Range);
 			// The level for the map range of the active digger indexes the table of the current
 			// world digger. If there is no active digger, the default of 7 stays.
-			MAP_MAX_DISTANCE = GameData.getInt(GC.diggerData(currentDigger).level_map_range, level2);
+			MAP_MAX_DISTANCE = GameData.getInt(GC.diggerData(currentDigger).level_map_range, mapRangeLevel);
 		}	
 
 		hideAllUI();
