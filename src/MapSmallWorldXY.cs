@@ -30,7 +30,7 @@ public abstract class MapSmallWorldXY : IMapXYReplaceable
 		int listCount = mapX * mapY;
 		for (int i = 0; i < listCount; i++)
 		{
-			GameObject newLineObj = (GameObject) Instantiate(oneLineXObj.gameObject);
+			GameObject newLineObj = Instantiate(oneLineXObj.gameObject);
 
 			MapField mb = newLineObj.GetComponent<MapField>();
 			mb.initAsField(0, 0, false);

@@ -29,7 +29,7 @@ public abstract class MapXY : IMapXYReplaceable
 		int listCount = mapX * mapY;
 		for (int i = 0; i < listCount; i++)
 		{
-			GameObject newLineObj = (GameObject) Instantiate(oneLineXObj.gameObject);
+			GameObject newLineObj = Instantiate(oneLineXObj.gameObject);
 
 			Field mb = newLineObj.GetComponent<Field>();
 			mb.initAsField(0, 0, false);

@@ -37,7 +37,7 @@ public class MovableGround : MonoBehaviour {
 		// The top row sits at y and the bottom row one objectSize.y lower. The left column starts
 		// at x 0 and the right column one objectSize.x to its right.
 		for(int i = 0; i < 4; ++ i) {
-			GameObject go = (GameObject) Object.Instantiate(backgroundObject);
+			GameObject go = Object.Instantiate(backgroundObject);
 			go.transform.localScale = backgroundObject.transform.localScale;
 			if(i == 0) {
 				go.transform.position = new Vector3(0, y, backgroundObject.transform.position.z);
