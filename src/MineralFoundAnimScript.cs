@@ -25,7 +25,7 @@ public class MineralFoundAnimScript : MonoBehaviour {
 	public void stopAnimationMineral(){
 		// Guards against a call after Unity has destroyed this component; the catch swallows any
 		// further failure during teardown.
-		if ((UnityEngine.Object)this == null)
+		if (this == null)
 			return;
 		try{
 			backpackAnimation.Stop();
