@@ -28,7 +28,7 @@ public class Player : MonoBehaviour
 		{
 			// The prefab is loaded by digger id; if it is missing the cast or later calls throw
 			// and the catch below only logs, leaving playerMove unset.
-			var go = (GameObject)Instantiate(Resources.Load("Players/digger_"+diggerID, typeof(GameObject))) as GameObject;
+			var go = (GameObject)Instantiate(Resources.Load("Players/digger_"+diggerID, typeof(GameObject)));
 			go.transform.SetParent(transform);
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = new Vector3(0.95f, 0.95f, 1.0f);
