@@ -26,7 +26,7 @@ public class BtnBackpackActionsChoose : TORVOROButtonBaseScript
 		}
 		int itemsCount = PlayerController.get().getActionNumberForId((GameIds) (btnID+200));
 		tvCount.text = String.Empty+itemsCount;
-		icoSprite.sprite2D = GlobalSprites.factory().getActionItem((int)btnID+200);
+		icoSprite.sprite2D = GlobalSprites.factory().getActionItem(btnID+200);
 		
 		// An action that is already selected is shown pressed and its collider is turned off so it
 		// can't be picked twice.

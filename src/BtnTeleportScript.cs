@@ -34,7 +34,7 @@ public class BtnTeleportScript : TORVOROButtonBaseScript
 			}
 			
 			// Y is negated so depth below the surface shows as a positive number.
-			lPosition.text = "X: " + (int)bData.baseTeleportX + "\nY: " + bData.baseTeleportY*-1;
+			lPosition.text = "X: " + bData.baseTeleportX + "\nY: " + bData.baseTeleportY*-1;
 		}
 		else
 		{
