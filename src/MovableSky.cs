@@ -13,10 +13,9 @@ public class MovableSky : MonoBehaviour {
 	
 	void Start() {
 		this.mSprite = GetComponent<SpriteRenderer>();
-		float f = Mathf.Abs(startColor.r - endColor.r);
 		// distance is the darkening per unit of height, taken from the red channels only. White to
 		// black over 100 gives 0.01.
-		distance = f / topMaxHeight;
+		distance = Mathf.Abs(startColor.r - endColor.r) / topMaxHeight;
 	}
 	
 	void LateUpdate() {
