@@ -43,14 +43,14 @@ public class PuzzleAnimalGUI : RapidPanel
         // part indexes used by isPuzzleAnimalPartUnlocked.
         for (int i = 0; i < animalPartsFromObj.Count; i++)
         {
-            GameObject destroyEntity = animalPartsFromObj[i];
+            GameObject animalPart = animalPartsFromObj[i];
             if (GC.game().isPuzzleAnimalPartUnlocked(i, puzzleWorldPart))
             {
-                destroyEntity.SetActive(true);
+                animalPart.SetActive(true);
             }
             else
             {
-                destroyEntity.SetActive(false);
+                animalPart.SetActive(false);
             }
         }
     }
