@@ -83,15 +83,15 @@ public class SaveWorld
 
 	public int getNumberOfBuildedTeleports()
 	{
-		int num = 0;
+		int builtTeleports = 0;
 		for (int i = BASES; i < baseBuildings.Length; i++)
 		{
 			if (baseBuildings[i].isBuild)
 			{
-				num++;
+				builtTeleports++;
 			}
 		}
-		return num;
+		return builtTeleports;
 	}
 
 	/// <summary>
