@@ -58,7 +58,7 @@ public class TeleportGUI : TORVOROGridGuiPanelInterface
 		BtnTeleportScript btnScript = newButton.GetComponent<BtnTeleportScript>();
 		// Grid buttons use building ids offset by 5. Indexes 0 to 4 belong to the base buttons,
 		// and teleports start at 5.
-		btnScript.initAs(position + 5, this);
+		btnScript.initAs(position + SaveWorld.BASES, this);
 	}
 
 	protected override void OnUpdateButton(GameObject updateButton, int position)
@@ -73,7 +73,7 @@ public class TeleportGUI : TORVOROGridGuiPanelInterface
 	private bool checkIfTeleportExist()
 	{
 		// Only buildings from index 5 onward count as teleports.
-		for (int i = 5; i < PlayerController.world().baseBuildings.Length; i++)
+		for (int i = SaveWorld.BASES; i < PlayerController.world().baseBuildings.Length; i++)
 		{
 			if (PlayerController.world().baseBuildings[i].isBuild)
 			{
