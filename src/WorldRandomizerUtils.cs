@@ -128,7 +128,7 @@ public class WorldRandomizerUtils {
     private void prepareBasePositions(SaveWorld activeWorld)
     {
         // Five bases are handled; in world part 10 only the first one is prepared.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < SaveWorld.BASES; i++)
         {
             BuildData bi = activeWorld.baseBuildings[i];
             int x = bi.baseTeleportX;
