@@ -68,8 +68,7 @@ public class WorldRandomizerUtils {
             else
             {
                 // Integer division gives the row, which is the depth used by the list filters.
-                float d = i / activeWorld.xSize;
-                int deep = (int)d;
+                int deep = i / activeWorld.xSize;
                 // For example, with the default thresholds a roll of 996 to 1000 picks from the
                 // special list and 451 to 750 picks an obstacle.
                 int rand = Random.Range(1, 1001);
@@ -272,8 +271,7 @@ public class WorldRandomizerUtils {
 
         for (int i = start; i < activeWorld.worldArray.Length; i++)
         {
-            float d = i / activeWorld.xSize;
-            int currentPositionY = (int)d;
+            int currentPositionY = i / activeWorld.xSize;
             int currentPositionX = i % activeWorld.xSize;
 
             if (currentPositionY <= hightRidingZone - 1)
