@@ -118,8 +118,7 @@ public class WorldRandomizerUtils {
             int x = Random.Range(5,activeWorld.xSize-5);
             int y = Random.Range(200,activeWorld.ySize-5);
             y = activeWorld.xSize * y + x;
-            // Cell value 51 is the same byte as Mineral_Special_Treasure_6.
-            activeWorld.worldArray[y] = (byte)51;
+            activeWorld.worldArray[y] = (byte)MineralType.Mineral_Special_Treasure_6;
         }
 
     }
