@@ -12,7 +12,7 @@ public class FoundTreasureScript : MonoBehaviour {
 	public void playAnimationTreasure(MineralType treasureType, string textToShow) {
 		// Treasure sprites are indexed from zero, so the mineral value is shifted down by 31
 		// first.
-		treasureSprite.sprite2D = FactoryWorldEarthSprite.factory().getTreasure((byte)treasureType - 31);
+		treasureSprite.sprite2D = FactoryWorldEarthSprite.factory().getTreasure((byte)treasureType - (byte)MineralType.Mineral_Treasure_0);
 		playAnimation (textToShow);
 	}
 

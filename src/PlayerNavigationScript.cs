@@ -56,7 +56,7 @@ public class PlayerNavigationScript :MonoBehaviour{
         for(int i = 0; i < worldData.availableMinerals.Length; i ++)
         {
             RandomizerData data = worldData.availableMinerals[i];
-            if(data.typeOfDataForMap >= 31 && data.typeOfDataForMap <= 45)
+            if(data.typeOfDataForMap >= (int)MineralType.Mineral_Treasure_0 && data.typeOfDataForMap <= (int)MineralType.Mineral_Treasure_14)
             {
                 TREASURE[currentID ++] = (MineralType)(byte)data.typeOfDataForMap;
             }

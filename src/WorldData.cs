@@ -58,7 +58,7 @@ public class WorldData
 		int count = 0;
 		for (int i = 0; i < availableMinerals.Length; i++)
 		{
-			if (availableMinerals[i].typeOfDataForMap >= 31 && availableMinerals[i].typeOfDataForMap <= 45)
+			if (availableMinerals[i].typeOfDataForMap >= (int)MineralType.Mineral_Treasure_0 && availableMinerals[i].typeOfDataForMap <= (int)MineralType.Mineral_Treasure_14)
 			{
 				count++;
 			}
