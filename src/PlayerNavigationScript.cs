@@ -84,7 +84,7 @@ public class PlayerNavigationScript :MonoBehaviour{
     private void countCompas(Player playerToRec)
     {
         // Arrival threshold in world units; every search mode uses 2.
-        int mindeturn = 2;
+        int arrivalDistance = 2;
         CompasType compasType = PlayerController.world().compasType;
         if(compasType == CompasType.compasBuildBase)
         {
@@ -98,15 +98,15 @@ public class PlayerNavigationScript :MonoBehaviour{
         }else if(compasType == CompasType.compasFindTreasure)
         {
             searchingPosition = getNearestItem(TREASURE, playerToRec, tvDistance);
-            mindeturn = 2;
+            arrivalDistance = 2;
         }else if(compasType == CompasType.compasFindGems)
         {
             searchingPosition = getNearestItem(GEMS, playerToRec, tvDistance);
-            mindeturn = 2;
+            arrivalDistance = 2;
         }else if(compasType == CompasType.compasFindPuzzle)
         {
             searchingPosition = getNearestItem(PUZZLE, playerToRec, tvDistance);
-            mindeturn = 2;
+            arrivalDistance = 2;
         }
 
         // Arrow angle in degrees from the player to the target, e.g. a target straight up gives
@@ -117,7 +117,7 @@ public class PlayerNavigationScript :MonoBehaviour{
 
         // lastDistance is 0 before the first search and after turnOnArrow, so this check also
         // fires on that frame and switches the compass off.
-        if(Mathf.Abs(lastDistance) < mindeturn)
+        if(Mathf.Abs(lastDistance) < arrivalDistance)
         {
             PlayerController.world().compasType = CompasType.compasNone;
             tvDistance.text = String.Empty;
