@@ -70,41 +70,41 @@ public class BackpackActionsChangeGUI : TORVOROGridGuiPanelInterface
 
     protected override void OnCreateButton(GameObject newButton, int position)
     {
-        var m = newButton.GetComponent<BtnBackpackActionsChoose>();
+        var btnScript = newButton.GetComponent<BtnBackpackActionsChoose>();
         // Guards against a grid holding more buttons than the current list, for example after an
         // action was equipped elsewhere; surplus buttons are hidden.
         if (actionsAvailable.Count <= position)
         {
-            m.gameObject.SetActive(false);
+            btnScript.gameObject.SetActive(false);
             return;
         }
-        m.initAs((int)actionsAvailable[position], this);
-        if (!GC.game().isUnlockedAction((GameIds)m.getBtnId()))
+        btnScript.initAs((int)actionsAvailable[position], this);
+        if (!GC.game().isUnlockedAction((GameIds)btnScript.getBtnId()))
         {
-            m.gameObject.SetActive(false);
+            btnScript.gameObject.SetActive(false);
         }
         else
         {
-            m.gameObject.SetActive(true);
+            btnScript.gameObject.SetActive(true);
         }
     }
 
     protected override void OnUpdateButton(GameObject updateButton, int position)
     {
-        var m = updateButton.GetComponent<BtnBackpackActionsChoose>();
+        var btnScript = updateButton.GetComponent<BtnBackpackActionsChoose>();
         if (actionsAvailable.Count <= position)
         {
-            m.gameObject.SetActive(false);
+            btnScript.gameObject.SetActive(false);
             return;
         }
-        m.refreshAs((int)actionsAvailable[position]);
-        if (!GC.game().isUnlockedAction((GameIds)m.getBtnId()))
+        btnScript.refreshAs((int)actionsAvailable[position]);
+        if (!GC.game().isUnlockedAction((GameIds)btnScript.getBtnId()))
         {
-            m.gameObject.SetActive(false);
+            btnScript.gameObject.SetActive(false);
         }
         else
         {
-            m.gameObject.SetActive(true);
+            btnScript.gameObject.SetActive(true);
         }
     }
 
