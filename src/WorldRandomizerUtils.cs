@@ -221,7 +221,7 @@ public class WorldRandomizerUtils {
 
             if (rd.isMineral)
                 mineralList.Add(rd);
-            else if (rd.typeOfDataForMap >= MineralType.Mineral_Special_Treasure_1.GetHashCode())
+            else if (rd.typeOfDataForMap >= (int)MineralType.Mineral_Special_Treasure_1)
                 specialList.Add(rd);
             else
                 treasureList.Add(rd);
