@@ -173,7 +173,7 @@ public class DiggerMove : MonoBehaviour
 		{
 			// Player.playerSpeedY only ever takes a downward (negative) velocity. Upward motion
 			// leaves the previous value.
-			if((double)this.playerRigidbody.velocity.y < 0.0)
+			if(this.playerRigidbody.velocity.y < 0.0)
 			{
 				Player.playerSpeedY = this.playerRigidbody.velocity.y;
 			}
@@ -209,7 +209,7 @@ public class DiggerMove : MonoBehaviour
 	private void inputPlayerAndMove()
 	{
 		// Movement pauses while the congrats toast holds Time.timeScale at 0.
-		if((double)Time.timeScale < 0.1 || this.isDigging)
+		if(Time.timeScale < 0.1 || this.isDigging)
 		{
 			return;
 		}
@@ -249,10 +249,10 @@ public class DiggerMove : MonoBehaviour
 		{
 			y = 0f;
 		}
-		// num keeps the raw vertical input. Down thrust is cancelled below when not rising, but
+		// rawY keeps the raw vertical input. Down thrust is cancelled below when not rising, but
 		// checkDigging still needs to see that down was pressed.
-		float num = y;
-		if((double)this.playerRigidbody.velocity.y <= 0.0 && (double)y < 0.0)
+		float rawY = y;
+		if(this.playerRigidbody.velocity.y <= 0.0 && y < 0.0)
 		{
 			y = 0f;
 		}
@@ -262,14 +262,14 @@ public class DiggerMove : MonoBehaviour
 			// input.
 			this.playerRigidbody.AddForce(new Vector2(x * this.changableSpeedX, y * this.changableSpeedY + this.toAddY));
 			this.checkSpeedAndFlying(x, y);
-			this.checkDigging(x, num);
+			this.checkDigging(x, rawY);
 		}
 		else
 		{
 			x = 0f;
 			y = 0f;
 			// During the post-hit block all input counts as zero, and no digging is checked.
-			num = 0f;
+			rawY = 0f;
 			this.checkSpeedAndFlying(x, y);
 		}
 		this.setFireSoundForFlying(x, y);
@@ -302,31 +302,31 @@ public class DiggerMove : MonoBehaviour
 		float maxFallSpeed = PlayerController.@get().getMaxFallSpeed();
 		// With no fuel left, the drive and fly caps are halved. The fall cap stays as it is. For
 		// example, a max drive of 8 becomes 4.
-		if((double)PlayerController.world().activeFuel <= 0.0)
+		if(PlayerController.world().activeFuel <= 0.0)
 		{
 			maxDriveSpeed *= 0.5f;
 			maxFlySpeed *= 0.5f;
 		}
-		float x2 = this.playerRigidbody.velocity.x;
-		float y2 = this.playerRigidbody.velocity.y;
-		if((double)this.playerRigidbody.velocity.x > (double)maxDriveSpeed)
+		float velocityX = this.playerRigidbody.velocity.x;
+		float velocityY = this.playerRigidbody.velocity.y;
+		if(this.playerRigidbody.velocity.x > maxDriveSpeed)
 		{
-			x2 = maxDriveSpeed;
+			velocityX = maxDriveSpeed;
 		}
-		if((double)this.playerRigidbody.velocity.x < (double)(-(double)maxDriveSpeed))
+		if(this.playerRigidbody.velocity.x < -maxDriveSpeed)
 		{
-			x2 = -maxDriveSpeed;
+			velocityX = -maxDriveSpeed;
 		}
-		if((double)this.playerRigidbody.velocity.y > (double)maxFlySpeed)
+		if(this.playerRigidbody.velocity.y > maxFlySpeed)
 		{
-			y2 = maxFlySpeed;
+			velocityY = maxFlySpeed;
 		}
 		// maxFallSpeed is compared as a lower bound, so it is expected to be negative.
-		if((double)this.playerRigidbody.velocity.y < (double)maxFallSpeed)
+		if(this.playerRigidbody.velocity.y < maxFallSpeed)
 		{
-			y2 = maxFallSpeed;
+			velocityY = maxFallSpeed;
 		}
-		this.playerRigidbody.velocity = new Vector2(x2, y2);
+		this.playerRigidbody.velocity = new Vector2(velocityX, velocityY);
 		this.isDriving = this.drivingFlyingScript.getIsDriving();
 		this.historyMove.Add(this.isDriving);
 
@@ -357,7 +357,7 @@ public class DiggerMove : MonoBehaviour
 		}
 		if(!this.isDriving)
 		{
-			if((double)this.playerRigidbody.velocity.y < 0.0)
+			if(this.playerRigidbody.velocity.y < 0.0)
 			{
 				// When falling fast with no input (more than 20% of the fall cap, compared by
 				// magnitude), the horizontal drift is cut to zero.
@@ -372,7 +372,7 @@ public class DiggerMove : MonoBehaviour
 			}
 			else
 			{
-				if((double)this.playerRigidbody.velocity.y > 0.0 && x.Equals(0f))
+				if(this.playerRigidbody.velocity.y > 0.0 && x.Equals(0f))
 				{
 					// When rising above 60% of the fly cap with no horizontal input, the
 					// horizontal speed is cut to zero.
@@ -399,7 +399,7 @@ public class DiggerMove : MonoBehaviour
 		}
 		else
 		{
-			this.digger.updateSpeed(Mathf.Abs(x), y, Mathf.Abs(x2), y2);
+			this.digger.updateSpeed(Mathf.Abs(x), y, Mathf.Abs(velocityX), velocityY);
 		}
 		this.digger.updateBools(this.isDigging, this.isFlying);
 	}
@@ -467,9 +467,9 @@ public class DiggerMove : MonoBehaviour
 					// must have been on the ground steadily and not have just landed.
 					if(this.historyMove.size > 1)
 					{
-						bool item = this.historyMove.buffer[1];
-						bool item2 = this.historyMove.buffer[0];
-						if(!item || !item2)
+						bool lastDriving = this.historyMove.buffer[1];
+						bool earlierDriving = this.historyMove.buffer[0];
+						if(!lastDriving || !earlierDriving)
 						{
 							return;
 						}
@@ -492,19 +492,19 @@ public class DiggerMove : MonoBehaviour
 		{
 			if(direction == DIG_DIRECTION.DIG_DOWN)
 			{
-				float y = this.historySpeed.buffer[0].y;
-				float y2 = this.historySpeed.buffer[1].y;
-				float y3 = this.historySpeed.buffer[2].y;
-				if(y < -2f || y2 < -2f || y3 < -2f)
+				float speedY1 = this.historySpeed.buffer[0].y;
+				float speedY2 = this.historySpeed.buffer[1].y;
+				float speedY3 = this.historySpeed.buffer[2].y;
+				if(speedY1 < -2f || speedY2 < -2f || speedY3 < -2f)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				float num = Math.Abs(this.historySpeed.buffer[0].x);
-				float num2 = Math.Abs(this.historySpeed.buffer[1].x);
-				if(num > 1.5f || num2 > 1.5f)
+				float speedX1 = Math.Abs(this.historySpeed.buffer[0].x);
+				float speedX2 = Math.Abs(this.historySpeed.buffer[1].x);
+				if(speedX1 > 1.5f || speedX2 > 1.5f)
 				{
 					return false;
 				}
@@ -595,18 +595,18 @@ public class DiggerMove : MonoBehaviour
 		GC.updateStatsFor(mineralId);
 		// Values 0–30 are minerals and 31–45 are treasures worth money. Special treasures 4 and 5
 		// add nothing here.
-		if((byte)mineralId <= 30)
+		if(mineralId <= MineralType.Mineral_30)
 		{
 			PlayerController.@get().playerAddMineral((byte)mineralId);
 			PlayerController.@get().callUpdateMineralsFindGoal(1);
 			GC.game().updateMineralsNumber();
 			return;
 		}
-		if((byte)mineralId >= 31 && (byte)mineralId <= 45)
+		if(mineralId >= MineralType.Mineral_Treasure_0 && mineralId <= MineralType.Mineral_Treasure_14)
 		{
-			long num = PlayerController.@get().playerAddSpecial(mineralId);
+			long treasureValue = PlayerController.@get().playerAddSpecial(mineralId);
 			PlayerController.@get().callUpdateTreasureFindGoal(1);
-			PlayerController.@get().callUpdateMoneyGoal(num);
+			PlayerController.@get().callUpdateMoneyGoal(treasureValue);
 			GC.game().updateTreasureNumber();
 			return;
 		}
@@ -727,7 +727,7 @@ public class DiggerMove : MonoBehaviour
 		);
 
 		// The dig time is derived from the row depth and the golden drill aura.
-		float num = PlayerController.@get().getCountedDigTime((int)fieldY, isGoldenDrill);
+		float digSpeed = PlayerController.@get().getCountedDigTime(fieldY, isGoldenDrill);
 		this.setPlayerPhisicsState(false);
 		this.isFlying = false;
 		this.digger.playDigDown();
@@ -738,7 +738,7 @@ public class DiggerMove : MonoBehaviour
 		}
 		else
 		{
-			belowField.digField(DigDirection.DigDown, num);
+			belowField.digField(DigDirection.DigDown, digSpeed);
 			this.playerObj.startDiggingFieldParticles(DigDirection.DigDown);
 		}
 
@@ -748,15 +748,15 @@ public class DiggerMove : MonoBehaviour
             base.transform.position.z
         );
 
-        // num is used as a rate. The tween and callback last 1/num seconds, so num = 2 gives 0.5 s
-        // and a callback after 500 ms.
-        float num2 = 1f / num;
-        iTweenExtensions.MoveTo(this.playerObj.gameObject, pos, num2, 0f, EaseType.easeOutSine);
+        // digSpeed is used as a rate. The tween and callback last 1/digSpeed seconds, so digSpeed = 2
+        // gives 0.5 s and a callback after 500 ms.
+        float digDuration = 1f / digSpeed;
+        iTweenExtensions.MoveTo(this.playerObj.gameObject, pos, digDuration, 0f, EaseType.easeOutSine);
 		FactorySound.factory().playDigging();
 		// The body is made kinematic after the MoveTo starts, so gravity does not fight the tween.
 		this.playerRigidbody.isKinematic = true;
 
-		TORVOROSyncThread.onPostStart((int)(num2 * 1000f), new RunOnThreadFinish(() => 
+		TORVOROSyncThread.onPostStart((int)(digDuration * 1000f), new RunOnThreadFinish(() => 
 		{
 			// The callback can fire after the Unity object is destroyed. Unity's overloaded ==
 			// makes this null check catch that case.
@@ -837,7 +837,7 @@ public class DiggerMove : MonoBehaviour
 			base.transform.position.z
 		);
 
-		float num = PlayerController.@get().getCountedDigTime((int)fieldY, isGoldenDrill);
+		float digSpeed = PlayerController.@get().getCountedDigTime(fieldY, isGoldenDrill);
 		this.setPlayerPhisicsState(false);
 		this.isFlying = false;
 		this.digger.playDigHorizontal();
@@ -850,12 +850,12 @@ public class DiggerMove : MonoBehaviour
 		{
 			if(isRight)
 			{
-				belowField.digField(DigDirection.DigRight, num);
+				belowField.digField(DigDirection.DigRight, digSpeed);
 				this.playerObj.startDiggingFieldParticles(DigDirection.DigRight);
 			}
 			else
 			{
-				belowField.digField(DigDirection.DigLeft, num);
+				belowField.digField(DigDirection.DigLeft, digSpeed);
 				this.playerObj.startDiggingFieldParticles(DigDirection.DigLeft);
 			}
 		}
@@ -866,12 +866,12 @@ public class DiggerMove : MonoBehaviour
             base.transform.position.z
         );
 
-        float num2 = 1f / num;
-        iTweenExtensions.MoveTo(this.playerObj.gameObject, pos, num2, 0f, EaseType.easeOutSine);
+        float digDuration = 1f / digSpeed;
+        iTweenExtensions.MoveTo(this.playerObj.gameObject, pos, digDuration, 0f, EaseType.easeOutSine);
 		FactorySound.factory().playDigging();
 		this.playerRigidbody.isKinematic = true;
 
-		TORVOROSyncThread.onPostStart((int)(num2 * 1000f), new RunOnThreadFinish(() => 
+		TORVOROSyncThread.onPostStart((int)(digDuration * 1000f), new RunOnThreadFinish(() => 
 		{
 			if(this == null) return;
 			this.stopDigging(fieldX, fieldY, false);
@@ -968,14 +968,14 @@ public class DiggerMove : MonoBehaviour
 			CongratsUI congratsUI = CongratsUI.create();
 			string text = string.Empty;
 			string message = string.Empty;
-			if((byte)this.lastMineral <= 30)
+			if(this.lastMineral <= MineralType.Mineral_30)
 			{
 				text = TORVOROLoc.Get("console_found_new_mineral");
 				message = TextsUtils.getMineralName((byte)this.lastMineral, PlayerController.world().world);
 			}
 			else
 			{
-				if((byte)this.lastMineral >= 31 && (byte)this.lastMineral <= 45)
+				if(this.lastMineral >= MineralType.Mineral_Treasure_0 && this.lastMineral <= MineralType.Mineral_Treasure_14)
 				{
 					text = TORVOROLoc.Get("console_found_new_treasure");
 					message = TextsUtils.getMineralName((byte)this.lastMineral, PlayerController.world().world);

@@ -229,7 +229,7 @@ public class PlayerController
         FactorySound.factory().playTakeMineral();
 
         // The casts to byte assume MineralType values fit in 0..255.
-        if ((byte)mineralId >= 31 && (byte)mineralId <= 45)
+        if (mineralId >= MineralType.Mineral_Treasure_0 && mineralId <= MineralType.Mineral_Treasure_14)
         {
             ConsoleUtils.onPlayTreasureFoundAnim(mineralId);
             long val = GameData.getMineralCostFor(world().world, (byte)mineralId);
@@ -455,10 +455,9 @@ public class PlayerController
         {
             return 0;
         }
-        // getActiveUserActionForPos never returns 255 itself; an empty slot comes back as
-        // ActionNone, so this check relies on ActionNone having the value 255.
+        // getActiveUserActionForPos returns an empty slot as ActionNone.
         int actionId = (int)getActiveUserActionForPos(position);
-        if (actionId == 255)
+        if (actionId == (int)GameIds.ActionNone)
         {
             return -1;
         }
@@ -935,9 +934,7 @@ public class PlayerController
                 break;
         }
 
-        float toReturn = startDamage - (startDamage * (val * 0.01f));
-
-        return toReturn;
+        return startDamage - (startDamage * (val * 0.01f));
     }
 
     public float getFallArmorDamage(float startDamage)
@@ -1193,16 +1190,16 @@ public class PlayerController
 
     public int alreadyFinishedGoalsNumber()
     {
-        int num = 0;
+        int finishedGoals = 0;
         WorldData wData = GameData.getWorldPartFor(activeWorld.worldPart);
         for (int i = 0; i < wData.availableGoals.Length; ++i)
         {
             if (isFinishedGoalFor(i, wData) == true)
             {
-                num++;
+                finishedGoals++;
             }
         }
-        return num;
+        return finishedGoals;
     }
 
     /// <summary>
@@ -1223,29 +1220,29 @@ public class PlayerController
         // Goal values are indexed by type minus Goal_Dig_Deep, the same index used for goalList.
         if (gData.needValue <= activeWorld.getGoalValueFor(gData.type - GameIds.Goal_Dig_Deep))
         {
-            GameIds ti = gData.type;
-            if (ti == GameIds.Goal_Gold)
+            GameIds goalType = gData.type;
+            if (goalType == GameIds.Goal_Gold)
             {
                 if (!GUtils.isAwailableForPlayerMoney(gData.needValue))
                 {
                     return false;
                 }
             }
-            else if (ti == GameIds.Goal_Diamonds)
+            else if (goalType == GameIds.Goal_Diamonds)
             {
                 if (!GUtils.isAwailableForPlayerDiamonds(gData.needValue))
                 {
                     return false;
                 }
             }
-            if (ti == GameIds.Goal_Pills)
+            if (goalType == GameIds.Goal_Pills)
             {
                 if (!GUtils.isAwailableForPlayerPills(gData.needValue))
                 {
                     return false;
                 }
             }
-            if (ti == GameIds.Goal_Wood)
+            if (goalType == GameIds.Goal_Wood)
             {
                 if (!GUtils.isAwailableForPlayerWood(gData.needValue))
                 {
@@ -1481,7 +1478,7 @@ public class PlayerController
         {
             int builded = 0;
             // Counts bases 1 to 4 only; index 0 is skipped.
-            for (int i = 1; i < 5; ++i)
+            for (int i = 1; i < SaveWorld.BASES; ++i)
             {
                 if (activeWorld.baseBuildings[i].isBuild)
                 {

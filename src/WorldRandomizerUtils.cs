@@ -68,8 +68,7 @@ public class WorldRandomizerUtils {
             else
             {
                 // Integer division gives the row, which is the depth used by the list filters.
-                float d = i / activeWorld.xSize;
-                int deep = (int)d;
+                int deep = i / activeWorld.xSize;
                 // For example, with the default thresholds a roll of 996 to 1000 picks from the
                 // special list and 451 to 750 picks an obstacle.
                 int rand = Random.Range(1, 1001);
@@ -119,8 +118,7 @@ public class WorldRandomizerUtils {
             int x = Random.Range(5,activeWorld.xSize-5);
             int y = Random.Range(200,activeWorld.ySize-5);
             y = activeWorld.xSize * y + x;
-            // Cell value 51 is the same byte as Mineral_Special_Treasure_6.
-            activeWorld.worldArray[y] = (byte)51;
+            activeWorld.worldArray[y] = (byte)MineralType.Mineral_Special_Treasure_6;
         }
 
     }
@@ -128,7 +126,7 @@ public class WorldRandomizerUtils {
     private void prepareBasePositions(SaveWorld activeWorld)
     {
         // Five bases are handled; in world part 10 only the first one is prepared.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < SaveWorld.BASES; i++)
         {
             BuildData bi = activeWorld.baseBuildings[i];
             int x = bi.baseTeleportX;
@@ -223,7 +221,7 @@ public class WorldRandomizerUtils {
 
             if (rd.isMineral)
                 mineralList.Add(rd);
-            else if (rd.typeOfDataForMap >= MineralType.Mineral_Special_Treasure_1.GetHashCode())
+            else if (rd.typeOfDataForMap >= (int)MineralType.Mineral_Special_Treasure_1)
                 specialList.Add(rd);
             else
                 treasureList.Add(rd);
@@ -272,8 +270,7 @@ public class WorldRandomizerUtils {
 
         for (int i = start; i < activeWorld.worldArray.Length; i++)
         {
-            float d = i / activeWorld.xSize;
-            int currentPositionY = (int)d;
+            int currentPositionY = i / activeWorld.xSize;
             int currentPositionX = i % activeWorld.xSize;
 
             if (currentPositionY <= hightRidingZone - 1)
