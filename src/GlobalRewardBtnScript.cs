@@ -17,10 +17,10 @@ public class GlobalRewardBtnScript : TORVOROButtonBaseScript
     /// <summary>
     /// The amount uses money formatting whatever resource the sprite shows.
     /// </summary>
-    public void attachValues(long txt, Sprite spriteID)
+    public void attachValues(long amount, Sprite sprite)
     {
-        tvCount.text = GUtils.formatMoney(txt);
-        icoSprite.sprite2D = spriteID;
+        tvCount.text = GUtils.formatMoney(amount);
+        icoSprite.sprite2D = sprite;
     }
 
     protected override void initButton()

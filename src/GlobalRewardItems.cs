@@ -7,11 +7,8 @@ public class GlobalRewardItems
     public long toAdd;
     public Sprite icoToShow;
 
-    /// <summary>
-    /// The text parameter is the amount stored in toAdd, not a string.
-    /// </summary>
-    public static GlobalRewardItems create(long text, Sprite ico)
+    public static GlobalRewardItems create(long amount, Sprite ico)
     {
-        return new GlobalRewardItems { toAdd = text, icoToShow = ico };
+        return new GlobalRewardItems { toAdd = amount, icoToShow = ico };
     }
 }
