@@ -25,10 +25,10 @@ public class PlayerTooltip : TORVOROToolTipInterface {
 		return controll;
 	}
 	
-	public void showForPlayer(int minType) {
-		digID = minType;
+	public void showForPlayer(int diggerID) {
+		digID = diggerID;
 		diggerSprite.sprite2D = PlayerUILoader.loadPlayerSprite(digID);
-		lTitle.text = TextsUtils.getDiggerName(minType);
+		lTitle.text = TextsUtils.getDiggerName(diggerID);
 		// The stored level is zero-based, so 1 is added for display; stored level 0 shows as "1".
 		lLevel.text = TORVOROLoc.Get("global_lvl") + " " + (GC.digger(digID).getCurrentLevel()+1);
 		if (showAsMaxLvl) {
