@@ -147,9 +147,9 @@ public class BtnUpgradeItemsScript : TORVOROButtonBaseScript
         }
 
 
-        bool canSee = GUtils.tryToBuyForDiamonds(GC.game().getActionUpdatePriceForId((GameIds)btnID));
+        bool canSpend = GUtils.tryToBuyForDiamonds(GC.game().getActionUpdatePriceForId((GameIds)btnID));
 
-        if (!canSee)
+        if (!canSpend)
         {
             return;
         }
