@@ -71,10 +71,10 @@ public class SelectableObjectsScript : MonoBehaviour
 	{
 		if (!cancel && CitySC.get().canMoveCamera())
 		{
-			Vector2 a = Input.mousePosition;
+			Vector2 mousePosition = Input.mousePosition;
 			// A move of more than mouseOffset pixels on either axis from the press point counts as
 			// a drag, e.g. press at x=200 and pointer at x=301 cancels.
-			if (a.x - mouseOffset > startClickedPoint.x || a.x + mouseOffset < startClickedPoint.x || a.y - mouseOffset > startClickedPoint.y || a.y + mouseOffset < startClickedPoint.y)
+			if (mousePosition.x - mouseOffset > startClickedPoint.x || mousePosition.x + mouseOffset < startClickedPoint.x || mousePosition.y - mouseOffset > startClickedPoint.y || mousePosition.y + mouseOffset < startClickedPoint.y)
 			{
 				cancel = true;
 				// Restores the normal look at once so the building does not stay pressed while the
