@@ -42,8 +42,8 @@ public class BtnWorldGoalCurrentValueScript : TORVOROButtonBaseScript
 		else if (data.type == GameIds.Goal_Dig_Deep) {
 			// Depth goals are stored relative to the world part and shown with worldPart*1000
 			// added; e.g. part 2, value 150 of 400 shows "2150 / 2400".
-			int diffr = PlayerController.world().worldPart * 1000;
-			lValue.text = string.Empty + (PlayerController.world().getGoalValueFor(data.getGoalValueAsID()) + diffr) + " / " + (data.needValue + diffr);
+			int depthOffset = PlayerController.world().worldPart * 1000;
+			lValue.text = string.Empty + (PlayerController.world().getGoalValueFor(data.getGoalValueAsID()) + depthOffset) + " / " + (data.needValue + depthOffset);
 		}
 		else {
 			lValue.text = string.Empty + (PlayerController.world().getGoalValueFor(data.getGoalValueAsID())) + " / " + data.needValue;
@@ -70,8 +70,8 @@ public class BtnWorldGoalCurrentValueScript : TORVOROButtonBaseScript
 			lValue.text = string.Empty + (PlayerController.world().getGoalValueFor(data.getGoalValueAsID()) + 1) + " / " + (data.needValue + 1);
 		}
 		else if (data.type == GameIds.Goal_Dig_Deep) {
-			int diffr = PlayerController.world().worldPart * 1000;
-			lValue.text = string.Empty + (PlayerController.world().getGoalValueFor(data.getGoalValueAsID()) + diffr) + " / " + (data.needValue + diffr);
+			int depthOffset = PlayerController.world().worldPart * 1000;
+			lValue.text = string.Empty + (PlayerController.world().getGoalValueFor(data.getGoalValueAsID()) + depthOffset) + " / " + (data.needValue + depthOffset);
 		}
 		else {
 			lValue.text = string.Empty + (PlayerController.world().getGoalValueFor(data.getGoalValueAsID())) + " / " + data.needValue;

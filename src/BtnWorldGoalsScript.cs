@@ -33,8 +33,8 @@ public class BtnWorldGoalsScript : TORVOROButtonBaseScript
 			lValue.text = string.Empty + (data.needValue + 1);
 		}
 		else if (data.type == GameIds.Goal_Dig_Deep) {
-			int diffr = cGUI.getSelectedWorldPart() * 1000;
-			lValue.text = string.Empty + (data.needValue + diffr);
+			int depthOffset = cGUI.getSelectedWorldPart() * 1000;
+			lValue.text = string.Empty + (data.needValue + depthOffset);
 		}
 		else {
 			lValue.text = string.Empty + data.needValue;
