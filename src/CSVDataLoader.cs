@@ -71,9 +71,9 @@ public class CSVDataLoader
 			
 		for(int lineIndex = 0; lineIndex < lines.Length; ++lineIndex)
 		{
-			string[] val = lines[lineIndex].Split('\t');
+			string[] cells = lines[lineIndex].Split('\t');
 			
-			int keySize = val[0].Length;
+			int keySize = cells[0].Length;
 			// An empty first cell closes the current section and parses the rows collected for it.
 			// Global rows are applied one at a time, so nothing needs doing when a Global section
 			// closes.
@@ -104,7 +104,7 @@ public class CSVDataLoader
 			{
 				if(loadingData == CSVData.None)
 				{
-					string key = val[0];
+					string key = cells[0];
 
 					if(key == "GLOBAL")
 						loadingData = CSVData.Global;
@@ -121,12 +121,12 @@ public class CSVDataLoader
 				{
 					// Global rows are laid out as key, type, value, so value is column 2 and type
 					// is column 1.
-					parseGlobalData(val[0], val[2],val[1]);
+					parseGlobalData(cells[0], cells[2],cells[1]);
 				}
 				else
 				{
 					// Data rows are collected in tempData until the section closes.
-					addToTemp(val);
+					addToTemp(cells);
 				}
 			}
 		}
@@ -328,16 +328,16 @@ public class CSVDataLoader
 		
 		for(int lineIndex = 0; lineIndex < lines.Length; ++lineIndex)
 		{
-			string[] val = lines[lineIndex].Split('\t');
+			string[] cells = lines[lineIndex].Split('\t');
 
-			if(val[0].Length == 0)
+			if(cells[0].Length == 0)
 				continue;
 			
 			// A row with empty columns 2 and 3 is a header. "WT" starts the world-type section.
 			// Every data row needs at least 5 columns.
-			if(val[2].Length == 0 && val[3].Length == 0)//IF only first data is gone that means empty becouse we start at 0 from diger code
+			if(cells[2].Length == 0 && cells[3].Length == 0)//IF only first data is gone that means empty becouse we start at 0 from diger code
 			{
-				if(val[0] == "WT")//And that mean a flag has change
+				if(cells[0] == "WT")//And that mean a flag has change
 				{
 					loadingData = CSVData.WorldTypes;
 				}
@@ -345,11 +345,11 @@ public class CSVDataLoader
 			}
 			else if(loadingData == CSVData.WorldTypes)
 			{
-				WorldData data = new WorldData(int.Parse(val[0]) ,val[1],val[2],val[3],
-				                               val[4],
-				                               val.Length >= 6 ? val[5] : null,
-				                               val.Length >= 7 ? val[6] : null,
-				                               val.Length >= 8 ? val[7] : null);
+				WorldData data = new WorldData(int.Parse(cells[0]) ,cells[1],cells[2],cells[3],
+				                               cells[4],
+				                               cells.Length >= 6 ? cells[5] : null,
+				                               cells.Length >= 7 ? cells[6] : null,
+				                               cells.Length >= 8 ? cells[7] : null);
 
 				if(data != null)
 					GameData.worldPartArray.Add(data);				
