@@ -23,7 +23,7 @@ public class GoalData
     public static GoalData[] create(String availableGoalsString)
     {
         String[] goals = availableGoalsString.Split('|');
-        ArrayList arr = new ArrayList();
+        ArrayList goalList = new ArrayList();
         for (int i = 0; i < goals.Length; i++)
         {
             String[] subStirng = goals[i].Split(',');
@@ -35,11 +35,11 @@ public class GoalData
             GoalData goalData = new GoalData(i,
                                              Int32.Parse(subStirng[0].Trim()),
                                              Int64.Parse(subStirng[1].Trim()));
-            arr.Add(goalData);
+            goalList.Add(goalData);
 
         }
 
-        return arr.ToArray(typeof(GoalData)) as GoalData[];
+        return goalList.ToArray(typeof(GoalData)) as GoalData[];
     }
 
 

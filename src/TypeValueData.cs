@@ -26,7 +26,7 @@ public class TypeValueData
             return null;
         }
 
-        TypeValueData[] arr = new TypeValueData[reqs.Length];
+        TypeValueData[] typeValues = new TypeValueData[reqs.Length];
         for (int i = 0; i < reqs.Length; i++)
         {
             String[] subStirng = reqs[i].Split(',');
@@ -34,14 +34,14 @@ public class TypeValueData
             if (subStirng.Length >= 3)
             {
                 // Parts are not trimmed here, so " 5" parses but "5 " throws.
-                arr[i] = new TypeValueData(Int32.Parse(subStirng[0]), Int64.Parse(subStirng[1]), subStirng[2]);
+                typeValues[i] = new TypeValueData(Int32.Parse(subStirng[0]), Int64.Parse(subStirng[1]), subStirng[2]);
             }
             else
             {
-                arr[i] = new TypeValueData(Int32.Parse(subStirng[0]), Int64.Parse(subStirng[1]), String.Empty);
+                typeValues[i] = new TypeValueData(Int32.Parse(subStirng[0]), Int64.Parse(subStirng[1]), String.Empty);
             }
         }
 
-        return arr;
+        return typeValues;
     }
 }
