@@ -22,8 +22,8 @@ public class RewardGUI : TORVOROGridGuiPanelInterface, IButtonToParentNotifier {
 	public static bool checkAvability() {
 		GC.game ().updateAllRewardStates ();
 		for (int a = 0; a < REWARD_NUMBER; a++) {
-			RewardTypes rT = GC.game().getRewardsState(a);
-			if(rT == RewardTypes.RewardAvailable) {
+			RewardTypes rewardState = GC.game().getRewardsState(a);
+			if(rewardState == RewardTypes.RewardAvailable) {
 				return true;
 			}
 		}
@@ -46,8 +46,8 @@ public class RewardGUI : TORVOROGridGuiPanelInterface, IButtonToParentNotifier {
         // Every slot is checked as the clearing check does, and one slot not claimed shows the
         // timer instead of the claimed-all view.
         for(int a = 0; a < REWARD_NUMBER;a++) {
-            RewardTypes myValue             = GC.game().getRewardsState(a);
-            if(myValue != RewardTypes.RewardClaimed) {
+            RewardTypes rewardState         = GC.game().getRewardsState(a);
+            if(rewardState != RewardTypes.RewardClaimed) {
                 allItemsAreCollected        = false;
                 break;
             }
@@ -101,8 +101,8 @@ public class RewardGUI : TORVOROGridGuiPanelInterface, IButtonToParentNotifier {
     /// </summary>
     private void checkIfNeedToClearAllRewards() {
         for(int a = 0; a < REWARD_NUMBER;a++) {
-            RewardTypes myValue             = GC.game().getRewardsState(a);
-            if(myValue != RewardTypes.RewardClaimed) {
+            RewardTypes rewardState         = GC.game().getRewardsState(a);
+            if(rewardState != RewardTypes.RewardClaimed) {
                 return;
             }
         }
