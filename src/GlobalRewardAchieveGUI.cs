@@ -57,11 +57,11 @@ public class GlobalRewardAchieveGUI : TORVOROGridGuiPanelInterface {
 	/// <summary>
 	/// Cells are hidden, then shown together with the confetti 100 ms later.
 	/// </summary>
-	private void startPlayingAnimations(int numberOfGoals) {
-		this.updateGridToCount (numberOfGoals);
+	private void startPlayingAnimations(int numberOfItems) {
+		this.updateGridToCount (numberOfItems);
 		this.updateGrid ();
 		
-		for (int a = 0; a < numberOfGoals; a++) {
+		for (int a = 0; a < numberOfItems; a++) {
 			GameObject btn	 							= getObjectAt(a);
 			if(btn != null) {
 				btn.SetActive(false);
@@ -69,7 +69,7 @@ public class GlobalRewardAchieveGUI : TORVOROGridGuiPanelInterface {
 		}
 		TORVOROThread.onPostStart(this, 100, () => {
 			particleConfeti.playParticles(null);
-			for (int a = 0; a < numberOfGoals; a++) {
+			for (int a = 0; a < numberOfItems; a++) {
 				GameObject btn	 							= getObjectAt(a);
 				if(btn != null) {
 					btn.SetActive(true);
