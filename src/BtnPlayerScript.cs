@@ -52,18 +52,18 @@ public class BtnPlayerScript : TORVOROButtonBaseScript {
 	}
 
 	public void onClickedUnlockChoose(){
-		long val = 0;
+		long price = 0;
 		// Price is chosen before buying; unlocked diggers pay the upgrade cost, locked ones the
 		// unlock cost.
 		if(GC.digger(btnID).isUnlocked()){//digger is unlocked, so he will be upgraded
 			if(GC.digger(btnID).isMaxDiggerLevel()){
 				return;
 			}
-			val = GC.digger(btnID).getCostForUpdate();
+			price = GC.digger(btnID).getCostForUpdate();
 		} else {
-			val = GC.digger(btnID).getData().diggers_unlock_cost_diamonds;
+			price = GC.digger(btnID).getData().diggers_unlock_cost_diamonds;
 		}
-		if(!GUtils.tryToBuyForDiamonds(val)){
+		if(!GUtils.tryToBuyForDiamonds(price)){
 			return;
 		}
 		// Unlock status is read again after payment to pick unlock or upgrade.
