@@ -47,19 +47,19 @@ public class DailyRewardButton : TORVOROButtonBaseScript {
 	public void onFlipImage() {
 		icoSprite.sprite2D = GlobalSprites.factory().rewardTypesToGlobalSprites((int)rewardsType);
 
-		int arrayLenExp = TORVORO.data().getIArray("dailyRewardsCountForActionsAndGems").Length;
+		int arrayLenActionsAndGems = TORVORO.data().getIArray("dailyRewardsCountForActionsAndGems").Length;
 		// A random entry from the config array; for coins it is replaced with one from the money
 		// array, and for experience it is multiplied by ten, e.g. 5 becomes 50.
-		int outExp = TORVORO.data().getIArrayValue("dailyRewardsCountForActionsAndGems", UnityEngine.Random.Range(0, arrayLenExp), 0);
+		int rewardCount = TORVORO.data().getIArrayValue("dailyRewardsCountForActionsAndGems", UnityEngine.Random.Range(0, arrayLenActionsAndGems), 0);
 		if (rewardsType == GameIds.Ico_Coins) {
 			int arrayLen = TORVORO.data().getIArray("dailyRewardsCountForMoney").Length;
-			outExp = TORVORO.data().getIArrayValue("dailyRewardsCountForMoney", UnityEngine.Random.Range(0, arrayLen), 0);
+			rewardCount = TORVORO.data().getIArrayValue("dailyRewardsCountForMoney", UnityEngine.Random.Range(0, arrayLen), 0);
 		} else if (rewardsType == GameIds.Ico_Exp) {
-			outExp *= 10;
+			rewardCount *= 10;
 		}
-		lText.text = "+"+GUtils.formatMoney(outExp);
+		lText.text = "+"+GUtils.formatMoney(rewardCount);
 		// Grants the reward each time this runs, so the flip must fire only once per claim.
-		GUtils.changeValueFor(rewardsType, outExp);
+		GUtils.changeValueFor(rewardsType, rewardCount);
 	}
 	
 	public override void onClickedButton() {
