@@ -162,14 +162,13 @@ public class AchievementsUtils : MonoBehaviour {
 		
 		for(int id = firstIndexFor; id < currWorldOffset ; ++id)
 		{
-			int achievementValue = (int)getAchievementValue(id);
+			int achievementValue = getAchievementValue(id);
 
 			if(achievementValue == WAS_CALIMED || achievementValue < 1)
 				continue;
 
 			// The world offset is taken off the absolute index, so the caller gets the mineral ID.
-			MineralType miner = (MineralType)(id - WORLD_OFFSET * worldID);
-			return miner;
+			return (MineralType)(id - WORLD_OFFSET * worldID);
 		}
 
 		// MineralDeath marks that no further entry was found.
