@@ -49,7 +49,7 @@ public class UpdatePreviewDiggerGUI : TORVOROGuiPanelInterface
 		
 		lTitle.text = TextsUtils.getUpgradeName(updateID);
 		// Shown level is one-based: a stored level of 0 is shown as "lvl 1".
-		lLevel.text=TORVOROLoc.Get ("global_lvl")+" "+((int)(GC.cityDigger().getLevelFor((GameIds)updateID)+1));
+		lLevel.text=TORVOROLoc.Get ("global_lvl")+" "+(GC.cityDigger().getLevelFor((GameIds)updateID)+1);
 		
 		// Cost views start at zero; refreshPreview fills in or hides the real values.
 		valueMoney.initAs(GameIds.Ico_Coins, 0L);
@@ -84,7 +84,7 @@ public class UpdatePreviewDiggerGUI : TORVOROGuiPanelInterface
 		
 		statsScript.showForUpgradeWithId(updateID, GC.cityDigger().diggerID);
 		
-		lLevel.text=TORVOROLoc.Get ("global_lvl")+" "+((int)(GC.cityDigger().getLevelFor((GameIds)updateID)+1));
+		lLevel.text=TORVOROLoc.Get ("global_lvl")+" "+(GC.cityDigger().getLevelFor((GameIds)updateID)+1);
 		
 		bool isMaxLevel=GC.cityDigger().isMaxUpgradeLevelFor((GameIds)updateID);
 		if (isMaxLevel)
