@@ -74,7 +74,7 @@ public class UpgradeItemsGUI : TORVOROHorizontalGridGuiPanelInterface
 
 	public override void OnCreateButton(TORVOROButtonBaseScript newButton, int position)
 	{
-		BtnUpgradeItemsScript btnUpgradeItemsScript = (BtnUpgradeItemsScript)((object)newButton);
+		BtnUpgradeItemsScript btnUpgradeItemsScript = (BtnUpgradeItemsScript)newButton;
 		btnUpgradeItemsScript.initAs(this.idsList[position], this);
 	}
 
