@@ -53,9 +53,7 @@ public class SettingsMainGUI : TORVOROShareInterface
 
 	public void onClickedShare()
 	{
-		string text = string.Empty;
-		text = TORVOROLoc.Get("settingsui_share_text_android");
-		this.shareMediaWithPhoto(text, this.textureToShare);
+		this.shareMediaWithPhoto(TORVOROLoc.Get("settingsui_share_text_android"), this.textureToShare);
 	}
 
 	public void onClickedRemoveAds()
