@@ -211,9 +211,7 @@ public class TextsUtils  {
     public static string showGoalText(GoalData goalData)
     {
         // Goal ids start at 100, so Goal_Gold (102) uses the key "goal_desc_2".
-        int goalt = goalData.type.GetHashCode() - 100;
-
-        return TORVOROLoc.Get("goal_desc_" + goalt);
+        return TORVOROLoc.Get("goal_desc_" + (goalData.type.GetHashCode() - 100));
     }
 
     /// <summary>
