@@ -88,8 +88,7 @@ public class DailyRewardGUI : TORVOROGuiPanelInterface {
 		FactorySound.factory ().playClaimRewards ();
 		GC.get ().refreshCounters ();
 		// The particle moves across to the tapped button but keeps its own height.
-		Vector3 vSrc = new Vector2 (btnRewards [btnID].transform.position.x, takeParticle.transform.position.y);
-		takeParticle.transform.position = vSrc;
+		takeParticle.transform.position = new Vector2 (btnRewards [btnID].transform.position.x, takeParticle.transform.position.y);
 		takeParticle.gameObject.SetActive (true);
 		takeParticle.playParticles (()=> {
 			takeParticle.stopParticles ();
