@@ -41,8 +41,7 @@ public class BuildBaseGUI : TORVOROGridGuiPanelInterface
         // the build.
         for (int i = 0; i < baseBuildCost.Length; i++)
         {
-            GameObject obj = getObjectAt(i);
-            BtnNeedItemScript bScri = obj.GetComponent<BtnNeedItemScript>();
+            BtnNeedItemScript bScri = getObjectAt(i).GetComponent<BtnNeedItemScript>();
             if (!bScri.isEnoughItems())
             {
                 everythingIsDone = false;
