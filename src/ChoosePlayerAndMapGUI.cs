@@ -61,7 +61,7 @@ public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
 		if(this.playerID == -1)
 		{
 			// With no digger chosen, digger 4 is the default.
-			this.playerID = 4;
+			this.playerID = GameProgress.START_DIGGER;
 		}
 
 		// With no world part chosen, part 0 is shown.
@@ -157,8 +157,8 @@ public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
                 // unlocked.
                 if(!isDiggerSelectedPossible)
                 {
-                    isDiggerSelectedPossible = GC.digger(4).isUnlocked();
-                    playerID = 4;
+                    isDiggerSelectedPossible = GC.digger(GameProgress.START_DIGGER).isUnlocked();
+                    playerID = GameProgress.START_DIGGER;
                 }
             }
         }
@@ -172,8 +172,8 @@ public class ChoosePlayerAndMapGUI : TORVOROGridGuiPanelInterface
             isDiggerSelectedPossible = GC.digger(playerID).isUnlocked();
             if(!isDiggerSelectedPossible)
             {
-                isDiggerSelectedPossible = GC.digger(4).isUnlocked();
-                playerID = 4;
+                isDiggerSelectedPossible = GC.digger(GameProgress.START_DIGGER).isUnlocked();
+                playerID = GameProgress.START_DIGGER;
             }
 
             updatePlayerData();

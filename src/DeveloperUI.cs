@@ -110,7 +110,7 @@ public class DeveloperUI : TORVOROGuiPanelInterface
 		}
 		// After locking every digger, digger 4 is unlocked again so the player keeps one usable
 		// digger.
-		GC.digger(4).unlock();
+		GC.digger(GameProgress.START_DIGGER).unlock();
 		GC.get().saveConfig();
 	}
 
