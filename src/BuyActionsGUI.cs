@@ -73,7 +73,7 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
     {
         // Creates all 50 buttons once; ids with no action data stay hidden, so button position
         // equals action id.
-        TORVOROGridGuiPanelInterface.createGridWith(secondGrid, oneUserActionNumberBtn, ref staticActionList, 50, false, delegate(GameObject newButton, int position)
+        TORVOROGridGuiPanelInterface.createGridWith(secondGrid, oneUserActionNumberBtn, ref staticActionList, GameProgress.ACTIONS, false, delegate(GameObject newButton, int position)
        {            
             ActionData act = GameData.getActionFor(position);
             if (act == null)
@@ -115,7 +115,7 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
         idsList = new List<int>();
 
         int unlockedActions = 0;
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < GameProgress.ACTIONS; i++)
         {
             ActionData action = GameData.getActionFor(i);
             if (action == null)

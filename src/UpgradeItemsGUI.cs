@@ -16,7 +16,7 @@ public class UpgradeItemsGUI : TORVOROHorizontalGridGuiPanelInterface
 	{
 		// Only action ids below 50 are scanned; ids with no action data are skipped, so the grid
 		// can hold fewer than 50 entries.
-		for (int i = 0; i < 50; i++)
+		for (int i = 0; i < GameProgress.ACTIONS; i++)
 		{
 			ActionData action = GameData.getActionFor(i);
 			if (action != null)
@@ -41,7 +41,7 @@ public class UpgradeItemsGUI : TORVOROHorizontalGridGuiPanelInterface
 	/// </summary>
 	public static bool checkAvability()
 	{
-		for (int i = 0; i < 50; i++)
+		for (int i = 0; i < GameProgress.ACTIONS; i++)
 		{
 			if (!GC.game().isMaxActionForId((GameIds)i))
 			{
