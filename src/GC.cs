@@ -309,7 +309,7 @@ public class GC : TORVORO
 	{
 		PlayerController.get().newGame(worldType, worldPart, mapType, diggerID);
 		worldID = (int)worldType;
-		onLoadScene(2, true);
+		onLoadScene((int)GlobalDefinitions.GameLevels.Game, true);
 	}
 
 	public void loadOurGame()
@@ -321,7 +321,7 @@ public class GC : TORVORO
 			return;
 		}
 		worldID = PlayerController.world().world;
-		onLoadScene(2, true);
+		onLoadScene((int)GlobalDefinitions.GameLevels.Game, true);
 	}
 
 	/// <summary>

@@ -30,7 +30,7 @@ public class PauseGUI : TORVOROGuiPanelInterface
 		// the callback.
 		GC.get().checkIfItIsBossMode(delegate ()
 		{
-			GC.get().onLoadScene(1, true);
+			GC.get().onLoadScene((int)GlobalDefinitions.GameLevels.City, true);
 		});
 	}
 

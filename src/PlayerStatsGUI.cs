@@ -120,7 +120,7 @@ public class PlayerStatsGUI : TORVOROGridGuiPanelInterface
 		GC.get().checkIfItIsBossMode(delegate() 
 			{
 				GC.get().needToOpenInCity = ToOpenInCityIds.ACTIVE_PLAYER_CARD;
-				GC.get().onLoadScene(1, true);
+				GC.get().onLoadScene((int)GlobalDefinitions.GameLevels.City, true);
 			});
 	}
 

@@ -46,7 +46,7 @@ public class StartUI : TORVOROGuiPanelInterface
 	{
 		// Both skipping the story and reaching its end load scene 1 with the ads flag set.
 		GC.get().needToOpenInCity = ToOpenInCityIds.OPEN_ADS;
-		GC.get().onLoadScene(1, true);
+		GC.get().onLoadScene((int)GlobalDefinitions.GameLevels.City, true);
 	}
 
 	public void onClickedNext()
