@@ -39,12 +39,12 @@ public class GlobalSprites : TORVOROFactorySprites
 
 	public Sprite getDiamond ()
 	{
-		return getSprite (51);
+		return getSprite ((int)GameIds.Ico_Diamonds);
 	}
 
 	public Sprite getMoney ()
 	{
-		return getSprite (50);
+		return getSprite ((int)GameIds.Ico_Coins);
 	}
 
 	public Sprite getMoneyCollection() {
@@ -53,12 +53,12 @@ public class GlobalSprites : TORVOROFactorySprites
 
 	public Sprite getFuel ()
 	{
-		return getSprite (53);
+		return getSprite ((int)GameIds.Ico_Fuel);
 	}
 
 	public Sprite getLevel ()
 	{
-		return getSprite (40);
+		return getSprite ((int)GameIds.Ico_Digger);
 	}
 
 	public Sprite getUnknown ()
@@ -68,21 +68,21 @@ public class GlobalSprites : TORVOROFactorySprites
 
 	public Sprite getUpgrades ()
 	{
-		return getSprite (41);
+		return getSprite ((int)GameIds.Ico_Upgrades);
 	}
 
 	public Sprite getWood ()
 	{
-		return getSprite (52);
+		return getSprite ((int)GameIds.Ico_Wood);
 	}
 
 	public Sprite getPills () {
-		return getSprite (54);
+		return getSprite ((int)GameIds.Ico_Pills);
 	}
 
 	public Sprite getExp ()
 	{
-		return getSprite (57);
+		return getSprite ((int)GameIds.Ico_Exp);
 	}
 
 	/// <summary>
