@@ -20,15 +20,15 @@ public class AchievementsUtils : MonoBehaviour {
 	{
 		// IDs 0 to 30 are minerals and 31 to 45 are treasures. Treasure 33 maps to treasure sprite
 		// 2.
-		if((int)mineralUnlocked >= 0 && (int)mineralUnlocked <= 30)
+		if((int)mineralUnlocked >= 0 && (int)mineralUnlocked <= (int)MineralType.Mineral_30)
 		{
 			//0 , 30
 			return FactoryWorldEarthSprite.factory().getMineral((byte)mineralUnlocked);
 		}
-		else if((int)mineralUnlocked >= 31 && (int)mineralUnlocked <= 45)
+		else if((int)mineralUnlocked >= (int)MineralType.Mineral_Treasure_0 && (int)mineralUnlocked <= (int)MineralType.Mineral_Treasure_14)
 		{
 			//31 , 45
-			return FactoryWorldEarthSprite.factory().getTreasure((byte)mineralUnlocked - 31);
+			return FactoryWorldEarthSprite.factory().getTreasure((byte)mineralUnlocked - (int)MineralType.Mineral_Treasure_0);
 		}
 
 		return null;
@@ -55,7 +55,7 @@ public class AchievementsUtils : MonoBehaviour {
 		int arrayID = worldID * WORLD_OFFSET + (int)mineralID;
 		
 		// IDs from 46 up have no slot and always count as unlocked.
-		if((int)mineralID >= 46)
+		if((int)mineralID >= (int)MineralType.Mineral_Special_Treasure_1)
 			return true;
 		
 		if(getAchievementValue(arrayID) >= IS_UNLOCKED)
@@ -67,7 +67,7 @@ public class AchievementsUtils : MonoBehaviour {
 	{
 		int arrayID = worldID * WORLD_OFFSET + (int)mineralID;
 		
-		if((int)mineralID >= 46)
+		if((int)mineralID >= (int)MineralType.Mineral_Special_Treasure_1)
 			return true;
 		
 		if(getAchievementValue(arrayID) == WAS_CALIMED)
@@ -78,7 +78,7 @@ public class AchievementsUtils : MonoBehaviour {
 	
 	public static bool unlockAchievement(int worldID, MineralType mineralID)
 	{
-		if((int)mineralID < 0 || (int)mineralID >= 46)
+		if((int)mineralID < 0 || (int)mineralID >= (int)MineralType.Mineral_Special_Treasure_1)
 			return false;
 		
 		int arrayID = worldID * WORLD_OFFSET + (int)mineralID;
@@ -99,7 +99,7 @@ public class AchievementsUtils : MonoBehaviour {
 	{
 		int arrayID = worldID * WORLD_OFFSET + (int)mineralID;
 		
-		if((int)mineralID >= 46)
+		if((int)mineralID >= (int)MineralType.Mineral_Special_Treasure_1)
 			return false;
 		
 		int currValue = getAchievementValue(arrayID);
@@ -185,10 +185,10 @@ public class AchievementsUtils : MonoBehaviour {
 		for(int id = 0; id < GC.game().achievementList.Length; ++id)
 		{
 
-			if(id % WORLD_OFFSET >= 31)
+			if(id % WORLD_OFFSET >= (int)MineralType.Mineral_Treasure_0)
 			{
 				 
-				if(FactoryWorldEarthSprite.factory().getTreasure(id % WORLD_OFFSET - 31) == null)
+				if(FactoryWorldEarthSprite.factory().getTreasure(id % WORLD_OFFSET - (int)MineralType.Mineral_Treasure_0) == null)
 				{
 					GC.game().achievementList[id] = 0;
 				}

@@ -25,9 +25,9 @@ public class BtnAchievementsScript : TORVOROButtonBaseScript
 		{
 			// IDs from 31 up are treasures, mapped to treasure index btnID-31; e.g. btnID 33 shows
 			// treasure 2. Lower IDs are minerals.
-			if(btnID>=31)
+			if(btnID>=(int)MineralType.Mineral_Treasure_0)
 			{
-				icoSprite.sprite2D=FactoryWorldEarthSprite.factory().getTreasure(btnID-31);
+				icoSprite.sprite2D=FactoryWorldEarthSprite.factory().getTreasure(btnID-(int)MineralType.Mineral_Treasure_0);
 			}
 			else
 			{

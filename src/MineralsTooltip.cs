@@ -22,7 +22,7 @@ public class MineralsTooltip : TORVOROToolTipInterface {
 	public void showForMineral(MineralType minType)
 	{
 		// Types below 31 count as earth minerals when choosing the fallback sprite factory.
-		bool isEarth = ((int)minType) < 31;
+		bool isEarth = ((int)minType) < (int)MineralType.Mineral_Treasure_0;
 		
 		if(FactoryWorldEarthSprite.factory() != null)
 		{
