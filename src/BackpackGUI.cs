@@ -94,8 +94,8 @@ public class BackpackGUI : TORVOROVerticalGridGuiPanelInterface
 
     public override void OnCreateButton(TORVOROButtonBaseScript newButton, int position)
     {
-        var m = (BtnBackpackMineral)newButton;
-        m.initAs(idsList[position], this);
+        var mineralButton = (BtnBackpackMineral)newButton;
+        mineralButton.initAs(idsList[position], this);
     }
 
     /// <summary>
@@ -129,13 +129,13 @@ public class BackpackGUI : TORVOROVerticalGridGuiPanelInterface
             return;
         }
 
-        var el = BackpackActionsChangeGUI.create();
-        el.positionOfButton = btnID;
+        var picker = BackpackActionsChangeGUI.create();
+        picker.positionOfButton = btnID;
         // Refresh the slots when the picker closes so the new choice shows.
-        el.setDelegate(delegate(int dialogId, TORVORODialogButtonType btnTypeDial)
+        picker.setDelegate(delegate(int dialogId, TORVORODialogButtonType btnTypeDial)
         {
             refreshActionGrid();
         });
-        el.onShow();
+        picker.onShow();
     }
 }
