@@ -64,9 +64,9 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
 
     public override void OnCreateButton(TORVOROButtonBaseScript newButton, int position)
     {
-        var m = (BtnBuyActionScript)newButton;
-        m.initAs(idsList[position], this);
-        m.refresh();
+        var actionButton = (BtnBuyActionScript)newButton;
+        actionButton.initAs(idsList[position], this);
+        actionButton.refresh();
     }
 
     void createGridForStaticAction()
@@ -82,8 +82,8 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
                 return;
             }
             newButton.SetActive(true);
-            var m = newButton.GetComponent<BtnUserActionNumberScript>();
-            m.initAs(position, this);
+            var actionButton = newButton.GetComponent<BtnUserActionNumberScript>();
+            actionButton.initAs(position, this);
        });
     }
 
@@ -98,8 +98,8 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
                 return;
             }
             updateButton.SetActive(true);
-            var m = updateButton.GetComponent<BtnUserActionNumberScript>();
-            m.refresh();
+            var actionButton = updateButton.GetComponent<BtnUserActionNumberScript>();
+            actionButton.refresh();
        });
         if (staticActionList == null || staticActionList.Count == 0)
         {
