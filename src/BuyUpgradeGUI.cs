@@ -66,18 +66,18 @@ public class BuyUpgradeGUI : TORVOROVerticalGridGuiPanelInterface
 
     public override void OnCreateButton(TORVOROButtonBaseScript newButton, int position)
     {
-        var m = (BtnUpgradeDiggerScript)newButton;
-        m.initAs(idsList[position], this);
+        var upgradeButton = (BtnUpgradeDiggerScript)newButton;
+        upgradeButton.initAs(idsList[position], this);
     }
 
     public override void onNotifyFromButton(int btnID, int actionID, GameObject sender)
     {
         // Opens a preview for the chosen upgrade and reloads this list when it closes, since a
         // purchase can change what is available.
-        var pr = UpdatePreviewDiggerGUI.create();
-        pr.showPreviewFor(btnID);
-        pr.setParent(this);
-        pr.setDelegate(delegate(int dialogId, TORVORODialogButtonType dialog)
+        var preview = UpdatePreviewDiggerGUI.create();
+        preview.showPreviewFor(btnID);
+        preview.setParent(this);
+        preview.setDelegate(delegate(int dialogId, TORVORODialogButtonType dialog)
         {
             this.onShowUpdate();
         });
