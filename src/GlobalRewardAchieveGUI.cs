@@ -80,21 +80,21 @@ public class GlobalRewardAchieveGUI : TORVOROGridGuiPanelInterface {
 	}
 	
 	protected override void OnCreateButton(GameObject newButton, int position) {
-		GlobalRewardBtnScript pl			= newButton.GetComponent<GlobalRewardBtnScript>();
-		pl.initAs(position, this);
-		pl.gameObject.SetActive(false);
+		GlobalRewardBtnScript btn			= newButton.GetComponent<GlobalRewardBtnScript>();
+		btn.initAs(position, this);
+		btn.gameObject.SetActive(false);
 	}
 	
 	protected override void OnUpdateButton(GameObject updateButton, int position) {
-		GlobalRewardBtnScript pl			= updateButton.GetComponent<GlobalRewardBtnScript>();
-		pl.initAs(position, this);
+		GlobalRewardBtnScript btn			= updateButton.GetComponent<GlobalRewardBtnScript>();
+		btn.initAs(position, this);
 		// Cells past the item count are hidden. Items must be GlobalRewardItems or the cast
 		// throws.
 		if(position < itemsToShow.Count) {
 			GlobalRewardItems item 				= (GlobalRewardItems)itemsToShow[position];
-			pl.attachValues(item.toAdd, item.icoToShow);
+			btn.attachValues(item.toAdd, item.icoToShow);
 		} else {
-		    pl.gameObject.SetActive(false);
+		    btn.gameObject.SetActive(false);
 		}
 	}
 
