@@ -72,8 +72,8 @@ public class PlayerListGUI : TORVOROHorizontalGridGuiPanelInterface {
     }
 	
 	public override void OnCreateButton(TORVOROButtonBaseScript newButton, int position) {
-		BtnChoosePlayerScript ch		= newButton.GetComponent<BtnChoosePlayerScript>();
-		ch.initAs (idsList [position], this);
+		BtnChoosePlayerScript btn		= newButton.GetComponent<BtnChoosePlayerScript>();
+		btn.initAs (idsList [position], this);
 	}
 	
 	public override void onNotifyFromButton(int btnID, int actionID) {
