@@ -20,19 +20,19 @@ public class ActionTooltip : TORVOROToolTipInterface
 
     #region PUBLIC_METHODS
 
-    public static ActionTooltip create(GameIds minType)
+    public static ActionTooltip create(GameIds actionID)
     {
         ActionTooltip tooltipDialog = create<ActionTooltip>("Prefab/tooltipForActions", "tooltipForActions");
-        tooltipDialog.showForAction(minType);
+        tooltipDialog.showForAction(actionID);
 
         return tooltipDialog;
     }
 
-    private void showForAction(GameIds minType)
+    private void showForAction(GameIds actionID)
     {
         // The lock icon and sprite are set before the data check, so they show even when no
         // ActionData exists.
-        if (!GC.game().isUnlockedAction(minType))
+        if (!GC.game().isUnlockedAction(actionID))
         {
             icoLock.SetActive(true);
         } else
@@ -40,21 +40,21 @@ public class ActionTooltip : TORVOROToolTipInterface
             icoLock.SetActive(false);
         }
 
-        actionSprite.sprite2D = GlobalSprites.factory().getActionItem((int)minType);
+        actionSprite.sprite2D = GlobalSprites.factory().getActionItem((int)actionID);
 
-        ActionData gameActionData = GameData.getActionFor((int)minType);
+        ActionData gameActionData = GameData.getActionFor((int)actionID);
 
         if (gameActionData == null)
         {
             return;
         }
 
-        lName.text = TextsUtils.getActionName((int)minType);
+        lName.text = TextsUtils.getActionName((int)actionID);
         lPrice.text = TORVOROLoc.Get ("global_price") + ": " + gameActionData.actions_cost_in_game;
         // Zero-based level shown plus one.
-        lLvl.text = TORVOROLoc.Get("global_lvl") + " " + (GC.game().getActionLevelForId (minType) + 1);
+        lLvl.text = TORVOROLoc.Get("global_lvl") + " " + (GC.game().getActionLevelForId (actionID) + 1);
 
-        lDescription.text = TextsUtils.showActionTooltipText(minType);
+        lDescription.text = TextsUtils.showActionTooltipText(actionID);
     }
 
     #endregion
