@@ -110,8 +110,8 @@ public class BtnNeedItemScript : TORVOROButtonBaseScript
 		else if(typeValueData.type >= 0 && (int)typeValueData.type <= 30)
 		{
 			GameIds minType = typeValueData.type;
-			int modelCount = PlayerController.get().getMineralCountFor((int)minType);
-			if(modelCount >= cost)
+			int ownedCount = PlayerController.get().getMineralCountFor((int)minType);
+			if(ownedCount >= cost)
 			{
 				isEnought.SetActive (true);
 				lValue.text = String.Empty+GUtils.formatMoney(cost);
@@ -119,7 +119,7 @@ public class BtnNeedItemScript : TORVOROButtonBaseScript
 			else
 			{
 				isEnought.SetActive (false);
-				lValue.text = String.Empty+GUtils.formatMoney(modelCount)+"/"+GUtils.formatMoney(cost);
+				lValue.text = String.Empty+GUtils.formatMoney(ownedCount)+"/"+GUtils.formatMoney(cost);
 			}
 		}
 		else
