@@ -64,16 +64,16 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
 
     public override void OnCreateButton(TORVOROButtonBaseScript newButton, int position)
     {
-        var m = (BtnBuyActionScript)newButton;
-        m.initAs(idsList[position], this);
-        m.refresh();
+        var actionButton = (BtnBuyActionScript)newButton;
+        actionButton.initAs(idsList[position], this);
+        actionButton.refresh();
     }
 
     void createGridForStaticAction()
     {
         // Creates all 50 buttons once; ids with no action data stay hidden, so button position
         // equals action id.
-        TORVOROGridGuiPanelInterface.createGridWith(secondGrid, oneUserActionNumberBtn, ref staticActionList, 50, false, delegate(GameObject newButton, int position)
+        TORVOROGridGuiPanelInterface.createGridWith(secondGrid, oneUserActionNumberBtn, ref staticActionList, GameProgress.ACTIONS, false, delegate(GameObject newButton, int position)
        {            
             ActionData act = GameData.getActionFor(position);
             if (act == null)
@@ -82,8 +82,8 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
                 return;
             }
             newButton.SetActive(true);
-            var m = newButton.GetComponent<BtnUserActionNumberScript>();
-            m.initAs(position, this);
+            var actionButton = newButton.GetComponent<BtnUserActionNumberScript>();
+            actionButton.initAs(position, this);
        });
     }
 
@@ -98,8 +98,8 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
                 return;
             }
             updateButton.SetActive(true);
-            var m = updateButton.GetComponent<BtnUserActionNumberScript>();
-            m.refresh();
+            var actionButton = updateButton.GetComponent<BtnUserActionNumberScript>();
+            actionButton.refresh();
        });
         if (staticActionList == null || staticActionList.Count == 0)
         {
@@ -115,7 +115,7 @@ public class BuyActionsGUI : TORVOROHorizontalGridGuiPanelInterface
         idsList = new List<int>();
 
         int unlockedActions = 0;
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < GameProgress.ACTIONS; i++)
         {
             ActionData action = GameData.getActionFor(i);
             if (action == null)
